@@ -1,0 +1,35 @@
+using LiquidTechnologies.Runtime;
+
+namespace Zalrevel.DrugFile
+{
+	internal class Registration
+	{
+		private static int RegisterLicense()
+		{
+			// Runs once, from the static initializer of iRegistrationIndicator, before any
+			// generated class first uses the runtime.
+			XmlObjectBase.Register("Zalrevel Medical AS ", "DrugLib.xsd", "LICENSE_KEY_PLACEHOLDER");
+
+			SerializationContext.Default.SchemaType = SchemaType.XSD;
+			// Guards keep an alias that is already set and stop Add from throwing on a duplicate
+			// key.
+			if ( ! SerializationContext.Default.NamespaceAliases.ContainsKey("xs"))
+			{
+				SerializationContext.Default.NamespaceAliases.Add("xs", "http://www.w3.org/2001/XMLSchema-instance");	
+			}
+			if ( ! SerializationContext.Default.NamespaceAliases.ContainsKey("DrugFileLib"))
+			{
+				SerializationContext.Default.NamespaceAliases.Add("DrugFileLib", "http://www.zalrevel.com/DrugFile");	
+			}
+
+			return 1;
+
+		}
+		
+		/// <summary>
+		/// Reading or writing this field forces the class's static setup, which runs
+		/// RegisterLicense exactly once.
+		/// </summary>
+		public static int iRegistrationIndicator = RegisterLicense();
+	}
+}

@@ -1,0 +1,8 @@
+namespace SimDesigner
+{
+	public static class Conventions
+	{
+		public static void AddRangeConventions() {
+		}
+	}
+}

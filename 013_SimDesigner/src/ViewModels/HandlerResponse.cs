@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using Zalrevel.ScenarioFileLib;
+using Zalrevel.ScenarioFileLib.Enumerations;
+
+namespace SimDesigner.ViewModels
+{
+    public class HandlerResponse: ResponseBase
+    {
+        public Zalrevel.ScenarioFileLib.HandlerType Handler
+        {
+            get { return handler; }
+        }
+
+        public string UniqueId => handler.Name;
+
+        public HandlerResponse(Zalrevel.ScenarioFileLib.HandlerType handler, DeleteResponseDelegate delete, BrowseResponseDelegate browse)
+            : base(handler, delete, browse)
+        {  
+            this.handler = handler;
+
+            // Any value other than Off maps to Start, so On shows as Start.
+            newState = handler.NewState == OnOffEnum.Off ? NewStateEnum.Off : NewStateEnum.Start;
+        }
+
+        public override bool EqualsResponse(IResponseType other)
+        {
+            return other == handler;
+        }
+
+        public override string ValueText
+        {
+            get { return handler.Name; }
+        }
+
+        public override string DisplayName
+        {
+            get
+            {
+                var s = Localization.TranslateEnum(NewState) + " " + SimDesigner.Resources.Application.Text_Handler.ToLower();
+                return s;
+            }
+        }
+
+        public string Name
+        {
+            get { return handler.Name; }
+            set
+            {
+                if (handler.Name == value)
+                    return;
+                handler.Name = value;
+                NotifyOfPropertyChange(() => Name);
+            }
+        }
+
+        public NewStateEnum NewState
+        {
+            get { return newState; }
+            set
+            {
+                if (newState == value)
+                    return;
+                newState = value;
+                if (newState == NewStateEnum.Off)
+                    handler.NewState = OnOffEnum.Off;
+                else
+                    handler.NewState = OnOffEnum.On;
+                NotifyOfPropertyChange(() => NewState);
+                NotifyOfPropertyChange(() => IsNewStateStart);
+            }
+        }
+
+        public bool IsNewStateStart
+        {
+            get { return NewState == NewStateEnum.Start; }
+        }
+
+        public List<NewStateEnum> NewStateItems
+        {
+            get { return Tools.GetNames<NewStateEnum>(); }
+        }
+
+        private HandlerType handler;
+        private NewStateEnum newState;
+    }
+}

@@ -1,0 +1,15 @@
+using Caliburn.Micro;
+
+namespace SimDesigner.Views
+{
+    public partial class SettingsDialogView : CustomChildWindow
+    {
+        /// <summary>
+        /// Code-behind only. Ok and Cancel are bound by name convention.
+        /// </summary>
+        public SettingsDialogView()
+        {
+            InitializeComponent();
+        }
+    }
+}

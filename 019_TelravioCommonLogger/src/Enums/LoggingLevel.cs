@@ -1,0 +1,10 @@
+namespace Telravio.Common.Logger.Enums
+{
+    /// <summary>
+    /// Each member needs a case in SerilogLoggingLevel, or the mapping throws.
+    /// </summary>
+    public enum LoggingLevel
+    {
+        DEBUG, ERROR, INFO, WARN
+    }
+}
