@@ -502,8 +502,10 @@ namespace Telravio.Mdns
         {
             try
             {
-                // Announces twice per round.
-                endpoint.Sd.Announce(endpoint.Profile, 2);
+                // Announces twice per round, one second apart.
+                endpoint.Sd.Announce(endpoint.Profile);
+                Thread.Sleep(1000);
+                endpoint.Sd.Announce(endpoint.Profile);
 
                 Log($"Announced '{_instanceName}' on {endpoint.InterfaceName} " +
                     $"({reason}) txt=[{txtDescription}]");
@@ -542,7 +544,7 @@ namespace Telravio.Mdns
             var record = new TXTRecord
             {
                 Name = profile.FullyQualifiedName,
-                TTL = MulticastService.HostRecordTTL
+                TTL = ResourceRecord.DefaultHostTTL
             };
 
             foreach (var kv in _txt)

@@ -83,15 +83,15 @@ namespace LogCollector
             );
             List<Telravio.Common.Logger.Enums.LogType> logtypes = new List<Telravio.Common.Logger.Enums.LogType>() 
             { 
-                LogType.COMPLEX_TYPES, 
-                LogType.DEPENDENCY, 
-                LogType.GC_EVENT, 
-                LogType.SESSION, 
-                LogType.SLA, 
-                LogType.SYSTEM, 
-                LogType.PERFORMANCE,
-                LogType.RUNINFO,
-                LogType.REPORT
+                LogType.APPLICATIONS, 
+                LogType.EVENT, 
+                LogType.INSTALLATION, 
+                LogType.MDT, 
+                LogType.LICENSE, 
+                LogType.PROCESS_INFO, 
+                LogType.OS_INFO,
+                LogType.SYSTEM_INFO,
+                LogType.VERSIONS
             };
             try
             {

@@ -45,49 +45,49 @@ namespace Telravio.Common.Logger
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Debug(string format, IEnumerable<object> formatParams = null, object customEventData = null, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "")
         {
-            Write(LoggingLevel.DEBUG, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, formatParams, customEventData);
+            Write(LoggingLevel.Debug, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, formatParams, customEventData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Debug(string format, Exception exception, IEnumerable<object> formatParams = null, object customEventData = null, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "")
         {
-            Write(LoggingLevel.DEBUG, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, exception, formatParams, customEventData);
+            Write(LoggingLevel.Debug, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, exception, formatParams, customEventData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Error(string format, IEnumerable<object> formatParams = null, object customEventData = null, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "")
         {
-            Write(LoggingLevel.ERROR, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, formatParams, customEventData);
+            Write(LoggingLevel.Error, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, formatParams, customEventData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Error(string format, Exception exception, IEnumerable<object> formatParams = null, object customEventData = null, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "")
         {
-            Write(LoggingLevel.ERROR, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, exception, formatParams, customEventData);
+            Write(LoggingLevel.Error, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, exception, formatParams, customEventData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Info(string format, IEnumerable<object> formatParams = null, object customEventData = null, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "")
         {
-            Write(LoggingLevel.INFO, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, formatParams, customEventData);
+            Write(LoggingLevel.Information, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, formatParams, customEventData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Info(string format, Exception exception, IEnumerable<object> formatParams = null, object customEventData = null, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "")
         {
-            Write(LoggingLevel.INFO, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, exception, formatParams, customEventData);
+            Write(LoggingLevel.Information, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, exception, formatParams, customEventData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Warn(string format, IEnumerable<object> formatParams = null, object customEventData = null, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "")
         {
-            Write(LoggingLevel.WARN, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, formatParams, customEventData);
+            Write(LoggingLevel.Warning, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, formatParams, customEventData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Warn(string format, Exception exception, IEnumerable<object> formatParams = null, object customEventData = null, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "")
         {
-            Write(LoggingLevel.WARN, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, exception, formatParams, customEventData);
+            Write(LoggingLevel.Warning, Assembly.GetCallingAssembly(), ResolveMethodName(memberName, sourceFilePath), format, exception, formatParams, customEventData);
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace Telravio.Common.Logger
                 configuration = new Configuration(
                     "TELRAVIO",
                     "",
-                    LoggingLevel.DEBUG,
+                    LoggingLevel.Debug,
                     true,
                     100,
                     true,

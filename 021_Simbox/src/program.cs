@@ -3,11 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Globalization;
-using Simbox.Client;
 using System.Diagnostics;
 
 namespace Simbox
 {
+    using Simbox.Client; // inside the namespace, so Licensing names this class, not 011's namespace Licensing
+
     class Program
     {
         #region Enums

@@ -90,7 +90,7 @@ namespace Licensing
             var request = new DownloadQueue.QueuedDownload();
             // The request body is the device string prefixed with the config start marker.
             // WriteToItem uses the matching end marker for the upload.
-            request.Request.el = LicenseManager.ConfigStartMarker() + LicenseManager.GetInstance(null).GetDeviceString();
+            request.Request.Url = LicenseManager.ConfigStartMarker() + LicenseManager.GetInstance(null).GetDeviceString();
             request.Key = StringTable.GetText4();
             dataList.Add(request);
             this.downloadQueue = new DownloadQueue(dataList);
@@ -525,7 +525,7 @@ namespace Licensing
                     string str = LicenseManager.GetInstance(null).GetDataFilePath(use.ScenarioFileName, use.Guid);
 
                     var scenarioItem = new DownloadQueue.QueuedDownload();
-                    scenarioItem.Request.el = use.ScenarioTitle;
+                    scenarioItem.Request.Url = use.ScenarioTitle;
                     scenarioItem.Key = use.ScenarioFileName;
                     scenarioItem.FilePath = str;
                     data.Add(scenarioItem);
@@ -537,7 +537,7 @@ namespace Licensing
                         string str2 = LicenseManager.GetInstance(null).GetBackupFilePath(use.MaterialFileName, use.Guid);
 
                         var materialItem = new DownloadQueue.QueuedDownload();
-                        materialItem.Request.el = use.MaterialTitle;
+                        materialItem.Request.Url = use.MaterialTitle;
                         materialItem.Key = use.MaterialFileName;
                         materialItem.FilePath = str2;
                         data.Add(materialItem);
@@ -575,6 +575,14 @@ namespace Licensing
                 } while ((object) current != handler);
             }
         }
+
+        public void AddWhitelistSynced(WhitelistSyncHandler handler) { WhitelistSynced += handler; }
+
+        public void AddWhitelistSynced(FileDownloadHandler handler) { DownloadScenario += handler; }
+
+        public void RemoveWhitelistSynced(WhitelistSyncHandler handler) { WhitelistSynced -= handler; }
+
+        public void RemoveWhitelistSynced(FileDownloadHandler handler) { DownloadScenario -= handler; }
 
         /// <summary>
         /// Forwards queue events with this syncer as the sender.
@@ -849,12 +857,12 @@ namespace Licensing
         /// </summary>
         public void WriteToItem(ref DownloadQueue.QueuedDownload item)
         {
-            item.Request.el = LicenseManager.ConfigEndMarker();
+            item.Request.Url = LicenseManager.ConfigEndMarker();
             item.Key = StringTable.GetText225();
-            item.Request.a = StringTable.GetText226();
-            item.Request.B = StringTable.GetText227();
-            item.Request.em = new System.IO.MemoryStream();
-            using (var crypt = new Simbox.Crypt(item.Request.em, Simbox.Crypt.Direction.Encrypt))
+            item.Request.Method = StringTable.GetText226();
+            item.Request.ContentType = StringTable.GetText227();
+            item.Request.Body = new System.IO.MemoryStream();
+            using (var crypt = new Simbox.Crypt(item.Request.Body, Simbox.Crypt.Direction.Encrypt))
             {
                 // Create XML Writer
                 using (var xW = System.Xml.XmlWriter.Create(crypt, Simbox.Util.DefaultXmlWriterSettings))

@@ -71,9 +71,9 @@ namespace Licensing
     internal class LicenseFactory
     {
         /// <summary>
-        /// By default each name produces a new HardwareLicense.
+        /// By default each name produces a new Licensing.
         /// </summary>
-        private static Func<string, ILicensing> licensingImplFactory = (name) => new HardwareLicense(name);
+        private static Func<string, ILicensing> licensingImplFactory = (name) => new Simbox.Client.Licensing(name);
 
         internal static Func<string, ILicensing> GetFactory()
         {
@@ -718,7 +718,7 @@ namespace Licensing
                     using(FileStream f = File.OpenRead(filename))
                     {
                         using(Simbox.Crypt d = new Simbox.Crypt(
-                                                        f, Simbox.Crypt.Direction.Read))
+                                                        f, Simbox.Crypt.Direction.Decrypt))
                         {
 
                             using(XmlTextReader file =
@@ -904,7 +904,7 @@ namespace Licensing
                     using(Stream f = File.Create(filename))
                     {
                         using(Simbox.Crypt file = new Simbox.Crypt(
-                                                           f, Simbox.Crypt.Direction.Write))
+                                                           f, Simbox.Crypt.Direction.Encrypt))
                         {
                             using(XmlWriter data =
                                                 XmlWriter.Create(file,

@@ -3,7 +3,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 
-namespace Lannoro
+namespace Simbox
 {
 	/// <summary>
 	/// Crypt.cs

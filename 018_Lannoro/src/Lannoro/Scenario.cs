@@ -8,13 +8,8 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
 
-namespace Lannoro
+namespace Simbox.Scenario
 {
-	/// <summary>
-	/// Scenario help functions.
-	/// </summary>
-	public static class Scenario
-	{
 		public class ScenarioHeader
 		{
 			public Guid guid;
@@ -86,6 +81,11 @@ namespace Lannoro
 				return defaultResult;
 			}
 		}
+	/// <summary>
+	/// Scenario help functions.
+	/// </summary>
+	public static class Scenario
+	{
 		
 		public class Info
 		{

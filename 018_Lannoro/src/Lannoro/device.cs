@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 
-namespace Lannoro
+namespace Simbox
 {
 	/// <summary>
 	/// Lannoro device.

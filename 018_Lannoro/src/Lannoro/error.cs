@@ -3,7 +3,7 @@ using System.Text;
 using System.IO;
 using System.Xml;
 
-namespace Lannoro
+namespace Simbox
 {
 	/// <summary>
 	/// Error type.

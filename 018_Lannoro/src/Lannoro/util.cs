@@ -1,6 +1,6 @@
 using System;
 
-namespace Lannoro
+namespace Simbox
 {   
 	/// <summary>
 	/// Misc Stuff needed by other production classes.

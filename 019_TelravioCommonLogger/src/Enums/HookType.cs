@@ -5,7 +5,7 @@ namespace Telravio.Common.Logger.Enums
     /// </summary>
     public enum HookType
     {
-        HEADER_HOOK,
+        HEADER_WRITER_HOOK,
         ENCRYPTION_HOOK
     }
 }

@@ -5,6 +5,6 @@ namespace Telravio.Common.Logger.Enums
     /// </summary>
     public enum LoggingLevel
     {
-        DEBUG, ERROR, INFO, WARN
+        Debug, Error, Information, Warning
     }
 }

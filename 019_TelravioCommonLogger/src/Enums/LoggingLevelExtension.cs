@@ -12,13 +12,13 @@ namespace Telravio.Common.Logger.Enums
         {
             switch (level)
             {
-                case LoggingLevel.DEBUG:
+                case LoggingLevel.Debug:
                     return LogEventLevel.Debug;
-                case LoggingLevel.ERROR:
+                case LoggingLevel.Error:
                     return LogEventLevel.Error;
-                case LoggingLevel.INFO:
+                case LoggingLevel.Information:
                     return LogEventLevel.Information;
-                case LoggingLevel.WARN:
+                case LoggingLevel.Warning:
                     return LogEventLevel.Warning;
                 default:
                     throw new System.Exception("Unknown Logging Level");

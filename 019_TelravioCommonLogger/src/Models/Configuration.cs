@@ -47,7 +47,7 @@ namespace Telravio.Common.Logger.Models
         public Configuration(
             string applicationName = "TELRAVIO",
             string applicationVersion = "",
-            LoggingLevel level = LoggingLevel.DEBUG,
+            LoggingLevel level = LoggingLevel.Debug,
             bool enableAutoCleanUp = true,
             int fileRetentionCount = 100,
             bool enableRollingLogsBySize = true,
@@ -55,14 +55,14 @@ namespace Telravio.Common.Logger.Models
             bool enableAsyncLogging = false,
             bool overwriteLog = false,
             IEnumerable<HookType> hooks = null,
-            string logLocation = null,
+            string loggingDirectory = null,
             string sessionId = null,
             string fileName = null
             )
         {
             this.ApplicationName = applicationName;
             this.ApplicationVersion = applicationVersion;
-            this.LogLocation = logLocation ?? Path.Combine(Path.GetTempPath(), "Zalrevel Simulation", "Logs");
+            this.LogLocation = loggingDirectory ?? Path.Combine(Path.GetTempPath(), "Zalrevel Simulation", "Logs");
             this.Level = level;
             this.EnableAutoCleanUp = enableAutoCleanUp;
             this.FileRetentionCount = fileRetentionCount;
@@ -87,7 +87,7 @@ namespace Telravio.Common.Logger.Models
             this.ApplicationName = this.ParseOrDefault<string>(AppSettings["Logger:ApplicationName"], "Unknown");
             this.ApplicationVersion = this.ParseOrDefault<string>(AppSettings["Logger:ApplicationVersion"], "Unknown");
             this.LogLocation = this.ParseOrDefault<string>(AppSettings["Logger:LogLocation"], Path.Combine(Path.GetTempPath(), "Zalrevel Simulation", "Logs"));
-            this.Level = this.ParseOrDefault<LoggingLevel>(AppSettings["Logger:Level"], LoggingLevel.INFO);
+            this.Level = this.ParseOrDefault<LoggingLevel>(AppSettings["Logger:Level"], LoggingLevel.Information);
             this.EnableAutoCleanUp = this.ParseOrDefault<bool>(AppSettings["Logger:EnableAutoCleanUp"], true);
             this.FileRetentionCount = this.ParseOrDefault<int>(AppSettings["Logger:FileRetentionCount"], 100);
             // The key is spelled "EnableRollingsLogsBySize", and configuration files must use this

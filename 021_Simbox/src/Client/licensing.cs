@@ -400,13 +400,13 @@ namespace Simbox.Client
 						// as unreadable, even when the XML itself parsed.
 						if (!crypt.FlushFinal())
 						{
-							Error.append(ref Licensing._error, "Checksum failed reading from: \"" + fileName + "\"");
+							Error.append(ref error, "Checksum failed reading from: \"" + fileName + "\"");
 						}
 					}
 					// Validate and complain
 					if (product == null)
 					{
-						Error.append(ref Licensing._error, "Can not find product attribute");
+						Error.append(ref error, "Can not find product attribute");
 					}
 					// A profile missing from the file becomes empty and only raises a warning. It
 					// will then compare Different against any non-empty live profile.
@@ -421,8 +421,8 @@ namespace Simbox.Client
 				}
 				catch (Exception e)
 				{
-					Error.append(ref Licensing._error, "Failed reading from: \"" + fileName + "\"");
-					Error.append(ref Licensing._error, e);
+					Error.append(ref error, "Failed reading from: \"" + fileName + "\"");
+					Error.append(ref error, e);
 				}
 
 				return error;

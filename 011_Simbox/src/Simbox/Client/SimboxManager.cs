@@ -126,7 +126,7 @@ namespace Simbox.Client
                             try
                             {
                                 using (Stream ins = ZipHelper.OpenEntryStream(zf, StringTable.GetText202()))
-                                using (Crypt cr = new Crypt(ins, Crypt.Direction.Decrypting))
+                                using (Crypt cr = new Crypt(ins, Crypt.Direction.Decrypt))
                                 {
                                     byte[] head = new byte[16];
                                     int len = 0;
@@ -1222,7 +1222,7 @@ namespace Simbox.Client
             try
             {
                 ManifestFile ss = new ManifestFile(null);
-                if (ss.ExistsOnDisk())
+                if (ss.ExistsOnDisk)
                 {
                     ss.LoadDefault();
                     ss.VerifyIntegrity();
@@ -1281,7 +1281,7 @@ namespace Simbox.Client
             try
             {
                 using (Stream file = File.OpenRead(fullpath))
-                using (Crypt cr = new Crypt(file, Crypt.Direction.Decrypting))
+                using (Crypt cr = new Crypt(file, Crypt.Direction.Decrypt))
                 {
                     XmlTextReader xr = new XmlTextReader(cr);
                     // A null resolver stops the reader from fetching external DTDs or entities
@@ -1382,7 +1382,7 @@ namespace Simbox.Client
             try
             {
                 using (Stream infile = File.OpenRead(file))
-                using (Crypt cr = new Crypt(infile, Crypt.Direction.Decrypting))
+                using (Crypt cr = new Crypt(infile, Crypt.Direction.Decrypt))
                 {
                     byte[] head = new byte[16];
                     int len = 0;
@@ -1456,7 +1456,7 @@ namespace Simbox.Client
                 {
                     zf.Password = Util.GetZipPassword();
                     using (Stream ins = ZipHelper.OpenEntryStream(zf, legacy ? StringTable.GetText179() : StringTable.GetText209()))
-                    using (Crypt cr = new Crypt(ins, Crypt.Direction.Decrypting))
+                    using (Crypt cr = new Crypt(ins, Crypt.Direction.Decrypt))
                     {
                         byte[] head = new byte[16];
                         int len = 0;

@@ -54,7 +54,7 @@ namespace Telravio.Common.Logger.LogCollector.LogCollectors
                 osInfo.Organization = Convert.ToString(obj.Properties["Organization"].Value);
             }
             // The logger is disposed before the copy so its file is complete and not locked.
-            WMILogger.Info("OS.INFO", objs: osInfo);
+            WMILogger.Info("OS.INFO", customEventData: osInfo);
             WMILogger.Dispose();
             Utils.SystemUtils.CopyFiles(destinationPath, configuration.LoggingDirectory, string.Empty, "WMI_os", true, false, true);
 

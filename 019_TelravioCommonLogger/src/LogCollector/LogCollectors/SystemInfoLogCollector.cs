@@ -36,7 +36,7 @@ namespace Telravio.Common.Logger.LogCollector.LogCollectors
                 osInfo.SKU = obj?.Properties["SystemSKUNumber"]?.Value?.ToString();
             }
 
-            WMILogger.Info("SYSTEM.INFO", objs: osInfo);
+            WMILogger.Info("SYSTEM.INFO", customEventData: osInfo);
             // Disposed before the copy so the file is complete when it is copied.
             WMILogger.Dispose();
             Utils.SystemUtils.CopyFiles(destinationPath, configuration.LoggingDirectory, string.Empty, "WMI_system", true, false, true);
