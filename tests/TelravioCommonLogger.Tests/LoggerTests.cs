@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using Telravio.Common.Logger;
+using Telravio.Common.Logger.Enums;
+using Telravio.Common.Logger.LogCollector;
+using Telravio.Common.Logger.Models;
+using Telravio.Common.Logger.Utils;
+using Xunit;
+
+public class LoggerTests
+{
+    [Fact]
+    public void LoggerWritesJsonLineWithLevelAndMessage()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "LoggerTests" + Guid.NewGuid().ToString("N"));
+        try
+        {
+            var logger = LoggerFactory.Logger(new Configuration("Test", "", LoggingLevel.Debug, loggingDirectory: dir, fileName: "log.json"));
+            string file = logger.Config.CompleteLoggingFilePath;
+            logger.Warn("Disk {0} is full", new object[] { "C" });
+            logger.Dispose();
+
+            var line = JObject.Parse(File.ReadAllLines(file).Single());
+            Assert.Equal("Warning", (string)line["Type"]);
+            Assert.Equal("Disk C is full", (string)line["Message"]);
+            Assert.Contains("\"CallerName\":\"LoggerWritesJsonLineWithLevelAndMessage\"", (string)line["EventDetails"]);
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
+    public void CollectorDropsFilesOverTheSizeCap()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "CollectorTests" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        try
+        {
+            File.WriteAllBytes(Path.Combine(dir, "big.log"), new byte[1024 * 1024]);
+            File.WriteAllBytes(Path.Combine(dir, "Application.evtx"), new byte[1024 * 1024]);
+            File.WriteAllText(Path.Combine(dir, "small.log"), "kept");
+
+            new LogCollectorServiceFactory(new CommandLine()).LogCollector(dir, 1).ReduceLogSize(dir, 1);
+
+            Assert.False(File.Exists(Path.Combine(dir, "big.log")));
+            Assert.True(File.Exists(Path.Combine(dir, "Application.evtx")));
+            Assert.True(File.Exists(Path.Combine(dir, "small.log")));
+        }
+        finally
+        {
+            LogCollectorService.Logger.Dispose();
+            Directory.Delete(dir, true);
+        }
+    }
+}
