@@ -14,9 +14,11 @@ namespace Examples
                 case "010": return UpdaterExample.Run(args);
                 case "018": return LannoroExample.Run(args);
                 case "005": return ScenarioCloudExample.Run(args);
+                case "014": return CtgEditorExample.Run(args);
                 case "015": return MdnsExample.Run(args);
+                case "020": return CtgStreamingExample.Run(args);
                 default:
-                    Console.WriteLine("Usage: Examples.exe PART   (PART: 005, 010, 015, 018)");
+                    Console.WriteLine("Usage: Examples.exe PART   (PART: 005, 010, 014, 015, 018, 020)");
                     return 1;
             }
         }

@@ -191,7 +191,7 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceAbsClsOptAttribute("Event", "", (XmlObjectBase.XmlElementType)0, typeof(ClassFactory), "IEventTypeCreateObject")]
+		[ElementInfoChoiceAbsClsOptAttribute("Event", "", (XmlObjectBase.XmlElementType)0, typeof(Zalrevel.ScenarioFile.ClassFactory), "IEventTypeCreateObject")]
 		public IEventType event_
 		{
 			get { return m_Event; }

@@ -7,8 +7,8 @@ namespace Zalrevel.ScenarioFileLib
 /// This class represents a sequence of items: CtgPatterns
 /// </summary>
 [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Sequence,XmlObjectBase.XmlElementType.Normal,"CtgPatterns","http://www.zalrevel.com/Scenario",true,false,false)]
-	public partial class CtgPatterns : ScenarioFile.XmlCommonBase  {
-		protected ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPatternType> m_PatternCol;
+	public partial class CtgPatterns : Zalrevel.ScenarioFile.XmlCommonBase  {
+		protected Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPatternType> m_PatternCol;
 
 		/// <summary>
 		/// The default constructor.
@@ -38,7 +38,7 @@ namespace Zalrevel.ScenarioFileLib
 			Zalrevel.ScenarioFile.Registration.iRegistrationIndicator = 0;
 			// The arguments give the child element name "Pattern" and a minimum of zero with -1 as
 			// the upper bound, so an empty CtgPatterns is allowed and the count has no limit.
-			m_PatternCol = new ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPatternType>("Pattern","",0,-1,false);
+			m_PatternCol = new Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPatternType>("Pattern","",0,-1,false);
 		}
 
 		/// <summary>
@@ -69,7 +69,7 @@ namespace Zalrevel.ScenarioFileLib
 		/// element '{http://www.zalrevel.com/Scenario}Pattern'
 		/// </summary>
 		[ElementInfoSeqClsCol("Pattern","",XmlObjectBase.XmlElementType.Normal)]
-		public ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPatternType> PatternCol { get { return m_PatternCol; } }
+		public Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPatternType> PatternCol { get { return m_PatternCol; } }
 
 		/// <summary>
 		/// Returns the namespaces that contain XML elements that are permitted within this class.
@@ -89,13 +89,13 @@ namespace Zalrevel.ScenarioFileLib
 	/// This class represents a complex type called 'CtgPatternType'
 	/// </summary>
 	[XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Sequence,XmlObjectBase.XmlElementType.Normal,"CtgPatternType","http://www.zalrevel.com/Scenario",true,false,false)]
-	public partial class CtgPatternType : ScenarioFile.XmlCommonBase  {
+	public partial class CtgPatternType : Zalrevel.ScenarioFile.XmlCommonBase  {
 		protected string m_Id;
 		protected Enumerations.CtgPatternEnum m_Type;
 		protected bool m_IsValidDescription;
 		protected string m_Description;
-		protected ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPhase> m_PhaseCol;
-		protected ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam> m_ParamCol;
+		protected Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPhase> m_PhaseCol;
+		protected Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam> m_ParamCol;
 
 		/// <summary>
 		/// The default constructor.
@@ -125,8 +125,8 @@ namespace Zalrevel.ScenarioFileLib
 			m_Description = "";
 			m_IsValidDescription = false;
 			// At least one Phase is required, unlike Param on this type, which may be empty.
-			m_PhaseCol = new ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPhase>("Phase","",1,-1,false);
-			m_ParamCol = new ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam>("Param","",0,-1,false);
+			m_PhaseCol = new Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPhase>("Phase","",1,-1,false);
+			m_ParamCol = new Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam>("Param","",0,-1,false);
 		}
 
 		/// <summary>
@@ -228,14 +228,14 @@ namespace Zalrevel.ScenarioFileLib
 		/// element '{http://www.zalrevel.com/Scenario}Phase'
 		/// </summary>
 		[ElementInfoSeqClsCol("Phase","",XmlObjectBase.XmlElementType.Normal)]
-		public ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPhase> PhaseCol { get { return m_PhaseCol; } }
+		public Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgPhase> PhaseCol { get { return m_PhaseCol; } }
 
 		/// <summary>
 		/// Gets the collection of elements held by the class, described by the xsd 
 		/// element '{http://www.zalrevel.com/Scenario}Param'
 		/// </summary>
 		[ElementInfoSeqClsCol("Param","",XmlObjectBase.XmlElementType.Normal)]
-		public ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam> ParamCol { get { return m_ParamCol; } }
+		public Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam> ParamCol { get { return m_ParamCol; } }
 
 		/// <summary>
 		/// Returns the namespaces that contain XML elements that are permitted within this class.
@@ -255,10 +255,10 @@ namespace Zalrevel.ScenarioFileLib
 	/// This class represents a sequence of items: CtgPhase
 	/// </summary>
 	[XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Sequence,XmlObjectBase.XmlElementType.Normal,"CtgPhase","http://www.zalrevel.com/Scenario",true,false,false)]
-	public partial class CtgPhase : ScenarioFile.XmlCommonBase  {
+	public partial class CtgPhase : Zalrevel.ScenarioFile.XmlCommonBase  {
 		protected int m_MinDuration;
 		protected int m_MaxDuration;
-		protected ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam> m_ParamCol;
+		protected Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam> m_ParamCol;
 
 		/// <summary>
 		/// The default constructor.
@@ -288,7 +288,7 @@ namespace Zalrevel.ScenarioFileLib
 			m_MaxDuration = 0;
 			// Each phase requires at least one Param, while a pattern's own Param list starts at a
 			// minimum of zero.
-			m_ParamCol = new ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam>("Param","",1,-1,false);
+			m_ParamCol = new Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam>("Param","",1,-1,false);
 		}
 
 		/// <summary>
@@ -348,7 +348,7 @@ namespace Zalrevel.ScenarioFileLib
 		/// element '{http://www.zalrevel.com/Scenario}Param'
 		/// </summary>
 		[ElementInfoSeqClsCol("Param","",XmlObjectBase.XmlElementType.Normal)]
-		public ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam> ParamCol { get { return m_ParamCol; } }
+		public Zalrevel.ScenarioFile.XmlObjectCollection<Zalrevel.ScenarioFileLib.CtgParam> ParamCol { get { return m_ParamCol; } }
 
 		/// <summary>
 		/// Returns the namespaces that contain XML elements that are permitted within this class.

@@ -7,7 +7,7 @@ using Zalrevel.ScenarioFile;
 using LtConversions = LiquidTechnologies.Runtime.Conversions;
 namespace Zalrevel.ScenarioFileLib {
 /// <summary>Represents the XML Element. ("DrugAdminType")</summary>
-[XmlObjectInfoAttribute(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element,"DrugAdminType","http://www.scenario.example/Scenario", true, false, false)]
+[XmlObjectInfoAttribute(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element,"DrugAdminType","http://www.zalrevel.com/Scenario", true, false, false)]
 public class DrugAdminType : XmlCommonBase {
 
 protected string m_RouteEnumId;
@@ -100,7 +100,7 @@ return clone;
 /// This namespace must match the one in the class attribute and in Namespace, or the element is
 /// written and matched under the wrong namespace.
 /// </summary>
-protected override string TargetNamespace { get { return "http://www.scenario.example/Scenario"; } }
+protected override string TargetNamespace { get { return "http://www.zalrevel.com/Scenario"; } }
 
 /// <summary>Represents the Attribute ("RouteEnumId")</summary>
 /// <remarks>Must be a valid xs:string. Type: String.</remarks>
@@ -318,7 +318,7 @@ NotifyPropertyChanged("DoseOrRate");
 [ElementInfoSeqEnumColAttribute("AllowAdjusting", "")]
 public XmlEnumTypeCollection<Enumerations.DoseAdjustEnum> AllowAdjustingCol { get { return m_AllowAdjustingCol;}}
 
-public override string Namespace { get { return "http://www.scenario.example/Scenario"; } }
+public override string Namespace { get { return "http://www.zalrevel.com/Scenario"; } }
 
 public override XmlObjectBase GetBase() { return this; }
 

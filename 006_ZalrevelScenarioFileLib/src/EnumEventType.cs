@@ -17,7 +17,7 @@ namespace Zalrevel.ScenarioFileLib
 	#region Element EnumEventType
 	
 	[XmlObjectInfoAttribute(XmlObjectBase.XmlElementGroupType.SEQUENCE, XmlObjectBase.XmlElementType.COMPLEX_OBJECT
-	  , "EnumEventType", "http://www.scenario-vendor.example/Scenario", true, true, false)]
+	  , "EnumEventType", "http://www.zalrevel.com/Scenario", true, true, false)]
 	public class EnumEventType: XmlCommonBase, global::Zalrevel.ScenarioFileLib.IValueEventType, XmlObjectInterface, ICloneable
 	  , global::Zalrevel.ScenarioFileLib.IEventType, global::Zalrevel.ScenarioFileLib.IViewItemType
 	{
@@ -197,13 +197,13 @@ namespace Zalrevel.ScenarioFileLib
 		protected override string TargetNamespace
 		{
 			get {
-				return "http://www.scenario-vendor.example/Scenario";
+				return "http://www.zalrevel.com/Scenario";
 			}
 		} 
 		#endregion
 	
 		#region Public Properties
-		[AttributeInfoPrimitiveAttribute("Id", "http://www.scenario-vendor.example/Scenario"
+		[AttributeInfoPrimitiveAttribute("Id", "http://www.zalrevel.com/Scenario"
 		  , Conversions.ConversionType.XMLText, null, WhitespaceUtils.WhitespaceRule.PRESERVE, ""
 		  , -1L, -1L, "", "", "", ""
 		  , -1L, -1L, -1L, null)]
@@ -777,7 +777,7 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			get
 			{
-				return "http://www.scenario-vendor.example/Scenario";
+				return "http://www.zalrevel.com/Scenario";
 			}
 		}
 		

@@ -3,7 +3,6 @@ namespace Zalrevel.ScenarioFileLib
 	using LiquidTechnologies.Runtime;
 	using WhitespaceUtils = LiquidTechnologies.Runtime.WhitespaceUtils;
     using System.ComponentModel;
-    using Enumerations = Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations;
 
     /// <summary>
     /// Represents an XML Element of type "ExpressionConditionType"
@@ -18,19 +17,19 @@ namespace Zalrevel.ScenarioFileLib
 		/// Transition has an IsValid flag; while that flag is false the getter throws instead of
 		/// returning this field.
 		/// </summary>
-		protected Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations.TransitionEnum			m_Transition;		
+		protected Zalrevel.ScenarioFileLib.Enumerations.TransitionEnum			m_Transition;		
 		protected bool													m_IsValidTransition;
 		protected bool													m_IsValidNextExecutionElementStorageId;
 		protected uint													m_NextExecutionElementStorageId;
         protected TranslatableStringType m_Description;		
         protected ResponseGroupType m_Response;		
 		protected string												m_IdToTest;		
-		protected Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations.TrueWhenEnum		m_TrueWhen;		
+		protected Zalrevel.ScenarioFileLib.Enumerations.TrueWhenEnum		m_TrueWhen;		
 		protected bool													m_IsValidMustBeTrueFor_Seconds;
 		protected uint													m_MustBeTrueFor_Seconds;
 		protected bool													m_IsValidTimeout_Seconds;
 		protected uint													m_Timeout_Seconds;
-		protected Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations.TimeoutEnum		m_TypeOfTimeout;		
+		protected Zalrevel.ScenarioFileLib.Enumerations.TimeoutEnum		m_TypeOfTimeout;		
 		protected bool													m_IsValidTypeOfTimeout;
 		protected bool													m_IsValidTimerId;
 		protected string												m_TimerId;		
@@ -160,8 +159,8 @@ namespace Zalrevel.ScenarioFileLib
 		/// <summary>
 		/// Returns the value of the Transition attribute  
 		/// </summary>
-		[AttributeInfoEnum("Transition", "", "IsValidTransition", typeof(Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations), "TransitionEnumFromString", "TransitionEnumToString", "NONE")]
-		public Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations.TransitionEnum Transition
+		[AttributeInfoEnum("Transition", "", "IsValidTransition", typeof(Zalrevel.ScenarioFileLib.Enumerations), "TransitionEnumFromString", "TransitionEnumToString", "NONE")]
+		public Zalrevel.ScenarioFileLib.Enumerations.TransitionEnum Transition
 		{ 
 			get
 			{
@@ -331,8 +330,8 @@ namespace Zalrevel.ScenarioFileLib
 		/// <summary>
 		/// Returns the value of the TrueWhen attribute  
 		/// </summary>
-		[AttributeInfoEnum("TrueWhen", "", typeof(Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations), "TrueWhenEnumFromString", "TrueWhenEnumToString", null)]
-		public Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations.TrueWhenEnum TrueWhen
+		[AttributeInfoEnum("TrueWhen", "", typeof(Zalrevel.ScenarioFileLib.Enumerations), "TrueWhenEnumFromString", "TrueWhenEnumToString", null)]
+		public Zalrevel.ScenarioFileLib.Enumerations.TrueWhenEnum TrueWhen
 		{ 
 			get
 			{
@@ -439,8 +438,8 @@ namespace Zalrevel.ScenarioFileLib
 		/// <summary>
 		/// Returns the value of the TypeOfTimeout attribute  
 		/// </summary>
-		[AttributeInfoEnum("TypeOfTimeout", "", "IsValidTypeOfTimeout", typeof(Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations), "TimeoutEnumFromString", "TimeoutEnumToString", "NONE")]
-		public Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations.TimeoutEnum TypeOfTimeout
+		[AttributeInfoEnum("TypeOfTimeout", "", "IsValidTypeOfTimeout", typeof(Zalrevel.ScenarioFileLib.Enumerations), "TimeoutEnumFromString", "TimeoutEnumToString", "NONE")]
+		public Zalrevel.ScenarioFileLib.Enumerations.TimeoutEnum TypeOfTimeout
 		{ 
 			get
 			{

@@ -2,7 +2,7 @@ namespace Zalrevel.ScenarioFileLib
 {
 	using LiquidTechnologies.Runtime;
 	using WhitespaceUtils = LiquidTechnologies.Runtime.WhitespaceUtils;
-    using Enumerations = Zalrevel.ScenarioFile.Ltxml.Statical.SimpleTypes.Enumerations;
+    using Enumerations = Zalrevel.ScenarioFileLib.Enumerations;
 
     /// <summary>
     /// Represents an XML Element of type "GUILayoutType"

@@ -8,7 +8,7 @@ using LiquidTechnologies.Runtime;
 /// stay equal to the strings returned by TargetNamespace and Namespace, or reading and writing will
 /// not agree on where the element lives.
 /// </summary>
-[XmlObjectInfoAttribute( XmlObjectBase.XmlElementGroupType.NONE, XmlObjectBase.XmlElementType.NONE, "PresetType", "http://www.simulator.example/Scenario", true, false, false)]
+[XmlObjectInfoAttribute( XmlObjectBase.XmlElementGroupType.NONE, XmlObjectBase.XmlElementType.NONE, "PresetType", "http://www.zalrevel.com/Scenario", true, false, false)]
 public class PresetType : global::Zalrevel.ScenarioFile.XmlCommonBase
 {
   /// <summary>
@@ -357,7 +357,7 @@ public class PresetType : global::Zalrevel.ScenarioFile.XmlCommonBase
   protected override string TargetNamespace
   {
     get {
-      return @"http://www.simulator.example/Scenario";
+      return @"http://www.zalrevel.com/Scenario";
     }
   }
   /// <summary>
@@ -1415,7 +1415,7 @@ public class PresetType : global::Zalrevel.ScenarioFile.XmlCommonBase
   public override string Namespace
   {
     get {
-      return  "http://www.simulator.example/Scenario" ;
+      return  "http://www.zalrevel.com/Scenario" ;
     }
   }
 

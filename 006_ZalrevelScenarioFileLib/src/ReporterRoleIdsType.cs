@@ -12,7 +12,7 @@ namespace Zalrevel.ScenarioFileLib
    /// Holds the list of reporter role ids as unsigned integers, written out as repeated
    /// ReporterRoleId elements in the scenario namespace.
    /// </summary>
-   [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Normal, XmlObjectBase.XmlElementType.Normal, "ReporterRoleIdsType", "http://schemas.example/Scenario", true, false, false)]
+   [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Normal, XmlObjectBase.XmlElementType.Normal, "ReporterRoleIdsType", "http://www.zalrevel.com/Scenario", true, false, false)]
    public class ReporterRoleIdsType : Zalrevel.ScenarioFile.XmlCommonBase
    {
       
@@ -64,7 +64,7 @@ namespace Zalrevel.ScenarioFileLib
       {
          get
          {
-            return "http://schemas.example/Scenario";
+            return "http://www.zalrevel.com/Scenario";
          }
       }
       
@@ -81,7 +81,7 @@ namespace Zalrevel.ScenarioFileLib
       {
          get
          {
-            return "http://schemas.example/Scenario";
+            return "http://www.zalrevel.com/Scenario";
          }
       }
       

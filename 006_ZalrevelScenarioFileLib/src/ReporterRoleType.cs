@@ -12,7 +12,7 @@ namespace Zalrevel.ScenarioFileLib
    /// One reporter role: a numeric id, an optional default colour index, an instructor flag, a
    /// mandatory translatable name and an optional description.
    /// </summary>
-   [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Normal, XmlObjectBase.XmlElementType.Normal, "ReporterRoleType", "http://schemas.example/Scenario", true, false, false)]
+   [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Normal, XmlObjectBase.XmlElementType.Normal, "ReporterRoleType", "http://www.zalrevel.com/Scenario", true, false, false)]
    public class ReporterRoleType : Zalrevel.ScenarioFile.XmlCommonBase
    {
       
@@ -87,7 +87,7 @@ namespace Zalrevel.ScenarioFileLib
       {
          get
          {
-            return "http://schemas.example/Scenario";
+            return "http://www.zalrevel.com/Scenario";
          }
       }
       
@@ -229,7 +229,7 @@ namespace Zalrevel.ScenarioFileLib
       {
          get
          {
-            return "http://schemas.example/Scenario";
+            return "http://www.zalrevel.com/Scenario";
          }
       }
       

@@ -11,7 +11,7 @@ namespace Zalrevel.ScenarioFileLib
    /// <summary>
    /// Container for the reporter role definitions, serialized as one or more ReporterRole elements.
    /// </summary>
-   [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Normal, XmlObjectBase.XmlElementType.Normal, "ReporterRolesType", "http://schemas.example/Scenario", true, false, false)]
+   [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Normal, XmlObjectBase.XmlElementType.Normal, "ReporterRolesType", "http://www.zalrevel.com/Scenario", true, false, false)]
    public class ReporterRolesType : Zalrevel.ScenarioFile.XmlCommonBase
    {
       
@@ -60,7 +60,7 @@ namespace Zalrevel.ScenarioFileLib
       {
          get
          {
-            return "http://schemas.example/Scenario";
+            return "http://www.zalrevel.com/Scenario";
          }
       }
       
@@ -77,7 +77,7 @@ namespace Zalrevel.ScenarioFileLib
       {
          get
          {
-            return "http://schemas.example/Scenario";
+            return "http://www.zalrevel.com/Scenario";
          }
       }
       

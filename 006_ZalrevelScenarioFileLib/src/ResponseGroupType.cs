@@ -11,7 +11,7 @@ namespace Zalrevel.ScenarioFileLib
    /// <summary>
    /// Generic template used for the description of adesired response to a certain event. Each concrete implementation should place the applicable UI from each possible response
    /// </summary>
-   [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Normal, XmlObjectBase.XmlElementType.Normal, "ResponseGroupType", "http://schemas.example/Scenario", true, false, false)]
+   [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Normal, XmlObjectBase.XmlElementType.Normal, "ResponseGroupType", "http://www.zalrevel.com/Scenario", true, false, false)]
    public class ResponseGroupType : Zalrevel.ScenarioFile.XmlCommonBase
    {
       
@@ -65,7 +65,7 @@ namespace Zalrevel.ScenarioFileLib
       {
          get
          {
-            return "http://schemas.example/Scenario";
+            return "http://www.zalrevel.com/Scenario";
          }
       }
       
@@ -129,7 +129,7 @@ namespace Zalrevel.ScenarioFileLib
       {
          get
          {
-            return "http://schemas.example/Scenario";
+            return "http://www.zalrevel.com/Scenario";
          }
       }
       

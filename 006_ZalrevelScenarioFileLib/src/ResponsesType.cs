@@ -12,7 +12,7 @@ namespace Zalrevel.ScenarioFileLib
    /// Holds every kind of response an event can trigger; each child element is optional and starts
    /// absent, plus one optional boolean attribute.
    /// </summary>
-   [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Normal, XmlObjectBase.XmlElementType.Normal, "ResponsesType", "http://schemas.example/Scenario", true, false, false)]
+   [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Normal, XmlObjectBase.XmlElementType.Normal, "ResponsesType", "http://www.zalrevel.com/Scenario", true, false, false)]
    public class ResponsesType : Zalrevel.ScenarioFile.XmlCommonBase
    {
       
@@ -167,7 +167,7 @@ namespace Zalrevel.ScenarioFileLib
       {
          get
          {
-            return "http://schemas.example/Scenario";
+            return "http://www.zalrevel.com/Scenario";
          }
       }
       
@@ -558,7 +558,7 @@ namespace Zalrevel.ScenarioFileLib
       {
          get
          {
-            return "http://schemas.example/Scenario";
+            return "http://www.zalrevel.com/Scenario";
          }
       }
       

@@ -457,7 +457,7 @@ namespace Zalrevel.ScenarioFileLib
     Zalrevel.ScenarioFile.XmlObjectCollection<ExecutionElementType> ExecutionElementCol { get; }
   }
 }
-namespace ScenarioFile
+namespace Zalrevel.ScenarioFileLib
 {
   using System;
   using System.Collections.Specialized;

@@ -3,7 +3,6 @@ using System.Xml.Schema;
 using System.Xml.XPath;
 using LiquidTechnologies.Runtime;
 using LiquidTechnologies.Runtime.Internal;
-using LiquidTechnologies.Runtime.Internal.Xml.XPath;
 
 namespace Zalrevel.DrugFileLib 
 {
