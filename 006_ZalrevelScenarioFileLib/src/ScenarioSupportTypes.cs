@@ -64,8 +64,10 @@ namespace Zalrevel.ScenarioFileLib
 	/// One handler a HandlerResponse switches: its name and the state (on or off) it is set to.
 	/// </summary>
 	[XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element, "HandlerType", "http://www.zalrevel.com/Scenario", true, false, false)]
-	public class HandlerType : XmlCommonBase
+	public class HandlerType : XmlCommonBase, IResponseType
 	{
+		protected bool m_IsValidDelay_Seconds;
+		protected uint m_Delay_Seconds;
 		protected string m_Name;
 		protected Enumerations.OnOffEnum m_NewState;
 
@@ -84,6 +86,8 @@ namespace Zalrevel.ScenarioFileLib
 		protected override void Init()
 		{
 			Registration.iRegistrationIndicator = 0;
+			m_Delay_Seconds = Conversions.ui4FromString("0", WhitespaceUtils.WhitespaceRule.Collapse);
+			m_IsValidDelay_Seconds = true;
 			m_Name = "";
 			m_NewState = Enumerations.OnOffEnum.ON;
 		}
@@ -91,6 +95,8 @@ namespace Zalrevel.ScenarioFileLib
 		public override object Clone()
 		{
 			HandlerType clone = new HandlerType(_elementName);
+			clone.m_Delay_Seconds = m_Delay_Seconds;
+			clone.m_IsValidDelay_Seconds = m_IsValidDelay_Seconds;
 			clone.m_Name = m_Name;
 			clone.m_NewState = m_NewState;
 			return clone;
@@ -99,6 +105,37 @@ namespace Zalrevel.ScenarioFileLib
 		protected override string TargetNamespace
 		{
 			get { return "http://www.zalrevel.com/Scenario"; }
+		}
+
+		[AttributeInfoPrimitive("Delay_Seconds", "", "IsValidDelay_Seconds", Conversions.ConversionType.ui4, null, WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, "0")]
+		public uint Delay_Seconds
+		{
+			get
+			{
+				if (!m_IsValidDelay_Seconds)
+					throw new LtInvalidStateException("The Property Delay_Seconds is not valid. Set Delay_SecondsValid = true");
+				return m_Delay_Seconds;
+			}
+			set
+			{
+				UndoManagerAccess.UndoManager.OnChanged(this, "Delay_Seconds", m_Delay_Seconds, value);
+				m_IsValidDelay_Seconds = true;
+				m_Delay_Seconds = value;
+				NotifyPropertyChanged("Delay_Seconds");
+			}
+		}
+
+		public bool IsValidDelay_Seconds
+		{
+			get { return m_IsValidDelay_Seconds; }
+			set
+			{
+				if (value != m_IsValidDelay_Seconds)
+				{
+					m_Delay_Seconds = Conversions.ui4FromString("0", WhitespaceUtils.WhitespaceRule.Collapse);
+					m_IsValidDelay_Seconds = value;
+				}
+			}
 		}
 
 		[AttributeInfoPrimitive("Name", "", Conversions.ConversionType.type_string, null, WhitespaceUtils.WhitespaceRule.Preserve, "", -1, -1, "", "", "", "", -1, -1, -1, null)]

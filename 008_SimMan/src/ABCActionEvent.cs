@@ -4,10 +4,8 @@ using System.Text;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
-using MyFileTreeView;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using simbox_client_lib;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SapsCommonResources;
 
 namespace SimMan
@@ -21,8 +19,8 @@ namespace SimMan
         private string selectedString = "";
         private string selectedPath = "";
         private string selectedCategory = "";
-        private MyFileTreeView.MyFileTreeView theTree;
-        private MyFileTreeView.MyFileTreeView.FileSelectedEventHandler theTreeHandler;
+        private MyFileTreeView theTree;
+        private MyFileTreeView.FileSelectedEventHandler theTreeHandler;
         private System.Windows.Forms.Label ABCLabel;
         private System.Windows.Forms.TextBox ABCTextBox;
         private System.ComponentModel.IContainer components = null;
@@ -63,7 +61,7 @@ namespace SimMan
             // the class.
             if (!this.DesignMode)
             {
-                theTree = new MyFileTreeView.MyFileTreeView();
+                theTree = new MyFileTreeView();
                 theTree.Font = new Font("tahoma", 9f, FontStyle.Regular);
                 theTree.Location = new Point(this.ABCTextBox.Location.X, this.ABCTextBox.Location.Y + this.ABCTextBox.Height + 8);
                 // The tree fills the panel below the text box with an 8 pixel margin and grows
@@ -198,7 +196,7 @@ namespace SimMan
 
         private void InitializeEventHandling()
         {
-            theTreeHandler = new MyFileTreeView.MyFileTreeView.FileSelectedEventHandler(this.OnSelectedFromTree);
+            theTreeHandler = new MyFileTreeView.FileSelectedEventHandler(this.OnSelectedFromTree);
             theTree.FileSelected += this.theTreeHandler;
         }
         #region abstract members of ScenarioElement
@@ -292,7 +290,7 @@ namespace SimMan
                 selectedCategory2 = selectedCategory;
             }
 
-            return simbox_client_lib.Unified.getConditionFromCustomId(conditions, selectedText, selectedCategory2);
+            return Unified.getConditionFromCustomId(conditions, selectedText, selectedCategory2);
         }
 
         public void AddAllRelevantItems()

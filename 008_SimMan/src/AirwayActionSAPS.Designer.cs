@@ -82,8 +82,8 @@ namespace SimMan
             this.bottomPanel.SuspendLayout();
             this.performWhenPanel.SuspendLayout();
             this.grpPerformWhen.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.unitBindingSource)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.locationBindingSource)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).BeginInit();
             this.OKCancelPanel.SuspendLayout();
             this.resistanceGroupBox.SuspendLayout();
             this.complianceGroupBox.SuspendLayout();
@@ -486,8 +486,8 @@ namespace SimMan
             this.bottomPanel.ResumeLayout(false);
             this.performWhenPanel.ResumeLayout(false);
             this.grpPerformWhen.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.unitBindingSource)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.locationBindingSource)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).EndInit();
             this.OKCancelPanel.ResumeLayout(false);
             this.resistanceGroupBox.ResumeLayout(false);
             this.resistanceGroupBox.PerformLayout();

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using SimMan.midero_common_scenario_files.Airway;
 using System.Globalization;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using ZalrevelWidgetsWPF;
 using SimMan.midero_common_scenario_files;
 

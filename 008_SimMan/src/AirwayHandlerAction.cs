@@ -7,7 +7,7 @@ using System.ComponentModel;
 using System.Resources;
 using System.Drawing;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimMan
 {

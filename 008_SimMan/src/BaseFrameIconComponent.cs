@@ -2234,7 +2234,7 @@ namespace SimMan
 
         public abstract ExecutionElementType ToUnifiedFormat(
             Dictionary<string, uint> frameLookUp,
-            Dictionary<int, MyCanvasComponents.MyCanvas> eventLookUp,
+            Dictionary<int, MyCanvas> eventLookUp,
             HashSet<uint> storageIdInUse
         );
     }

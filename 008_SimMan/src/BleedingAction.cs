@@ -728,8 +728,8 @@ namespace SimMan
             this.bottomPanel.SuspendLayout();
             this.performWhenPanel.SuspendLayout();
             this.grpPerformWhen.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.getTest)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.getScenario)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).BeginInit();
             this.OKCancelPanel.SuspendLayout();
             this.bleedingUpperGroupBox.SuspendLayout();
             this.bleedingLowerGroupBox.SuspendLayout();
@@ -1076,8 +1076,8 @@ namespace SimMan
             this.bottomPanel.ResumeLayout(false);
             this.performWhenPanel.ResumeLayout(false);
             this.grpPerformWhen.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.getTest)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.getScenario)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).EndInit();
             this.OKCancelPanel.ResumeLayout(false);
             this.bleedingUpperGroupBox.ResumeLayout(false);
             this.bleedingUpperGroupBox.PerformLayout();

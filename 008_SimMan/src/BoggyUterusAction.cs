@@ -81,7 +81,7 @@ namespace SimMan
             switch (mode)
             {
                 case ModeEnum.Fill:
-                    r.NewValue = BoggyUterusEnumToString(BoggyUterusEnum.Fill);
+                    r.NewValue = Enumerations.BoggyUterusEnumToString(BoggyUterusEnum.Fill);
                     // Bar 0 adds no tone response, and the range matches the keys of
                     // pressure2PercentMap.
                     if (bar > 0 && bar < 7) {
@@ -90,8 +90,8 @@ namespace SimMan
                         p.NewValue = Unified.toUnifiedString(pressure2PercentMap[bar]);
                     }
                     break;
-                case ModeEnum.Hold: r.NewValue = BoggyUterusEnumToString(BoggyUterusEnum.Hold); break;
-                case ModeEnum.Empty: r.NewValue = BoggyUterusEnumToString(BoggyUterusEnum.Empty); break;
+                case ModeEnum.Hold: r.NewValue = Enumerations.BoggyUterusEnumToString(BoggyUterusEnum.Hold); break;
+                case ModeEnum.Empty: r.NewValue = Enumerations.BoggyUterusEnumToString(BoggyUterusEnum.Empty); break;
             }
         }
     }

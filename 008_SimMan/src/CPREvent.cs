@@ -2,7 +2,6 @@ using System;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Zalrevel.ScenarioFileLib;
-using Manikins;
 
 namespace SimMan
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Threading;
-using DruglibManaged;
+using DrugLib;
 using SapsCommonResources;
 
 namespace SimMan {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Data;
 using System.Windows.Forms;
-using ManikinCapabilities_NET;
 
 namespace SimMan
 {

@@ -5,8 +5,7 @@ using System.Windows.Forms;
 using System.Xml.XPath;
 using DrugLib;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using Manikins;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimMan.midero_common_scenario_files;
 
 namespace SimMan

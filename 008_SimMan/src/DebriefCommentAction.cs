@@ -7,9 +7,10 @@ using System.IO;
 using System.Resources;
 using System.Windows.Forms;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using GraphicControls;
-using Zalrevel.Unified;
+using Setup;
+using UnifiedTools.Debrief;
 
 namespace SimMan
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DruglibManaged;
+using DrugLib;
 using SapsCommonResources;
 namespace SimMan {
 	/// <summary>

@@ -7,13 +7,12 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml;
 
-using DruglibManaged;
+using DrugLib;
 using SapsCommonResources;
 using SimMan.midero_common_scenario_files;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime;
-using DruglibManaged.Attributes;
 
 namespace SimMan
 {
@@ -23,7 +22,7 @@ namespace SimMan
         private AutoCompleteStringCollection autoCompleteCollection = new AutoCompleteStringCollection();
         private int indexKey = -1; 
 
-		private DruglibManaged.FocusPictureType selectedRoutePicture;
+		private DrugLib.FocusPictureType selectedRoutePicture;
 		private Drug selectedDrug;
 		private double selectedDose;
 		private double selectedRate;
@@ -277,10 +276,10 @@ namespace SimMan
 				this.performActionWhenPanel.Controls.Add(this.occursButton);  // The occurs buttons are defined in the base class
 				this.performActionWhenPanel.Controls.Add(this.notOccursButton);
 				this.performActionWhenPanel.Controls.Add(this.neverOccursButton);
-				this.performActionWhenPanel.Controls.Add(this.aj);
-				this.performActionWhenPanel.Controls.Add(this.am);
-				this.performActionWhenPanel.Controls.Add(this.ai);
-				this.performActionWhenPanel.Controls.Add(this.ak);
+				this.performActionWhenPanel.Controls.Add(this.minuteUpDown);
+				this.performActionWhenPanel.Controls.Add(this.minuteLabel);
+				this.performActionWhenPanel.Controls.Add(this.secondUpDown);
+				this.performActionWhenPanel.Controls.Add(this.secondLabel);
 
 				// When moving into the Infusion panel we can avoid moving the event occurs/not occurs/when started/stopped labels, because they are inside the panels:
 				occursButton.Location = infusionStartRadioButton.Location;
@@ -288,10 +287,10 @@ namespace SimMan
 				// The third button goes one row below the second, using the same row spacing as
 				// between the first two.
 				neverOccursButton.Location = new Point(notOccursButton.Location.X, notOccursButton.Location.Y + (notOccursButton.Location.Y - occursButton.Location.Y));
-				aj.Location = new Point(notOccursButton.Bounds.Right, notOccursButton.Location.Y);
-				am.Location = new Point(aj.Bounds.Right, aj.Location.Y);
-				ai.Location = new Point(ai.Location.X, aj.Location.Y);
-				ak.Location =  new Point(ai.Bounds.Right, ai.Location.Y);
+				minuteUpDown.Location = new Point(notOccursButton.Bounds.Right, notOccursButton.Location.Y);
+				minuteLabel.Location = new Point(minuteUpDown.Bounds.Right, minuteUpDown.Location.Y);
+				secondUpDown.Location = new Point(secondUpDown.Location.X, minuteUpDown.Location.Y);
+				secondLabel.Location =  new Point(secondUpDown.Bounds.Right, secondUpDown.Location.Y);
 
 				this.performWhenPanel.Visible = false;  // No point in having a separate area, when there's just a check box for releasing when ending
 
@@ -417,7 +416,7 @@ namespace SimMan
             } else  if (selectedCategory == separatorString) {
                 
             } else {
-                DruglibManaged.DrugCategory category = allDrugs.nameToCategory(selectedCategory);
+                DrugLib.DrugCategory category = allDrugs.nameToCategory(selectedCategory);
                 loadDrugsByCategory(category);
             }
             
@@ -434,7 +433,7 @@ namespace SimMan
 			}
 		}
 
-		private void loadDrugsByCategory(DruglibManaged.DrugCategory category)
+		private void loadDrugsByCategory(DrugLib.DrugCategory category)
 		{
 			drugsListBox.Items.Clear();
 			ArrayList drugs = allDrugs.getDrugsByCategory(category);
@@ -908,7 +907,7 @@ namespace SimMan
 				doseNumericUpDown.Value = 0;
 				//Switch rate between weight and volume:
 				Unit rateUnit = selectedRouteConcentration.getRateUnit();
-				DruglibManaged.UnitValue drugValue = new UnitValue(selectedRate, rateUnit);
+				DrugLib.UnitValue drugValue = new UnitValue(selectedRate, rateUnit);
 
 				string volRate;
 				string weightRate;
@@ -1339,7 +1338,7 @@ namespace SimMan
                     valueString = valueString.Replace(".", System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
                     valueString = valueString.Replace(",", System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator);
                     // For an IV drip the dose box is disabled, so the stored value is not applied.
-                    if (selectedRouteConcentration.getRoute() != DruglibManaged.AdminType.IVDRIP)
+                    if (selectedRouteConcentration.getRoute() != DrugLib.AdminType.IVDRIP)
                     {
                         decimal val = Convert.ToDecimal(valueString);
                         // The limits are widened to take the stored value, so a dose outside this
@@ -1531,7 +1530,7 @@ namespace SimMan
                 selUC = this.selectedRouteConcentration;
             }
 
-            DruglibManaged.Unit selectedUnit = ((DruglibManaged.Unit)this.unitUpDown.SelectedItem);
+            DrugLib.Unit selectedUnit = ((DrugLib.Unit)this.unitUpDown.SelectedItem);
 			// When no unit is selected, the concentration's rate unit is used instead. With any
 			// route and any dose there is no concentration, so the unit stays null and is not
 			// used.
@@ -1812,8 +1811,8 @@ namespace SimMan
             this.bottomPanel.SuspendLayout();
             this.performWhenPanel.SuspendLayout();
             this.grpPerformWhen.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ai)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.aj)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).BeginInit();
             this.OKCancelPanel.SuspendLayout();
             this.amountPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.toleranceUpDown)).BeginInit();
@@ -2228,8 +2227,8 @@ namespace SimMan
             this.bottomPanel.ResumeLayout(false);
             this.performWhenPanel.ResumeLayout(false);
             this.grpPerformWhen.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.ai)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.aj)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).EndInit();
             this.OKCancelPanel.ResumeLayout(false);
             this.amountPanel.ResumeLayout(false);
             this.amountPanel.PerformLayout();

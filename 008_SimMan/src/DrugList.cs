@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using DruglibManaged;
+using DrugLib;
 using SapsCommonResources;
 
 namespace SimMan {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZalrevelWidgets;
 using Zalrevel.ScenarioFileLib;
-using simbox_client_lib;
 using SapsCommonResources;
 
 namespace SimMan

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using SimMan.LFUtilities;
 using System.Windows.Forms;
-using OpenSaveFileLib;
 
 namespace SimMan
 {
@@ -97,7 +95,7 @@ namespace SimMan
             //---------------------------------------------------
             //   Mark all Used media and xray files, based on files that is found in all controls in the scenario file
             //---------------------------------------------------
-            foreach (simbox_client_lib.ctrl_lib.FrameIconComponent tIconComp in ScenEdit.Get().panel2.Controls)
+            foreach (FrameIconComponent tIconComp in ScenEdit.Get().panel2.Controls)
             {
                 string tUsedMediaFilesInControl = tIconComp.getUsedMediaFiles();
                 string tUsedXRayFilesInControl = tIconComp.getUsedXRays();

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimMan.Properties;
 
 namespace SimMan
@@ -34,9 +34,9 @@ namespace SimMan
                 components = new System.ComponentModel.Container();
             }
             pupilImages = new System.Windows.Forms.ImageList(components);
-            pupilImages.Images.Add(Resources.pupil_small);
-            pupilImages.Images.Add(Resources.pupil_medium);
-            pupilImages.Images.Add(Resources.pupil_large);
+            pupilImages.Images.Add(Properties.Resources.pupil_small);
+            pupilImages.Images.Add(Properties.Resources.pupil_medium);
+            pupilImages.Images.Add(Properties.Resources.pupil_large);
             pupilImages.TransparentColor = System.Drawing.Color.Transparent;
             defaultBlink = new List<BlinkStyle>();
             defaultBlink.Add(new BlinkStyle(BLINKINGFREQUENCY.OFF, Params.resTranslate("Off")));
@@ -121,29 +121,29 @@ namespace SimMan
             // 3D array
             // One index for the eye side, one for the pupil size and one for the eyelid opening
             eyeImages = new Bitmap[2, 3, 3];
-            eyeImages[0, 0, 0] = Resources.ClosedEyesLeft;
-            eyeImages[0, 0, 1] = Resources._75SmallLeft;
-            eyeImages[0, 0, 2] = Resources._100SmallLeft;
-            eyeImages[0, 1, 0] = Resources.ClosedEyesLeft;
-            eyeImages[0, 1, 1] = Resources._75MediumLeft;
-            eyeImages[0, 1, 2] = Resources._100MediumLeft;
-            eyeImages[0, 2, 0] = Resources.ClosedEyesLeft;
-            eyeImages[0, 2, 1] = Resources._75BigLeft;
-            eyeImages[0, 2, 2] = Resources._100BigLeft;
-            eyeImages[1, 0, 0] = Resources.ClosedEyesRight;
-            eyeImages[1, 0, 1] = Resources._75SmallRight;
-            eyeImages[1, 0, 2] = Resources._100SmallRight;
-            eyeImages[1, 1, 0] = Resources.ClosedEyesRight;
-            eyeImages[1, 1, 1] = Resources._75MediumRight;
-            eyeImages[1, 1, 2] = Resources._100MediumRight;
-            eyeImages[1, 2, 0] = Resources.ClosedEyesRight;
-            eyeImages[1, 2, 1] = Resources._75BigRight;
-            eyeImages[1, 2, 2] = Resources._100BigRight;
+            eyeImages[0, 0, 0] = Properties.Resources.ClosedEyesLeft;
+            eyeImages[0, 0, 1] = Properties.Resources._75SmallLeft;
+            eyeImages[0, 0, 2] = Properties.Resources._100SmallLeft;
+            eyeImages[0, 1, 0] = Properties.Resources.ClosedEyesLeft;
+            eyeImages[0, 1, 1] = Properties.Resources._75MediumLeft;
+            eyeImages[0, 1, 2] = Properties.Resources._100MediumLeft;
+            eyeImages[0, 2, 0] = Properties.Resources.ClosedEyesLeft;
+            eyeImages[0, 2, 1] = Properties.Resources._75BigLeft;
+            eyeImages[0, 2, 2] = Properties.Resources._100BigLeft;
+            eyeImages[1, 0, 0] = Properties.Resources.ClosedEyesRight;
+            eyeImages[1, 0, 1] = Properties.Resources._75SmallRight;
+            eyeImages[1, 0, 2] = Properties.Resources._100SmallRight;
+            eyeImages[1, 1, 0] = Properties.Resources.ClosedEyesRight;
+            eyeImages[1, 1, 1] = Properties.Resources._75MediumRight;
+            eyeImages[1, 1, 2] = Properties.Resources._100MediumRight;
+            eyeImages[1, 2, 0] = Properties.Resources.ClosedEyesRight;
+            eyeImages[1, 2, 1] = Properties.Resources._75BigRight;
+            eyeImages[1, 2, 2] = Properties.Resources._100BigRight;
 
             // Index 0 is the linked icon and index 1 the broken-link icon.
             linkedImages = new Bitmap[2];
-            linkedImages[0] = Resources.link;
-            linkedImages[1] = Resources.brokenLink;
+            linkedImages[0] = Properties.Resources.link;
+            linkedImages[1] = Properties.Resources.brokenLink;
         }
 
         /// <summary>
@@ -1217,8 +1217,8 @@ namespace SimMan
             this.bottomPanel.SuspendLayout();
             this.performWhenPanel.SuspendLayout();
             this.grpPerformWhen.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.padding1)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.padding2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).BeginInit();
             this.OKCancelPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.rightEyePictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.leftEyePictureBox)).BeginInit();
@@ -1387,8 +1387,8 @@ namespace SimMan
             this.bottomPanel.ResumeLayout(false);
             this.performWhenPanel.ResumeLayout(false);
             this.grpPerformWhen.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.padding1)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.padding2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).EndInit();
             this.OKCancelPanel.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.rightEyePictureBox)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.leftEyePictureBox)).EndInit();

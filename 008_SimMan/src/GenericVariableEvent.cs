@@ -1,10 +1,9 @@
 using System;
 using System.Text;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
 using System.Xml;
 using System.Windows.Forms;
-using simbox_client_lib;
 
 namespace SimMan
 {

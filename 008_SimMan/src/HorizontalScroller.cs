@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ImageMap;
 
 namespace SimMan
 {

@@ -417,8 +417,8 @@ namespace SimMan
             this.bottomPanel.SuspendLayout();
             this.performWhenPanel.SuspendLayout();
             this.grpPerformWhen.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.performWhenValueUpDown)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.performWhenTimeUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).BeginInit();
             this.OKCancelPanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -575,8 +575,8 @@ namespace SimMan
             this.bottomPanel.ResumeLayout(false);
             this.performWhenPanel.ResumeLayout(false);
             this.grpPerformWhen.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.performWhenValueUpDown)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.performWhenTimeUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).EndInit();
             this.OKCancelPanel.ResumeLayout(false);
             this.ResumeLayout(false);
 

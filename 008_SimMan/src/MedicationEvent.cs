@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using OpenSaveLibrary;
 using Zalrevel.ScenarioFileLib;
-using Rti.Simbox.ModuleNet;
 
 namespace SimMan
 {

@@ -3,9 +3,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using SapsCommonResources;
 using OpenSaveLibrary;
+using SAPSMenuItemsLib;
 using ElteNo;
 using Zalrevel.ScenarioFileLib;
-using Rti.Simbox.ModuleNet;
 
 namespace SimMan
 {

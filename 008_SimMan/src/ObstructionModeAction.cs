@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using SapsCommonResources;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimMan {
 	/// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SimMan;
-using GenericVariableEvent_dll;
-using Zalrevel.BusinessLogic;
 
 namespace SimMan
 {

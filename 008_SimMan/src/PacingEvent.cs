@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimMan
 {

@@ -1,6 +1,5 @@
 namespace SimMan
 {
-	using Unified = Zalrevel.ScenarioFileLib.UnifiedConversion;
 	using System;
 	using System.Drawing;
 	using System.Globalization;

@@ -8,7 +8,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using SapsCommonResources;
 using SimMan.midero_common_scenario_files;
-using Unified;
 
 namespace SimMan
 {

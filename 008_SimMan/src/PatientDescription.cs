@@ -8,7 +8,6 @@ namespace SimMan
     using System.Text;    
     using System.Windows.Forms;
     using System.Xml;
-    using ScenarioFile;
     using SimMan.midero_common_scenario_files;
 using OpenSaveLibrary;
     

@@ -3,7 +3,6 @@ using Zalrevel.ScenarioFileLib;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using ScenarioFile;
 
 
 /// <summary>

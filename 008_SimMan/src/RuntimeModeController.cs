@@ -18,7 +18,10 @@ namespace SimMan
             ALS,
             SIMJUNIOR,
             VITALSIM,
-            SIMMOM
+            SIMMOM,
+            SIMMAN3G = SIMMAN,
+            SIM4MAN = SIMMAN,
+            TableTopMode
         }
         private static RuntimeMode RunningMode = RuntimeMode.SIMMAN;
         public static RuntimeMode GetRunningMode()

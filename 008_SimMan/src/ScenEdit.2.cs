@@ -8,14 +8,10 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Reflection;
-using ImageMap;
-using libmbragg;
 using System.Drawing.Imaging;
 
 using SAPSMenuItemsLib;
 using Setup;
-using ActionsEditor;
-using ScenarioTools;
 
 using ElteNo;
 

@@ -9,26 +9,8 @@ using Microsoft.Win32;
 
 using ElteNo;
 
-using Zalrevel.SimMan.Scenario;
 
-using ModulesDataAccess;
 using ObsaVex;
-using Zalrevel.SimMan.Control_and_Media.device;
-using Zalrevel.SimMan.Scenario.ManikinEvents.Medic;
-using Zalrevel.SimMan.Scenario.ManikinEvents.General;
-using Zalrevel.SimMan.Scenario.ManikinEvents.Auto;
-using Zalrevel.SimMan.Scenario.ManikinActions.ECG;
-using Zalrevel.SimMan.Scenario.ManikinActions.MonitorActions;
-using Zalrevel.SimMan.Scenario.ManikinActions.Media;
-using Zalrevel.SimMan.Scenario.ManikinActions.Pacing;
-using Zalrevel.SimMan.Scenario.ManikinActions.Shock;
-using Zalrevel.SimMan.Scenario.ManikinActions.Trend;
-using Zalrevel.SimMan.Scenario.ManikinActions.Connectivity;
-using Zalrevel.SimMan.Scenario.ManikinEvents.DigitalSignalEvents;
-using Zalrevel.SimMan.Scenario.ManikinEvents.AnalogSignalEvents;
-using Zalrevel.SimMan.Scenario.interfaces;
-using ManikinCapabilities;
-using Zalrevel.SimMan.Scenario.ManikinActions;
 
 namespace SimMan
 {
@@ -360,7 +342,7 @@ namespace SimMan
             else if(this.helperActivated)
             {
                 buttonType theType = this.getButtonType(sender);
-                if (theType == buttonType.EVENT)
+                if (theType == buttonType.INPUT)
                 {
                     this.OnEventsClicked(this.lastClickedFrame, null, string.Empty);
                 }
@@ -524,7 +506,7 @@ namespace SimMan
             if (this.undoRedoManager.CompositeCount != 0)
             {
                 this.undoRedoManager.finishComposite();
-                this.setFileChanged();
+                setFileChanged();
             }
             else
             {
@@ -890,7 +872,7 @@ namespace SimMan
 
                     i--;
                     cnt--;
-                    this.setFileChanged();
+                    setFileChanged();
                 }
             }
 

@@ -9,12 +9,7 @@ using System.Windows.Forms;
 using System.Text;
 using Zalrevel.ManikinCapabilitiesLib;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.ScenarioFileLib.User_info;
-using Zalrevel.ScenarioFileLib.Modifiers;
-using Zalrevel.ScenarioFileLib.User_Defined_Variables;
-using Zalrevel.ScenarioFileLib.Media;
-using Zalrevel.Utilities;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using ElteNo;
 using System.Collections.Generic;
 
@@ -23,11 +18,9 @@ using System.Collections.Generic;
 using System.Xml;
 
 using LiquidTechnologies.Runtime;
-using SimBoxInterface;
 using System.Security;
 
 
-using NetLicenses.LicenseModules;
 
 using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 
@@ -108,7 +101,7 @@ namespace SimMan
 
                     if (Params.loadedPatientDescrFile != "")
                     {
-                        patientDescStruct = Zalrevel.Utilities.PatientDescription.ReadPatientFromXML(Params.GetTempURL() + Params.loadedPatientDescrFile);
+                        patientDescStruct = PatientDescription.ReadPatientFromXML(Params.GetTempURL() + Params.loadedPatientDescrFile);
                     }
 
                     if (monitorLayoutData != "")

@@ -1,6 +1,5 @@
-using DrugGraph;
-using Zalrevel.SimulatorComControls;
 using ElteNo;
+using SAPSMenuItemsLib;
 using System;
 using System.CodeDom.Compiler;
 using System.Collections;
@@ -196,7 +195,7 @@ namespace SimMan
 				this.drawAllConnections(gr);
 				gr.Dispose();
 				this.undoRedoManager.finishComposite();
-				this.setFileChanged();
+				setFileChanged();
 			}
 			else
 			{
@@ -517,7 +516,7 @@ namespace SimMan
 				{
 					Console.WriteLine("Something has changed");
 					this.selectedFrameIcon.onRequestFinished(se, this.savedComponent, true);
-					this.setFileChanged();
+					setFileChanged();
 					this.selectedFrameIcon = null;
 					this.lastClickedFrame = null;
 				}

@@ -9,15 +9,9 @@ using System.Windows.Forms;
 // Add components
 using SimMan.Remote_Control;
 using CryptoAdapterNS;
-using SimMan.Tools;
 using System.Collections.Specialized;
-using SapsCommonActions;
 using ICSharpCode.SharpZipLib.Zip;
 using Simbox.Client;
-using OpenSaveLibrary.Scenario;
-using OpenSaveLibrary.Scenario.File_IO;
-using OpenSaveLibrary.Scenario.File_IO.Helpers;
-using OpenSaveLibrary.Scenario.File_IO.Loading_Encrypted;
 using System.Collections.Generic;
 
 namespace SimMan

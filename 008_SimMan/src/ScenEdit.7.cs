@@ -5,7 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using OpenSaveLibrary;
-using druglibManaged;
+using DrugLib;
 
 namespace SimMan
 {
@@ -702,7 +702,7 @@ namespace SimMan
 
 			// Update overall component
 			this.undoRedoManager.clearStack();
-			this.setFileChanged();
+			setFileChanged();
 		} // End OnMenuConvertToFrom()
 
 		private void OnMenuConvertOld( object sender, System.EventArgs e )
@@ -826,7 +826,7 @@ namespace SimMan
 				if( this.patientDescStruct == null || ( this.patientDescStruct != null && !this.patientDescStruct.Equals( patientDescNew ) ) )
 				{
 					this.patientDescStruct = patientDescNew;
-					this.setFileChanged();
+					setFileChanged();
 				}
 			}
 

@@ -3,10 +3,8 @@ namespace SimMan
     using LiquidTechnologies.Runtime;
     using Microsoft.Win32;
     using OpenSaveLibrary;
-    using os;
     using SapsCommonResources;
     using SAPSMenuItemsLib;
-    using simbox_client_lib;
     using System;
     using System.Collections;
     using System.Collections.Generic;

@@ -11,15 +11,11 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Reflection;
 using System.Resources;
-using ScenarioFile;
-using MaxMinPoint = ScenarioFile.TMaxMinPoint;
 using System.Runtime.InteropServices;    // dll
 using ElteNo;
-using ManikinCapabilities.CapabilityLib;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Diagnostics.CodeAnalysis;
-using ManikinCapabilities;
 using OpenSaveLibrary;
 using System.Threading;
 #endregion

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using ZalrevelWidgets;
 using SapsCommonResources;
 namespace SimMan
@@ -1855,7 +1855,7 @@ namespace SimMan
 
 		private void getTheECGTable(String Rhythm){
 			// The reassignment only changes the local parameter.
-			Rhythm = SapsCommonResources.Params.Rhythm.retranslate(Rhythm); 
+			Rhythm = Params.Rhythm.retranslate(Rhythm); 
 		}        
 		     
         private void InitializeEventHandling()

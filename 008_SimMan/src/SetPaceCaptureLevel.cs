@@ -1,12 +1,11 @@
 namespace SimMan
 {
-	using Unified = SimMan.Unified;
 	using System;
 	using System.Drawing;
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using Zalrevel.ScenarioFileLib;
-	using Zalrevel.ScenarioFileLib.Enumerations;
+	using static Zalrevel.ScenarioFileLib.Enumerations;
 
 	/// <summary>
 	/// Scenario step dialog that either sets the pacing capture threshold (enable) or disables

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using Zalrevel.ScenarioFileLib;
-using UnifiedTools_CS;
 
 namespace SimMan
 {

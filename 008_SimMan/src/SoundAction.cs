@@ -1030,7 +1030,7 @@ namespace SimMan
                             {
                                 singleValResp = new SingleValueResponseType();
                                 singleValResp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.AUSCULTATION_LUNG_SOUND_L);
-                                singleValResp.NewValue = LungSoundEnumToString(lungSound);
+                                singleValResp.NewValue = Enumerations.LungSoundEnumToString(lungSound);
 
                                 NonPresetResponses.Add(singleValResp);
                             }
@@ -1075,7 +1075,7 @@ namespace SimMan
                             {
                                 singleValResp = new SingleValueResponseType();
                                 singleValResp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.AUSCULTATION_LUNG_SOUND_R);
-                                singleValResp.NewValue = LungSoundEnumToString(lungSound);
+                                singleValResp.NewValue = Enumerations.LungSoundEnumToString(lungSound);
 
                                 NonPresetResponses.Add(singleValResp);
                             }
@@ -1114,7 +1114,7 @@ namespace SimMan
                             {
                                 singleValResp = new SingleValueResponseType();
                                 singleValResp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.AUSCULTATION_HEART_SOUND);
-                                singleValResp.NewValue = HeartSoundEnumToString(heartSound);
+                                singleValResp.NewValue = Enumerations.HeartSoundEnumToString(heartSound);
 
                                 NonPresetResponses.Add(singleValResp);
                             }
@@ -1153,7 +1153,7 @@ namespace SimMan
                                 {
                                     singleValResp = new SingleValueResponseType();
                                     singleValResp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.AUSCULTATION_BOWEL_SOUND);
-                                    singleValResp.NewValue = BowelSoundEnumToString(bowelSound);
+                                    singleValResp.NewValue = Enumerations.BowelSoundEnumToString(bowelSound);
 
                                     NonPresetResponses.Add(singleValResp);
                                 }
@@ -1962,7 +1962,7 @@ namespace SimMan
                             lungSound = LungSoundEnum.NORMAL;
                             wasNoneSelectedL = true;
                         }
-                        singleValResp.NewValue = LungSoundEnumToString(lungSound);
+                        singleValResp.NewValue = Enumerations.LungSoundEnumToString(lungSound);
 
                         NonPresetResponses.Add(singleValResp);
 
@@ -2014,7 +2014,7 @@ namespace SimMan
                             wasNoneSelectedR = true;
                         }
                         singleValResp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.AUSCULTATION_LUNG_SOUND_R);
-                        singleValResp.NewValue = LungSoundEnumToString(lungSound);
+                        singleValResp.NewValue = Enumerations.LungSoundEnumToString(lungSound);
 
                         NonPresetResponses.Add(singleValResp);
 
@@ -2059,7 +2059,7 @@ namespace SimMan
                             wasNoneSelectedH = true;
                         }
                         singleValResp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.AUSCULTATION_HEART_SOUND);
-                        singleValResp.NewValue = HeartSoundEnumToString(heartSound);
+                        singleValResp.NewValue = Enumerations.HeartSoundEnumToString(heartSound);
 
                         NonPresetResponses.Add(singleValResp);
 
@@ -2102,7 +2102,7 @@ namespace SimMan
                             SingleValueResponseType singleValResp = new SingleValueResponseType();
 
                             singleValResp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.AUSCULTATION_BOWEL_SOUND);
-                            singleValResp.NewValue = BowelSoundEnumToString(bowelSound);
+                            singleValResp.NewValue = Enumerations.BowelSoundEnumToString(bowelSound);
 
                             NonPresetResponses.Add(singleValResp);
                         }

@@ -1,5 +1,5 @@
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SapsCommonResources;
 using SimMan.midero_common_scenario_files;
 using System;
@@ -990,8 +990,8 @@ namespace SimMan
             this.bottomPanel.SuspendLayout();
             this.performWhenPanel.SuspendLayout();
             this.grpPerformWhen.SuspendLayout();
-            ((global::System.ComponentModel.ISupportInitialize)this.ai).BeginInit();
-            ((global::System.ComponentModel.ISupportInitialize)this.aj).BeginInit();
+            ((global::System.ComponentModel.ISupportInitialize)this.secondUpDown).BeginInit();
+            ((global::System.ComponentModel.ISupportInitialize)this.minuteUpDown).BeginInit();
             this.OKCancelPanel.SuspendLayout();
             base.SuspendLayout();
             this.contentPanel.Controls.Add(this.rightLungComboBox);
@@ -1089,8 +1089,8 @@ namespace SimMan
             this.bottomPanel.ResumeLayout(false);
             this.performWhenPanel.ResumeLayout(false);
             this.grpPerformWhen.ResumeLayout(false);
-            ((global::System.ComponentModel.ISupportInitialize)this.ai).EndInit();
-            ((global::System.ComponentModel.ISupportInitialize)this.aj).EndInit();
+            ((global::System.ComponentModel.ISupportInitialize)this.secondUpDown).EndInit();
+            ((global::System.ComponentModel.ISupportInitialize)this.minuteUpDown).EndInit();
             this.OKCancelPanel.ResumeLayout(false);
             base.ResumeLayout(false);
         }

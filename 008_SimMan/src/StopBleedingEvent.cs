@@ -225,8 +225,8 @@ namespace SimMan
             this.bottomPanel.SuspendLayout();
             this.performWhenPanel.SuspendLayout();
             this.grpPerformWhen.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.numPerformDelay)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numPerformOccurrences)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).BeginInit();
             this.OKCancelPanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -350,8 +350,8 @@ namespace SimMan
             this.bottomPanel.ResumeLayout(false);
             this.performWhenPanel.ResumeLayout(false);
             this.grpPerformWhen.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.numPerformDelay)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numPerformOccurrences)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).EndInit();
             this.OKCancelPanel.ResumeLayout(false);
             this.ResumeLayout(false);
 

@@ -461,7 +461,7 @@ namespace SimMan
             // --- Fix for #0005185 ---
             if (MainApp.SaveMenus && !Params.loadedRemoteIniFile.Equals(""))
             {
-                string[] soundsOnRemoteControlArray = XMLRemoteControl.GetUsedSoundsOnRemoteControl(Params.GetTempURL() + Params.loadedRemoteIniFile);
+                string[] soundsOnRemoteControlArray = (string[])XMLRemoteControl.GetUsedSoundsOnRemoteControl(Params.GetTempURL() + Params.loadedRemoteIniFile).ToArray(typeof(string));
                 foreach (string sound in soundsOnRemoteControlArray)
                 {
                     if (!alreadyHandled.StartsWith(sound + ";") && alreadyHandled.IndexOf(";" + sound + ";") == -1)

@@ -21,7 +21,7 @@ namespace SimMan
 
 			TranslateGUIstrings();
 
-			if(!Zalrevel.IO.RuntimeModeController.IsScenarioMode())
+			if(!RuntimeModeController.IsScenarioMode())
 				removeFrameTimeControls();
       
 			AdjustLayout();

@@ -5,7 +5,7 @@ namespace SimMan
     using System.Drawing;
     using System.Windows.Forms;
     using Zalrevel.ScenarioFileLib;
-    using Zalrevel.ScenarioFileLib.Enumerations;
+    using static Zalrevel.ScenarioFileLib.Enumerations;
 
     public class TimeoutAction : ScenarioElement
     {

@@ -259,18 +259,18 @@ namespace SimMan
 			SingleValueResponseType resp = Unified.getSingleValueResponse(responseGroup);
 			// In SIMNEWB mode only muscleTone is written, and the radio buttons are ignored.
 			if(RuntimeModeController.GetRunningMode() == RuntimeModeController.RuntimeMode.SIMNEWB){
-				resp.Id = Zalrevel.ScenarioFileLib.Converters.Unified.toUnifiedResponseId(AllResponsesEnum.MuscleToneLeftArmResponse);
-				resp.NewValue = MuscleToneTypeEnumToString(muscleTone);
+				resp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.MuscleToneLeftArmResponse);
+				resp.NewValue = Enumerations.MuscleToneTypeEnumToString(muscleTone);
 
 			}else{
-				resp.Id = Zalrevel.ScenarioFileLib.Converters.Unified.toUnifiedResponseId(AllResponsesEnum.TorsoMotionMasterResponse);
+				resp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.TorsoMotionMasterResponse);
 				// Speeds map to the values 50 for slow, 100 for fast and 0 for off.
 				if(slowButton.Checked)
-					resp.NewValue = Zalrevel.ScenarioFileLib.Converters.Unified.toUnifiedString(50);
+					resp.NewValue = Unified.toUnifiedString(50);
 				else if(fastButton.Checked)
-					resp.NewValue = Zalrevel.ScenarioFileLib.Converters.Unified.toUnifiedString(100);
+					resp.NewValue = Unified.toUnifiedString(100);
 				else
-					resp.NewValue = Zalrevel.ScenarioFileLib.Converters.Unified.toUnifiedString(0);
+					resp.NewValue = Unified.toUnifiedString(0);
 			}
 		}
 

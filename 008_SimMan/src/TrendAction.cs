@@ -351,7 +351,7 @@ namespace SimMan
 			string theTrendParamXmlPath = Path.GetDirectoryName(Params.TrendParamXmlPath);
 			// Show command 5 is SW_SHOW. The editor starts in the folder that holds the trend
 			// parameter XML.
-			neverUsed = Win32.ShellExecute(0, "open", app, parameter, theTrendParamXmlPath, 5);
+			neverUsed = (int)Win32.ShellExecute(0, "open", app, parameter, theTrendParamXmlPath, 5);
 
 			// This blocks further Edit clicks until the editor's ready message arrives in
 			// WindowMessageHandler or a file name has been sent.
@@ -380,7 +380,7 @@ namespace SimMan
 			Win32.SetForegroundWindow(trendEditorWindowHandle);
 			// 0x4A is WM_COPYDATA. SendMessage blocks until the editor has handled it, which is
 			// why the buffer can be freed right after it returns.
-			uint returnback1 = Win32.SendMessage(trendEditorWindowHandle, 
+			uint returnback1 = (uint)Win32.SendMessage(trendEditorWindowHandle, 
 				0x4A, 
 				Convert.ToInt32(this.Handle.ToInt32()), 
 				ref cds);

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Resources;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using ScenarioFile;
 
 namespace SimMan
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Resources;
-using ScenarioFileLib;
 using Zalrevel.ScenarioFileLib; // scenario file library v 2.0
 
 
@@ -763,8 +762,8 @@ namespace SimMan
          this.bottomPanel.SuspendLayout();
          this.performWhenPanel.SuspendLayout();
          this.grpPerformWhen.SuspendLayout();
-         ((System.ComponentModel.ISupportInitialize)(this.ai)).BeginInit();
-         ((System.ComponentModel.ISupportInitialize)(this.aj)).BeginInit();
+         ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).BeginInit();
+         ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).BeginInit();
          this.OKCancelPanel.SuspendLayout();
          ((System.ComponentModel.ISupportInitialize)(this.OxygenTrackBar)).BeginInit();
          this.panel1.SuspendLayout();
@@ -1159,8 +1158,8 @@ namespace SimMan
          this.bottomPanel.ResumeLayout(false);
          this.performWhenPanel.ResumeLayout(false);
          this.grpPerformWhen.ResumeLayout(false);
-         ((System.ComponentModel.ISupportInitialize)(this.ai)).EndInit();
-         ((System.ComponentModel.ISupportInitialize)(this.aj)).EndInit();
+         ((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).EndInit();
+         ((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).EndInit();
          this.OKCancelPanel.ResumeLayout(false);
          ((System.ComponentModel.ISupportInitialize)(this.OxygenTrackBar)).EndInit();
          this.panel1.ResumeLayout(false);

@@ -2,7 +2,6 @@ using SAPSMenuItemsLib;
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using ObsaVexities;
 
 namespace SimMan
 {

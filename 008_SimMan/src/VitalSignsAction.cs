@@ -9,7 +9,7 @@ using OpenSaveLibrary;
 using Indigo;
 using Zalrevel.ScenarioFileLib;
 using LiquidTechnologies.Runtime;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimMan;
 
 namespace SimMan
@@ -374,8 +374,8 @@ namespace SimMan
 			this.bottomPanel.SuspendLayout();
 			this.performWhenPanel.SuspendLayout();
 			this.grpPerformWhen.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.secondUpDown1)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.minuteUpDown1)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).BeginInit();
 			this.OKCancelPanel.SuspendLayout();
 			this.ICPGroupBox.SuspendLayout();
 			this.PHGroupBox.SuspendLayout();
@@ -425,11 +425,11 @@ namespace SimMan
 			// 
 			// secondUpDown1
 			// 
-			resources.ApplyResources(this.secondUpDown1, "secondUpDown");
+			resources.ApplyResources(this.secondUpDown, "secondUpDown");
 			// 
 			// minuteUpDown1
 			// 
-			resources.ApplyResources(this.minuteUpDown1, "minuteUpDown");
+			resources.ApplyResources(this.minuteUpDown, "minuteUpDown");
 			// 
 			// testButton
 			// 
@@ -962,8 +962,8 @@ namespace SimMan
 			this.bottomPanel.ResumeLayout(false);
 			this.performWhenPanel.ResumeLayout(false);
 			this.grpPerformWhen.ResumeLayout(false);
-			((System.ComponentModel.ISupportInitialize)(this.secondUpDown1)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.minuteUpDown1)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.secondUpDown)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.minuteUpDown)).EndInit();
 			this.OKCancelPanel.ResumeLayout(false);
 			this.ICPGroupBox.ResumeLayout(false);
 			this.PHGroupBox.ResumeLayout(false);

@@ -12,7 +12,6 @@ using Zalrevel.ScenarioFileLib;
 using SimMan.midero_common_scenario_files;
 using ObsaVex;
 
-using Unified;
 
 namespace SimMan
 {

@@ -8,7 +8,6 @@ using System.Globalization;
 using System.IO.Pipes;
 using System.Threading;
 using SapsCommonResources;
-using ScenarioFile;
 
 namespace SimMan
 {
@@ -336,7 +335,7 @@ namespace SimMan
 						// polls every 100 ms until the stop flag is set.
 						string msg = sr.ReadLine();
 						if (!string.IsNullOrEmpty(msg))
-							Unified.ProgressUpdate(msg, ProgressUpdateType.ConversionStatus);
+							Unified.ProgressUpdate(msg, (int)ProgressUpdateType.ConversionStatus);
 						Thread.Sleep(100);
 					}
 				}
@@ -352,7 +351,7 @@ namespace SimMan
 
 		private static int startHandlerAndWaitForConversion(string fileName, bool convertConvention, bool toUnifiedFormat, bool batchMode, bool autoConvert, double patientWeight)
 		{
-			Unified.ProgressUpdate(String.Format("Converting Handler '{0}'", Path.GetFileNameWithoutExtension(fileName)),ProgressUpdateType.SubProcess);
+			Unified.ProgressUpdate(String.Format("Converting Handler '{0}'", Path.GetFileNameWithoutExtension(fileName)),(int)ProgressUpdateType.SubProcess);
 			int exitCode = -1;
 			string exe_directory = Params.CodeBase;
 			string editor_exe_path = exe_directory + "EventHandlerEditor.exe";

@@ -104,16 +104,16 @@ namespace SimMan
 				{
 					IEnumerator enumerator = zipFile.GetEnumerator();
 					return enumerator;				
-				} else if (Simbox.Client.Result.SyncShare == res)
+				} else if (Simbox.Client.Result.SyncRequired == res)
 				{
 					// The user sees the dialog here, and the caller still receives the exception.
 					MessageBox.Show(String.Format(Params.resTranslate("SyncRequired"),fullpath), Params.resTranslate("DiagramLoadErrText"));
 					throw new Exception("Whitelist missing");
-				} else if (Simbox.Client.Result.License == res)
+				} else if (Simbox.Client.Result.NoLicense == res)
 				{
 					MessageBox.Show(String.Format(Params.resTranslate("NoLicense"),fullpath), Params.resTranslate("DiagramLoadErrText"));
 					throw new Exception(String.Format("No license for '{0}'",fullpath));
-				} else if (Simbox.Client.Result.TransactionWrite == res)
+				} else if (Simbox.Client.Result.IsLocked == res)
 				{
 					MessageBox.Show(String.Format(Params.resTranslate("IsLocked"),fullpath), Params.resTranslate("DiagramLoadErrText"));
 					throw new Exception(String.Format("'{0}' is locked", fullpath));

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
-using DataManager;
-using ModeManager;
 
 namespace SimMan
 {

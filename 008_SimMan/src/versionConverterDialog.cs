@@ -1,4 +1,3 @@
-using ObsaVexities;
 using SimMan.midero_common_scenario_files;
 using System;
 using System.ComponentModel;

@@ -212,8 +212,8 @@ namespace UnifiedTools
             return Ensure(path, createIfNotExist);
         }
 
-        public string GetManikinTypePath(FileLocationEnum location, string manikin)
-            => Ensure(Path.Combine(Root, FolderName(location), manikin ?? string.Empty), createFolders);
+        public string GetManikinTypePath(FileLocationEnum location, string manikin, bool createIfNotExist = true)
+            => Ensure(Path.Combine(Root, FolderName(location), manikin ?? string.Empty), createFolders && createIfNotExist);
 
         public string GetScenarioTypePath(FileLocationEnum location, string scenarioType)
             => Ensure(Path.Combine(Root, FolderName(location), scenarioType ?? string.Empty), createFolders);
@@ -293,6 +293,22 @@ namespace UnifiedTools
         }
     }
 
+    public partial class InstallationProductInfo
+    {
+        /// <summary>
+        /// A value under the product's registry key: the path names subkeys and, last, the value,
+        /// e.g. "Languages\\SimDesigner\\Selected". Null when it is not there.
+        /// </summary>
+        public string GetProductRegistryEntry(string path)
+        {
+            int split = path.LastIndexOf('\\');
+            string subKey = split < 0 ? MainRegistryPath : MainRegistryPath + "\\" + path.Substring(0, split);
+            string valueName = split < 0 ? path : path.Substring(split + 1);
+            using (var key = Telravio.Common.Abstractions.RegistryAccessor.LocalMachine.OpenSubKey(subKey, false))
+                return key?.GetValue(valueName) as string;
+        }
+    }
+
     /// <summary>Sets the folder that native DLLs shipped with the program are loaded from.</summary>
     public static class NativeDllHelper
     {
@@ -329,6 +345,15 @@ namespace UnifiedTools
 
     public static partial class WindowHelper
     {
+        /// <summary>Restores the window and brings it to the front.</summary>
+        public static bool ForceAppForeground(IntPtr handle)
+        {
+            if (handle == IntPtr.Zero)
+                return false;
+            ShowWindow(handle, SW_RESTORE);
+            return SetForegroundWindow(handle);
+        }
+
         /// <summary>Brings the running program of that executable to the front; false when it isn't running.</summary>
         public static bool BringToFrontIfExist(string exeFilename)
         {
@@ -453,12 +478,13 @@ namespace UnifiedTools_CS
 namespace UnifiedTranslation
 {
     /// <summary>
-    /// The state of one translation session: the language looked up and the units of response
-    /// values.
+    /// The state of one translation session: the language looked up, the units of response
+    /// values and the texts the scenario brings (its translation files and event libraries).
     /// </summary>
     public class SessionTranslationData
     {
         readonly Dictionary<string, string> responseValueUnits = new Dictionary<string, string>();
+        readonly Dictionary<string, Dictionary<string, string>> tables = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
 
         public CultureInfo LookupLanguage { get; set; } = CultureInfo.InvariantCulture;
 
@@ -474,6 +500,70 @@ namespace UnifiedTranslation
         {
             string unit;
             return responseId != null && responseValueUnits.TryGetValue(responseId, out unit) ? unit : null;
+        }
+
+        /// <summary>Forgets the texts of the session (not the units).</summary>
+        public void Clear() => tables.Clear();
+
+        /// <summary>
+        /// Adds the texts of a translation file of the scenario, "Name.&lt;language&gt;.resx" (data
+        /// elements: name attribute, value child).
+        /// </summary>
+        public void AddTranslationResource(string fileName, Stream stream) => AddResx(fileName, stream);
+
+        /// <summary>Adds the translated texts of an event library file ("Library.xml.&lt;language&gt;.resx").</summary>
+        public void AddEventStandardTranslationResource(string fileName, Stream stream) => AddResx(fileName, stream);
+
+        /// <summary>
+        /// Adds the neutral texts of an event library file: each element with an Id and a
+        /// DisplayName child gives the text of that id.
+        /// </summary>
+        public void AddEventStandardFromStream(string fileName, Stream stream)
+        {
+            var table = Table(string.Empty);
+            foreach (var element in XDocument.Load(stream).Descendants())
+            {
+                var id = element.Elements().FirstOrDefault(e => e.Name.LocalName == "Id")?.Value;
+                var name = element.Elements().FirstOrDefault(e => e.Name.LocalName == "DisplayName")?.Value;
+                if (!string.IsNullOrEmpty(id) && name != null)
+                    table[id] = name;
+            }
+        }
+
+        void AddResx(string fileName, Stream stream)
+        {
+            var parts = Path.GetFileName(fileName).Split('.');
+            var language = parts.Length >= 3 ? parts[parts.Length - 2] : string.Empty;
+            var table = Table(language);
+            foreach (var data in XDocument.Load(stream).Descendants("data"))
+            {
+                var name = (string)data.Attribute("name");
+                var value = data.Element("value");
+                if (name != null && value != null)
+                    table[name] = value.Value;
+            }
+        }
+
+        Dictionary<string, string> Table(string language)
+        {
+            Dictionary<string, string> table;
+            if (!tables.TryGetValue(language, out table))
+                tables[language] = table = new Dictionary<string, string>();
+            return table;
+        }
+
+        /// <summary>The session's own text of the key in the language or its parents, or null.</summary>
+        internal string Find(string key, CultureInfo culture)
+        {
+            string text;
+            for (var c = culture ?? CultureInfo.InvariantCulture; ; c = c.Parent)
+            {
+                Dictionary<string, string> table;
+                if (tables.TryGetValue(c.Name, out table) && table.TryGetValue(key, out text))
+                    return text;
+                if (c.Equals(CultureInfo.InvariantCulture))
+                    return null;
+            }
         }
     }
 
@@ -533,16 +623,17 @@ namespace UnifiedTranslation
             }
         }
 
+        /// <summary>The session's texts (the scenario's translations) come before the program's tables.</summary>
         static string Lookup(string key, bool shortText, SessionTranslationData session)
         {
             var culture = session?.LookupLanguage;
             if (shortText)
             {
-                var text = Lookup(key + "_Short", culture);
+                var text = session?.Find(key + "_Short", culture) ?? Lookup(key + "_Short", culture);
                 if (text != key + "_Short")
                     return text;
             }
-            return Lookup(key, culture);
+            return session?.Find(key, culture) ?? Lookup(key, culture);
         }
 
         public static string Translate(string key, bool shortText = false, SessionTranslationData session = null, bool doTrace = false)

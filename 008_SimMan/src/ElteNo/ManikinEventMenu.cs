@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
-using ManikinCapabilities;
-using simbox_client_lib;
 using SimMan;
 using SimMan.midero_common_scenario_files;
+using SAPSMenuItemsLib;
 using static SAPSMenuItemsLib.SAPSHeadingMenuItem;
 using static SAPSMenuItemsLib.SAPSPopupMenuItem;
 

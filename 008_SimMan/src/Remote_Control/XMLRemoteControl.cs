@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Xml;
 using System.IO;
-using Zalrevel.PalsSharedResources;
 
 namespace SimMan.Remote_Control
 {
@@ -77,9 +76,9 @@ namespace SimMan.Remote_Control
 				}
 				return ht;
 			} catch (System.IO.FileNotFoundException) {
-				Params.dbPriOut("remote control file \""+xmlDocFullPath+"\" does not exist.", Params.severityType.ERROR);
+				Params.dbPriOut("remote control file \""+xmlDocFullPath+"\" does not exist.", (int)Severity.MESSAGE_ERROR);
 			} catch (Exception) {
-				Params.dbPriOut("Unable to load remote control from file \""+xmlDocFullPath+"\".", Params.severityType.ERROR);
+				Params.dbPriOut("Unable to load remote control from file \""+xmlDocFullPath+"\".", (int)Severity.MESSAGE_ERROR);
 			}
 			// On any load failure the result is an empty or partial table, never null.
 			return ht;
@@ -118,7 +117,7 @@ namespace SimMan.Remote_Control
 				// written.
 				doc.Save(xmlDocFullPath);
 			} catch (Exception) {
-				Params.dbPriOut("Unable to save Remote Control to file \""+xmlDocFullPath+"\".", Params.severityType.ERROR);
+				Params.dbPriOut("Unable to save Remote Control to file \""+xmlDocFullPath+"\".", (int)Severity.MESSAGE_ERROR);
 			}
 		}// end SaveRemoteControlToXMLFile()
 		/// <summary>

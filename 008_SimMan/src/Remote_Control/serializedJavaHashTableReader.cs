@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using System.Collections;
-using Zalrevel.PalsSharedResources;
 namespace SimMan.Remote_Control {
 	/// <summary>
 	/// Reads and writes a Java-serialized java.util.Hashtable whose keys and values are all

@@ -14,7 +14,7 @@ namespace SimMan.midero_common_scenario_files
 	    /// Values are fixed at -1, 0 and 1 so NO_CHANGE is the only negative choice. Callers may
 	    /// store or compare these numbers, so reordering the members changes their meaning.
 	    /// </summary>
-	    public enum FlatLineID {NO_CHANGE = -1, NO_FLATLINE, FLATLINE};
+	    public enum FlatLineID {NO_CHANGE = -1, NO_FLATLINE, FLATLINE, NORMAL = NO_FLATLINE, WAVEFORM = NO_FLATLINE};
 
         private System.Windows.Forms.RadioButton FlatLine;
         private System.Windows.Forms.RadioButton NoFlatLine;

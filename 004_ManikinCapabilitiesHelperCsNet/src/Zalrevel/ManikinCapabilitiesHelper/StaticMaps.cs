@@ -160,13 +160,12 @@ namespace Zalrevel.ManikinCapabilitiesHelper
                 {
                     double d;
                     // Value is of double type - don't use Parse since it would be a bad format
-                    if (!double.TryParse(value, out d))
+                    // Values come in the unified format, so they are read with the invariant culture.
+                    if (!double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
                     {
                         return false;
                     }
 
-                    // TryParse uses the current culture but ChangeType uses invariant culture, so
-                    // a value such as "1,5" can parse differently on different machines.
                     T v = (T)Convert.ChangeType(d, typeof(T), CultureInfo.InvariantCulture);
                     return lookUp.ContainsValue(v);
                 }

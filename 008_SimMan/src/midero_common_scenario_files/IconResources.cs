@@ -1,0 +1,43 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+
+namespace SimMan.midero_common_scenario_files
+{
+	/// <summary>
+	/// Icons of the vocal sound list (favourite / not favourite), read from the embedded
+	/// resources "SimMan.Resources.Starred.ico" and "SimMan.Resources.Unstarred.ico"; the art is
+	/// not in this repository, so a missing icon is a blank 16 x 16 placeholder.
+	/// </summary>
+	internal static class IconResources
+	{
+		private static Icon starred;
+		private static Icon unstarred;
+
+		internal static Icon Starred
+		{
+			get { return starred ?? (starred = load("Starred")); }
+		}
+
+		internal static Icon Unstarred
+		{
+			get { return unstarred ?? (unstarred = load("Unstarred")); }
+		}
+
+		private static Icon load(string name)
+		{
+			using (Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream("SimMan.Resources." + name + ".ico"))
+			{
+				if (s != null)
+				{
+					return new Icon(s);
+				}
+			}
+			using (Bitmap blank = new Bitmap(16, 16))
+			{
+				return Icon.FromHandle(blank.GetHicon());
+			}
+		}
+	}
+}
