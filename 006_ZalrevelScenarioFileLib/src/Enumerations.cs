@@ -31,7 +31,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<AgeUnitEnum>(value);
 		}
 
-		public static string AgeUnitEnumToString(this AgeUnitEnum value)
+		public static string AgeUnitEnumToString(AgeUnitEnum value)
 		{
 			return ToString<AgeUnitEnum>(value);
 		}
@@ -50,7 +50,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<AnestethicLabelEnum>(value);
 		}
 
-		public static string AnestethicLabelEnumToString(this AnestethicLabelEnum value)
+		public static string AnestethicLabelEnumToString(AnestethicLabelEnum value)
 		{
 			return ToString<AnestethicLabelEnum>(value);
 		}
@@ -67,7 +67,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<AntennaEnum>(value);
 		}
 
-		public static string AntennaEnumToString(this AntennaEnum value)
+		public static string AntennaEnumToString(AntennaEnum value)
 		{
 			return ToString<AntennaEnum>(value);
 		}
@@ -87,7 +87,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<CompositeTypeEnum>(value);
 		}
 
-		public static string CompositeTypeEnumToString(this CompositeTypeEnum value)
+		public static string CompositeTypeEnumToString(CompositeTypeEnum value)
 		{
 			return ToString<CompositeTypeEnum>(value);
 		}
@@ -117,7 +117,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<ConditionOperatorEnum>(value);
 		}
 
-		public static string ConditionOperatorEnumToString(this ConditionOperatorEnum value)
+		public static string ConditionOperatorEnumToString(ConditionOperatorEnum value)
 		{
 			return ToString<ConditionOperatorEnum>(value);
 		}
@@ -137,7 +137,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<CorrectnessEnum>(value);
 		}
 
-		public static string CorrectnessEnumToString(this CorrectnessEnum value)
+		public static string CorrectnessEnumToString(CorrectnessEnum value)
 		{
 			return ToString<CorrectnessEnum>(value);
 		}
@@ -160,7 +160,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<CtgPatternEnum>(value);
 		}
 
-		public static string CtgPatternEnumToString(this CtgPatternEnum value)
+		public static string CtgPatternEnumToString(CtgPatternEnum value)
 		{
 			return ToString<CtgPatternEnum>(value);
 		}
@@ -188,7 +188,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<DoseAdjustEnum>(value);
 		}
 
-		public static string DoseAdjustEnumToString(this DoseAdjustEnum value)
+		public static string DoseAdjustEnumToString(DoseAdjustEnum value)
 		{
 			return ToString<DoseAdjustEnum>(value);
 		}
@@ -206,7 +206,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<FeedbackEnum>(value);
 		}
 
-		public static string FeedbackEnumToString(this FeedbackEnum value)
+		public static string FeedbackEnumToString(FeedbackEnum value)
 		{
 			return ToString<FeedbackEnum>(value);
 		}
@@ -224,7 +224,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<HeightUnitEnum>(value);
 		}
 
-		public static string HeightUnitEnumToString(this HeightUnitEnum value)
+		public static string HeightUnitEnumToString(HeightUnitEnum value)
 		{
 			return ToString<HeightUnitEnum>(value);
 		}
@@ -241,7 +241,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<MediaSizeEnum>(value);
 		}
 
-		public static string MediaSizeEnumToString(this MediaSizeEnum value)
+		public static string MediaSizeEnumToString(MediaSizeEnum value)
 		{
 			return ToString<MediaSizeEnum>(value);
 		}
@@ -272,7 +272,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<MediaTypeEnum>(value);
 		}
 
-		public static string MediaTypeEnumToString(this MediaTypeEnum value)
+		public static string MediaTypeEnumToString(MediaTypeEnum value)
 		{
 			return ToString<MediaTypeEnum>(value);
 		}
@@ -292,7 +292,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<OnOffEnum>(value);
 		}
 
-		public static string OnOffEnumToString(this OnOffEnum value)
+		public static string OnOffEnumToString(OnOffEnum value)
 		{
 			return ToString<OnOffEnum>(value);
 		}
@@ -316,7 +316,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<ScenarioControlEnum>(value);
 		}
 
-		public static string ScenarioControlEnumToString(this ScenarioControlEnum value)
+		public static string ScenarioControlEnumToString(ScenarioControlEnum value)
 		{
 			return ToString<ScenarioControlEnum>(value);
 		}
@@ -349,7 +349,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<SetTypeEnum>(value);
 		}
 
-		public static string SetTypeEnumToString(this SetTypeEnum value)
+		public static string SetTypeEnumToString(SetTypeEnum value)
 		{
 			return ToString<SetTypeEnum>(value);
 		}
@@ -371,7 +371,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<SexEnum>(value);
 		}
 
-		public static string SexEnumToString(this SexEnum value)
+		public static string SexEnumToString(SexEnum value)
 		{
 			return ToString<SexEnum>(value);
 		}
@@ -427,7 +427,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<TimeoutEnum>(value);
 		}
 
-		public static string TimeoutEnumToString(this TimeoutEnum value)
+		public static string TimeoutEnumToString(TimeoutEnum value)
 		{
 			return ToString<TimeoutEnum>(value);
 		}
@@ -454,7 +454,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<TimeoutOperatorEnum>(value);
 		}
 
-		public static string TimeoutOperatorEnumToString(this TimeoutOperatorEnum value)
+		public static string TimeoutOperatorEnumToString(TimeoutOperatorEnum value)
 		{
 			return ToString<TimeoutOperatorEnum>(value);
 		}
@@ -474,7 +474,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<TimerStatusEnum>(value);
 		}
 
-		public static string TimerStatusEnumToString(this TimerStatusEnum value)
+		public static string TimerStatusEnumToString(TimerStatusEnum value)
 		{
 			return ToString<TimerStatusEnum>(value);
 		}
@@ -494,7 +494,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<TransitionEnum>(value);
 		}
 
-		public static string TransitionEnumToString(this TransitionEnum value)
+		public static string TransitionEnumToString(TransitionEnum value)
 		{
 			return ToString<TransitionEnum>(value);
 		}
@@ -512,7 +512,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<TrendCurveEnum>(value);
 		}
 
-		public static string TrendCurveEnumToString(this TrendCurveEnum value)
+		public static string TrendCurveEnumToString(TrendCurveEnum value)
 		{
 			return ToString<TrendCurveEnum>(value);
 		}
@@ -539,7 +539,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<TrueWhenEnum>(value);
 		}
 
-		public static string TrueWhenEnumToString(this TrueWhenEnum value)
+		public static string TrueWhenEnumToString(TrueWhenEnum value)
 		{
 			return ToString<TrueWhenEnum>(value);
 		}
@@ -560,7 +560,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<UsageEnum>(value);
 		}
 
-		public static string UsageEnumToString(this UsageEnum value)
+		public static string UsageEnumToString(UsageEnum value)
 		{
 			return ToString<UsageEnum>(value);
 		}
@@ -616,7 +616,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<VariableTypeEnum>(value);
 		}
 
-		public static string VariableTypeEnumToString(this VariableTypeEnum value)
+		public static string VariableTypeEnumToString(VariableTypeEnum value)
 		{
 			return ToString<VariableTypeEnum>(value);
 		}
@@ -635,7 +635,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<WeightUnitEnum>(value);
 		}
 
-		public static string WeightUnitEnumToString(this WeightUnitEnum value)
+		public static string WeightUnitEnumToString(WeightUnitEnum value)
 		{
 			return ToString<WeightUnitEnum>(value);
 		}
@@ -655,7 +655,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<YesNoMaybeEnum>(value);
 		}
 
-		public static string YesNoMaybeEnumToString(this YesNoMaybeEnum value)
+		public static string YesNoMaybeEnumToString(YesNoMaybeEnum value)
 		{
 			return ToString<YesNoMaybeEnum>(value);
 		}
@@ -1206,7 +1206,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<AllResponsesEnum>(value);
 		}
 
-		public static string AllResponsesEnumToString(this AllResponsesEnum value)
+		public static string AllResponsesEnumToString(AllResponsesEnum value)
 		{
 			return ToString<AllResponsesEnum>(value);
 		}
@@ -1323,7 +1323,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<BasicRhythmEnum>(value);
 		}
 
-		public static string BasicRhythmEnumToString(this BasicRhythmEnum value)
+		public static string BasicRhythmEnumToString(BasicRhythmEnum value)
 		{
 			return ToString<BasicRhythmEnum>(value);
 		}
@@ -1387,7 +1387,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<BowelSoundEnum>(value);
 		}
 
-		public static string BowelSoundEnumToString(this BowelSoundEnum value)
+		public static string BowelSoundEnumToString(BowelSoundEnum value)
 		{
 			return ToString<BowelSoundEnum>(value);
 		}
@@ -1405,7 +1405,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<BreathingPatternEnum>(value);
 		}
 
-		public static string BreathingPatternEnumToString(this BreathingPatternEnum value)
+		public static string BreathingPatternEnumToString(BreathingPatternEnum value)
 		{
 			return ToString<BreathingPatternEnum>(value);
 		}
@@ -1431,7 +1431,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<ChestRiseEnum>(value);
 		}
 
-		public static string ChestRiseEnumToString(this ChestRiseEnum value)
+		public static string ChestRiseEnumToString(ChestRiseEnum value)
 		{
 			return ToString<ChestRiseEnum>(value);
 		}
@@ -1453,7 +1453,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<ConvulsionTypeEnum>(value);
 		}
 
-		public static string ConvulsionTypeEnumToString(this ConvulsionTypeEnum value)
+		public static string ConvulsionTypeEnumToString(ConvulsionTypeEnum value)
 		{
 			return ToString<ConvulsionTypeEnum>(value);
 		}
@@ -1484,7 +1484,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<ExtraSystoleEnum>(value);
 		}
 
-		public static string ExtraSystoleEnumToString(this ExtraSystoleEnum value)
+		public static string ExtraSystoleEnumToString(ExtraSystoleEnum value)
 		{
 			return ToString<ExtraSystoleEnum>(value);
 		}
@@ -1554,7 +1554,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<HeartSoundEnum>(value);
 		}
 
-		public static string HeartSoundEnumToString(this HeartSoundEnum value)
+		public static string HeartSoundEnumToString(HeartSoundEnum value)
 		{
 			return ToString<HeartSoundEnum>(value);
 		}
@@ -1598,7 +1598,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<LungSoundEnum>(value);
 		}
 
-		public static string LungSoundEnumToString(this LungSoundEnum value)
+		public static string LungSoundEnumToString(LungSoundEnum value)
 		{
 			return ToString<LungSoundEnum>(value);
 		}
@@ -1623,7 +1623,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<PulseEnum>(value);
 		}
 
-		public static string PulseEnumToString(this PulseEnum value)
+		public static string PulseEnumToString(PulseEnum value)
 		{
 			return ToString<PulseEnum>(value);
 		}
@@ -1643,7 +1643,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<BirthingPositionEnum>(value);
 		}
 
-		public static string BirthingPositionEnumToString(this BirthingPositionEnum value)
+		public static string BirthingPositionEnumToString(BirthingPositionEnum value)
 		{
 			return ToString<BirthingPositionEnum>(value);
 		}
@@ -1660,7 +1660,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<BleedingConfigurationEnum>(value);
 		}
 
-		public static string BleedingConfigurationEnumToString(this BleedingConfigurationEnum value)
+		public static string BleedingConfigurationEnumToString(BleedingConfigurationEnum value)
 		{
 			return ToString<BleedingConfigurationEnum>(value);
 		}
@@ -1678,7 +1678,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<BoggyUterusEnum>(value);
 		}
 
-		public static string BoggyUterusEnumToString(this BoggyUterusEnum value)
+		public static string BoggyUterusEnumToString(BoggyUterusEnum value)
 		{
 			return ToString<BoggyUterusEnum>(value);
 		}
@@ -1693,7 +1693,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<CheckAllResponsesEnum>(value);
 		}
 
-		public static string CheckAllResponsesEnumToString(this CheckAllResponsesEnum value)
+		public static string CheckAllResponsesEnumToString(CheckAllResponsesEnum value)
 		{
 			return ToString<CheckAllResponsesEnum>(value);
 		}
@@ -1708,7 +1708,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<ExpirationEnum>(value);
 		}
 
-		public static string ExpirationEnumToString(this ExpirationEnum value)
+		public static string ExpirationEnumToString(ExpirationEnum value)
 		{
 			return ToString<ExpirationEnum>(value);
 		}
@@ -1731,7 +1731,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<EyeBlinkRateEnum>(value);
 		}
 
-		public static string EyeBlinkRateEnumToString(this EyeBlinkRateEnum value)
+		public static string EyeBlinkRateEnumToString(EyeBlinkRateEnum value)
 		{
 			return ToString<EyeBlinkRateEnum>(value);
 		}
@@ -1751,7 +1751,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<EyeLightSensitivityEnum>(value);
 		}
 
-		public static string EyeLightSensitivityEnumToString(this EyeLightSensitivityEnum value)
+		public static string EyeLightSensitivityEnumToString(EyeLightSensitivityEnum value)
 		{
 			return ToString<EyeLightSensitivityEnum>(value);
 		}
@@ -1769,7 +1769,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<EyePupilSizeEnum>(value);
 		}
 
-		public static string EyePupilSizeEnumToString(this EyePupilSizeEnum value)
+		public static string EyePupilSizeEnumToString(EyePupilSizeEnum value)
 		{
 			return ToString<EyePupilSizeEnum>(value);
 		}
@@ -1789,7 +1789,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<EyelidStatusEnum>(value);
 		}
 
-		public static string EyelidStatusEnumToString(this EyelidStatusEnum value)
+		public static string EyelidStatusEnumToString(EyelidStatusEnum value)
 		{
 			return ToString<EyelidStatusEnum>(value);
 		}
@@ -1811,7 +1811,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<FetalPositionEnum>(value);
 		}
 
-		public static string FetalPositionEnumToString(this FetalPositionEnum value)
+		public static string FetalPositionEnumToString(FetalPositionEnum value)
 		{
 			return ToString<FetalPositionEnum>(value);
 		}
@@ -1833,7 +1833,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<FetalPresentationEnum>(value);
 		}
 
-		public static string FetalPresentationEnumToString(this FetalPresentationEnum value)
+		public static string FetalPresentationEnumToString(FetalPresentationEnum value)
 		{
 			return ToString<FetalPresentationEnum>(value);
 		}
@@ -1848,7 +1848,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<InspirationEnum>(value);
 		}
 
-		public static string InspirationEnumToString(this InspirationEnum value)
+		public static string InspirationEnumToString(InspirationEnum value)
 		{
 			return ToString<InspirationEnum>(value);
 		}
@@ -1873,7 +1873,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<MuscleToneTypeEnum>(value);
 		}
 
-		public static string MuscleToneTypeEnumToString(this MuscleToneTypeEnum value)
+		public static string MuscleToneTypeEnumToString(MuscleToneTypeEnum value)
 		{
 			return ToString<MuscleToneTypeEnum>(value);
 		}
@@ -1892,7 +1892,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<PneumothoraxEnum>(value);
 		}
 
-		public static string PneumothoraxEnumToString(this PneumothoraxEnum value)
+		public static string PneumothoraxEnumToString(PneumothoraxEnum value)
 		{
 			return ToString<PneumothoraxEnum>(value);
 		}
@@ -1908,7 +1908,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<RetractionSeverityEnum>(value);
 		}
 
-		public static string RetractionSeverityEnumToString(this RetractionSeverityEnum value)
+		public static string RetractionSeverityEnumToString(RetractionSeverityEnum value)
 		{
 			return ToString<RetractionSeverityEnum>(value);
 		}
@@ -1930,7 +1930,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<SingleValueResponsesEnum>(value);
 		}
 
-		public static string SingleValueResponsesEnumToString(this SingleValueResponsesEnum value)
+		public static string SingleValueResponsesEnumToString(SingleValueResponsesEnum value)
 		{
 			return ToString<SingleValueResponsesEnum>(value);
 		}
@@ -1951,7 +1951,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<StomachDistentionEnum>(value);
 		}
 
-		public static string StomachDistentionEnumToString(this StomachDistentionEnum value)
+		public static string StomachDistentionEnumToString(StomachDistentionEnum value)
 		{
 			return ToString<StomachDistentionEnum>(value);
 		}
@@ -1967,7 +1967,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<TimerBehaviorEnum>(value);
 		}
 
-		public static string TimerBehaviorEnumToString(this TimerBehaviorEnum value)
+		public static string TimerBehaviorEnumToString(TimerBehaviorEnum value)
 		{
 			return ToString<TimerBehaviorEnum>(value);
 		}
@@ -1984,7 +1984,7 @@ namespace Zalrevel.ScenarioFileLib
 			return FromString<UrineFlowEnum>(value);
 		}
 
-		public static string UrineFlowEnumToString(this UrineFlowEnum value)
+		public static string UrineFlowEnumToString(UrineFlowEnum value)
 		{
 			return ToString<UrineFlowEnum>(value);
 		}
@@ -2004,6 +2004,103 @@ namespace Zalrevel.ScenarioFileLib
 			if (name == null)
 				throw new LtValidationException(string.Format("{0} is not a valid value of {1}.", value, typeof(T).Name));
 			return name;
+		}
+	}
+
+	/// <summary>
+	/// The XxxToString conversions in extension form (value.XxxToString()). They are kept out of
+	/// Enumerations because a class imported with "using static" offers its extension methods
+	/// only in extension form, while the plain calls XxxToString(value) need the static ones.
+	/// </summary>
+	public static class EnumerationsExtensions
+	{
+		public static string AllResponsesEnumToString(this Enumerations.AllResponsesEnum value)
+		{
+			return Enumerations.AllResponsesEnumToString(value);
+		}
+
+		public static string BasicRhythmEnumToString(this Enumerations.BasicRhythmEnum value)
+		{
+			return Enumerations.BasicRhythmEnumToString(value);
+		}
+
+		public static string BowelSoundEnumToString(this Enumerations.BowelSoundEnum value)
+		{
+			return Enumerations.BowelSoundEnumToString(value);
+		}
+
+		public static string ChestRiseEnumToString(this Enumerations.ChestRiseEnum value)
+		{
+			return Enumerations.ChestRiseEnumToString(value);
+		}
+
+		public static string ConvulsionTypeEnumToString(this Enumerations.ConvulsionTypeEnum value)
+		{
+			return Enumerations.ConvulsionTypeEnumToString(value);
+		}
+
+		public static string ExtraSystoleEnumToString(this Enumerations.ExtraSystoleEnum value)
+		{
+			return Enumerations.ExtraSystoleEnumToString(value);
+		}
+
+		public static string HeartSoundEnumToString(this Enumerations.HeartSoundEnum value)
+		{
+			return Enumerations.HeartSoundEnumToString(value);
+		}
+
+		public static string LungSoundEnumToString(this Enumerations.LungSoundEnum value)
+		{
+			return Enumerations.LungSoundEnumToString(value);
+		}
+
+		public static string MuscleToneTypeEnumToString(this Enumerations.MuscleToneTypeEnum value)
+		{
+			return Enumerations.MuscleToneTypeEnumToString(value);
+		}
+
+		public static string PneumothoraxEnumToString(this Enumerations.PneumothoraxEnum value)
+		{
+			return Enumerations.PneumothoraxEnumToString(value);
+		}
+
+		public static string PulseEnumToString(this Enumerations.PulseEnum value)
+		{
+			return Enumerations.PulseEnumToString(value);
+		}
+
+		public static string SexEnumToString(this Enumerations.SexEnum value)
+		{
+			return Enumerations.SexEnumToString(value);
+		}
+
+		public static string StomachDistentionEnumToString(this Enumerations.StomachDistentionEnum value)
+		{
+			return Enumerations.StomachDistentionEnumToString(value);
+		}
+		public static string BreathingPatternEnumToString(this Enumerations.BreathingPatternEnum value)
+		{
+			return Enumerations.BreathingPatternEnumToString(value);
+		}
+
+		public static string EyeBlinkRateEnumToString(this Enumerations.EyeBlinkRateEnum value)
+		{
+			return Enumerations.EyeBlinkRateEnumToString(value);
+		}
+
+		public static string EyeLightSensitivityEnumToString(this Enumerations.EyeLightSensitivityEnum value)
+		{
+			return Enumerations.EyeLightSensitivityEnumToString(value);
+		}
+
+		public static string EyePupilSizeEnumToString(this Enumerations.EyePupilSizeEnum value)
+		{
+			return Enumerations.EyePupilSizeEnumToString(value);
+		}
+
+		public static string EyelidStatusEnumToString(this Enumerations.EyelidStatusEnum value)
+		{
+			return Enumerations.EyelidStatusEnumToString(value);
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<ActionEnum>(value);
 		}
 
-		public static string ActionEnumToString(this ActionEnum value)
+		public static string ActionEnumToString(ActionEnum value)
 		{
 			return ToString<ActionEnum>(value);
 		}
@@ -63,7 +63,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<AdminTypeEnum>(value);
 		}
 
-		public static string AdminTypeEnumToString(this AdminTypeEnum value)
+		public static string AdminTypeEnumToString(AdminTypeEnum value)
 		{
 			return ToString<AdminTypeEnum>(value);
 		}
@@ -79,7 +79,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<AdminUnitTypeEnum>(value);
 		}
 
-		public static string AdminUnitTypeEnumToString(this AdminUnitTypeEnum value)
+		public static string AdminUnitTypeEnumToString(AdminUnitTypeEnum value)
 		{
 			return ToString<AdminUnitTypeEnum>(value);
 		}
@@ -95,7 +95,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<DrugCategoryEnum>(value);
 		}
 
-		public static string DrugCategoryEnumToString(this DrugCategoryEnum value)
+		public static string DrugCategoryEnumToString(DrugCategoryEnum value)
 		{
 			return ToString<DrugCategoryEnum>(value);
 		}
@@ -113,7 +113,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<DrugEnum>(value);
 		}
 
-		public static string DrugEnumToString(this DrugEnum value)
+		public static string DrugEnumToString(DrugEnum value)
 		{
 			return ToString<DrugEnum>(value);
 		}
@@ -129,7 +129,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<DrugLocationEnum>(value);
 		}
 
-		public static string DrugLocationEnumToString(this DrugLocationEnum value)
+		public static string DrugLocationEnumToString(DrugLocationEnum value)
 		{
 			return ToString<DrugLocationEnum>(value);
 		}
@@ -145,7 +145,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<EditionTypeEnum>(value);
 		}
 
-		public static string EditionTypeEnumToString(this EditionTypeEnum value)
+		public static string EditionTypeEnumToString(EditionTypeEnum value)
 		{
 			return ToString<EditionTypeEnum>(value);
 		}
@@ -161,7 +161,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<FocusPictureTypeEnum>(value);
 		}
 
-		public static string FocusPictureTypeEnumToString(this FocusPictureTypeEnum value)
+		public static string FocusPictureTypeEnumToString(FocusPictureTypeEnum value)
 		{
 			return ToString<FocusPictureTypeEnum>(value);
 		}
@@ -177,7 +177,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<TemperatureTypeEnum>(value);
 		}
 
-		public static string TemperatureTypeEnumToString(this TemperatureTypeEnum value)
+		public static string TemperatureTypeEnumToString(TemperatureTypeEnum value)
 		{
 			return ToString<TemperatureTypeEnum>(value);
 		}
@@ -194,7 +194,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<UnitEnum>(value);
 		}
 
-		public static string UnitEnumToString(this UnitEnum value)
+		public static string UnitEnumToString(UnitEnum value)
 		{
 			return ToString<UnitEnum>(value);
 		}
@@ -211,7 +211,7 @@ namespace Zalrevel.DrugFileLib
 			return FromString<UnitPrefixEnum>(value);
 		}
 
-		public static string UnitPrefixEnumToString(this UnitPrefixEnum value)
+		public static string UnitPrefixEnumToString(UnitPrefixEnum value)
 		{
 			return ToString<UnitPrefixEnum>(value);
 		}
