@@ -9,7 +9,6 @@ using System.ComponentModel.Composition.Hosting;
 using System.Windows;
 using System.Globalization;
 using System.Windows.Markup;
-using ScenarioFile;
 using System.Windows.Threading;
 using UnifiedTools;
 using System.IO;

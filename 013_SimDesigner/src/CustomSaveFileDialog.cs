@@ -4,7 +4,7 @@ using Microsoft.Win32;
 using System.IO;
 using System.Windows;
 using SimDesigner.ViewModels;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using System.Runtime.InteropServices;
 using SimDesigner.DataModels;
 using System.Security.Cryptography;
@@ -27,11 +27,9 @@ namespace SimDesigner
         private string extension;
         private string defaultFileName;
 
-        [DllImport(@"CommonDialogsLib.dll")]
-        public static extern string SaveFileDialog(string title, string path, string filename, string ext, string filter);
+        public static string SaveFileDialog(string title, string path, string filename, string ext, string filter) => CommonDialogsLib.FileSaveDialog.SaveFileDialog(title, path, filename, ext, filter);
 
-        [DllImport(@"CommonDialogsLib.dll")]
-        public static extern bool CanShowDialog();
+        public static bool CanShowDialog() => CommonDialogsLib.FileSaveDialog.CanShowDialog();
 
         private string selectedFileSaveName;
 

@@ -1,13 +1,9 @@
-using Zalrevel.Common.ConfigurationLoader;
-using Zalrevel.ManikinCapabilities;
 using Zalrevel.ManikinCapabilitiesHelper;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using MonitoredUndo;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
 using SimDesigner.ViewModels;
-using SimDesigner.ViewModels.Events;
 
 using System;
 using System.Collections.Generic;
@@ -179,7 +175,7 @@ namespace SimDesigner {
 
         #endregion // DataModelCategoryHelpers
         #region DataModelEventHelpers
-        public static IEnumerable<AnyViewItemType> EnumerateEvents(EventViewType eventView, FindArg arg = FindArg.All) {
+        public static IEnumerable<AnyViewItemType> EnumerateEvents(this EventViewType eventView, FindArg arg = FindArg.All) {
             IEnumerable<AnyViewItemType> items = new List<AnyViewItemType>();
 
             if (eventView?.Categories != null) {
@@ -195,7 +191,7 @@ namespace SimDesigner {
             return items;
         }
 
-        public static void AddEvent(CategoryType category, AnyViewItemType item, FindArg arg = FindArg.View) {
+        public static void AddEvent(this CategoryType category, AnyViewItemType item, FindArg arg = FindArg.View) {
             if (category != null && item != null) {
                 if (arg == FindArg.All || arg == FindArg.View)
                     category.AddCorrectViewItem(item);
@@ -204,7 +200,7 @@ namespace SimDesigner {
             }
         }
 
-        public static bool DeleteEvent(CategoryType category, AnyViewItemType item, FindArg arg = FindArg.All) {
+        public static bool DeleteEvent(this CategoryType category, AnyViewItemType item, FindArg arg = FindArg.All) {
             // With null arguments nothing is removed and the result is still true. With All, true
             // needs both removals to succeed.
             bool didDelete = true;
@@ -283,7 +279,7 @@ namespace SimDesigner {
 
         #endregion // DataModelEventHelpers
         #region DataModelLibraryEventHelpers
-        public static string FindExistingEventId(string newId) {
+        public static string FindExistingEventId(this string newId) {
             string eventid = "";
             bool hasValidPrefix = IdPrefix.HasValidPrefix(newId);
 
@@ -333,7 +329,7 @@ namespace SimDesigner {
         }
         #endregion // DataModelLibraryEventHelpers
         #region DataModelEventViewHelpers
-        public static bool AddCategory(EventViewType eventView, CategoryType category) {
+        public static bool AddCategory(this EventViewType eventView, CategoryType category) {
             if (eventView != null) {
                 if (eventView.Categories == null) {
                     // Categories is created on first use because DeleteCategory sets it back to
@@ -347,7 +343,7 @@ namespace SimDesigner {
             return false;
         }
 
-        public static bool DeleteCategory(EventViewType eventView, CategoryType category) {
+        public static bool DeleteCategory(this EventViewType eventView, CategoryType category) {
             bool deletedCategory = false;
 
             if (eventView?.Categories != null) {
@@ -365,7 +361,7 @@ namespace SimDesigner {
         /// <summary>
         /// The default comparison respects case, unlike the check in ValidateCategoryName.
         /// </summary>
-        public static CategoryType FindCategory(EventViewType eventView, string name, StringComparison comparison = StringComparison.CurrentCulture) {
+        public static CategoryType FindCategory(this EventViewType eventView, string name, StringComparison comparison = StringComparison.CurrentCulture) {
             CategoryType result = null;
 
             if (eventView?.Categories != null) {
@@ -375,7 +371,7 @@ namespace SimDesigner {
             return result;
         }
 
-        public static CategoryType FindCategoryForItem(EventViewType eventView, AnyViewItemType item, FindArg arg = FindArg.All) {
+        public static CategoryType FindCategoryForItem(this EventViewType eventView, AnyViewItemType item, FindArg arg = FindArg.All) {
             CategoryType result = null;
 
             if (eventView?.Categories != null) {

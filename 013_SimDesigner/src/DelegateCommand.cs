@@ -11,7 +11,7 @@ namespace SimDesigner
 
         public event EventHandler CanExecuteChanged;
 
-        public DelegateCommand(Action<object> executeAction, Func<object, bool> canExecute)
+        public DelegateCommand(Action<object> executeAction, Func<object, bool> canExecute = null)
         {
             this.executeAction = executeAction;
             this.canExecute = canExecute;

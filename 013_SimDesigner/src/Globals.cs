@@ -85,6 +85,19 @@ namespace SimDesigner
             }
         }
 
+        /// <summary>
+        /// For callers that name the WPF button and result types: the same box.
+        /// </summary>
+        public static System.Windows.MessageBoxResult MessageBox(string message, string caption, System.Windows.MessageBoxButton button)
+        {
+            return (System.Windows.MessageBoxResult)MessageBox(message, caption, (MessageBoxButton)button);
+        }
+
+        public static System.Windows.MessageBoxResult MessageBox(string message, System.Windows.MessageBoxButton button)
+        {
+            return (System.Windows.MessageBoxResult)MessageBox(message, (MessageBoxButton)button);
+        }
+
         public static MessageBoxResult MessageBox(string message, MessageBoxButton button = MessageBoxButton.OK)
         {
             if (HasShell && Shell.batchMode)

@@ -8,7 +8,6 @@ using UnifiedTools;
 using Zalrevel.Events.Models;
 using Zalrevel.ScenarioFileLib;
 using SimDesigner.ViewModels;
-using MonitorLayoutEditorHelper;
 using SimDesigner.Views;
 
 namespace SimDesigner

@@ -3,16 +3,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
-using Zalrevel.DrugFileLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.DrugFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using Zalrevel.ManikinCapabilitiesHelper;
 using UnifiedTranslation;
 using Zalrevel.ScenarioFileLib;
 using System.Threading;
 using System.Windows;
 using System.Globalization;
-using Zalrevel.ManikinCapabilities;
-using SimDesigner.Model.Theme;
 
 using SimDesigner.Resources;
 using System.Windows.Controls;
@@ -357,7 +355,7 @@ namespace SimDesigner
         /// Uses the runtime type's short Name without its namespace, so the key has the form
         /// "TypeName_Value".
         /// </summary>
-        public static string TranslateEnum<T>(T e, bool shortText = false)
+        public static string TranslateEnum<T>(this T e, bool shortText = false)
         {
             return TranslateEnum(e.GetType().Name, e.ToString(), shortText);
         }
@@ -429,7 +427,7 @@ namespace SimDesigner
             return Translator.TranslateDrug(text, session: TranslationSession);
         }
 
-        public static string TranslateEventId(string id)
+        public static string TranslateEventId(this string id)
         {
             TranslationSession.LookupLanguage = EventAndResponseCulture;
             return Translator.TranslateEvent(id, session: TranslationSession);

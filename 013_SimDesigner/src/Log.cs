@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Specialized;
 using System.Configuration;
-using Telravio.Common.Configs.SharedConfigurations;
+using static Telravio.Common.Configs.SharedConfigurations;
 using Telravio.Common.Logger;
 using Telravio.Common.Logger.Enums;
 using Telravio.Common.Logger.Models;
+using Configuration = Telravio.Common.Logger.Models.Configuration;
 using Serilog.Debugging;
 
 namespace SimDesigner

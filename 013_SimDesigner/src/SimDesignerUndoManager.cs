@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Specialized;
-using ScenarioFile;
+using Zalrevel.ScenarioFileLib;
 
 namespace SimDesigner
 {

@@ -13,13 +13,10 @@ using StreamWriter = System.IO.StreamWriter;
 using UnifiedTools;
 using System.Text;
 using LiquidTechnologies.Runtime;
-using UnifiedTranslationLib;
 using System.Resources;
 using Telravio.Common.Logger;
 using ICSharpCode.SharpZipLib.Zip;
-using ManikinCapabilities;
 using System.Drawing;
-using UtilLibCSdotNet;
 using Zalrevel.ScenarioFileLib;
 
 namespace SimDesigner
@@ -413,7 +410,7 @@ namespace SimDesigner
 
                 if (fileName.EndsWith(".cy8") && fileStream.CanRead)
                 {
-                    using (Simbox.Crypt crypt = new Simbox.Crypt(fileStream, Simbox.Crypt.Direction.dec))
+                    using (Simbox.Crypt crypt = new Simbox.Crypt(fileStream, Simbox.Crypt.Direction.Decrypt))
                     {
                         byte[] input;
                         // The prefix test means any name starting with "scenario.xml" skips the
@@ -478,7 +475,7 @@ namespace SimDesigner
                 {
                     try
                     {
-                        using (Simbox.Crypt crypt = new Simbox.Crypt(fileStream, Simbox.Crypt.Direction.dec))
+                        using (Simbox.Crypt crypt = new Simbox.Crypt(fileStream, Simbox.Crypt.Direction.Decrypt))
                         {
                             byte[] input;
                             // Same 16-byte header skip as in ReadEncryptedFileAsXMLString, so both
@@ -1249,7 +1246,7 @@ namespace SimDesigner
                 return;
             }
 
-            UnifiedTools.CustomSaveFileDialog saveFileDlg = new UnifiedTools.CustomSaveFileDialog("", location);
+            CustomSaveFileDialog saveFileDlg = new CustomSaveFileDialog("", location);
             if (saveFileDlg.ShowDialog() == true)
             {
                 using (System.IO.Stream fileToSaveAs = saveFileDlg.OpenFile())
@@ -1272,7 +1269,7 @@ namespace SimDesigner
         /// </summary>
         internal static void BackupCustomEvents()
         {
-            UnifiedTools.CustomSaveFileDialog saveFileDlg = new UnifiedTools.CustomSaveFileDialog("", UnifiedTools.FileLocationEnum.CUSTOM);
+            CustomSaveFileDialog saveFileDlg = new CustomSaveFileDialog("", UnifiedTools.FileLocationEnum.CUSTOM);
             
             if (saveFileDlg.ShowDialog() == true)
             {
@@ -1625,7 +1622,7 @@ namespace SimDesigner
         /// </summary>
         /// <param name="fileName"></param>
         /// <returns></returns>
-        internal static bool FileExist(string fileName, RootFolder sourceFolder, string sourcePath = "")
+        internal static bool FileExist(string fileName, RootFolder sourceFolder = RootFolder.Absolute, string sourcePath = "")
         {
             return File.Exists(System.IO.Path.Combine(Storage.GetFolderPath(sourcePath, sourceFolder), fileName));
         }

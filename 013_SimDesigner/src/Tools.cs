@@ -1,19 +1,15 @@
 using Caliburn.Micro;
-using DotNetProjects.Input.Toolkit;
 using Zalrevel.ScenarioFile;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using LiquidTechnologies.Runtime;
-using LiquidTechnologies.Runtime.Silverlight40;
-using ManikinCapabilities;
 using Microsoft.Win32;
 using OpenFeature;
 using Serilog;
 using SimDesigner;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
-using SimDesigner.ScriptingApi;
 using SimDesigner.ViewModels;
 using System;
 using System.Collections.Generic;
@@ -99,7 +95,7 @@ namespace SimDesigner
 		/// Uses a DateTime only to format. Minutes wrap at 60, so 3725 seconds shows as "2:05", not
 		/// "62:05".
 		/// </summary>
-		public static string SecondsToMinutes(uint seconds, bool addMinText = true)
+		public static string SecondsToMinutes(this uint seconds, bool addMinText = true)
 		{
 			var time = default(DateTime);
 			time = time.AddSeconds(seconds);
@@ -619,7 +615,7 @@ namespace SimDesigner
 		/// Applies the selector to entry responses of frames and exit responses of handlers.
 		/// eventView must not be null, because only the selector is checked.
 		/// </summary>
-		public static IEnumerable<T> FindResponsesInUse<T>(EventViewType eventView, Func<ResponsesType, IEnumerable<T>> selector)
+		public static IEnumerable<T> FindResponsesInUse<T>(this EventViewType eventView, Func<ResponsesType, IEnumerable<T>> selector)
 			where T : class
 		{
 			IEnumerable<T> vals = Enumerable.Empty<T>();
@@ -862,7 +858,7 @@ namespace SimDesigner
 		/// Counts decimal places, not significant digits. For example, 12.345 gives 3 and 5.0 gives
 		/// 0. Rounding to 9 places each step absorbs binary error, and the result is capped at 9.
 		/// </summary>
-		public static int GetSignificantDigits(double num)
+		public static int GetSignificantDigits(this double num)
 		{
 			if (num == 0)
 				return 0;
@@ -1410,7 +1406,7 @@ namespace SimDesigner
 /// Converts each audio file, adds it to the Sounds resource folder and registers it on the
 /// scenario. A file that fails conversion is reported and skipped, and the rest go on.
 /// </summary>
-internal static void AddVocalSound(Scenario scenario, List<FileInfo> fileInfoList, Action<string> foreachAction)
+internal static void AddVocalSound(Scenario scenario, List<FileInfo> fileInfoList, Action<string> foreachAction = null)
 		{
 			Result result;
 
@@ -1441,7 +1437,7 @@ internal static void AddVocalSound(Scenario scenario, List<FileInfo> fileInfoLis
 				// The empty third argument is passed to AddResourceFile as it stands.
 				result = Storage.AddResourceFile(fileInfo, RootFolder.Sounds, "");
 
-				if (result == Result.Success)
+				if (result == Result.Ok)
 				{
 					scenario.AddVocalsoundResource(fileInfo.Name);
 				}

@@ -10,7 +10,7 @@ namespace SimDesigner
         /// null width or height keeps the WPF default, and localization runs on each Loaded of the
         /// content.
         /// </summary>
-        public static System.Windows.Window ShowNonModalWindow(this IWindowManager manager, Screen rootModel, double? width, double? height, bool isTopMost = false)
+        public static System.Windows.Window ShowNonModalWindow(this IWindowManager manager, Screen rootModel, double? width = null, double? height = null, bool isTopMost = false)
         {
             System.Windows.Window wnd = new System.Windows.Window();
 

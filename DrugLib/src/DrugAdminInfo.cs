@@ -7,7 +7,7 @@ namespace DrugLib
 	/// default and maximum dose, concentration (value 0 when none is given), display decimals,
 	/// and which units the dose may be given in.
 	/// </summary>
-	public class DrugAdminInfo
+	public partial class DrugAdminInfo
 	{
 		public int indexKey;
 		public DrugEnum drugId;

@@ -9,7 +9,7 @@ namespace DrugLib
 	/// One factor of a unit: a kind of quantity with a prefix, raised to an exponent (mg is
 	/// Mass/MILLI/1, "per minute" is UNIT_TIME/MINUTE/-1).
 	/// </summary>
-	public class UnitElement
+	public partial class UnitElement
 	{
 		public UnitTypeEnum type;
 		public UnitPrefix prefix;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Telravio.Ui.Base.Controls.Forms;
 using Telravio.Ui.Base.Bases.UserControls;
 
 namespace SimDesigner.Controls

@@ -1,4 +1,3 @@
-using Zalrevel.W2.Model;
 using System;
 using System.Globalization;
 using System.Linq;

@@ -29,11 +29,11 @@ namespace SimDesigner.Converters
                 {
                     // The ref stream stays null when the file is not found, and the next source is
                     // tried only in that case.
-                    Zalrevel.ScenarioFileLib.Storage.ReadFile(input, ref outputStream, Zalrevel.ScenarioFileLib.RootFolder.Scenario);
+                    Storage.ReadFile(input, ref outputStream, RootFolder.Scenario);
 
                     if (outputStream == null)
                     {
-                        Zalrevel.ScenarioFileLib.Storage.ReadFile(input, ref outputStream, Zalrevel.ScenarioFileLib.RootFolder.Icons);
+                        Storage.ReadFile(input, ref outputStream, RootFolder.Icons);
                     }
 
                     if (outputStream == null)

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
 using System.Windows.Media;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using Legacy;
 using SimDesigner.DataModels;
 using SimDesigner.ViewModels;
@@ -200,7 +200,7 @@ namespace SimDesigner.Converters
             // not listed here return null.
             if (soundPreset.Part == SoundPresetEnum.Heart)
                 return new SoundPresetHeartView() { DataContext = soundPreset } as object;
-            if (soundPreset.Part == SoundPresetEnum.BowelSounds)
+            if (soundPreset.Part == SoundPresetEnum.Bowel)
                 return new SoundPresetBowelView() { DataContext = soundPreset } as object;
             if (soundPreset.Part == SoundPresetEnum.LungLeft)
                 return new SoundPresetLungLeftView() { DataContext = soundPreset } as object;

@@ -1,5 +1,4 @@
-using Zalrevel.ScenarioFileLib.Enumerations;
-using SimDesigner.FormsUI.Controls;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.DataModels
 {

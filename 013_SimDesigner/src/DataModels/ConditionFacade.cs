@@ -1,6 +1,6 @@
 using Zalrevel.DrugFileLib;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime;
 using System;
 using System.Collections.Generic;
@@ -44,7 +44,7 @@ namespace SimDesigner.DataModels
         /// <param name="nextId">Id of the next performance element</param>
         /// <param name="drugAdmin">When the condition inspects a drug and route preconfigured in the UI, the route must be included, and a concentration must be present</param>
         /// <returns>The condition</returns>
-        public static AnyConditionType CreateAnyCondition(string eventId, uint nextId, DrugAdminType drugAdmin = null)
+        public static AnyConditionType CreateAnyCondition(string eventId, uint nextId = 0, DrugAdminType drugAdmin = null)
         {
             // Special events are matched on the text after the prefix against SpecialEventId
             // names. Each case returns a placeholder condition with an empty id, a value or
@@ -482,7 +482,7 @@ namespace SimDesigner.DataModels
         /// </summary>
         /// <param name="condition"></param>
         /// <returns></returns>
-        public static IEnumerable<AnyViewItemType> GetEventsInCondition(AnyConditionType condition)
+        public static IEnumerable<AnyViewItemType> GetEventsInCondition(this AnyConditionType condition)
         {
             // The leaves map one-to-one onto the ids from GetEventIdsInCondition. Each leaf yields
             // whatever FindExistingEvent returns for its id.

@@ -11,7 +11,8 @@ namespace SimDesigner.DataModels
     {
         AllEvents,
         OnlyStandard,
-        OnlyCustom
+        OnlyCustom,
+        None
     }
 
     /// <summary>
@@ -73,7 +74,22 @@ namespace SimDesigner.DataModels
         /// <summary>
         /// Task trainer
         /// </summary>
-        TaskTrainer = 2
+        TaskTrainer = 2,
+
+        /// <summary>
+        /// ALS mega code
+        /// </summary>
+        ALSMegaCode = 3,
+
+        /// <summary>
+        /// Tutor based training
+        /// </summary>
+        TutorBasedTraining = 4,
+
+        /// <summary>
+        /// Stateless scenario
+        /// </summary>
+        Stateless = 5
     };
 
     /// <summary>

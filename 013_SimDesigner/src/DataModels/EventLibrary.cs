@@ -9,8 +9,6 @@ using Caliburn.Micro;
 using DrugLib;
 using LiquidTechnologies.Runtime;
 using SimDesigner.ApplicationEvents;
-using SimDesigner.ScenarioConditionExchange;
-using SimDesigner.Utilities;
 using SimDesigner.ViewModels;
 using UnifiedTranslation;
 using UnifiedTools_CS;
@@ -410,14 +408,14 @@ namespace SimDesigner.DataModels
                     {
                         // An admin already present for this route is left untouched, so calling
                         // this again on the same event adds only the missing routes.
-                        DrugAdminType admin = drugEvent.DrugAdminCol.AsEnumerable().FirstOrDefault(da => da.RouteEnumId == AdminTypeEnumToString(route));
+                        DrugAdminType admin = drugEvent.DrugAdminCol.AsEnumerable().FirstOrDefault(da => da.RouteEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnumToString(route));
                         if (admin == null)
                         {
                             admin = new DrugAdminType();
                             if (route < 0)
                                 admin.RouteEnumId = "";
                             else
-                                admin.RouteEnumId = AdminTypeEnumToString(route);
+                                admin.RouteEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnumToString(route);
                             admin.IncludeInView = admin.PreselectInView =
                                                   theDrug.getDefaultConcentration().getRoute() == route;
                             
@@ -1376,7 +1374,7 @@ namespace SimDesigner.DataModels
             if (Globals.SettingsManager.Settings.EventRegistrationBehavior != ShowEventOccurrencesEnum.LibraryDefault)
             {
                 show = Globals.SettingsManager.Settings.EventRegistrationBehavior ==
-                       ShowEventOccurrencesEnum.Show ||
+                       ShowEventOccurrencesEnum.Single ||
                        Globals.SettingsManager.Settings.EventRegistrationBehavior ==
                        ShowEventOccurrencesEnum.HideThis;
                 checkable = (Globals.SettingsManager.Settings.EventRegistrationBehavior ==

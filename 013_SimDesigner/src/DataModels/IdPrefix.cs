@@ -1,4 +1,4 @@
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using System;
 
 namespace SimDesigner.DataModels
@@ -40,7 +40,7 @@ namespace SimDesigner.DataModels
         /// <summary>
         /// Ids with no known prefix are returned unchanged.
         /// </summary>
-        public static string RemovePrefix(string id)
+        public static string RemovePrefix(this string id)
         {
             foreach (var prefix in AllPrefixes)
             {
@@ -89,12 +89,12 @@ namespace SimDesigner.DataModels
             return id.StartsWith(ZalrevelDrug);
         }
 
-        public static bool IsDrugStartEvent(string id)
+        public static bool IsDrugStartEvent(this string id)
         {
             return id.StartsWith(ZalrevelDrug) && ! IsDrugInfusionStopEvent(id);
         }
 
-        public static bool IsDrugInfusionStopEvent(string id)
+        public static bool IsDrugInfusionStopEvent(this string id)
         {
             return id.StartsWith(ZalrevelInfusionStopDrug);
         }
@@ -103,11 +103,11 @@ namespace SimDesigner.DataModels
         /// Replace changes every occurrence, not only the leading one. An id that is already a stop
         /// id would gain a second "Stop.".
         /// </summary>
-        public static string ConvertToInfusionStopEvent(string id)
+        public static string ConvertToInfusionStopEvent(this string id)
         {
             return id.Replace(ZalrevelDrug, ZalrevelInfusionStopDrug);
         }
-        public static string ConvertFromInfusionStopEvent(string id)
+        public static string ConvertFromInfusionStopEvent(this string id)
         {
             return id.Replace(ZalrevelInfusionStopDrug, ZalrevelDrug);
         }

@@ -1,17 +1,8 @@
 using Zalrevel.ManikinCapabilitiesLib;
-using Zalrevel.ManikinCapabilitiesLib.Detailed;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
-using Zalrevel.ManikinCapabilitiesLib.Linq;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.SimboxLibWrapper;
-using Zalrevel.SimboxLibWrapper.WrapperClasses;
-using Zalrevel.SimboxLibWrapper.WrapperClasses.Message;
-using LiquidTechnologies.Runtime.Net4;
-using SimDesigner.Events;
-using SimDesigner.Localization.KeyMappings;
 using SimDesigner.Properties;
 using SimDesigner.Resources;
-using SimDesigner.Server;
 using SimDesigner.ViewModels;
 using System;
 using System.Collections;
@@ -28,8 +19,7 @@ namespace SimDesigner.DataModels
     {
         #region Question boxes
 
-        [DllImport("CommonDialogsLib.dll")]
-        public static extern bool YesNoMessageBox(string title, string message);
+        public static bool YesNoMessageBox(string title, string message) => CommonDialogsLib.CommonMessageBox.Show(title, message);
 
         static bool CheckAvailableStorage()
         {
@@ -162,7 +152,7 @@ namespace SimDesigner.DataModels
                     {
                         using (Stream szd = sfd.OpenFile())
                         {
-                            if (Storage.ZipScenario(szd, RootFolder.Scenario, scenario.SimstoreScenario))
+                            if (Storage.ZipScenario(szd, RootFolder.Scenario, scenario.SimstoreScenario) == Result.Ok)
                             {
                                 szd.Flush();
                                 szd.Close();
@@ -238,7 +228,7 @@ namespace SimDesigner.DataModels
                 // leave a partial or empty file in place of the previous one.
                 using (Stream szd = new FileStream(SavePath, FileMode.Create, FileAccess.Write))
                 {
-                    if (Storage.ZipScenario(szd, RootFolder.Scenario, scenario.SimstoreScenario))
+                    if (Storage.ZipScenario(szd, RootFolder.Scenario, scenario.SimstoreScenario) == Result.Ok)
                     {
                         szd.Flush();
                         szd.Close();
@@ -293,7 +283,7 @@ namespace SimDesigner.DataModels
                 scenario.SaveScenario(RootFolder.Scenario);
                 using (Stream szd = new FileStream(saveScenarioAs, FileMode.Create, FileAccess.Write))
                 {
-                    if (Storage.ZipScenario(szd, RootFolder.Scenario, scenario.SimstoreScenario))
+                    if (Storage.ZipScenario(szd, RootFolder.Scenario, scenario.SimstoreScenario) == Result.Ok)
                     {
                         szd.Flush();
                         szd.Close();

@@ -13,7 +13,7 @@ using System.Xml.XPath;
 using Caliburn.Micro;
 
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 
 using Telravio.Common.Configs;
 using Telravio.Common.Logger;
@@ -626,7 +626,7 @@ namespace SimDesigner.DataModels
                     }
 
                     // Sandwich the entire scenario encryption within a "using"
-                    using (var streamToWriteFrom1 = this.ToXmlStream(this.scenarioFile))
+                    using (var streamToWriteFrom1 = ToXmlStream(this.scenarioFile))
                     {
                         using (Stream s = new MemoryStream())
                         {
@@ -655,7 +655,7 @@ namespace SimDesigner.DataModels
                 else
                 {
                     // For scenarios that are not from the store, the XML is written in plain form.
-                    using (Stream s = this.ToXmlStream(this.scenarioFile))
+                    using (Stream s = ToXmlStream(this.scenarioFile))
                     {
                         Storage.WriteFile("Scenario.xml", s, rootFolder);
                     }
@@ -665,7 +665,7 @@ namespace SimDesigner.DataModels
                 // The handler editor and phases never get them.
                 if(rootFolder == RootFolder.Scenario && this.checkShouldSavePatientData(this.scenarioPatient))
                 {
-                    using (Stream s = this.ToXmlStream(this.scenarioPatient))
+                    using (Stream s = ToXmlStream(this.scenarioPatient))
                     {
                         Storage.WriteFile("ScenarioPatient.xml", s, rootFolder);
                     }
@@ -688,7 +688,7 @@ namespace SimDesigner.DataModels
 
                 // EditorName is left out of ScenarioInfo.xml.
                 this.scenarioInfo.IsValidEditorName = false;
-                using (Stream s = this.ToXmlStream(this.scenarioInfo))
+                using (Stream s = ToXmlStream(this.scenarioInfo))
                 {
                     Storage.WriteFile("ScenarioInfo.xml", s, rootFolder);
                 }

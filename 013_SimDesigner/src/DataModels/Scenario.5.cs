@@ -1,10 +1,8 @@
 using Caliburn.Micro;
-using UnifiedTools.Storage;
 using Zalrevel.ManikinCapabilitiesLib;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
 using SimDesigner.DataModels;
-using SimDesigner.Views.OtherDialogs;
 using SimDesigner.ViewModels;
 using System;
 using System.Collections.Generic;
@@ -12,11 +10,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
-using Zalrevel.UI.FilePicker;
 using LiquidTechnologies.Runtime;
-using SimDesigner.ViewModels.MiscViewModels;
 using UnifiedTranslation;
-using SimDesigner.Helpers;
 using System.Collections.ObjectModel;
 using Grade = SimDesigner.DataModels.Grade;
 
@@ -225,7 +220,7 @@ namespace SimDesigner.DataModels
             // scenario with no grades.
             grades.Clear();
             Stream s = null;
-            if (Storage.ReadFile(GradeFileName, ref s, sourceFolder) != Result.OK)
+            if (Storage.ReadFile(GradeFileName, ref s, sourceFolder) != Result.Ok)
                 return;
             StreamReader reader = new StreamReader(s, Encoding.UTF8);
             string text = reader.ReadToEnd();
@@ -246,7 +241,7 @@ namespace SimDesigner.DataModels
                 var stream = new MemoryStream();
                 stream.Write(data, 0, data.Length);
                 Result result = Storage.WriteFile(GradeFileName, stream, destinationFolder);
-                if (result != Result.OK)
+                if (result != Result.Ok)
                     Globals.MessageBox("SaveGrades error: " + result);
                 stream.Close();
             }
@@ -296,7 +291,7 @@ namespace SimDesigner.DataModels
         void TryLoadSoundPresets(ManikinNameEnum manikinName, RootFolder sourceFolder, Encoding encoding)
         {
             Stream s = null;
-            if (Storage.ReadFile(SoundPresetsFileName, ref s, sourceFolder) != Result.OK)
+            if (Storage.ReadFile(SoundPresetsFileName, ref s, sourceFolder) != Result.Ok)
             {
                 // When the scenario has no sound preset file, the built-in defaults for the
                 // manikin are used instead.
@@ -470,7 +465,7 @@ namespace SimDesigner.DataModels
                 foreach (var name in eventStandardNameList)
                 {
                     Stream stream = null;
-                    if (Storage.ReadFile(name, ref stream, sourceFolder) == Result.OK)
+                    if (Storage.ReadFile(name, ref stream, sourceFolder) == Result.Ok)
                     {
                         translations.AddEventStandardFromStream(name, stream);
                         string[] resourceFilenameList = Storage.GetFileNamesRecursive(Path.GetFileName(name) + ".*.resx", Storage.EventStandardRoot);
@@ -479,7 +474,7 @@ namespace SimDesigner.DataModels
                             foreach (var resourceFileName in resourceFilenameList)
                             {
                                 Stream resourceStream = null;
-                                if (Storage.ReadFile(resourceFileName, ref resourceStream, sourceFolder) == Result.OK)
+                                if (Storage.ReadFile(resourceFileName, ref resourceStream, sourceFolder) == Result.Ok)
                                 {
                                     translations.AddEventStandardTranslationResource(resourceFileName, resourceStream);
                                 }
@@ -499,7 +494,7 @@ namespace SimDesigner.DataModels
 
                     // Add the resx.-items to the 'Translation' object.
                     Stream stream = null;
-                    if (Storage.ReadFile(name, ref stream, sourceFolder) == Result.OK)
+                    if (Storage.ReadFile(name, ref stream, sourceFolder) == Result.Ok)
                     {
                         translations.AddTranslationResource(name, stream);
                     }
@@ -780,7 +775,7 @@ namespace SimDesigner.DataModels
 
             if (responses.SingleValueResponses != null)
             {
-                string vocal = Enumerations.AllResponsesEnumToString(Enumerations.AllResponsesEnum.Vocalsound);
+                string vocal = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnum.Vocalsound);
                 foreach (SingleValueResponseType svr in responses.SingleValueResponses.SingleValueResponseCol)
                 {
                     // A single value response with the vocal sound id carries the sound's file

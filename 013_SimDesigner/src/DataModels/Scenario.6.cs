@@ -5,14 +5,12 @@ using System.Xml.Linq;
 using System.Xml.XPath;
 using LiquidTechnologies.Runtime;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using System.IO;
 using System.Linq;
 using SimDesigner.Properties;
 using System.Windows;
-using SimDesigner.Models;
-using SimDesigner.Controls.EmbeddedDialogs;
 using UnifiedTools;
 
 namespace SimDesigner.DataModels

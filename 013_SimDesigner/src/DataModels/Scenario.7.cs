@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using DrugFile;
 using Zalrevel.ManikinCapabilitiesHelper;
 using Zalrevel.ScenarioFileLib;
 using SimDesigner.ApplicationEvents;

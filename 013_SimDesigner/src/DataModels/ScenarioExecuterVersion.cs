@@ -6,15 +6,11 @@ using System.Text;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime;
-using SimDesigner.Misc;
-using SimDesigner.Modules.Help;
-using SimDesigner.Modules.MainWindow;
 using SimDesigner.ViewModels;
-using XMLExtensions;
 using XmlNameTable = System.Xml.NameTable;
 
 namespace SimDesigner.DataModels
@@ -483,7 +479,7 @@ namespace SimDesigner.DataModels
             if (scenarioInfo.Configurations != null) // Kontrollerar att den existerar, detta för att även se till att den har värde från manikinen. 
             {
                 // Only the presence of the CTG history length setting matters, not its value.
-                if (scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == CPartialResponseIdNumber.A6004_TELRAVIO_FHRMonitor_CTGHistoryLength_s) != null) // Om den finns !!!
+                if (scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.A6004_TELRAVIO_FHRMonitor_CTGHistoryLength_s) != null) // Om den finns !!!
                 {
                     usedFeatures.Add(new KeyValuePair<uint, string>(14, Localization.PatchScenarioToTheme(SimDesigner.Resources.Application.ScenarioExecuterVersion_UsesCTGHistoryLength)));
                 }

@@ -191,13 +191,13 @@ namespace SimDesigner.DataModels
 					SingleValueResponseType response = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.BleedingLegLeft);
 					if (response == null)
 					{
-						response = new SingleValueResponseType() { Id = AllResponsesEnumToString(AllResponsesEnum.BleedingLegLeft) };
+						response = new SingleValueResponseType() { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.BleedingLegLeft) };
 						scenarioInfo.Configurations.SingleValueResponseCol.Add(response);
 					}
 
 					// This is always overwritten. NoBleeding is written unless some response in
 					// the scenario started bleeding on the lower port.
-					response.NewValue = BleedingConfigurationEnumToString(lowerPortBleeding ? BleedingConfigurationEnum.StartedBleeding : BleedingConfigurationEnum.NoBleeding);
+					response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.BleedingConfigurationEnumToString(lowerPortBleeding ? BleedingConfigurationEnum.StartedBleeding : BleedingConfigurationEnum.NoBleeding);
 				}
 
 				if (SimDesignerManikinCapabilitiesModel.get().HasFeature(AllResponsesEnum.CORE_IsHeadBleeding, manikinEnum))
@@ -210,13 +210,13 @@ namespace SimDesigner.DataModels
 					SingleValueResponseType response = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.BleedingHead);
 					if (response == null)
 					{
-						response = new SingleValueResponseType() { Id = AllResponsesEnumToString(AllResponsesEnum.BleedingHead) };
+						response = new SingleValueResponseType() { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.BleedingHead) };
 						scenarioInfo.Configurations.SingleValueResponseCol.Add(response);
 					}
 
 					// Upper port mirror of the leg logic above, driven by CORE_IsHeadBleeding
 					// responses.
-					response.NewValue = BleedingConfigurationEnumToString(upperPortBleeding ? BleedingConfigurationEnum.StartedBleeding : BleedingConfigurationEnum.NoBleeding);
+					response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.BleedingConfigurationEnumToString(upperPortBleeding ? BleedingConfigurationEnum.StartedBleeding : BleedingConfigurationEnum.NoBleeding);
 				}
 			}
 		}
@@ -259,7 +259,7 @@ namespace SimDesigner.DataModels
 					// Save it to disk so that it can be displayed
 					if (Storage.WriteFile(category.IconId,
 							Assembly.GetExecutingAssembly().GetManifestResourceStream(resourcesPath + category.IconId),
-							RootFolder.Icons) != StatusCode.NoError)
+							RootFolder.Icons) != Result.Ok)
 					{
 						/* WARNING: It doesn't exist, but we could not write the resource to disk either.
 						 * Do we try to display it anyway?
@@ -273,7 +273,7 @@ namespace SimDesigner.DataModels
 							// actually written.
 							if (Storage.WriteFile("noicon.png",
 									Assembly.GetExecutingAssembly().GetManifestResourceStream("SimDesigner.Resources.Images.Icons.noicon.png"),
-									RootFolder.Icons) == StatusCode.NoError)
+									RootFolder.Icons) == Result.Ok)
 							{
 								// The icon have to exist
 								category.IconId = "noicon.png";
@@ -446,9 +446,9 @@ namespace SimDesigner.DataModels
 							{
 								// NormalStridor is replaced by NormalClear at every listed lung
 								// and trachea location.
-								if (singleValueResponse.NewValue.Equals(LungSoundEnumToString(LungSoundEnum.NormalStridor)))
+								if (singleValueResponse.NewValue.Equals(Zalrevel.ScenarioFileLib.Enumerations.LungSoundEnumToString(LungSoundEnum.NormalStridor)))
 								{
-									singleValueResponse.NewValue = LungSoundEnumToString(LungSoundEnum.NormalClear);
+									singleValueResponse.NewValue = Zalrevel.ScenarioFileLib.Enumerations.LungSoundEnumToString(LungSoundEnum.NormalClear);
 								}
 							}
 						break;
@@ -600,7 +600,7 @@ namespace SimDesigner.DataModels
 										break;
 									case AllResponsesEnum.BasicRhythmType:
 										if (rsp.SingleValueResponses.SingleValueResponseCol[i].NewValue ==
-												BasicRhythmEnumToString(BasicRhythmEnum.NormalSinusRhythmInSinus))
+												Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.NormalSinusRhythmInSinus))
 										{
 											isNormalSinusRhythm = true;
 										}

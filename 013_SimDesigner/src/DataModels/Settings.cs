@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Markup;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using UnifiedTools.Foundation.Api.Culture;
 // ReSharper disable UnusedMember.Local
 
 
@@ -534,7 +533,7 @@ namespace SimDesigner.DataModels
                 
                 // This follows the localisation layer's current language, not the Language
                 // property of this instance.
-                return XmlLanguage.GetLanguage(Localization.DisplayLanguage);
+                return XmlLanguage.GetLanguage(SimDesigner.Localization.DisplayLanguage);
             }
         }
 

@@ -1,4 +1,4 @@
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -67,8 +67,8 @@ namespace SimDesigner.DataModels
         public void Load()
         {
             Stream stream = new MemoryStream();
-            ErrorCodes ret = Storage.ReadFile("Settings.xml", ref stream, RootFolder.System);
-            if (ret == ErrorCodes.none)
+            Result ret = Storage.ReadFile("Settings.xml", ref stream, RootFolder.System);
+            if (ret == Result.Ok)
             {
                 try
                 {

@@ -1,5 +1,5 @@
 using Zalrevel.ManikinCapabilitiesHelper;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using static Zalrevel.ScenarioFileLib.Enumerations;
 using ManikinCapabilitiesHelperCsNet;
 using SimDesigner.ViewModels;
@@ -287,7 +287,7 @@ namespace SimDesigner.DataModels
             signs.RemoveResponse(id);
             if (id == AllResponsesEnum.Rhythm)
             {
-                if (Value == BasicRhythmEnumToString(BasicRhythmEnum.SVT) || Value == BasicRhythmEnumToString(BasicRhythmEnum.NSR))
+                if (Value == Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SVT) || Value == Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.NSR))
                 {
                     try
                     {

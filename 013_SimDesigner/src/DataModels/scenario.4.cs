@@ -1,14 +1,11 @@
 using Caliburn.Micro;
 using ICSharpCode.SharpZipLib.Zip;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime;
 using Microsoft.Extensions.DependencyInjection;
-using SimDesigner.Services;
-using SimDesigner.SharedUIControls;
 using SimDesigner.ViewModels;
-using simitf;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -251,7 +248,7 @@ namespace SimDesigner.DataModels
                 Storage.CleanupFiles(RootFolder.HandlerEditor);
 
                 Stream tmpHandlerFileStream = null;
-                if (Storage.ReadFile(handler.Name, ref tmpHandlerFileStream, RootFolder.Handler) == SystemError.Success)
+                if (Storage.ReadFile(handler.Name, ref tmpHandlerFileStream, RootFolder.Handler) == Result.Ok)
                 {
                     Storage.UnzipScenario(tmpHandlerFileStream, RootFolder.HandlerEditor);
 
@@ -274,7 +271,7 @@ namespace SimDesigner.DataModels
             foreach (var handler in Handlers)
             {
                 Stream tmpHandlerFileStream = null;
-                if (Storage.ReadFile(handler.Name, ref tmpHandlerFileStream, RootFolder.Handler) == SystemError.Success)
+                if (Storage.ReadFile(handler.Name, ref tmpHandlerFileStream, RootFolder.Handler) == Result.Ok)
                 {
                     // Simstore packages store the scenario file under a different name, so the
                     // entry name follows SimstoreScenario.
@@ -319,7 +316,7 @@ namespace SimDesigner.DataModels
                 {
                     var fileName = Path.GetFileName(resourceFile);
                     Stream fileStream = null;
-                    if (Storage.ReadFile(fileName, ref fileStream, RootFolder.Trend) == SystemError.Success)
+                    if (Storage.ReadFile(fileName, ref fileStream, RootFolder.Trend) == Result.Ok)
                     {
                         AddTrendResource(fileName, DataModelHelpers.GetTrendLength_Seconds(fileStream));
                     }
@@ -332,7 +329,7 @@ namespace SimDesigner.DataModels
                 Stream fileStream = null;
                 try
                 {
-                    if (Storage.ReadFile(fileName, ref fileStream, RootFolder.Trend) == SystemError.Success)
+                    if (Storage.ReadFile(fileName, ref fileStream, RootFolder.Trend) == Result.Ok)
                     {
                         AddTrendResource(fileName, DataModelHelpers.GetTrendLength_Seconds(fileStream));
                     }
@@ -643,7 +640,7 @@ namespace SimDesigner.DataModels
                                              Stream vocalsoundStream = null;
                                              try
                                              {
-                                                 if (Storage.ReadFile(fileName, ref vocalsoundStream, RootFolder.Sounds) == SystemError.Success)
+                                                 if (Storage.ReadFile(fileName, ref vocalsoundStream, RootFolder.Sounds) == Result.Ok)
                                                  {
                                                      AddVocalsoundResource(fileName);
                                                  }
@@ -821,7 +818,7 @@ namespace SimDesigner.DataModels
         public string GetLayoutData()
         {
             Stream layoutFileStream = null;
-            if (Storage.ReadFile(MonitorLayoutFilename, ref layoutFileStream, RootFolder.MonitorLayout) == SystemError.Success)
+            if (Storage.ReadFile(MonitorLayoutFilename, ref layoutFileStream, RootFolder.MonitorLayout) == Result.Ok)
             {
                 StreamReader str = new StreamReader(layoutFileStream, System.Text.Encoding.UTF8);
                 var rc = str.ReadToEnd();

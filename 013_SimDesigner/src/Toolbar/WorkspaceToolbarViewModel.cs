@@ -1,11 +1,8 @@
 using Caliburn.Micro;
-using Zalrevel.ScenarioFileLib.JSonSerializer;
 using SimDesigner.Controls;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
 using SimDesigner.ViewModels;
-using UTIL_LIB;
-using Zalrevel.StyleSheets;
 
 namespace SimDesigner.Toolbar
 {

@@ -1,5 +1,5 @@
 using Caliburn.Micro;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {

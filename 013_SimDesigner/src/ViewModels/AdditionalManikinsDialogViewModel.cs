@@ -1,4 +1,4 @@
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using System.Collections.Generic;
 
 namespace SimDesigner.ViewModels

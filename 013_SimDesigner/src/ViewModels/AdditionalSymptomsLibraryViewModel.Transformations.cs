@@ -1,11 +1,10 @@
 using System;
 using System.Windows;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ManikinCapabilitiesHelper;
 using Zalrevel.ScenarioFileLib;
 using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
-using Shell = SimDesigner.Resources.Shell;
 
 namespace SimDesigner.ViewModels
 {

@@ -1,16 +1,10 @@
 using Caliburn.Micro;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
-using Zalrevel.ManikinCapabilitiesLib.Interfaces;
-using Zalrevel.ManikinCapabilitiesLib.Models;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ManikinCapabilitiesHelper;
-using Zalrevel.ScenarioFileLib.EditLib;
 using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
-using SimDesigner.ViewModels.SymptomLibrary;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Extensions;
-using Zalrevel.UI.Base.Interaction.Mouse;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -213,19 +207,19 @@ namespace SimDesigner.ViewModels
                             SingleValueResponseType sv = new SingleValueResponseType();
                             if (pattern.Type == CtgPatternEnum.Accel)
                             {
-                                sv.Id = AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL);
+                                sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL);
                             }
                             if (pattern.Type == CtgPatternEnum.Decel)
                             {
-                                sv.Id = AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE);
+                                sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE);
                             }
                             if (pattern.Type == CtgPatternEnum.Sinusoidal)
                             {
-                                sv.Id = AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL);
+                                sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL);
                             }
                             if (pattern.Type == CtgPatternEnum.Tachysystole)
                             {
-                                sv.Id = AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL);
+                                sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL);
                             }
 
                             sv.NewValue = pattern.Id;
@@ -245,7 +239,7 @@ namespace SimDesigner.ViewModels
                         {
                             var val = entry.Split(';');
                             SingleValueResponseType sv = new SingleValueResponseType();
-                            sv.Id = AllResponsesEnumToString(AllResponsesEnum.FHRBaseline);
+                            sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FHRBaseline);
                             // Only the part after the first ';' is used; anything after a second
                             // ';' is ignored.
                             sv.NewValue = val[1];
@@ -256,7 +250,7 @@ namespace SimDesigner.ViewModels
                         {
                             var val = entry.Split(';');
                             SingleValueResponseType sv = new SingleValueResponseType();
-                            sv.Id = AllResponsesEnumToString(AllResponsesEnum.UABaseline);
+                            sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.UABaseline);
                             sv.NewValue = val[1];
                             AddResponse(sv);
                             continue;
@@ -279,10 +273,10 @@ namespace SimDesigner.ViewModels
             {
                 if (responseEnum == AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
                 {
-                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL)
-                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE)
-                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL)
-                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
+                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL)
+                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE)
+                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL)
+                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
                         )
                     {
                         RemoveAdditionalSymptom(o);
@@ -290,8 +284,8 @@ namespace SimDesigner.ViewModels
                 }
                 else if (responseEnum == AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL)
                 {
-                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
-                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL)
+                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
+                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL)
                         )
                     {
                         RemoveAdditionalSymptom(o);
@@ -299,8 +293,8 @@ namespace SimDesigner.ViewModels
                 }
                 else if (responseEnum == AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE)
                 {
-                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
-                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE)
+                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
+                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE)
                         )
                     {
                         RemoveAdditionalSymptom(o);
@@ -309,8 +303,8 @@ namespace SimDesigner.ViewModels
                 }
                 else if (responseEnum == AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL)
                 {
-                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
-                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL)
+                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
+                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL)
                         )
                     {
                         RemoveAdditionalSymptom(o);
@@ -318,14 +312,14 @@ namespace SimDesigner.ViewModels
                 }
                 else if (responseEnum == AllResponsesEnum.FHRBaseline)
                 {
-                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.FHRBaseline))
+                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FHRBaseline))
                     {
                         RemoveAdditionalSymptom(o);
                     }
                 }
                 else if (responseEnum == AllResponsesEnum.UABaseline)
                 {
-                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.UABaseline))
+                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.UABaseline))
                     {
                         RemoveAdditionalSymptom(o);
                     }
@@ -414,7 +408,7 @@ namespace SimDesigner.ViewModels
             }
 
             var v = new SingleValueResponseType();
-            v.Id = AllResponsesEnumToString(r.EnumId);
+            v.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(r.EnumId);
             // A null result means the id was a duplicate and a message was already shown.
             var i = AddResponse(v);
             if (i == null)

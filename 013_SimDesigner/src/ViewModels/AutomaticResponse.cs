@@ -1,4 +1,5 @@
 using Zalrevel.ScenarioFileLib;
+using SimDesigner.DataModels;
 using System;
 
 namespace SimDesigner.ViewModels {

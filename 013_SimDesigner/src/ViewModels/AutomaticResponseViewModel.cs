@@ -1,5 +1,6 @@
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
+using SimDesigner.DataModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
 
 namespace SimDesigner.ViewModels

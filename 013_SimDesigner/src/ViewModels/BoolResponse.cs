@@ -1,9 +1,7 @@
 using Caliburn.Micro;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.EditLib.Enumerations;
 using static Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Extensions;
 using SimDesigner.Resources;
 using System;
 

@@ -1,7 +1,5 @@
 using Zalrevel.ScenarioFileLib;
-using ScenarioFile;
 using SimDesigner.DataModels;
-using Zalrevel.Ctg.PresetEditor;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -6,13 +6,11 @@ using System.Collections;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using Caliburn.Micro;
-using MonitoredUndo;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using LiquidTechnologies.Runtime;
-using ExecutionCase = SimDesigner.DataModels.ExecutionCase;
 using System;
 
 #endregion
@@ -125,7 +123,7 @@ namespace SimDesigner.ViewModels
                         // to the accepted list so the block below can add it.
                         if (!IdPrefix.IsCustomEvent(id) && !AcceptedEventsList.Any(e => e.Id == id) &&
                             Globals.EventLibraryViewModel.AllEvents.Any(e => e.EventId == id) &&
-                            Globals.SettingsManager.Settings.EventAutoComplete != SettingsViewModel.EventAutoCompleteType.None)
+                            Globals.SettingsManager.Settings.EventAutoComplete != EventAutoCompleteEnum.None)
                         {
                             AcceptedEventsList.Add(
                                 new EventId(new CategoryItem(id, "", false, "",
@@ -277,7 +275,7 @@ namespace SimDesigner.ViewModels
                     new AutomaticResponseViewModel(relay.GetLifeCycleViewModel().Scenario, frame,
                         FrameViewModel.ResponseLocationEnum.Exit, relay.GetLifeCycleViewModel(),
                         Application.AutomaticResponseViewModel_NewResponse);
-                var dialog = new EditDialogViewModel(viewModel, useNestedContainer: false);
+                var dialog = new EditDialogViewModel(viewModel, true);
                 dialog.Closed = (sender, canceled) => AddResponseDlgClosed(sender, canceled, item);
                 Globals.WindowManager.ShowDialog(dialog);
             }
@@ -560,7 +558,7 @@ namespace SimDesigner.ViewModels
                     name = data.ItemsType.DisplayName.PrimitiveValue;
                 else
                 {
-                    name = ViewItemsType == ViewItemsCollectionType.Correct ? Application.WindowTitle_CorrectTreatment : Application.WindowTitle_RelatedEvents;
+                    name = ViewItemsType == ViewItemsCollectionType.CorrectTreatment ? Application.WindowTitle_CorrectTreatment : Application.WindowTitle_RelatedEvents;
                 }
 
                 if (IsItemsListEmpty && !string.IsNullOrEmpty(name))

@@ -1,12 +1,12 @@
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
-using Resources = SimDesigner.Resources.Application;
 
 namespace SimDesigner.ViewModels
 {
+    using Resources = SimDesigner.Resources.Application;
     /// <summary>
     /// View model over a CommentResponseType; every edit writes straight through to the wrapped
     /// response object and raises change notification only when the value really changes.

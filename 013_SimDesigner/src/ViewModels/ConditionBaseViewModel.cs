@@ -5,8 +5,7 @@ using Caliburn.Micro;
 using System.Windows.Input;
 using Zalrevel.ScenarioFileLib;
 using SimDesigner.DataModels;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Extensions;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.ApplicationEvents;
 
 namespace SimDesigner.ViewModels

@@ -3,7 +3,8 @@ using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.Linq;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.DrugFileLib.Enumerations;
 using System.Windows.Input;
 using SimDesigner.DataModels;
 using Caliburn.Micro;
@@ -168,11 +169,11 @@ namespace SimDesigner.ViewModels
 			if (updateConditionProperties && conditionVM is SimpleConditionViewModel && current is SimpleConditionViewModel)
 			{
 				// Update the new condition with the CONSTANTS from the original
-				((conditionVM as SimpleConditionViewModel).IsNthTime		= (current as SimpleConditionViewModel).IsNthTime);
-				((conditionVM as SimpleConditionViewModel).IsTimeLimit		= (current as SimpleConditionViewModel).IsTimeLimit);
-				((conditionVM as SimpleConditionViewModel).Limit			= (current as SimpleConditionViewModel).Limit);
-				((conditionVM as SimpleConditionViewModel).TestOperator		= (current as SimpleConditionViewModel).TestOperator);
-				((conditionVM as SimpleConditionViewModel).TrueWhen			= (current as SimpleConditionViewModel).TrueWhen);
+				(conditionVM as SimpleConditionViewModel).IsNthTime		= (current as SimpleConditionViewModel).IsNthTime;
+				(conditionVM as SimpleConditionViewModel).IsTimeLimit		= (current as SimpleConditionViewModel).IsTimeLimit;
+				(conditionVM as SimpleConditionViewModel).Limit			= (current as SimpleConditionViewModel).Limit;
+				(conditionVM as SimpleConditionViewModel).TestOperator		= (current as SimpleConditionViewModel).TestOperator;
+				(conditionVM as SimpleConditionViewModel).TrueWhen			= (current as SimpleConditionViewModel).TrueWhen;
 				
 				// don't use EqualsTo to compare selected 'timeout' values
 				// after the add this screen is closed, and converted to text after saveDataModelValues

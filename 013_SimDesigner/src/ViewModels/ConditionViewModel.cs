@@ -253,9 +253,9 @@ namespace SimDesigner.ViewModels
             FrameViewModel frame,
             int nonFramedLifeCycleId,
             AnyConditionType anyCondition,
-            uint nextId,
-            bool canChangeConditionType,
-            bool isWithinFrame,
+            uint nextId = 0,
+            bool canChangeConditionType = true,
+            bool isWithinFrame = false,
             bool isAdvancedCondition = false)
         {
             this.NonFramedLifeCycle = nonFramedLifeCycleId;
@@ -283,7 +283,7 @@ namespace SimDesigner.ViewModels
         /// the existing root instead of replacing it, so the row and anyone else holding the root
         /// keep seeing the current condition.
         /// </summary>
-        public void SetRootCondition(AnyConditionType anyCondition, uint nextId)
+        public void SetRootCondition(AnyConditionType anyCondition, uint nextId = 0)
         {
             this.nextId = nextId;
 
@@ -438,6 +438,13 @@ namespace SimDesigner.ViewModels
             }
         }
 
+        /// <summary>
+        /// A condition has nothing to reset; it is replaced or deleted instead.
+        /// </summary>
+        public void Clear()
+        {
+        }
+
         public IEditViewable Clone()
         {
             // The root condition is cloned, so the copy and the original never share the condition
@@ -532,7 +539,7 @@ namespace SimDesigner.ViewModels
             this.CopyFromWrapper();
             UndoManagerAccess.UndoManager.PopIgnore();
 
-            var evm = new EditDialogViewModel(this, foldedIn: true);
+            var evm = new EditDialogViewModel(this, true);
             evm.Closed += new ClosedEventHandler(this.vm_Closed);
 
             Globals.WindowManager.ShowDialog(evm);
@@ -554,7 +561,7 @@ namespace SimDesigner.ViewModels
             this.CopyFromWrapper();
             UndoManagerAccess.UndoManager.PopIgnore();
 
-            var evm = new EditDialogViewModel(this, foldedIn: true);
+            var evm = new EditDialogViewModel(this, true);
             evm.Closed += new ClosedEventHandler(this.vm_Closed);
 
             Globals.WindowManager.ShowDialog(evm);
@@ -814,7 +821,7 @@ namespace SimDesigner.ViewModels
         {
             get
             {
-                return Globals.EventLibraryViewModel.GetEventIdList(true, useDescription: true);
+                return Globals.EventLibraryViewModel.GetEventIdList(true);
             }
         }
         #endregion

@@ -4,10 +4,10 @@ using System.Linq;
 using Zalrevel.ScenarioFileLib;
 using Zalrevel.ManikinCapabilitiesHelper;
 using Zalrevel.ManikinCapabilitiesLib;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using SimDesigner.DataModels;
 using SimDesigner;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {
@@ -26,7 +26,7 @@ namespace SimDesigner.ViewModels
         {
             // Get manikin parameters presets
             items = new List<CtgResponseItem>();
-            foreach (KeyValuePair<Zalrevel.ScenarioFileLib.CtgPatternType, bool> ctgPattern in Zalrevel.ManikinCapabilitiesHelper.CTGPresetHelper.GetPresetsWithScenarioInfo(id))
+            foreach (KeyValuePair<Zalrevel.ScenarioFileLib.CtgPatternType, bool> ctgPattern in CTGPresetHelper.GetPresetsWithScenarioInfo(id))
             {
                 // Presets flagged by the helper get the themed scenario suffix appended to their
                 // display text, so the same id can appear twice and still be told apart.

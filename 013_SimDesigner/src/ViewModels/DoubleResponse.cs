@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using Zalrevel.ScenarioFileLib;
 using Zalrevel.ManikinCapabilitiesHelper;
 using Zalrevel.ManikinCapabilitiesLib;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
 
 namespace SimDesigner.ViewModels

@@ -1,6 +1,6 @@
 using Caliburn.Micro;
 using DrugLib;
-using Zalrevel.DrugFileLib.Enumerations;
+using static Zalrevel.DrugFileLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
 using SimDesigner.ApplicationEvents;
 using SimDesigner.DataModels;

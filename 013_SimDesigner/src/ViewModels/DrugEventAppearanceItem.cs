@@ -100,7 +100,7 @@ namespace SimDesigner.ViewModels
                 }
 
                 Zalrevel.ScenarioFileLib.Enumerations.DoseAdjustEnum[] doseAdjustEnums =
-                    Tools.GetNames<Zalrevel.ScenarioFileLib.Enumerations.DoseAdjustEnum>();
+                    Tools.GetNames<Zalrevel.ScenarioFileLib.Enumerations.DoseAdjustEnum>().ToArray();
 
                 foreach (Zalrevel.ScenarioFileLib.Enumerations.DoseAdjustEnum p in doseAdjustEnums)
                 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Zalrevel.ScenarioFileLib.Diagnostics;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using Zalrevel.ManikinCapabilitiesHelper;
-using Zalrevel.ScenarioFileLib.Vitalsign;
 using ZalrevelResponseEcgBasicRhythm = Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnum;
 
 namespace SimDesigner.ViewModels
@@ -244,7 +242,7 @@ namespace SimDesigner.ViewModels
 
 				foreach (EnumReponseItem item in systole.Items)
 				{
-					switch ((Zalrevel.ScenarioFileLib.Enumerations.ExtraSystoleEnum)ExtraSystoleEnumExtensions.FromString(item.Value))
+					switch ((Zalrevel.ScenarioFileLib.Enumerations.ExtraSystoleEnum)ExtraSystoleEnumFromString(item.Value))
 					{
 						case Zalrevel.ScenarioFileLib.Enumerations.ExtraSystoleEnum.Isolated:
 							allowedExtrasystoleValues.Add(item);
@@ -744,7 +742,7 @@ namespace SimDesigner.ViewModels
 			}
 			try
 			{
-				return (ZalrevelResponseEcgBasicRhythm)ZalrevelResponseEcgBasicRhythmExtensions.FromString(SelectedBasicRhythm);
+				return (ZalrevelResponseEcgBasicRhythm)BasicRhythmEnumFromString(SelectedBasicRhythm);
 			}
 			catch (Exception)
 			{

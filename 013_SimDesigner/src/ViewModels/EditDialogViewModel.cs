@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using Caliburn.Micro;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using Microsoft.Win32;
 
 namespace SimDesigner.ViewModels

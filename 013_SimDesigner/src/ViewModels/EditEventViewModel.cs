@@ -1,4 +1,3 @@
-using Zalrevel.FileImportLib.Conversion;
 using Zalrevel.ScenarioFileLib;
 using SimDesigner.ApplicationEvents;
 using SimDesigner.DataModels;

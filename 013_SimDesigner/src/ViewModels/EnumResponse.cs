@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using Zalrevel.ScenarioFileLib;
 using Zalrevel.ManikinCapabilitiesHelper;
 using Zalrevel.ManikinCapabilitiesLib;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using SimDesigner.DataModels;
-using Resources = SimDesigner.Resources.Application;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {
+    using Resources = SimDesigner.Resources.Application;
     /// <summary>
     /// Enumerated simulator setting; the maps for each response id are cached in static
     /// dictionaries shared by all instances and rebuilt when platform or manikin changes.

@@ -1,5 +1,5 @@
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -1,6 +1,6 @@
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {

@@ -1,7 +1,6 @@
 using SimDesigner.DataModels;
 using Zalrevel.ScenarioFileLib;
 using System.Windows;
-using Zalrevel.ScenarioFileLib.DataModel;
 
 namespace SimDesigner.ViewModels
 {

@@ -1,5 +1,4 @@
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
-using MonitoredUndo;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
 using System;
@@ -113,11 +112,11 @@ namespace SimDesigner.ViewModels
                 {
                     Stream stream = null;
                     if (Storage.CopyToFolder(handlerFile, RootFolder.Handler, RootFolder.Temp) &&
-                        (int)Storage.ReadFile(handlerFile, out stream, RootFolder.Temp) == 0)
+                        (int)Storage.ReadFile(handlerFile, ref stream, RootFolder.Temp) == 0)
                     {
                         FileInfo fi = new FileInfo(handlerFile);
                         Scenario scene = new Scenario();
-                        if ((int)Scenario.LoadHandler(handlerFile, stream, out scene) == 0)
+                        if ((int)Scenario.LoadHandler(handlerFile, stream, ref scene) == 0)
                         {
                             if (scene.ScenarioFile != null && scene.ScenarioFile.EventViews != null)
                             {
@@ -383,9 +382,9 @@ namespace SimDesigner.ViewModels
 
             foreach (var e in allEvents)
             {
-                // LibraryDefault keeps every event; OnlyCustom and OnlyStandard keep custom or
+                // AllEvents keeps every event; OnlyCustom and OnlyStandard keep custom or
                 // non-custom events only, so any other setting value leaves all three lists empty.
-                if (Globals.SettingsManager.Settings.EventAutoComplete == EventAutoCompleteEnum.LibraryDefault ||
+                if (Globals.SettingsManager.Settings.EventAutoComplete == EventAutoCompleteEnum.AllEvents ||
                     (Globals.SettingsManager.Settings.EventAutoComplete == EventAutoCompleteEnum.OnlyCustom && e.IsCustomEvent) ||
                     (Globals.SettingsManager.Settings.EventAutoComplete == EventAutoCompleteEnum.OnlyStandard && !e.IsCustomEvent))
                 {
@@ -1276,7 +1275,7 @@ namespace SimDesigner.ViewModels
             if (Globals.SettingsManager.Settings.EventRegistrationBehavior != ShowEventOccurrencesEnum.LibraryDefault)
             {
                 tmp.InstructorProperties().ShowOnceInView =
-                    Globals.SettingsManager.Settings.EventRegistrationBehavior == ShowEventOccurrencesEnum.ZeroTimes ||
+                    Globals.SettingsManager.Settings.EventRegistrationBehavior == ShowEventOccurrencesEnum.Single ||
                     Globals.SettingsManager.Settings.EventRegistrationBehavior == ShowEventOccurrencesEnum.HideThis;
 
                 tmp.InstructorProperties().Checkable =

@@ -1,7 +1,5 @@
 using Caliburn.Micro;
-using DataModelUtilities;
 using SimDesigner.ApplicationEvents;
-using SimDesigner.DataManager;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,8 +10,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using SimDesigner.DataModels;
 using Zalrevel.ScenarioFileLib;
-using Logger.ViewModels;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 
 namespace SimDesigner.ViewModels
 {
@@ -42,8 +39,8 @@ namespace SimDesigner.ViewModels
             ItemsType = eventItemsType;
 			// Any type other than Events gets the related-events title, so only Events counts as
 			// correct treatment.
-			DisplayName = eventItemsType == ViewItemsCollectionWrapperBase.ViewItemsCollectionType.Events ? Resources.Application.WindowTitle_CorrectTreatment.ToUpper() : Resources.Application.WindowTitle_RelatedEvents.ToUpper();
-			DisplayNameEdit = eventItemsType == ViewItemsCollectionWrapperBase.ViewItemsCollectionType.Events ? Resources.Application.WindowTitle_CorrectTreatment_Edit.ToUpper() : Resources.Application.WindowTitle_RelatedEvents_Edit.ToUpper();
+			DisplayName = eventItemsType == ViewItemsCollectionWrapperBase.ViewItemsCollectionType.CorrectTreatment ? Resources.Application.WindowTitle_CorrectTreatment.ToUpper() : Resources.Application.WindowTitle_RelatedEvents.ToUpper();
+			DisplayNameEdit = eventItemsType == ViewItemsCollectionWrapperBase.ViewItemsCollectionType.CorrectTreatment ? Resources.Application.WindowTitle_CorrectTreatment_Edit.ToUpper() : Resources.Application.WindowTitle_RelatedEvents_Edit.ToUpper();
 			IsEditable = true;
 			// Note that it is important to use SubscribeOnPublishedThread instead of just Subscribe. The EventHandler below
 			// changes UI elements which is not allowed on a background thread.
@@ -75,6 +72,19 @@ namespace SimDesigner.ViewModels
 		#region IEditViewable
 		public void Clear()
 		{
+		}
+
+		/// <summary>
+		/// The lists are edited in place through the data wrapper, never through a copy.
+		/// </summary>
+		public IEditViewable Clone()
+		{
+			throw new NotSupportedException();
+		}
+
+		public void CopyFrom(IEditViewable source, bool nowrap = false)
+		{
+			throw new NotSupportedException();
 		}
 		#endregion
 		#region View Methods

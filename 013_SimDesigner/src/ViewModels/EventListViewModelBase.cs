@@ -1,9 +1,6 @@
 using Caliburn.Micro;
-using DataModelUtilities;
 using Zalrevel.ScenarioFileLib;
-using Logger.ViewModels;
 using SimDesigner.ApplicationEvents;
-using SimDesigner.DataManager;
 using SimDesigner.DataModels;
 using System;
 using System.Collections.Generic;

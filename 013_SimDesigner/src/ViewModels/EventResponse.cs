@@ -1,15 +1,15 @@
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime;
 using SimDesigner.DataModels;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Resources = SimDesigner.Resources.Application;
 
 namespace SimDesigner.ViewModels
 {
+    using Resources = SimDesigner.Resources.Application;
     /// <summary>
     /// Registers a logged event; the event list is built from the event library, sorted by
     /// translated name, and the current event is reselected.

@@ -1,11 +1,9 @@
 using Caliburn.Micro;
 using FeatureServices.Services;
-using Telravio.Common.Configs.Services;
 using Zalrevel.ManikinCapabilitiesHelper;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.Ui.Base;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
 using System;
@@ -84,7 +82,7 @@ namespace SimDesigner.ViewModels
 					{
 						if (StringValue == EvalLaterMark)
 						{
-							if (this.TestOperator == ConditionOperatorEnum.Equals)
+							if (this.TestOperator == ConditionOperatorEnum.Equal)
 							{
 								result.Add(Resources.Application.EventValueConditionViewModel_TheEvalLaterString);
 							}
@@ -283,7 +281,7 @@ namespace SimDesigner.ViewModels
 			valueChoice = ValueChoiceEnum.AnyValue;
 			// testOn is set through the field so that the TestOn setter does not reset
 			// ValueChoice; EventOccurred versus Count follows IsNthTime from the base class.
-			testOn = IsNthTime ? TestOnEnum.Count : TestOnEnum.EventOccurred;
+			testOn = IsNthTime ? TestOnEnum.Count : TestOnEnum.Occurrence;
 			stringValue = "";
 			if (anyCondition.EventCondition != null)
 			{
@@ -307,7 +305,7 @@ namespace SimDesigner.ViewModels
 				// gives the same choice.
 				if (string.IsNullOrEmpty(stringValue))
 				{
-					if (this.TestOperator == ConditionOperatorEnum.Equals)
+					if (this.TestOperator == ConditionOperatorEnum.Equal)
 					{
 						this.valueChoice = ValueChoiceEnum.NoValue;
 					}
@@ -380,7 +378,7 @@ namespace SimDesigner.ViewModels
 				this.stringValue = anyCondition.EventValueSetCondition.StringValue;
 				if (string.IsNullOrEmpty(this.stringValue))
 				{
-					if (this.TestOperator == ConditionOperatorEnum.Equals)
+					if (this.TestOperator == ConditionOperatorEnum.Equal)
 					{
 						this.valueChoice = ValueChoiceEnum.NoValue;
 					}
@@ -532,7 +530,7 @@ namespace SimDesigner.ViewModels
 					}
 				}
 			}
-			else if (this.testOn == TestOnEnum.EventOccurred ||
+			else if (this.testOn == TestOnEnum.Occurrence ||
 				this.testOn == TestOnEnum.Count)
 			{
 				// A count test (IsNthTime) is left to the base implementation. Only a plain
@@ -600,7 +598,7 @@ namespace SimDesigner.ViewModels
 					case ValueChoiceEnum.NoValue:
 						IsNthTime = false;
 						StringValue = "";
-						TestOperator = ConditionOperatorEnum.Equals;
+						TestOperator = ConditionOperatorEnum.Equal;
 						break;
 
 					case ValueChoiceEnum.AnyValue:
@@ -622,7 +620,7 @@ namespace SimDesigner.ViewModels
 							// example, a default of 0 with MinValue 5 gives 5.
 							this.NumericValue = DefaultNumericValue > MinValue ? DefaultNumericValue : MinValue;
 						}
-						TestOperator = ConditionOperatorEnum.Equals;
+						TestOperator = ConditionOperatorEnum.Equal;
 						break;
 
 					case ValueChoiceEnum.TestOnCount:
@@ -633,19 +631,19 @@ namespace SimDesigner.ViewModels
 					case ValueChoiceEnum.UserDefinedVariable:
 						IsNthTime = false;
 						StringValue = "";
-						TestOperator = ConditionOperatorEnum.Equals;
+						TestOperator = ConditionOperatorEnum.Equal;
 						break;
 
 					case ValueChoiceEnum.Response:
 						IsNthTime = false;
 						StringValue = "";
-						TestOperator = ConditionOperatorEnum.Equals;
+						TestOperator = ConditionOperatorEnum.Equal;
 						break;
 
 					case ValueChoiceEnum.Event:
 						IsNthTime = false;
 						StringValue = "";
-						TestOperator = ConditionOperatorEnum.Equals;
+						TestOperator = ConditionOperatorEnum.Equal;
 						break;
 				}
 				// The operator may have changed above, so every view that shows it and the count
@@ -724,13 +722,13 @@ namespace SimDesigner.ViewModels
 		{
 			get
 			{
-				return TestOperator == ConditionOperatorEnum.Equals ? EqualsOrNotEnum.Equals : EqualsOrNotEnum.NotEquals;
+				return TestOperator == ConditionOperatorEnum.Equal ? EqualsOrNotEnum.Equals : EqualsOrNotEnum.NotEquals;
 			}
 			set
 			{
-				// Equals and Contains both map to ConditionOperatorEnum.Equals, and every other
+				// Equals and Contains both map to ConditionOperatorEnum.Equal, and every other
 				// choice maps to NotEquals.
-				TestOperator = (value == EqualsOrNotEnum.Equals) ? ConditionOperatorEnum.Equals : ConditionOperatorEnum.NotEquals;
+				TestOperator = (value == EqualsOrNotEnum.Equals) ? ConditionOperatorEnum.Equal : ConditionOperatorEnum.NotEquals;
 				NotifyOfPropertyChange(() => EqualsOrNot);
 				NotifyOfPropertyChange(() => Comparison);
 				NotifyOfPropertyChange(() => ContainsOrNot);
@@ -746,11 +744,11 @@ namespace SimDesigner.ViewModels
 		{
 			get
 			{
-				return TestOperator == ConditionOperatorEnum.Equals ? ContainsOrNotEnum.Contains : ContainsOrNotEnum.DoesNotContain;
+				return TestOperator == ConditionOperatorEnum.Equal ? ContainsOrNotEnum.Contains : ContainsOrNotEnum.DoesNotContain;
 			}
 			set
 			{
-				TestOperator = (value == ContainsOrNotEnum.Contains) ? ConditionOperatorEnum.Equals : ConditionOperatorEnum.NotEquals;
+				TestOperator = (value == ContainsOrNotEnum.Contains) ? ConditionOperatorEnum.Equal : ConditionOperatorEnum.NotEquals;
 				NotifyOfPropertyChange(() => ContainsOrNot);
 				NotifyOfPropertyChange(() => Comparison);
 				NotifyOfPropertyChange(() => EqualsOrNot);

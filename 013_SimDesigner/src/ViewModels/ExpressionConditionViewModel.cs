@@ -8,7 +8,7 @@ using System.Windows.Input;
 using SimDesigner.DataModels;
 
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {

@@ -1,8 +1,8 @@
 using Caliburn.Micro;
 using Zalrevel.ManikinCapabilitiesHelper;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using SimDesigner.ApplicationEvents;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
@@ -287,7 +287,7 @@ namespace SimDesigner.ViewModels
 		/// SelectedLifecycle.
 		/// </summary>
 		public FrameViewModel(Scenario scenario, ExecutionElementType frame,
-			bool isInitialState, LifeCycleSelector lifeCycleSelector, ISelectable<int> selectedLifecycle)
+			bool isInitialState = false, LifeCycleSelector lifeCycleSelector = null, ISelectable<int> selectedLifecycle = null)
 		{
 			EntryResponseList = new ObservableCollection<string>();
 

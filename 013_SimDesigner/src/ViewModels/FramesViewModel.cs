@@ -1,8 +1,7 @@
 using Caliburn.Micro;
 using Zalrevel.ManikinCapabilitiesHelper;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.Utilities;
 using SimDesigner.ApplicationEvents;
 using SimDesigner.Controls;
 using SimDesigner.DataModels;

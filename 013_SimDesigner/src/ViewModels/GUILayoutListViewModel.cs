@@ -1,6 +1,6 @@
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Configuration;

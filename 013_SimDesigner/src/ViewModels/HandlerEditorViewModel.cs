@@ -1,6 +1,6 @@
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using SimDesigner.ApplicationEvents;
 using SimDesigner.DataModels;
 using System;
@@ -291,7 +291,7 @@ namespace SimDesigner.ViewModels {
             }
 
             using (zipFileStream) {
-              if (Storage.ZipScenario(zipFileStream, RootFolder.HandlerEditor, scenario.SimstoreScenario) == Result.OK) {
+              if (Storage.ZipScenario(zipFileStream, RootFolder.HandlerEditor, scenario.SimstoreScenario) == Result.Ok) {
                 zipFileStream.Flush();
                 // The copy stores the package in the handler folder under the chosen name.
                 HandlerEditorViewModel.CopyToScenarioHandlers(safeFileName, zipFileStream);

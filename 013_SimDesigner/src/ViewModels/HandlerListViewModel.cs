@@ -1,6 +1,6 @@
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -131,7 +131,7 @@ namespace SimDesigner.ViewModels
                         
                         HandlerEditorViewModel editor = new HandlerEditorViewModel();
 
-                        if (editor.LoadHandler(filenoext, stream, true) == ReturnCode.OK)
+                        if (editor.LoadHandler(filenoext, stream, true) == Result.Ok)
                         {
                             editor.Show(editor);
                         }

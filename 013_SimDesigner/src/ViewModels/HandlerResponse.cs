@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {
@@ -19,7 +19,7 @@ namespace SimDesigner.ViewModels
             this.handler = handler;
 
             // Any value other than Off maps to Start, so On shows as Start.
-            newState = handler.NewState == OnOffEnum.Off ? NewStateEnum.Off : NewStateEnum.Start;
+            newState = handler.NewState == OnOffEnum.Off ? NewStateEnum.Stop : NewStateEnum.Start;
         }
 
         public override bool EqualsResponse(IResponseType other)
@@ -61,7 +61,7 @@ namespace SimDesigner.ViewModels
                 if (newState == value)
                     return;
                 newState = value;
-                if (newState == NewStateEnum.Off)
+                if (newState == NewStateEnum.Stop)
                     handler.NewState = OnOffEnum.Off;
                 else
                     handler.NewState = OnOffEnum.On;

@@ -11,11 +11,8 @@ using System.Windows.Input;
 using Caliburn.Micro;
 
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.Events.Models.EventTypeUtils;
-using SimDesigner.Areas.Simulation.ViewModels;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.Areas.Application.ViewModels;
-using ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using SimDesigner.DataManager;
 using SimDesigner.DataModels;
 using Zalrevel.ScenarioFileLib;
 

@@ -11,7 +11,7 @@ using LiquidTechnologies.Runtime;
 using SimDesigner.ApplicationEvents;
 using SimDesigner.DataModels;
 using EventViewType = Zalrevel.ScenarioFileLib.EventViewType;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using System.Threading;
 using Serilog;
 

@@ -1,6 +1,6 @@
 using Caliburn.Micro;
 using FeatureServices;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
 using SimDesigner.DataModels;
 using SimDesigner.ViewModels;

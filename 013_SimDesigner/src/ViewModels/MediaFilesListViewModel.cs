@@ -8,8 +8,8 @@ namespace SimDesigner.ViewModels
     using System.Windows;
     using Caliburn.Micro;
     using Zalrevel.ScenarioFileLib;
-    using Zalrevel.ScenarioFileLib.Enumerations;
-    using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+    using static Zalrevel.ScenarioFileLib.Enumerations;
+    using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
     using SimDesigner.ApplicationEvents;
     using SimDesigner.DataModels;
     using SimDesigner.Properties;

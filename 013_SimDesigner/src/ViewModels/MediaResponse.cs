@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
 using System.ComponentModel;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Xml;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.ViewModels {
     /// <summary>
@@ -238,10 +237,10 @@ namespace SimDesigner.ViewModels {
             get {
                 if (!response.IsValidMediaSize)
                     return MediaViewEnum.Normal;
-                return response.MediaSize;
+                return (MediaViewEnum)response.MediaSize;
             }
             set {
-                response.MediaSize = value;
+                response.MediaSize = (MediaSizeEnum)value;
                 AdjustHiddenDefaultXMLEntries(response);
                 NotifyOfPropertyChange(() => MediaView);
             }

@@ -6,7 +6,6 @@ namespace SimDesigner.ViewModels
     using Caliburn.Micro;
     using Zalrevel.ScenarioFileLib;
     using SimDesigner.DataModels;
-    using SimDesigner.Views.Dialogs;
     using SimDesigner.ViewModels;
     using Resources;
 

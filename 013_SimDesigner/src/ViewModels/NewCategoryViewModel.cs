@@ -1,5 +1,4 @@
 using Caliburn.Micro;
-using DataModelUtilities;
 using Zalrevel.ScenarioFileLib;
 using SimDesigner.DataModels;
 using System;

@@ -1,21 +1,20 @@
 using Caliburn.Micro;
 using FeatureServices;
 using Zalrevel.ManikinCapabilitiesHelper;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
 using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime;
 using SimDesigner.DataModels;
 using SimDesigner.Properties;
 using SimDesigner.Resources;
-using SimDesigner.Resources.Strings;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
-using System.Json;
+using Newtonsoft.Json.Linq;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
@@ -60,7 +59,7 @@ namespace SimDesigner.ViewModels
 		public bool ExpandSelectedManikin { get; set; }
 
 		
-		public NewScenarioViewModel(OnNewScenarioSucceededEvent succeeded, bool isEditing, bool expandSelectedManikin = false)
+		public NewScenarioViewModel(OnNewScenarioSucceededEvent succeeded, bool isEditing = false, bool expandSelectedManikin = false)
 		{
 			this.IsEditing = isEditing;
 			if (isEditing)
@@ -601,7 +600,7 @@ namespace SimDesigner.ViewModels
 				{
 					if (d == AllResponsesEnum.FETAL_PRESENTATION_301)
 					{
-						return FetalPresentationEnumToString(this.SelectedFetalPresentation);
+						return Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(this.SelectedFetalPresentation);
 					}
 
 					return "";
@@ -1108,10 +1107,10 @@ namespace SimDesigner.ViewModels
 					var presentation = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.FETAL_PRESENTATION_301);
 					if (presentation == null)
 					{
-						presentation = new SingleValueResponseType() { Id = AllResponsesEnumToString(AllResponsesEnum.FETAL_PRESENTATION_301) };
+						presentation = new SingleValueResponseType() { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FETAL_PRESENTATION_301) };
 						scenarioInfo.Configurations.SingleValueResponseCol.Add(presentation);
 					}
-					presentation.NewValue = FetalPresentationEnumToString(fetalPresentation);
+					presentation.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(fetalPresentation);
 				}
 
 				if (hasFetalPosition)
@@ -1119,18 +1118,18 @@ namespace SimDesigner.ViewModels
 					var position = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.FETAL_POSITION_302);
 					if (position == null)
 					{
-						position = new SingleValueResponseType() { Id = AllResponsesEnumToString(AllResponsesEnum.FETAL_POSITION_302) };
+						position = new SingleValueResponseType() { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FETAL_POSITION_302) };
 						scenarioInfo.Configurations.SingleValueResponseCol.Add(position);
 					}
 					// If the position is set but not flagged as valid, LeftAnteriorDorsal is
 					// stored in its place. The entry is never left without a value.
 					if (fetalPositionIsValid)
 					{
-						position.NewValue = FetalPositionEnumToString(fetalPosition);
+						position.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(fetalPosition);
 					}
 					else
 					{
-						position.NewValue = FetalPositionEnumToString(FetalPositionEnum.LeftAnteriorDorsal);
+						position.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(FetalPositionEnum.LeftAnteriorDorsal);
 					}
 				}
 			}
@@ -1234,19 +1233,19 @@ namespace SimDesigner.ViewModels
 				scenario.ScenarioInfo.ZalrevelEquipment.ZalrevelEquipmentNeededCol.Add(ZalrevelEquipment_Ultrasound);
 
 				Stream data = new MemoryStream();
-				UtilLibCSdotNet.Errors err = Storage.ReadFile("SonoSimCaseIds.json", ref data, RootFolder.CustomEvents);
-				if (err == UtilLibCSdotNet.Errors.NoError)
+				Result err = Storage.ReadFile("SonoSimCaseIds.json", ref data, RootFolder.CustomEvents);
+				if (err == Result.Ok)
 				{
-					var json = JsonValue.Parse(new StreamReader(data).ReadToEnd());
+					var json = JToken.Parse(new StreamReader(data).ReadToEnd());
 					var simulator_types = json["simulator_types"];
 
 					// Index simulator_types
 					var simulator_types_dict = new Dictionary<string, List<string>>();
-					foreach(var outerObject in (JsonArray)simulator_types)
+					foreach(var outerObject in (JArray)simulator_types)
 					{
-						foreach(var pair in (JsonObject)outerObject)
+						foreach(var pair in (JObject)outerObject)
 						{
-							foreach(string zalrevelCaseId in (JsonArray)pair.Value)
+							foreach(string zalrevelCaseId in (JArray)pair.Value)
 							{
 								if (!simulator_types_dict.ContainsKey(pair.Key))
 								{
@@ -1259,9 +1258,9 @@ namespace SimDesigner.ViewModels
 
 					// Compile allowed case ids for this manikin
 					var allowedCaseIds = new List<string>();
-					foreach (JsonValue module in (JsonArray)json["modules"])
+					foreach (JToken module in (JArray)json["modules"])
 					{
-						foreach (JsonValue caseEntry in (JsonArray)module["cases"])
+						foreach (JToken caseEntry in (JArray)module["cases"])
 						{
 							string simulatorType = (string)caseEntry["simulator_type"];
 							// A case is allowed when its simulator_type maps to a list that holds
@@ -1394,7 +1393,7 @@ namespace SimDesigner.ViewModels
 			}
 			if (!Globals.Shell.AutoConversion && !alreadyConverted)
 			{
-				DataModels.DataModelHelpers.ShowCompatibilityCheckMessageBox(CompatibilityCheckLevelEnum.Scenario, true);
+				DataModelHelpers.ShowCompatibilityCheckMessageBox(CompatibilityCheckLevelEnum.Scenario, true);
 				Globals.Shell.CheckCurrentCompatibility(Globals.Shell.GetScenario().ManikinName);
 			}
 

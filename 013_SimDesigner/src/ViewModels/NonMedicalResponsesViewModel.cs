@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime;
 using SimDesigner.DataModels;
 
@@ -611,7 +611,7 @@ namespace SimDesigner.ViewModels
         /// Nothing happens if a scenario-control response already exists. FastForward gets a
         /// default duration of 60 seconds.
         /// </summary>
-        public void ScenarioControl(ScenarioControlEnum state, bool gotoDebrief, IResponseBase response=null)
+        public void ScenarioControl(ScenarioControlEnum state, bool gotoDebrief = false, IResponseBase response=null)
         {
             if (!HasScenarioControlResponse)
             {

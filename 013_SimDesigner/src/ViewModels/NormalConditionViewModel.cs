@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
 

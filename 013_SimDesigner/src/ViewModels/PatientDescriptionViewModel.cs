@@ -14,7 +14,6 @@ using SharpZipLib = ICSharpCode.SharpZipLib.Zip;
 using System.ComponentModel.DataAnnotations;
 using System.IO;
 using SimDesigner.Properties;
-using Localization = UnifiedTranslation.Localization;
 using static Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnum;
 
 namespace SimDesigner.ViewModels
@@ -115,7 +114,7 @@ namespace SimDesigner.ViewModels
                 string fileName = "PatientImage" + Path.GetExtension(Path.GetFileName(dialog.File.Name));
                 // PictureFile is set only when the write succeeds. On failure the old picture
                 // reference is kept, but the stream is still closed below.
-                if (Storage.WriteFile(fileName, stream, RootFolder.Patient) == WriteFileStatus.Ok)
+                if (Storage.WriteFile(fileName, stream, RootFolder.Patient) == Result.Ok)
                 {
                     // Copy the file to scenario folder to display the changed image when opening the file
                     Storage.CopyToFolder(fileName, RootFolder.Patient, RootFolder.Scenario);
@@ -154,7 +153,7 @@ namespace SimDesigner.ViewModels
                 var manikinEnum = ManikinCapabilitiesModel.GetFilteredManikinEnumFromString(scenarioInfo.TargetedManikin);
                 // The choices depend on the targeted manikin, so each read reflects the current
                 // TargetedManikin.
-                return SimDesignerManikinCapabilitiesModel.get().GetEnumChoices((FetalPresentationEnum.Other).GetType(), FetalPresentation__301, manikinEnum);
+                return SimDesignerManikinCapabilitiesModel.get().GetEnumChoices((FetalPresentationEnum.Other).GetType(), AllResponsesEnum.FetalPresentation, manikinEnum);
             }
         }
 
@@ -166,7 +165,7 @@ namespace SimDesigner.ViewModels
                 // Position choices depend on the current presentation. The callback supplies that
                 // value only when asked about the presentation response and returns an empty
                 // string for any other dependency.
-                return SimDesignerManikinCapabilitiesModel.get().GetEnumChoices((FetalPositionEnum.Other).GetType(), FetalPosition__302, manikinEnum, (dependsupon) => dependsupon != FetalPresentation__301 ? "" : FetalPresentationEnumToString(FetalPresentation));
+                return SimDesignerManikinCapabilitiesModel.get().GetEnumChoices((FetalPositionEnum.Other).GetType(), AllResponsesEnum.FetalPosition, manikinEnum, (dependsupon) => dependsupon != AllResponsesEnum.FetalPresentation ? "" : Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(FetalPresentation));
             }
         }
 
@@ -211,7 +210,7 @@ namespace SimDesigner.ViewModels
             get
             {
                 var manikinEnum = ManikinCapabilitiesModel.GetFilteredManikinEnumFromString(scenarioInfo.TargetedManikin);
-                return SimDesignerManikinCapabilitiesModel.get().HasFeature(FetalPresentation__301, manikinEnum);
+                return SimDesignerManikinCapabilitiesModel.get().HasFeature(AllResponsesEnum.FetalPresentation, manikinEnum);
             }
         }
         public FetalPresentationEnum FetalPresentation
@@ -220,7 +219,7 @@ namespace SimDesigner.ViewModels
             {
                 // When no entry exists, Breech is reported without writing anything to the
                 // configuration. Configuration is created only on set.
-                var response = scenarioInfo.Configurations?.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == FetalPresentation__301);
+                var response = scenarioInfo.Configurations?.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.FetalPresentation);
                 if (response != null)
                     return FetalPresentationEnumFromString(response.NewValue);
                 return FetalPresentationEnum.Breech;   // returning breech as default
@@ -229,18 +228,18 @@ namespace SimDesigner.ViewModels
             {
                 if (scenarioInfo.Configurations == null)
                     scenarioInfo.Configurations = new SingleValueResponsesType();
-                var response = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == FetalPresentation__301);
+                var response = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.FetalPresentation);
                 if (response == null)
                 {
-                    response = new SingleValueResponseType { Id = AllResponsesEnumToString(FetalPresentation__301) };
+                    response = new SingleValueResponseType { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FetalPresentation) };
                     scenarioInfo.Configurations.SingleValueResponseCol.Add(response);
                 }
                 // A value the manikin does not offer is stored as Breech instead of the requested
                 // value.
                 if (FetalPresentationItems.Contains(value))
-                    response.NewValue = FetalPresentationEnumToString(value);
+                    response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(value);
                 else
-                    response.NewValue = FetalPresentationEnumToString(FetalPresentationEnum.Breech);   // Default  
+                    response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(FetalPresentationEnum.Breech);   // Default  
 
                 // Changing the presentation changes which positions are valid, so the position
                 // list and its visibility are refreshed.
@@ -262,7 +261,7 @@ namespace SimDesigner.ViewModels
         {
             get
             {
-                var response = scenarioInfo.Configurations?.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == FetalPosition__302);
+                var response = scenarioInfo.Configurations?.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.FetalPosition);
                 if (response != null)
                     return FetalPositionEnumFromString(response.NewValue);
                 return FetalPositionEnum.LOA;   // returning LOA as default
@@ -271,18 +270,18 @@ namespace SimDesigner.ViewModels
             {
                 if (scenarioInfo.Configurations == null)
                     scenarioInfo.Configurations = new SingleValueResponsesType();
-                var response = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == FetalPosition__302);
+                var response = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.FetalPosition);
                 if (response == null)
                 {
-                    response = new SingleValueResponseType { Id = AllResponsesEnumToString(FetalPosition__302) };
+                    response = new SingleValueResponseType { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FetalPosition) };
                     scenarioInfo.Configurations.SingleValueResponseCol.Add(response);
                 }
                 // A value outside the current choices is stored as LOA, which covers a
                 // presentation change that removed the old position.
                 if (FetalPositionItems.Contains(value))
-                    response.NewValue = FetalPositionEnumToString(value);
+                    response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(value);
                 else
-                    response.NewValue = FetalPositionEnumToString(FetalPositionEnum.LOA);   // Default  
+                    response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(FetalPositionEnum.LOA);   // Default  
 
                 NotifyOfPropertyChange(() => FetalPosition);
             }

@@ -1,7 +1,8 @@
 using System.Windows;
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using LiquidTechnologies.Runtime;
 using SimDesigner.DataModels;
 using System;
@@ -106,7 +107,7 @@ public class PhaseEditDialogViewModel : Screen, IEditable, IHandle<ApplicationEv
 
     public PhaseEditDialogViewModel(LifeCycleViewModel original)
     {
-        this.SubscribeOnPublishedThread(Globals.EventAggregator);
+        Globals.EventAggregator.SubscribeOnPublishedThread(this);
         doReload = false;
         this.original = original;
         this.original.IsEditingNow = true;
@@ -343,7 +344,7 @@ public class PhaseEditDialogViewModel : Screen, IEditable, IHandle<ApplicationEv
             // The phase file is expected already unpacked in the Phase root folder; fileName is
             // used only to label merge conflicts.
             _ = Storage.ReadFile("Scenario.xml", ref scenario, RootFolder.Phase);
-            _ = sc.ScenarioFile.FromXmlStream(scenario);
+            sc.ScenarioFile.FromXmlStream(scenario);
 
             if (sc.ScenarioFile.EventViews != null)
             {
@@ -528,7 +529,7 @@ public class PhaseEditDialogViewModel : Screen, IEditable, IHandle<ApplicationEv
         // The phase name is cloned before CopyProperties overwrites the event view, then restored,
         // so importing never renames the phase.
         var newDisplayName = (TranslatableStringType)newEventView.DisplayName.Clone();
-        _ = Tools.CopyProperties(sc.ScenarioFile.EventViews.EventViewCol[0], original.EventView);
+        Tools.CopyProperties(sc.ScenarioFile.EventViews.EventViewCol[0], original.EventView);
         // Storage IDs are fixed again after copying, because the merged view now holds both
         // existing and imported frames.
         Scenario.FixStorageIdsForEventView(original.EventView);
@@ -603,7 +604,7 @@ public class PhaseEditDialogViewModel : Screen, IEditable, IHandle<ApplicationEv
             // TimerId="" matches an otherwise identical handler that lacks the attribute. Parse or
             // load failures leave the clone unchanged.
             x = x.Replace("TimerId=\"\"", "");
-            _ = h.FromXml(x);
+            h.FromXml(x);
         }
         catch
         {
@@ -793,7 +794,7 @@ public class PhaseEditDialogViewModel : Screen, IEditable, IHandle<ApplicationEv
                                 _ = viewModel.LoadSaveChoice;
                                 // The target file is opened only after the choice is made;
                                 // cancelling the choice leaves nothing written.
-                                PhaseExport(saveFileDialog.OpenFile(), viewModel.LoadSaveChoice != PhaseLoadSaveDialogViewModel.PhaseLoadSaveEnum.StatesOnly, viewModel.LoadSaveChoice != PhaseLoadSaveDialogViewModel.PhaseLoadSaveEnum.EventsOnly);
+                                PhaseExport(saveFileDialog.OpenFile(), viewModel.LoadSaveChoice != PhaseLoadSaveDialogViewModel.PhaseLoadSaveEnum.StatesOnly, viewModel.LoadSaveChoice != PhaseLoadSaveDialogViewModel.PhaseLoadSaveEnum.EventOnly);
                             }
                         };
                     }

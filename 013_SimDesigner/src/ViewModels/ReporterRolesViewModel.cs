@@ -18,7 +18,6 @@ using UnifiedTools;
 using System.ComponentModel.DataAnnotations;
 using SimDesigner.Resources;
 using Application = SimDesigner.Resources.Application;
-using Localization = UnifiedTranslation.Localization;
 using Enumerable = System.Linq.Enumerable;
 
 namespace SimDesigner.ViewModels
@@ -284,7 +283,7 @@ namespace SimDesigner.ViewModels
             if (idsUsedInScenario == null && scenario != null)
             {
                 idsUsedInScenario = new HashSet<uint>();
-                string pattern = $"<{nameof(Catheterization.ReporterRoleId)}>(\\d+)<\\/{nameof(Catheterization.ReporterRoleId)}>";
+                string pattern = $"<ReporterRoleId>(\\d+)<\\/ReporterRoleId>";
                 foreach (Match match in Regex.Matches(scenario.ToXml(), pattern))
                     idsUsedInScenario.Add(uint.Parse(match.Groups[1].Value));
             }

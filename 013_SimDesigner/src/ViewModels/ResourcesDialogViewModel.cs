@@ -8,10 +8,9 @@ namespace SimDesigner.ViewModels
 	using System.IO;
 	using System.Linq;
 	using System.Windows.Forms;
-	using Zalrevel.ScenarioFileLib.Enumerations;
-	using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+	using static Zalrevel.ScenarioFileLib.Enumerations;
+	using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 	using Zalrevel.ScenarioFileLib;
-	using MonitoredUndo;
 	using SimDesigner.DataModels;
 	using SimDesigner.Resources;
 
@@ -89,7 +88,7 @@ namespace SimDesigner.ViewModels
 		/// </summary>
 		/// <param name="scenario">The scenario.</param>
 		/// <param name="foreachAction">The foreach action.</param>
-		public static void VocalSoundsBrowse(Scenario scenario, Action<string> foreachAction)
+		public static void VocalSoundsBrowse(Scenario scenario, Action<string> foreachAction = null)
 		{
 			// Vocal sounds are browsed from the location registered for the sound function;
 			// several files may be picked at once and are passed on together.
@@ -340,7 +339,7 @@ namespace SimDesigner.ViewModels
 		/// </summary>
 		/// <param name="scenario">The scenario.</param>
 		/// <param name="foreachAction">The foreach action.</param>
-		public static void TrendsBrowse(Scenario scenario, Action<TrendType> foreachAction)
+		public static void TrendsBrowse(Scenario scenario, Action<TrendType> foreachAction = null)
 		{
 			CustomOpenFileDialog openFileDialog = new CustomOpenFileDialog(FileLocationEnum.TrendFiles);
 			openFileDialog.Multiselect = true;

@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Caliburn.Micro;
-using SimDesigner.Annotations;
 using SimDesigner.DataModels;
-using SimDesigner.DeviceCapabilities;
 using LiquidTechnologies.Runtime;
 using Zalrevel.ScenarioFileLib;
 using static Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Extensions;
 using Zalrevel.ManikinCapabilitiesLib;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {
@@ -57,7 +54,7 @@ namespace SimDesigner.ViewModels
 		
 		public abstract bool EqualsResponse(IResponseType responseType);
 		
-		public ResponseBase(IResponseType response, DeleteResponseDelegate delete, BrowseResponseDelegate browse)
+		public ResponseBase(IResponseType response, DeleteResponseDelegate delete, BrowseResponseDelegate browse = null)
 		{
 			this.response = response;
 			this.delete = delete;
@@ -494,7 +491,7 @@ namespace SimDesigner.ViewModels
 		/// Chooses the item class from the data type that the capabilities model reports for this
 		/// manikin. It returns null when no type is reported and throws for an unknown type name.
 		/// </summary>
-		public static AdditionalSymptomResponseBase CreateResponse(Scenario scenario, SingleValueResponseType responseData, DeleteResponseDelegate delete, bool createFromUI)
+		public static AdditionalSymptomResponseBase CreateResponse(Scenario scenario, SingleValueResponseType responseData, DeleteResponseDelegate delete = null, bool createFromUI = false)
 		{
 			AllResponsesEnum testId = responseData.IdEnum();
 			AdditionalSymptomResponseBase resp = null;

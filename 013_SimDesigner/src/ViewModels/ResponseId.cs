@@ -1,6 +1,5 @@
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using static Zalrevel.ScenarioFileLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Extensions;
 using UnifiedTranslation;
 
 namespace SimDesigner.ViewModels

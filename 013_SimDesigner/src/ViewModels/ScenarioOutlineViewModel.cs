@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 namespace SimDesigner.ViewModels
 {
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 /// <summary>
 /// Class ScenarioOutlineViewModel. Used to edit the ShortDescription element of a scenario.

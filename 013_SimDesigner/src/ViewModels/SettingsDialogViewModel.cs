@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Caliburn.Micro;
-using MonitoredUndo;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
 using SimDesigner.Views;

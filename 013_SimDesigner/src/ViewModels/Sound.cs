@@ -1,7 +1,7 @@
 using Caliburn.Micro;
-using Zalrevel.ManikinCapabilitiesHelper.ManikinCapabilitiesModel;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesHelper.ManikinCapabilitiesModel;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Caliburn.Micro;
-using SimDesigner.Annotations;
 using SimDesigner.DataModels;
-using SimDesigner.DeviceCapabilities;
 using static Zalrevel.ScenarioFileLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
 

@@ -5,8 +5,8 @@ using System.Linq;
 using System.Windows;
 using System.Xml;
 using System.Xml.Serialization;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.DataModels;
 
 namespace SimDesigner.ViewModels
@@ -75,10 +75,10 @@ namespace SimDesigner.ViewModels
 
         private static readonly Dictionary<Legacy.SoundPresetEnum, Legacy.soundPreset.type> AreaPresetType = new Dictionary<Legacy.SoundPresetEnum, Legacy.soundPreset.type>
         {
-            { Legacy.SoundPresetEnum.Heart, Legacy.soundPreset.type.heart },
-            { Legacy.SoundPresetEnum.LeftLung, Legacy.soundPreset.type.lunngsLeft },
-            { Legacy.SoundPresetEnum.RightLung, Legacy.soundPreset.type.lunngsRight },
-            { Legacy.SoundPresetEnum.Bowel, Legacy.soundPreset.type.bowel },
+            { Legacy.SoundPresetEnum.Heart, Legacy.soundPreset.type.HEART },
+            { Legacy.SoundPresetEnum.LungLeft, Legacy.soundPreset.type.LEFTLUNG },
+            { Legacy.SoundPresetEnum.LungRight, Legacy.soundPreset.type.RIGHTLUNG },
+            { Legacy.SoundPresetEnum.Bowel, Legacy.soundPreset.type.BOWEL },
         };
 
         /// <summary>
@@ -88,8 +88,8 @@ namespace SimDesigner.ViewModels
         static readonly Dictionary<Legacy.SoundPresetEnum, string[]> AreaVolumePostfixMap = new Dictionary<Legacy.SoundPresetEnum, string[]>
         {
             { Legacy.SoundPresetEnum.Heart, new string[] { "Area", "Volume" } },
-            { Legacy.SoundPresetEnum.LeftLung, new string[] { "PresetLungsAudio", "PresetVolumeLungsAudio" } },
-            { Legacy.SoundPresetEnum.RightLung, new string[] { "PresetLungsAudio", "PresetVolumeLungsAudio" }},
+            { Legacy.SoundPresetEnum.LungLeft, new string[] { "PresetLungsAudio", "PresetVolumeLungsAudio" } },
+            { Legacy.SoundPresetEnum.LungRight, new string[] { "PresetLungsAudio", "PresetVolumeLungsAudio" }},
             { Legacy.SoundPresetEnum.Bowel, new string[] { "", "Volume" } },
         };
 
@@ -138,7 +138,7 @@ namespace SimDesigner.ViewModels
                 }
             },
             {
-                Legacy.SoundPresetEnum.LeftLung,
+                Legacy.SoundPresetEnum.LungLeft,
                 new []
                 {
                     Legacy.SoundAreaEnum.LungLeftUpperAnterior,
@@ -148,7 +148,7 @@ namespace SimDesigner.ViewModels
                 }
             },
             {
-                Legacy.SoundPresetEnum.RightLung,
+                Legacy.SoundPresetEnum.LungRight,
                 new []
                 {
                     Legacy.SoundAreaEnum.LungRightUpperAnterior,
@@ -190,7 +190,7 @@ namespace SimDesigner.ViewModels
 
                 return HeartSoundEnum.Normal; 
             }
-            else if (area == Legacy.SoundPresetEnum.LeftLung || area == Legacy.SoundPresetEnum.RightLung)
+            else if (area == Legacy.SoundPresetEnum.LungLeft || area == Legacy.SoundPresetEnum.LungRight)
             {
                 foreach (var kv in LungSoundMap)
                 {
@@ -235,7 +235,7 @@ namespace SimDesigner.ViewModels
                 // KeyNotFoundException.
                 return HeartSoundMap[(HeartSoundEnum)e];
             }
-            else if (area == Legacy.SoundPresetEnum.LeftLung || area == Legacy.SoundPresetEnum.RightLung)
+            else if (area == Legacy.SoundPresetEnum.LungLeft || area == Legacy.SoundPresetEnum.LungRight)
             {
                 return LungSoundMap[(LungSoundEnum)e];
             }
@@ -307,11 +307,11 @@ namespace SimDesigner.ViewModels
             {
                 result = new Legacy.soundPresetHeart(name);
             }
-            else if (part == Legacy.SoundPresetEnum.LeftLung)
+            else if (part == Legacy.SoundPresetEnum.LungLeft)
             {
                 result = new Legacy.soundPresetLeftLung(name);
             }
-            else if (part == Legacy.SoundPresetEnum.RightLung)
+            else if (part == Legacy.SoundPresetEnum.LungRight)
             {
                 result = new Legacy.soundPresetRightLung(name);
             }
@@ -394,7 +394,7 @@ namespace SimDesigner.ViewModels
             return result;
         }
 
-        public static string ToXml(ManikinNameEnum manikinName, List<SoundPreset> soundPresets, bool writeOldFormat)
+        public static string ToXml(ManikinNameEnum manikinName, List<SoundPreset> soundPresets, bool writeOldFormat = false)
         {
             // This runs before either format is written, so unset sounds are filled from the
             // defaults and the caller's list changes too.

@@ -8,7 +8,7 @@ using Caliburn.Micro;
 using System.Xml.Serialization;
 using System.Linq.Expressions;
 using System.Security.Policy;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 
 namespace SimDesigner.ViewModels {
     /// <summary>

@@ -5,11 +5,9 @@ using System.Windows;
 using Caliburn.Micro;
 using LiquidTechnologies.Runtime;
 using Zalrevel.ScenarioFileLib;
-using SimDesigner.Diagnostics;
 using SimDesigner.DataModels;
-using SimDesigner.MVVM.VIEWMODELS.Dialogs;
 using SimDesigner.Resources;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 
 namespace SimDesigner.ViewModels
 {

@@ -1,6 +1,4 @@
-using DataModelUtilities;
 using Zalrevel.ScenarioFileLib;
-using Logger.ViewModels;
 using SimDesigner.ApplicationEvents;
 using SimDesigner.DataModels;
 using System;
@@ -11,11 +9,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using SimDesigner.DataManager;
 using Caliburn.Micro;
-using Zalrevel.ScenarioFileLib.DataModel;
-using Zalrevel.ScenarioFileLib.Tools;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 
 namespace SimDesigner.ViewModels
 {

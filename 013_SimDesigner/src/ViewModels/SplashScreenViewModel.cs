@@ -2,13 +2,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.ComponentModel.Composition;
 using System.Windows;
 using Caliburn.Micro;
-using Zalrevel.ScenarioFileLib.ScenarioFile;
-using Zalrevel.ScenarioFileLib.ScenarioFileEnum;
-using Zalrevel.ScenarioFileLib.Serialization;
-using Zalrevel.ScenarioFileLib.UtilityMethods.Crypt;
 using SimDesigner.DataModels;
-using SimDesigner.EventLibrary;
-using SimDesigner.ViewModels.Events.EventCategories;
 
 namespace SimDesigner.ViewModels
 {

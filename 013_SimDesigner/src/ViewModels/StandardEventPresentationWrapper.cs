@@ -2,16 +2,11 @@ namespace SimDesigner.ViewModels
 {
     using Caliburn.Micro;
     using Zalrevel.ScenarioFileLib;
-    using Zalrevel.ScenarioFileLib.DataConversionAndValidation;
-    using Zalrevel.ScenarioFileLib.Summarizers;
-    using Zalrevel.ScenarioFileLib.UndoManagerAccess;
-    using Zalrevel.UtilLibCSNet;
+    using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
     using model = SimDesigner.DataModels;
     using SimDesigner.ApplicationEvents;
     using SimDesigner.DataModels;
-    using SimDesigner.Helpers;
     using SimDesigner.Resources;
-    using SimDesigner.Services;
     using SimDesigner.Views;
     using System;
     using System.Collections;

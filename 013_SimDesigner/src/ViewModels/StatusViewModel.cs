@@ -2,11 +2,9 @@ using System;
 using System.Threading.Tasks;
 using Caliburn.Micro;
 using System.ComponentModel.Composition;
-using Zalrevel.ManikinCapabilitiesLib.ManikinCapabilities;
-using Zalrevel.ScenarioFileLib.ScenarioFileEnum;
+using static Zalrevel.ManikinCapabilitiesLib.ManikinCapabilities;
 using SimDesigner.DataModels;
 using Simbox.Client;
-using SimDesigner.ViewModels.Calculator;
 
 namespace SimDesigner.ViewModels
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using SimDesigner.Annotations;
 using SimDesigner.DataModels;
-using SimDesigner.DeviceCapabilities;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using static Zalrevel.ScenarioFileLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
 

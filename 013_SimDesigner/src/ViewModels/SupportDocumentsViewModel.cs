@@ -1,6 +1,5 @@
 namespace SimDesigner.ViewModels
 {
-    using CaliburnCoreCustom;
     using SimDesigner.DataModels;
     using System;
     using System.Collections.Generic;
@@ -75,7 +74,7 @@ namespace SimDesigner.ViewModels
 
             // The folder is created here so CopyFrom can write into it even for a scenario that
             // has no documents yet.
-            this.scenarioFolder = Storage.GetFolderPath("", RootFolder.SupportDocuments);
+            this.scenarioFolder = Storage.GetFolderPath("", RootFolder.SupportMaterial);
             if (!Directory.Exists(this.scenarioFolder))
             {
                 Directory.CreateDirectory(this.scenarioFolder);
@@ -210,7 +209,7 @@ namespace SimDesigner.ViewModels
             {
                 Items.Clear();
 
-                var folder = Storage.GetFolderPath("", RootFolder.SupportDocuments);
+                var folder = Storage.GetFolderPath("", RootFolder.SupportMaterial);
                 if (Directory.Exists(folder))
                 {
                     // Only top-level files are listed. Subfolders are ignored.

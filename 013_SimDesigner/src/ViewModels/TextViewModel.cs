@@ -1,8 +1,6 @@
 using System.Windows.Controls;
 using Caliburn.Micro;
-using Zalrevel.ScenarioFileLib.ScenarioFile;
 using SimDesigner.DataModels;
-using SimDesigner.ViewModels.Events;
 
 namespace SimDesigner.ViewModels
 {

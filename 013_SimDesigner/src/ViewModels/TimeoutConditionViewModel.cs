@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
@@ -207,7 +207,7 @@ public class TimeoutConditionViewModel : ConditionBaseViewModel
 
     public List<TimeoutOperatorEnum> TestOperatorItems => Tools.GetNames<TimeoutOperatorEnum>();
 
-    public string CountDirectionText => timeout is null ? "" : (timeout.IsUpTimer ? TimerTypeEnum.UPTIMER : TimerTypeEnum.DOWNTIMER).TranslateEnum();
+    public string CountDirectionText => timeout is null ? "" : (timeout.IsUpTimer ? TimerTypeEnum.CountUp : TimerTypeEnum.CountDown).TranslateEnum();
 
     public uint Timeout_Seconds
     {

@@ -3,7 +3,7 @@ namespace SimDesigner.ViewModels
 using System.Collections.Generic;
     using System.Threading.Tasks;
     using Zalrevel.ScenarioFileLib;
-	using Zalrevel.ScenarioFileLib.Enumerations;
+	using static Zalrevel.ScenarioFileLib.Enumerations;
 	using SimDesigner.Resources;
 
 	/// <summary>
@@ -160,16 +160,16 @@ using System.Collections.Generic;
 		public TimerTypeEnum TimerType
 		{
 			get { 
-                return this.variable.Type; 
+                return (TimerTypeEnum)this.variable.Type; 
             }
             set
 			{
-                if (this.variable.Type == value)
+                if (this.variable.Type == (VariableTypeEnum)value)
 				{
 					return;
 				}
 
-                this.variable.Type = value;
+                this.variable.Type = (VariableTypeEnum)value;
                 NotifyOfPropertyChange(() => TimerType);
 			}
 		}

@@ -7,7 +7,7 @@ namespace SimDesigner.ViewModels
 using System.Linq;
 
 using Zalrevel.ScenarioFileLib;
-    using Zalrevel.ScenarioFileLib.Enumerations;
+    using static Zalrevel.ScenarioFileLib.Enumerations;
     using SimDesigner.ApplicationEvents;
 
 	/// <summary>

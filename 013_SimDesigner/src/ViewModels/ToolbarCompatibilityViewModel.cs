@@ -1,7 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Windows;
 using Caliburn.Micro;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {

@@ -1,5 +1,5 @@
 using Caliburn.Micro;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using System.ComponentModel.Composition;
 
 namespace SimDesigner.ViewModels

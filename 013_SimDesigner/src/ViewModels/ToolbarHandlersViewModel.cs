@@ -25,7 +25,7 @@ namespace SimDesigner.ViewModels
       vm.OnOk += hvm_OnOk;
       // An empty name and null stream create a new handler; the editor opens only when loading
       // returns OK.
-      if (vm.LoadHandler("", null, true) == UnifiedTools.HandlerEventResultsEnum.OK)
+      if (vm.LoadHandler("", null, true) == Result.Ok)
       {
         vm.Show(vm);
       }
@@ -74,7 +74,7 @@ namespace SimDesigner.ViewModels
             HandlerEditorViewModel vm = new HandlerEditorViewModel();
             vm.OnOk += hvm_OnOk;
             // The handler name is taken from the file name without its extension.
-            if (vm.LoadHandler(Path.GetFileNameWithoutExtension(dialog.File.Name), stream, true) == UnifiedTools.HandlerEventResultsEnum.OK)
+            if (vm.LoadHandler(Path.GetFileNameWithoutExtension(dialog.File.Name), stream, true) == Result.Ok)
             {
               vm.Show(vm);
             }

@@ -1,6 +1,6 @@
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
 using LiquidTechnologies.Runtime;
 using SimDesigner.ApplicationEvents;
 using SimDesigner.DataModels;

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 
 using Caliburn.Micro;
 
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
 using SimDesigner.DataModels;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {
@@ -60,7 +60,7 @@ namespace SimDesigner.ViewModels
 			Add("PAPDia", AllResponsesEnum.TREND_PAPDia_MIN, AllResponsesEnum.TREND_PAPDia_MAX);
 			Add("pH", AllResponsesEnum.TREND_BldpH_MIN, AllResponsesEnum.TREND_BldpH_MAX);
 			// ICP is stored in mmHg and converted only when the display unit is cmH2O.
-			Add("ICP", AllResponsesEnum.TREND_ICP_MIN, AllResponsesEnum.TREND_ICP_MAX, Globals.SettingsManager.Settings.ICPUnit == ICPUnitEnum.MmHg ? null : Localization.TranslateEnum(Globals.SettingsManager.Settings.ICPUnit), Globals.SettingsManager.Settings.ICPUnit == ICPUnitEnum.MmHg ? null : new Tools.UnitConverterDelegate(Tools.ICP_mmHg_To_cmH2O), Globals.SettingsManager.Settings.ICPUnit == ICPUnitEnum.MmHg ? null : new Tools.UnitConverterDelegate(Tools.ICP_cmH2O_To_mmHg));
+			Add("ICP", AllResponsesEnum.TREND_ICP_MIN, AllResponsesEnum.TREND_ICP_MAX, Globals.SettingsManager.Settings.ICPUnit == ICPUnitEnum.mmHg ? null : Localization.TranslateEnum(Globals.SettingsManager.Settings.ICPUnit), Globals.SettingsManager.Settings.ICPUnit == ICPUnitEnum.mmHg ? null : new Tools.UnitConverterDelegate(Tools.ICP_mmHg_To_cmH2O), Globals.SettingsManager.Settings.ICPUnit == ICPUnitEnum.mmHg ? null : new Tools.UnitConverterDelegate(Tools.ICP_cmH2O_To_mmHg));
 			Add("TOF", AllResponsesEnum.TREND_TOFNMChange_MIN, AllResponsesEnum.TREND_TOFNMChange_MAX);
 			Add("PTC", AllResponsesEnum.TREND_TOFNMCount_MIN, AllResponsesEnum.TREND_TOFNMCount_MAX);
 			Add("WP", AllResponsesEnum.TREND_WP_MIN, AllResponsesEnum.TREND_WP_MAX);

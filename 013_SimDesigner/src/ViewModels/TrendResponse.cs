@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using Caliburn.Micro;
 
 namespace SimDesigner.ViewModels

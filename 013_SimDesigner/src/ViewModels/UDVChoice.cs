@@ -1,7 +1,7 @@
 using System;
 
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 using SimDesigner.Resources;
 

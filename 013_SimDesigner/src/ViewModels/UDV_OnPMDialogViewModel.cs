@@ -1,6 +1,5 @@
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using SimDesigner.UnifiedClasses;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

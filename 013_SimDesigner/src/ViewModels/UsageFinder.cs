@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows;
 using System.ComponentModel.DataAnnotations;
-using ManikinCapabilitiesHelper;
 
 namespace SimDesigner.ViewModels
 {

@@ -704,14 +704,14 @@ namespace SimDesigner.ViewModels
             // has filled in earlier.
             if (searchingFor == UsageFinder.SearchTypeEnum.SEARCH_UDV && inputDialogItems.Contains(searchString))
             {
-                MessageBox.Show(Resources.Application.UsageViewModel_UDVSameNameInputDialog, Resources.Application.WindowTitle_NameConfusion, MessageBoxButton.OK);
+                Globals.MessageBox(Resources.Application.UsageViewModel_UDVSameNameInputDialog, Resources.Application.WindowTitle_NameConfusion, MessageBoxButton.OK);
                 return;
             }
             else if (searchingFor == UsageFinder.SearchTypeEnum.SEARCH_INPUTDIALOG)
             {
                 if (udvItems.Contains(searchString) || timerItems.Contains(searchString))
                 {
-                    MessageBox.Show(Resources.Application.UsageViewModel_InputDialogSameNameUDV, Resources.Application.WindowTitle_NameConfusion, MessageBoxButton.OK);
+                    Globals.MessageBox(Resources.Application.UsageViewModel_InputDialogSameNameUDV, Resources.Application.WindowTitle_NameConfusion, MessageBoxButton.OK);
                     return;
                 }
             }
@@ -749,7 +749,7 @@ namespace SimDesigner.ViewModels
 
                                 if (item.event_ == null || (itemOld != null && itemOld.event_ == null))
                                 {
-                                    MessageBox.Show(Resources.Application.UsageViewModel_NotCompatible, Resources.Application.WindowTitle_Incompatible, MessageBoxButton.OK);
+                                    Globals.MessageBox(Resources.Application.UsageViewModel_NotCompatible, Resources.Application.WindowTitle_Incompatible, MessageBoxButton.OK);
                                     return;
                                 }
 

@@ -9,12 +9,10 @@ using System.Windows;
 using System.Windows.Input;
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime;
 using SimDesigner.Resources;
-using SimDesigner.ViewModels.LibEditor;
 using Application = SimDesigner.Resources.Application;
-using Path = Zalrevel.ScenarioFileLib.Path;
 
 namespace SimDesigner.ViewModels
 {
@@ -186,11 +184,11 @@ namespace SimDesigner.ViewModels
 		/// </summary>
 		public UserDefinedVariableTypeEnum VariableType
 		{
-			get { return variable.Type; }
+			get { return (UserDefinedVariableTypeEnum)variable.Type; }
 			set
 			{
-				if (variable.Type == value) return;
-				variable.Type = value;
+				if (variable.Type == (VariableTypeEnum)value) return;
+				variable.Type = (VariableTypeEnum)value;
 
 				// Each type change resets the initial value to that type's neutral value, so a
 				// value of the old type is never left behind; booleans are stored lowercase, as

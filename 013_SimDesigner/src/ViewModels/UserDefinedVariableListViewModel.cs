@@ -6,13 +6,13 @@ using System.Windows;
 using System.Windows.Media.Media3D;
 using Caliburn.Micro;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
 using Application = SimDesigner.Resources.Application;
 using File = System.IO.File;
-using Path = Zalrevel.ScenarioFileLib.Path;
 
 namespace SimDesigner.ViewModels
 {

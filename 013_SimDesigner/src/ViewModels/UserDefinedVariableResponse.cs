@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Zalrevel.ScenarioFileLib.Enumerations;
-using SimDesigner.DataModels.Validation;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
 
 namespace SimDesigner.ViewModels

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using SimDesigner.DataModels;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {

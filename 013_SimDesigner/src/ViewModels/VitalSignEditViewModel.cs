@@ -5,7 +5,7 @@ using Zalrevel.ManikinCapabilitiesLib;
 using SimDesigner.DataModels;
 using System.Threading;
 using SimDesigner.Controls;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {

@@ -1,8 +1,8 @@
 using Zalrevel.ScenarioFileLib;
 using Zalrevel.ManikinCapabilitiesLib;
 using SimDesigner.DataModels;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using ManikinCapabilitiesHelperCsNet;
 
 namespace SimDesigner.ViewModels

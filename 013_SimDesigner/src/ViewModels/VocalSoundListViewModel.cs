@@ -1,18 +1,17 @@
 using Caliburn.Micro;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.UndoManagerAccess;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using SimDesigner.ApplicationEvents;
 using SimDesigner.DataModels;
 using SimDesigner.Resources;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
 using System.Windows;
-using ScenarioFileLib;
 using System;
 using File = System.IO.File;
 using System.IO;
-using UtilLibCSdotNet;
 using Application = SimDesigner.Resources.Application;
 using Path = System.IO.Path;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using SimDesigner.ViewModels;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {

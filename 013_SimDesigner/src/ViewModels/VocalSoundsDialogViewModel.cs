@@ -8,9 +8,9 @@ using System.Windows.Input;
 using Caliburn.Micro;
 using SimDesigner.DataModels;
 using SimDesigner.ViewModels;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {

@@ -139,7 +139,7 @@ namespace SimDesigner.ViewModels {
 
                 // Auto-registers a library event that is not yet accepted, so the check below lets
                 // it through; custom events skip this step and are always accepted.
-                if (!IdPrefix.IsCustomEvent(id) && !AcceptedEventsList.Any(e => e.Id == id) && Globals.EventLibraryViewModel.AllEvents.Any(e => e.EventId == id) && Globals.SettingsManager.Settings.EventAutoComplete != Settings.EventAutoCompleteType.Disabled) {
+                if (!IdPrefix.IsCustomEvent(id) && !AcceptedEventsList.Any(e => e.Id == id) && Globals.EventLibraryViewModel.AllEvents.Any(e => e.EventId == id) && Globals.SettingsManager.Settings.EventAutoComplete != EventAutoCompleteEnum.None) {
                     AcceptedEventsList.Add(new EventId(new CategoryItem(id, "")));
                 }
 
@@ -484,7 +484,7 @@ namespace SimDesigner.ViewModels {
         }
 
         private void AddFromEventLibrary() {
-            Globals.EventLibraryViewModel.ShowDialog(preSelectedFromActive: true, _autoAdd: true,
+            Globals.EventLibraryViewModel.ShowDialog(null, true, true,
                 delegate (object s, System.Collections.ObjectModel.ObservableCollection<object> ids) {
                     // All ids picked in the library become one undo step.
                     using var _ = Zalrevel.ScenarioFileLib.UndoManagerAccess.UndoManager.CreateBatch("AddEvents");

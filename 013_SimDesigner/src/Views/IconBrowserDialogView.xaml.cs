@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel.Composition;
-using SimDesigner.Models;
 using UtilLib;
 using System.Windows.Media.Animation;
 using SimDesigner.ViewModels;

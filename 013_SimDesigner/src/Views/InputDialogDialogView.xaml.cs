@@ -1,10 +1,8 @@
 using System.Windows;
 using SimDesigner.ViewModels;
-using ShowOptions = SimDesigner.Resources.ShowOptions;
 using System;
 using System.Windows.Input;
 using System.Windows.Controls;
-using SimDesigner.Core.PipeLine;
 
 namespace SimDesigner.Views
 {

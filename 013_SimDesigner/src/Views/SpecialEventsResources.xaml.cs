@@ -1,13 +1,10 @@
 using System.Windows;
-using SimDesigner.Models;
 using System;
 using Microsoft.Win32;
 using SimDesigner.Resources;
 using System.Windows.Controls;
 using UtilLib;
 
-using LifeCycleData = SimDesigner.LifeCycle;
-using Simulation = SimDesigner.Simulation;
 
 namespace SimDesigner.Views
 {

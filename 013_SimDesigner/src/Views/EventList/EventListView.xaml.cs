@@ -49,14 +49,14 @@ namespace SimDesigner.Views.EventList
 			inside = false;
 			// The view state is skipped while focus is still inside, so leaving with the mouse
 			// does not close an edit in progress.
-			if (!IsChildOf(FocusManager.GetFocusedElement() as FrameworkElement, LayoutRoot)) //note, the global MouseLeave event doesn't work on final mouse up, so need to doublecheck
+			if (!IsChildOf(Keyboard.FocusedElement as FrameworkElement, LayoutRoot)) //note, the global MouseLeave event doesn't work on final mouse up, so need to doublecheck
 				GotoViewState();
 		}
 
 		private void LayoutRoot_LostFocus(object sender, RoutedEventArgs e)
 		{
 			// Both conditions are required: focus has left LayoutRoot and the mouse is outside it.
-			if (!IsChildOf(FocusManager.GetFocusedElement() as FrameworkElement, LayoutRoot) && !inside)
+			if (!IsChildOf(Keyboard.FocusedElement as FrameworkElement, LayoutRoot) && !inside)
 				GotoViewState();
 		}
 

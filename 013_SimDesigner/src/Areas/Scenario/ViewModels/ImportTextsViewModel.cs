@@ -1,8 +1,6 @@
 using Zalrevel.ScenarioFile;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Utility;
 using SimDesigner.DataModels;
-using SimDesigner.Models;
 using SimDesigner.Resources;
 using SimDesigner.ViewModels;
 using System;
@@ -146,7 +144,7 @@ namespace SimDesigner.Areas.Scenario.ViewModels
                     }
                     if (newValue)
                     {
-                        if (System.Windows.MessageBox.Show(Application.TextImport_Warning_ValueChanged, Application.TextImport_Warning_ValueChanged_Title, MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
+                        if (Globals.MessageBox(Application.TextImport_Warning_ValueChanged, Application.TextImport_Warning_ValueChanged_Title, MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
                         {
                             return;
                         }

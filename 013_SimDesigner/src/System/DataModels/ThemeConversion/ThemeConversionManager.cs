@@ -1,11 +1,10 @@
 using ICSharpCode.SharpZipLib.Zip;
-using Zalrevel.ManikinCapabilitiesLib.Enumerations;
+using static Zalrevel.ManikinCapabilitiesLib.Enumerations;
 using Zalrevel.ScenarioFileLib;
-using Zalrevel.ScenarioFileLib.Enumerations;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 using LiquidTechnologies.Runtime;
 using SimDesigner;
 using SimDesigner.DataModels;
-using SimDesigner.Globals;
 using SimDesigner.ViewModels;
 using System.DataModels.ThemeConversion.LegacyFormat;
 using System;
@@ -158,10 +157,10 @@ namespace System.DataModels.ThemeConversion
                 // The settings are told the manikin type, sex and age before any events or sounds
                 // are handled. The file-location lookups further down run after this point.
                 var cap = ManikinCapabilitiesModel.get();
-                SettingsManager.Settings.FileLocations.SetAgeThresholds(cap.AgeThresholdGeriatric_Years, cap.AgeThresholdAdult_Years, cap.AgeThresholdChild_Years);
-                SettingsManager.Settings.FileLocations.ManikinTypeChanged(manikinName.ManikinNameEnumToString());
-                SettingsManager.Settings.FileLocations.ManikinGenderChanged(patientinfo.Sex.SexEnumToString());
-                SettingsManager.Settings.FileLocations.ManikinAgeChanged(patientinfo.Age);
+                Globals.SettingsManager.Settings.FileLocations.SetAgeThresholds(cap.AgeThresholdGeriatric_Years, cap.AgeThresholdAdult_Years, cap.AgeThresholdChild_Years);
+                Globals.SettingsManager.Settings.FileLocations.ManikinTypeChanged(manikinName.ManikinNameEnumToString());
+                Globals.SettingsManager.Settings.FileLocations.ManikinGenderChanged(patientinfo.Sex.SexEnumToString());
+                Globals.SettingsManager.Settings.FileLocations.ManikinAgeChanged(patientinfo.Age);
 
 
                 // create scenario file
@@ -196,7 +195,7 @@ namespace System.DataModels.ThemeConversion
                     string zipFileName = Path.Combine(tmpUnzipDir, filename);
                     if (!IsInsideFolder(tmpUnzipDir, zipFileName) || !File.Exists(zipFileName))
                     {
-                        string soundsDir = SettingsManager.Settings.FileLocations.GetPath(FileLocationEnum.Sounds, true);
+                        string soundsDir = Globals.SettingsManager.Settings.FileLocations.GetPath(FileLocationEnum.Sounds, true);
                         string diskFileName = Path.Combine(soundsDir, filename);
                         if (!IsInsideFolder(soundsDir, diskFileName) || !File.Exists(diskFileName))
                         {
@@ -342,7 +341,7 @@ namespace System.DataModels.ThemeConversion
                         string vocalSoundTempDir = Path.Combine(tmpNewDir, "VocalSounds");
                         if (!Directory.Exists(vocalSoundTempDir)) Directory.CreateDirectory(vocalSoundTempDir);
 
-                        string soundsDir = SettingsManager.Settings.FileLocations.GetPath(FileLocationEnum.Sounds, true);
+                        string soundsDir = Globals.SettingsManager.Settings.FileLocations.GetPath(FileLocationEnum.Sounds, true);
                         string diskFileName = Path.Combine(soundsDir, vocalSound.FileName);
                         string targetFileName = Path.Combine(vocalSoundTempDir, vocalSound.FileName);
                         // Both the source and the target must resolve inside their folders. If
