@@ -15,14 +15,18 @@ namespace Zalrevel.ScenarioFileLib
 			YEAR,
 			Months,
 			Weeks,
-			Days,
-			Hours,
-			Minutes,
-			Year,
-			AgeUnit_Years,
-			AgeUnit_Days,
-			AgeUnit_Hours,
-			AgeUnit_Minutes,
+			DAY,
+			HOUR,
+			MINUTE,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Days = DAY,
+			Hours = HOUR,
+			Minutes = MINUTE,
+			Year = YEAR,
+			AgeUnit_Years = YEAR,
+			AgeUnit_Days = DAY,
+			AgeUnit_Hours = HOUR,
+			AgeUnit_Minutes = MINUTE,
 		}
 
 		/// <summary>Reads the XML text of a AgeUnitEnum; an unknown text is an error.</summary>
@@ -39,9 +43,11 @@ namespace Zalrevel.ScenarioFileLib
 		public enum AnestethicLabelEnum
 		{
 			AGT,
-			Unset,
-			AnestethicLabel_Unspecified,
-			NotSet,
+			UNSET,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Unset = UNSET,
+			AnestethicLabel_Unspecified = UNSET,
+			NotSet = UNSET,
 		}
 
 		/// <summary>Reads the XML text of a AnestethicLabelEnum; an unknown text is an error.</summary>
@@ -75,10 +81,13 @@ namespace Zalrevel.ScenarioFileLib
 		public enum CompositeTypeEnum
 		{
 			CHECKBOX,
-			AllSelected,
-			OneSelected,
-			Simultaneous,
-			Exclusive,
+			ALL_SELECTED,
+			ONE_SELECTED,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			AllSelected = ALL_SELECTED,
+			OneSelected = ONE_SELECTED,
+			Simultaneous = ALL_SELECTED,
+			Exclusive = ONE_SELECTED,
 		}
 
 		/// <summary>Reads the XML text of a CompositeTypeEnum; an unknown text is an error.</summary>
@@ -95,20 +104,25 @@ namespace Zalrevel.ScenarioFileLib
 		public enum ConditionOperatorEnum
 		{
 			EQUAL,
-			Less,
-			Greater,
+			LESS,
+			GREATER,
 			LessEqual,
-			GreaterEqual,
-			GreaterAndEqual,
-			Equal,
-			EQ,
-			LT,
-			GT,
-			equal,
+			GREATER_EQUAL,
 			IsAnyValue,
-			NE,
-			NotEqual,
-			NotEquals,
+			NOT_EQUAL,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Less = LESS,
+			Greater = GREATER,
+			GreaterEqual = GREATER_EQUAL,
+			GreaterAndEqual = GREATER_EQUAL,
+			Equal = EQUAL,
+			EQ = EQUAL,
+			LT = LESS,
+			GT = GREATER,
+			equal = EQUAL,
+			NE = NOT_EQUAL,
+			NotEqual = NOT_EQUAL,
+			NotEquals = NOT_EQUAL,
 		}
 
 		/// <summary>Reads the XML text of a ConditionOperatorEnum; an unknown text is an error.</summary>
@@ -215,7 +229,8 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			CM,
 			Inches,
-			HeightUnit_Cm,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			HeightUnit_Cm = CM,
 		}
 
 		/// <summary>Reads the XML text of a HeightUnitEnum; an unknown text is an error.</summary>
@@ -232,7 +247,8 @@ namespace Zalrevel.ScenarioFileLib
 		public enum MediaSizeEnum
 		{
 			NORMAL,
-			Normal,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Normal = NORMAL,
 		}
 
 		/// <summary>Reads the XML text of a MediaSizeEnum; an unknown text is an error.</summary>
@@ -249,21 +265,25 @@ namespace Zalrevel.ScenarioFileLib
 		public enum MediaTypeEnum
 		{
 			LAB,
-			Radiology,
-			Media,
-			LabResults,
-			Lab,
-			Multimedia,
+			RADIOLOGY,
+			MEDIA,
 			Video,
 			Techmed,
-			RadiologyImage,
-			LabPressure,
-			LabData,
-			Other,
-			OtherGraphic,
+			OTHER,
 			OtherMedia,
 			Image,
 			Web,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Radiology = RADIOLOGY,
+			Media = MEDIA,
+			LabResults = LAB,
+			Lab = LAB,
+			Multimedia = MEDIA,
+			RadiologyImage = RADIOLOGY,
+			LabPressure = LAB,
+			LabData = LAB,
+			Other = OTHER,
+			OtherGraphic = OTHER,
 		}
 
 		/// <summary>Reads the XML text of a MediaTypeEnum; an unknown text is an error.</summary>
@@ -280,10 +300,12 @@ namespace Zalrevel.ScenarioFileLib
 		public enum OnOffEnum
 		{
 			ON,
-			OnOffEnum_OFF,
-			OnOffEnum_ON,
-			On,
-			Off,
+			OFF,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			OnOffEnum_OFF = OFF,
+			OnOffEnum_ON = ON,
+			On = ON,
+			Off = OFF,
 		}
 
 		/// <summary>Reads the XML text of a OnOffEnum; an unknown text is an error.</summary>
@@ -300,14 +322,18 @@ namespace Zalrevel.ScenarioFileLib
 		public enum ScenarioControlEnum
 		{
 			PAUSE,
-			Start,
-			End,
-			Pause,
-			FastForward,
-			EndScenario,
-			FastForwardScenario,
-			StartScenario,
-			PauseScenario,
+			START,
+			END,
+			FAST_FORWARD,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Start = START,
+			End = END,
+			Pause = PAUSE,
+			FastForward = FAST_FORWARD,
+			EndScenario = END,
+			FastForwardScenario = FAST_FORWARD,
+			StartScenario = START,
+			PauseScenario = PAUSE,
 		}
 
 		/// <summary>Reads the XML text of a ScenarioControlEnum; an unknown text is an error.</summary>
@@ -324,23 +350,26 @@ namespace Zalrevel.ScenarioFileLib
 		public enum SetTypeEnum
 		{
 			SET_ABSOLUTE,
-			RELATIVE,
-			Add,
-			Set,
-			Plus,
-			Minus,
+			SET_ADD,
+			SET_SUB,
 			Multiply,
 			Divide,
-			Sub,
-			Overwrite,
 			SetTimer,
-			setValue,
-			Subtract,
 			ToggleState,
 			Fixed,
 			Remove,
-			ABSOLUTE,
 			PresetDefaults,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			RELATIVE = SET_ADD,
+			Add = SET_ADD,
+			Set = SET_ABSOLUTE,
+			Plus = SET_ADD,
+			Minus = SET_SUB,
+			Sub = SET_SUB,
+			Overwrite = SET_ABSOLUTE,
+			setValue = SET_ABSOLUTE,
+			Subtract = SET_SUB,
+			ABSOLUTE = SET_ABSOLUTE,
 		}
 
 		/// <summary>Reads the XML text of a SetTypeEnum; an unknown text is an error.</summary>
@@ -357,12 +386,15 @@ namespace Zalrevel.ScenarioFileLib
 		public enum SexEnum
 		{
 			MALE,
-			female,
-			male,
-			SexEnum_Unspecified,
-			SexEnum_Male,
-			SexEnum_Female,
-			Unspecified,
+			FEMALE,
+			UNSPECIFIED,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			female = FEMALE,
+			male = MALE,
+			SexEnum_Unspecified = UNSPECIFIED,
+			SexEnum_Male = MALE,
+			SexEnum_Female = FEMALE,
+			Unspecified = UNSPECIFIED,
 		}
 
 		/// <summary>Reads the XML text of a SexEnum; an unknown text is an error.</summary>
@@ -383,42 +415,47 @@ namespace Zalrevel.ScenarioFileLib
 			NotInLoop,
 			Start,
 			PatientTimeTimeoutType,
-			TimeInThisStateTimeoutType,
-			TimeoutEnum_TimeSinceState,
-			TimeoutEnum_TimeSinceEventOccurred,
-			TimeoutEnum_TimeSincePhaseChanged,
-			TimeoutEnum_TimeSinceScenarioStarted,
+			RELATIVE_EXECUTION_ELEMENT,
+			RELATIVE_VIEW,
+			RELATIVE_HANDLER,
+			RELATIVE_SCENARIO,
 			TimerSimulationSeconds,
 			TrendPredictionFixedTime,
 			TrendPredictionInterpolation,
 			TrendPredictionSeconds,
-			RelativeTimer,
 			MinimumTimesStimulated,
 			MinimumTimesTriggered,
 			MinimumUpTime,
 			MinimumDownTime,
 			Duration,
-			State,
-			Phase,
-			Handler,
-			Scenario,
-			Timer,
-			TIME_IN_PHASE,
-			TIME_IN_HANDLER,
-			TIME_IN_SCENARIO,
 			RELATIVE_TIMER,
-			TIME_IN_EVENT,
 			TotalTime,
 			Phase1,
 			Phase2,
 			Phase3,
 			Phase4,
 			Expired,
-			ST,
-			HL,
-			PH,
-			SC,
-			TM,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			TimeInThisStateTimeoutType = RELATIVE_EXECUTION_ELEMENT,
+			TimeoutEnum_TimeSinceState = RELATIVE_EXECUTION_ELEMENT,
+			TimeoutEnum_TimeSinceEventOccurred = RELATIVE_VIEW,
+			TimeoutEnum_TimeSincePhaseChanged = RELATIVE_HANDLER,
+			TimeoutEnum_TimeSinceScenarioStarted = RELATIVE_SCENARIO,
+			RelativeTimer = RELATIVE_TIMER,
+			State = RELATIVE_EXECUTION_ELEMENT,
+			Phase = RELATIVE_VIEW,
+			Handler = RELATIVE_HANDLER,
+			Scenario = RELATIVE_SCENARIO,
+			Timer = RELATIVE_TIMER,
+			TIME_IN_PHASE = RELATIVE_EXECUTION_ELEMENT,
+			TIME_IN_HANDLER = RELATIVE_HANDLER,
+			TIME_IN_SCENARIO = RELATIVE_SCENARIO,
+			TIME_IN_EVENT = RELATIVE_VIEW,
+			ST = RELATIVE_EXECUTION_ELEMENT,
+			HL = RELATIVE_HANDLER,
+			PH = RELATIVE_VIEW,
+			SC = RELATIVE_SCENARIO,
+			TM = RELATIVE_TIMER,
 		}
 
 		/// <summary>Reads the XML text of a TimeoutEnum; an unknown text is an error.</summary>
@@ -435,17 +472,20 @@ namespace Zalrevel.ScenarioFileLib
 		public enum TimeoutOperatorEnum
 		{
 			LESS_EQUAL,
-			GreaterThan,
-			GreaterThanOrEqual,
-			Greater,
-			LessEqual,
-			GreaterEqual,
+			GREATER,
+			GREATER_EQUAL,
 			TIME_EXPIRED,
 			TIME_EXPIRED_BY_SECONDS,
 			MinThan,
 			Equal,
 			EXCEEDS_VALUE,
 			DROPS_BELOW_VALUE,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			GreaterThan = GREATER,
+			GreaterThanOrEqual = GREATER_EQUAL,
+			Greater = GREATER,
+			LessEqual = LESS_EQUAL,
+			GreaterEqual = GREATER_EQUAL,
 		}
 
 		/// <summary>Reads the XML text of a TimeoutOperatorEnum; an unknown text is an error.</summary>
@@ -462,10 +502,11 @@ namespace Zalrevel.ScenarioFileLib
 		public enum TimerStatusEnum
 		{
 			START,
-			Running,
 			Idle,
 			NoChange,
-			StartCountdown,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Running = START,
+			StartCountdown = START,
 		}
 
 		/// <summary>Reads the XML text of a TimerStatusEnum; an unknown text is an error.</summary>
@@ -485,7 +526,8 @@ namespace Zalrevel.ScenarioFileLib
 			Timeout,
 			AFTER,
 			any,
-			None,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			None = NONE,
 		}
 
 		/// <summary>Reads the XML text of a TransitionEnum; an unknown text is an error.</summary>
@@ -503,7 +545,8 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			LINEAR,
 			Exponential,
-			Linear,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Linear = LINEAR,
 		}
 
 		/// <summary>Reads the XML text of a TrendCurveEnum; an unknown text is an error.</summary>
@@ -520,7 +563,6 @@ namespace Zalrevel.ScenarioFileLib
 		public enum TrueWhenEnum
 		{
 			WHEN_TRUE,
-			BecomesTrue,
 			AfterTimeout,
 			AfterRevokeOrTimeout,
 			BeforeDelayElapses,
@@ -531,6 +573,8 @@ namespace Zalrevel.ScenarioFileLib
 			ONE,
 			DURING,
 			BEFORE,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			BecomesTrue = WHEN_TRUE,
 		}
 
 		/// <summary>Reads the XML text of a TrueWhenEnum; an unknown text is an error.</summary>
@@ -567,47 +611,56 @@ namespace Zalrevel.ScenarioFileLib
 
 		public enum VariableTypeEnum
 		{
-			DYNAMIC,
+			// 013 casts UserDefinedVariableTypeEnum and TimerTypeEnum to these values.
+			int_ = 0,
+			double_ = 1,
+			bool_ = 2,
+			enum_ = 3,
+			string_ = 4,
+			TIMER_UP = 5,
+			TIMER_DOWN = 6,
+			DYNAMIC = 7,
 			PERSISTENT,
-			Integer,
 			AnalogValue,
-			TimeType,
-			Boolean,
+			TIME,
 			Null,
-			String,
-			Real,
 			Binary,
 			TextFile,
 			CSVFile,
-			VariableType_TimerAscending,
-			VariableType_TimerDescending,
-			Enumeration,
 			Number,
 			Seconds,
-			Time,
-			Enum,
-			Timer,
 			Language,
 			Decimal,
 			Expression,
 			Date,
 			Duration,
-			Int,
-			Double,
-			Bool,
-			UPTIMER,
-			DOWNTIMER,
-			TIMER,
-			COUNTDOWN_TIMER,
 			Path,
-			Float,
 			Object,
 			List,
 			DateAndTime,
-			string_,
 			Array,
 			FixTimer,
-			CountdownTimer,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Integer = int_,
+			TimeType = TIME,
+			Boolean = bool_,
+			String = string_,
+			Real = double_,
+			VariableType_TimerAscending = TIMER_UP,
+			VariableType_TimerDescending = TIMER_DOWN,
+			Enumeration = enum_,
+			Time = TIME,
+			Enum = enum_,
+			Timer = TIMER_UP,
+			Int = int_,
+			Double = double_,
+			Bool = bool_,
+			UPTIMER = TIMER_UP,
+			DOWNTIMER = TIMER_DOWN,
+			TIMER = TIMER_UP,
+			COUNTDOWN_TIMER = TIMER_DOWN,
+			Float = double_,
+			CountdownTimer = TIMER_DOWN,
 		}
 
 		/// <summary>Reads the XML text of a VariableTypeEnum; an unknown text is an error.</summary>
@@ -625,8 +678,9 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			KG,
 			Pounds,
-			Kilograms,
-			WeightUnit_Kg,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Kilograms = KG,
+			WeightUnit_Kg = KG,
 		}
 
 		/// <summary>Reads the XML text of a WeightUnitEnum; an unknown text is an error.</summary>
@@ -644,9 +698,10 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			YES,
 			__NULL,
-			Yes,
 			No,
 			Maybe,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Yes = YES,
 		}
 
 		/// <summary>Reads the XML text of a YesNoMaybeEnum; an unknown text is an error.</summary>
@@ -2000,10 +2055,29 @@ namespace Zalrevel.ScenarioFileLib
 
 		static string ToString<T>(T value) where T : struct
 		{
-			string name = Enum.GetName(typeof(T), value);
-			if (name == null)
-				throw new LtValidationException(string.Format("{0} is not a valid value of {1}.", value, typeof(T).Name));
-			return name;
+			string name;
+			if (FirstNames<T>.Map.TryGetValue(value, out name))
+				return name;
+			throw new LtValidationException(string.Format("{0} is not a valid value of {1}.", value, typeof(T).Name));
+		}
+
+		// Several names may share a value; the one declared first is the XML text
+		// (Enum.GetName leaves the choice among them open).
+		static class FirstNames<T> where T : struct
+		{
+			internal static readonly System.Collections.Generic.Dictionary<T, string> Map = Build();
+
+			static System.Collections.Generic.Dictionary<T, string> Build()
+			{
+				var map = new System.Collections.Generic.Dictionary<T, string>();
+				foreach (System.Reflection.FieldInfo field in typeof(T).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+				{
+					T value = (T)field.GetValue(null);
+					if (!map.ContainsKey(value))
+						map.Add(value, field.Name);
+				}
+				return map;
+			}
 		}
 	}
 

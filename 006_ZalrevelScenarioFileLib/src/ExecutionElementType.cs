@@ -12,7 +12,7 @@ namespace Zalrevel.ScenarioFileLib
     /// and a canvas Location.
     /// </summary>
     [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.seqtype, XmlObjectBase.XmlElementType.cls, @"ExecutionElementType", @"http://www.zalrevel.com/Scenario", true, false, false)]
-    public class ExecutionElementType : XmlCommonBase
+    public partial class ExecutionElementType : XmlCommonBase
     {
         protected uint m_StorageId;
         protected bool m_IsValidVisibleInOnTheFly;
@@ -53,6 +53,7 @@ namespace Zalrevel.ScenarioFileLib
             // Location is not tied to any attribute, so nothing in this class reads or writes it
             // as XML.
             m_Location = new System.Windows.Point(0.0, 0.0);
+            InitOlderFormat();
         }
         public override System.Object Clone()
         {
@@ -80,6 +81,7 @@ namespace Zalrevel.ScenarioFileLib
             if (m_Conditions != null) clone.m_Conditions = (ConditionsType)m_Conditions.Clone();
             // Point is a struct, so this assignment copies the value.
             clone.m_Location = m_Location;
+            CloneOlderFormat(clone);
 
             return clone;
         }

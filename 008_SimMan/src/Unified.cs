@@ -56,47 +56,47 @@ namespace SimMan
 
         // Some enum-related lookup tables
         public static String[,] basicRhythm = new String[,] 
-	    { { "sinus", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.Sinus) },
-		  { "sinusIschaemia", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusIschaemia) },
-		  { "sinusPostIschaemia", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusPostIschaemia) },
-		  { "sinusAMIInferior", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusAMIInferior) },
-		  { "sinusAMIAnterior", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusAMIAnterior) },
-		  { "sinusAMIAnteriorLate", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusAMIAnteriorLate) },
-		  { "sinusLBBB", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusLBBB) },
-		  { "sinusRBBB", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusRBBB) },
-		  { "sinusHypertrofia", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusHypertrophia) },
-		  { "hyperKalemia", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.Hyperkalemia) },
-		  { "sinusWPW", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusWPW) },
-		  { "sinusRightHypertrophia", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusRightHypertrophia) },
-		  { "sinusRightHypertrophiaStressed", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusRightHypertrophiaStressed) },
-		  { "sinusProlongedQT", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SinusProlongedQT) },
-		  { "avBlock1", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.AVBlock1) },
-		  { "avBlock2I", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.AVBlock2I) },
-		  { "avBlock2II", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.AVBlock2II) },
-		  { "avBlock3", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.AVBlock3) },
-		  { "ventricularStandstill", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.VentricularStandstill) },
-		  { "svt", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SVT) },
-		  { "wanderingPacemaker", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.WanderingPacemaker) },
-		  { "aFlutter", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.AFlutter) },
-		  { "aFib", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.AFib) },
-		  { "junctionalRhythm", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.JunctionalRhythm) },
-		  { "asystoleIdioventricular", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.AsystoleIdioventricular) },
-		  { "vt", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.VT) },
-		  { "vt2", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.VT2) },
-		  { "torsadeDePoint", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.TorsadeDePoint) },
-		  { "vf", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.VF) },
-		  { "asystole", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.Asystole) },
-		  { "pacerVVI", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.PacerVVI) },
-		  { "pacerDDD", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.PacerDDD) },
-		  { "pacerVVIMalefunction", Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.PacerVVIMalefunction) } };
+	    { { "sinus", BasicRhythmEnumToString(BasicRhythmEnum.Sinus) },
+		  { "sinusIschaemia", BasicRhythmEnumToString(BasicRhythmEnum.SinusIschaemia) },
+		  { "sinusPostIschaemia", BasicRhythmEnumToString(BasicRhythmEnum.SinusPostIschaemia) },
+		  { "sinusAMIInferior", BasicRhythmEnumToString(BasicRhythmEnum.SinusAMIInferior) },
+		  { "sinusAMIAnterior", BasicRhythmEnumToString(BasicRhythmEnum.SinusAMIAnterior) },
+		  { "sinusAMIAnteriorLate", BasicRhythmEnumToString(BasicRhythmEnum.SinusAMIAnteriorLate) },
+		  { "sinusLBBB", BasicRhythmEnumToString(BasicRhythmEnum.SinusLBBB) },
+		  { "sinusRBBB", BasicRhythmEnumToString(BasicRhythmEnum.SinusRBBB) },
+		  { "sinusHypertrofia", BasicRhythmEnumToString(BasicRhythmEnum.SinusHypertrophia) },
+		  { "hyperKalemia", BasicRhythmEnumToString(BasicRhythmEnum.Hyperkalemia) },
+		  { "sinusWPW", BasicRhythmEnumToString(BasicRhythmEnum.SinusWPW) },
+		  { "sinusRightHypertrophia", BasicRhythmEnumToString(BasicRhythmEnum.SinusRightHypertrophia) },
+		  { "sinusRightHypertrophiaStressed", BasicRhythmEnumToString(BasicRhythmEnum.SinusRightHypertrophiaStressed) },
+		  { "sinusProlongedQT", BasicRhythmEnumToString(BasicRhythmEnum.SinusProlongedQT) },
+		  { "avBlock1", BasicRhythmEnumToString(BasicRhythmEnum.AVBlock1) },
+		  { "avBlock2I", BasicRhythmEnumToString(BasicRhythmEnum.AVBlock2I) },
+		  { "avBlock2II", BasicRhythmEnumToString(BasicRhythmEnum.AVBlock2II) },
+		  { "avBlock3", BasicRhythmEnumToString(BasicRhythmEnum.AVBlock3) },
+		  { "ventricularStandstill", BasicRhythmEnumToString(BasicRhythmEnum.VentricularStandstill) },
+		  { "svt", BasicRhythmEnumToString(BasicRhythmEnum.SVT) },
+		  { "wanderingPacemaker", BasicRhythmEnumToString(BasicRhythmEnum.WanderingPacemaker) },
+		  { "aFlutter", BasicRhythmEnumToString(BasicRhythmEnum.AFlutter) },
+		  { "aFib", BasicRhythmEnumToString(BasicRhythmEnum.AFib) },
+		  { "junctionalRhythm", BasicRhythmEnumToString(BasicRhythmEnum.JunctionalRhythm) },
+		  { "asystoleIdioventricular", BasicRhythmEnumToString(BasicRhythmEnum.AsystoleIdioventricular) },
+		  { "vt", BasicRhythmEnumToString(BasicRhythmEnum.VT) },
+		  { "vt2", BasicRhythmEnumToString(BasicRhythmEnum.VT2) },
+		  { "torsadeDePoint", BasicRhythmEnumToString(BasicRhythmEnum.TorsadeDePoint) },
+		  { "vf", BasicRhythmEnumToString(BasicRhythmEnum.VF) },
+		  { "asystole", BasicRhythmEnumToString(BasicRhythmEnum.Asystole) },
+		  { "pacerVVI", BasicRhythmEnumToString(BasicRhythmEnum.PacerVVI) },
+		  { "pacerDDD", BasicRhythmEnumToString(BasicRhythmEnum.PacerDDD) },
+		  { "pacerVVIMalefunction", BasicRhythmEnumToString(BasicRhythmEnum.PacerVVIMalefunction) } };
 
         public static string[,] exstraSystole = new String[,]
 	    {
-		  { "None", Zalrevel.ScenarioFileLib.Enumerations.ExtraSystoleEnumToString(ExtraSystoleEnum.None) },
-		  { "Unifocal PVC", Zalrevel.ScenarioFileLib.Enumerations.ExtraSystoleEnumToString(ExtraSystoleEnum.UnifocalPVC) },
-		  { "Coupled PVC", Zalrevel.ScenarioFileLib.Enumerations.ExtraSystoleEnumToString(ExtraSystoleEnum.CoupledPVC) },
-		  { "PVC RonT", Zalrevel.ScenarioFileLib.Enumerations.ExtraSystoleEnumToString(ExtraSystoleEnum.PVCRonT) },
-		  { "SVES", Zalrevel.ScenarioFileLib.Enumerations.ExtraSystoleEnumToString(ExtraSystoleEnum.SVES) }
+		  { "None", ExtraSystoleEnumToString(ExtraSystoleEnum.None) },
+		  { "Unifocal PVC", ExtraSystoleEnumToString(ExtraSystoleEnum.UnifocalPVC) },
+		  { "Coupled PVC", ExtraSystoleEnumToString(ExtraSystoleEnum.CoupledPVC) },
+		  { "PVC RonT", ExtraSystoleEnumToString(ExtraSystoleEnum.PVCRonT) },
+		  { "SVES", ExtraSystoleEnumToString(ExtraSystoleEnum.SVES) }
 	    };
 
         static System.Collections.Generic.List<string> intermediateLogs = new System.Collections.Generic.List<string>();
@@ -1013,33 +1013,33 @@ namespace SimMan
         {
             switch (name)
             {
-                case "RR": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.RespirationRate_BPM);
-                case "SPO2": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.SpO2_percent);
-                case "HR": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.HeartRate_BPM);
-                case "BPSys": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.SystemicArterialSystolic_mmHg);
-                case "BPDia": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.SystemicArterialDiastolic_mmHg);
-                case "PAPSys": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.PulmonaryArterySystolic_mmHg);
-                case "PAPDia": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.PulmonaryArteryDiastolic_mmHg);
-                case "PAWP": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.PulmonaryCapillaryWedge_mmHg);
-                case "TEMP": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ManikinTemperature_C);
-                case "PTEMP": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.PatientTemperature_C);
-                case "CO2": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.CO2_percent);
-                case "CO": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.VenousBloodO2ContentEstimate_percent);
-                case "CVP": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.CVP_mmHg);
-                case "FIO2": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FIO2_percent);
-                case "ETO2": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ETO2_percent);
-                case "FIN2O": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FIN2O_percent);
-                case "ETN2O": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ETN2O_percent);
-                case "FIANES": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FIAnesthetic_percent);
-                case "ETANES": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ETAnesthetic_percent);
-                case "TOF": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.TOF_percent);
-                case "TOF4FR": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.TOF4FR_percent);
-                case "ICP": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ICP_mmHg);
-                case "pH": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.BloodPH);
-                case "PTC": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.PTC);
+                case "RR": return AllResponsesEnumToString(AllResponsesEnum.RespirationRate_BPM);
+                case "SPO2": return AllResponsesEnumToString(AllResponsesEnum.SpO2_percent);
+                case "HR": return AllResponsesEnumToString(AllResponsesEnum.HeartRate_BPM);
+                case "BPSys": return AllResponsesEnumToString(AllResponsesEnum.SystemicArterialSystolic_mmHg);
+                case "BPDia": return AllResponsesEnumToString(AllResponsesEnum.SystemicArterialDiastolic_mmHg);
+                case "PAPSys": return AllResponsesEnumToString(AllResponsesEnum.PulmonaryArterySystolic_mmHg);
+                case "PAPDia": return AllResponsesEnumToString(AllResponsesEnum.PulmonaryArteryDiastolic_mmHg);
+                case "PAWP": return AllResponsesEnumToString(AllResponsesEnum.PulmonaryCapillaryWedge_mmHg);
+                case "TEMP": return AllResponsesEnumToString(AllResponsesEnum.ManikinTemperature_C);
+                case "PTEMP": return AllResponsesEnumToString(AllResponsesEnum.PatientTemperature_C);
+                case "CO2": return AllResponsesEnumToString(AllResponsesEnum.CO2_percent);
+                case "CO": return AllResponsesEnumToString(AllResponsesEnum.VenousBloodO2ContentEstimate_percent);
+                case "CVP": return AllResponsesEnumToString(AllResponsesEnum.CVP_mmHg);
+                case "FIO2": return AllResponsesEnumToString(AllResponsesEnum.FIO2_percent);
+                case "ETO2": return AllResponsesEnumToString(AllResponsesEnum.ETO2_percent);
+                case "FIN2O": return AllResponsesEnumToString(AllResponsesEnum.FIN2O_percent);
+                case "ETN2O": return AllResponsesEnumToString(AllResponsesEnum.ETN2O_percent);
+                case "FIANES": return AllResponsesEnumToString(AllResponsesEnum.FIAnesthetic_percent);
+                case "ETANES": return AllResponsesEnumToString(AllResponsesEnum.ETAnesthetic_percent);
+                case "TOF": return AllResponsesEnumToString(AllResponsesEnum.TOF_percent);
+                case "TOF4FR": return AllResponsesEnumToString(AllResponsesEnum.TOF4FR_percent);
+                case "ICP": return AllResponsesEnumToString(AllResponsesEnum.ICP_mmHg);
+                case "pH": return AllResponsesEnumToString(AllResponsesEnum.BloodPH);
+                case "PTC": return AllResponsesEnumToString(AllResponsesEnum.PTC);
 
                 case "BLEEDINGFLOW": return "";
-                case "FBAO": return Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FBAO_mmHg);
+                case "FBAO": return AllResponsesEnumToString(AllResponsesEnum.FBAO_mmHg);
 
                 default:
                     {

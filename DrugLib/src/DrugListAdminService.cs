@@ -163,7 +163,7 @@ namespace DrugLib
 					DrugAdminInfo info = new DrugAdminInfo();
 					info.indexKey = index;
 					if (!byName(a.DrugId.ToString(), out info.drugId) ||
-						!byName(a.AdminType.ToString(), out info.adminType) ||
+						!byName(Enumerations.AdminTypeEnumToString(a.AdminType), out info.adminType) ||
 						!byName(a.UnitType.ToString(), out info.unitType) ||
 						!byName(a.FocusPicture.ToString(), out info.picture) ||
 						!toUnitValue(a.DefaultValue, out info.defaultValue))

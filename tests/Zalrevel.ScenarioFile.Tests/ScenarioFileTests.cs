@@ -49,6 +49,21 @@ public class ScenarioFileTests
     }
 
     [Fact]
+    public void TwoCallersSpellingsOfOneValueWriteTheSameTextAndReadBackEqual()
+    {
+        var fromEditor = new ScenarioPatient();
+        fromEditor.FromXml(Data("ScenarioPatient.xml"));
+        var fromDesigner = new ScenarioPatient();
+        fromDesigner.FromXml(Data("ScenarioPatient.xml"));
+        fromEditor.Sex = Enumerations.SexEnum.male;               // 008's spelling
+        fromDesigner.Sex = Enumerations.SexEnum.SexEnum_Male;     // 013's spelling
+
+        Assert.Contains("<Sex>MALE</Sex>", fromDesigner.ToXml());
+        Assert.Equal(fromEditor.ToXml(), fromDesigner.ToXml());
+        Assert.Equal(fromEditor.Sex, SaveAndLoad(fromDesigner).Sex);
+    }
+
+    [Fact]
     public void ReadingAnUnsetOptionalValueThrows()
     {
         var patient = new ScenarioPatient();

@@ -48,13 +48,15 @@ namespace Zalrevel.DrugFileLib
 			INHALATION_TIMER,
 			EndTidal_Capnometry_Detector,
 			BAG_VALVE_MASK,
-			Intravenous,
-			Intraosseous,
-			AnyRoute,
+			ANY_ROUTE,
 			IV,
 			IO,
 			Undefined,
-			Any,
+			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
+			Intravenous = IV,
+			Intraosseous = IO,
+			AnyRoute = ANY_ROUTE,
+			Any = ANY_ROUTE,
 		}
 
 		/// <summary>Reads the XML text of a AdminTypeEnum; an unknown text is an error.</summary>
@@ -227,10 +229,29 @@ namespace Zalrevel.DrugFileLib
 
 		static string ToString<T>(T value) where T : struct
 		{
-			string name = Enum.GetName(typeof(T), value);
-			if (name == null)
-				throw new LtValidationException(string.Format("{0} is not a valid value of {1}.", value, typeof(T).Name));
-			return name;
+			string name;
+			if (FirstNames<T>.Map.TryGetValue(value, out name))
+				return name;
+			throw new LtValidationException(string.Format("{0} is not a valid value of {1}.", value, typeof(T).Name));
+		}
+
+		// Several names may share a value; the one declared first is the XML text
+		// (Enum.GetName leaves the choice among them open).
+		static class FirstNames<T> where T : struct
+		{
+			internal static readonly System.Collections.Generic.Dictionary<T, string> Map = Build();
+
+			static System.Collections.Generic.Dictionary<T, string> Build()
+			{
+				var map = new System.Collections.Generic.Dictionary<T, string>();
+				foreach (System.Reflection.FieldInfo field in typeof(T).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+				{
+					T value = (T)field.GetValue(null);
+					if (!map.ContainsKey(value))
+						map.Add(value, field.Name);
+				}
+				return map;
+			}
 		}
 	}
 }

@@ -408,14 +408,14 @@ namespace SimDesigner.DataModels
                     {
                         // An admin already present for this route is left untouched, so calling
                         // this again on the same event adds only the missing routes.
-                        DrugAdminType admin = drugEvent.DrugAdminCol.AsEnumerable().FirstOrDefault(da => da.RouteEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnumToString(route));
+                        DrugAdminType admin = drugEvent.DrugAdminCol.AsEnumerable().FirstOrDefault(da => da.RouteEnumId == AdminTypeEnumToString(route));
                         if (admin == null)
                         {
                             admin = new DrugAdminType();
                             if (route < 0)
                                 admin.RouteEnumId = "";
                             else
-                                admin.RouteEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnumToString(route);
+                                admin.RouteEnumId = AdminTypeEnumToString(route);
                             admin.IncludeInView = admin.PreselectInView =
                                                   theDrug.getDefaultConcentration().getRoute() == route;
                             

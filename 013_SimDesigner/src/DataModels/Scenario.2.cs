@@ -437,7 +437,7 @@ namespace SimDesigner.DataModels
             {
                 if (ManikinName == ManikinNameEnum.START_Grade || ManikinName == ManikinNameEnum.Junior)
                 {
-                    r.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.STOMACH_DISTENTION_ADVANCED_PRESENCE);
+                    r.Id = AllResponsesEnumToString(AllResponsesEnum.STOMACH_DISTENTION_ADVANCED_PRESENCE);
                     return r.NewValue == "DISABLED";
                 }
             }
@@ -469,29 +469,29 @@ namespace SimDesigner.DataModels
 
             if (xiphoidNewVal != null)
             {
-                if (xiphoidNewVal != Zalrevel.ScenarioFileLib.Enumerations.RetractionSeverityEnumToString(RetractionSeverityEnum.DISABLED))
+                if (xiphoidNewVal != RetractionSeverityEnumToString(RetractionSeverityEnum.DISABLED))
                 {
                     val = xiphoidNewVal;
                 }
 
                 r.SingleValueResponseCol.Remove(r.SingleValueResponseCol.First(x => x.IdEnum() == AllResponsesEnum.XIPHOID));
-                r.SingleValueResponseCol.Add(new SingleValueResponseType { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.EXIPHOID_PRESENCE), NewValue = xiphoidNewVal == Zalrevel.ScenarioFileLib.Enumerations.RetractionSeverityEnumToString(RetractionSeverityEnum.DISABLED) ? false.ToString() : true.ToString() });
+                r.SingleValueResponseCol.Add(new SingleValueResponseType { Id = AllResponsesEnumToString(AllResponsesEnum.EXIPHOID_PRESENCE), NewValue = xiphoidNewVal == RetractionSeverityEnumToString(RetractionSeverityEnum.DISABLED) ? false.ToString() : true.ToString() });
             }
 
             if (supraSternalNewVal != null)
             {
-                if (supraSternalNewVal != Zalrevel.ScenarioFileLib.Enumerations.RetractionSeverityEnumToString(RetractionSeverityEnum.DISABLED))
+                if (supraSternalNewVal != RetractionSeverityEnumToString(RetractionSeverityEnum.DISABLED))
                 {
                     val = supraSternalNewVal;
                 }
 
                 r.SingleValueResponseCol.Remove(r.SingleValueResponseCol.First(x => x.IdEnum() == AllResponsesEnum.SUPRASTERNAL));
-                r.SingleValueResponseCol.Add(new SingleValueResponseType { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.SUPRASTERNAL_PRESENCE), NewValue = supraSternalNewVal == Zalrevel.ScenarioFileLib.Enumerations.RetractionSeverityEnumToString(RetractionSeverityEnum.DISABLED) ? false.ToString() : true.ToString() });
+                r.SingleValueResponseCol.Add(new SingleValueResponseType { Id = AllResponsesEnumToString(AllResponsesEnum.SUPRASTERNAL_PRESENCE), NewValue = supraSternalNewVal == RetractionSeverityEnumToString(RetractionSeverityEnum.DISABLED) ? false.ToString() : true.ToString() });
             }
 
-            if (val != null && val != Zalrevel.ScenarioFileLib.Enumerations.RetractionSeverityEnumToString(RetractionSeverityEnum.DISABLED))
+            if (val != null && val != RetractionSeverityEnumToString(RetractionSeverityEnum.DISABLED))
             {
-                r.SingleValueResponseCol.Add(new SingleValueResponseType { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.DEPRECATED_RETRACTION), NewValue = val });
+                r.SingleValueResponseCol.Add(new SingleValueResponseType { Id = AllResponsesEnumToString(AllResponsesEnum.DEPRECATED_RETRACTION), NewValue = val });
             }
         }
 
@@ -501,41 +501,136 @@ namespace SimDesigner.DataModels
             {
                 if (r.IdEnum() == AllResponsesEnum.PSA2NDARY_CYANOSIS)
                 {
-                    r.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.SYMPTOM_CYANOSIS);
+                    r.Id = AllResponsesEnumToString(AllResponsesEnum.SYMPTOM_CYANOSIS);
                 }
             };
 
-            // The responses of a state are those of its entry and exit response groups; deprecated
-            // single value responses in them are converted. isHandler tells handler states from
-            // phase states, which are converted alike.
+            // isHandler chooses where the timer is read. Handler elements keep their timer under
+            // Execute, and frames keep it on the element itself. An old "stop_interrupt" timer
+            // becomes STOP with restart turned on.
             Action<ExecutionElementType, bool> conversion = (element, isHandler) =>
             {
                 if (element == null)
                     return;
 
-                foreach (var group in new[] { element.EntryResponse, element.ExitResponse })
+                // ARBITRARY elements return after their own conversion, so they never reach the
+                // pause, timer and execute-response handling below.
+                if (element.IdEnum() == AllResponsesEnum.ARBITRARY)
                 {
-                    var singleValueResponses = group?.Responses?.SingleValueResponses;
-                    if (singleValueResponses == null)
-                        continue;
-
-                    // The loop walks a snapshot, because ConvertRetraction adds and removes
-                    // entries in the live list.
-                    foreach (var r in singleValueResponses.SingleValueResponseCol.ToList())
+                    if (element.Timer != null)
                     {
-                        if (r.IdEnum() == AllResponsesEnum.DEPRECATED_RETRACTION)
+                        if (element.Timer.TimerBehaviorStr == "stop_interrupt")
                         {
-                            ConvertRetraction(singleValueResponses);
-                            continue;
+                            element.Timer.TimerBehavior = TimerBehaviorEnum.STOP;
+                            element.Timer.IsRestart = true;
                         }
-
-                        if (ConvertStomachDistention(r))
+                    }
+                    if (element.Responses != null)
+                    {
+                        foreach (var response in element.Responses.ResponseCol)
                         {
-                            ConvertStomachDistention(r);
-                            continue;
-                        }
+                            var vitalSigns = response.SingleValueResponsesCol.SingleValueResponseCol;
+                            if (vitalSigns != null)
+                            {
+                                for (int i = 0; i < vitalSigns.Count; i++)
+                                {
+                                    var r = vitalSigns[i];
+                                    if (r.IdEnum() == AllResponsesEnum.DEPRECATED_RETRACTION)
+                                    {
+                                        // ConvertRetraction rewrites the whole response set that r
+                                        // belongs to, not only r.
+                                        ConvertRetraction(response.SingleValueResponsesCol);
+                                        continue;
+                                    }
 
-                        responseConversion(r);
+                                    if (ConvertStomachDistention(r))
+                                    {
+                                        ConvertStomachDistention(r);
+                                        i--;
+                                        continue;
+                                    }
+
+                                    responseConversion(r);
+                                }
+                            }
+                        }
+                    }
+
+                    return;
+                }
+
+                if (element.IdEnum() == AllResponsesEnum.PAUSE)
+                {
+                    if (element.Execute.Timer != null)
+                    {
+                        if (element.Execute.Timer.TimerBehaviorStr == "stop_interrupt")
+                        {
+                            element.Execute.Timer.TimerBehavior = TimerBehaviorEnum.STOP;
+                            element.Execute.Timer.IsRestart = true;
+                        }
+                    }
+                }
+
+                if (isHandler)
+                {
+                    if (element.Execute != null && element.Execute.Timer != null)
+                    {
+                        if (element.Execute.Timer.TimerBehaviorStr == "stop_interrupt")
+                        {
+                            element.Execute.Timer.TimerBehavior = TimerBehaviorEnum.STOP;
+                            element.Execute.Timer.IsRestart = true;
+                        }
+                    }
+                }
+                else
+                {
+                    if (element.Timer != null)
+                    {
+                        if (element.Timer.TimerBehaviorStr == "stop_interrupt")
+                        {
+                            element.Timer.TimerBehavior = TimerBehaviorEnum.STOP;
+                            element.Timer.IsRestart = true;
+                        }
+                    }
+                }
+
+                var singleValueResponses = element.GetSingleValueResponses();
+                if (singleValueResponses != null)
+                {
+                    // An element that never executes has its execute-time responses cleared.
+                    if (element.ExecuteCount == 0)
+                    {
+                        singleValueResponses.ExecuteSingleValueResponseType?.Clear();
+                    }
+
+                    if (element.Responses != null)
+                    {
+                        foreach (var response in element.Responses.ResponseCol)
+                        {
+                            // When converting scenarios first element is null
+                            if (response?.SingleValueResponsesCol != null)
+                            {
+                                // The loop walks a snapshot, because ConvertRetraction adds and
+                                // removes entries in the live list. Enumerating a List<T> directly
+                                // while it changes throws InvalidOperationException.
+                                foreach (var r in response.SingleValueResponsesCol.SingleValueResponseCol.ToList())
+                                {
+                                    if (r.IdEnum() == AllResponsesEnum.DEPRECATED_RETRACTION)
+                                    {
+                                        ConvertRetraction(response.SingleValueResponsesCol);
+                                        continue;
+                                    }
+
+                                    if (ConvertStomachDistention(r))
+                                    {
+                                        ConvertStomachDistention(r);
+                                        continue;
+                                    }
+
+                                    responseConversion(r);
+                                }
+                            }
+                        }
                     }
                 }
             };
@@ -608,32 +703,32 @@ namespace SimDesigner.DataModels
                     if (r.IdEnum() == AllResponsesEnum.ADVANCED_BIRTHING_POSITION)
                     {
                         var val = r.NewValue;
-                        r.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ADVANCED_FETAL_POSITION);
+                        r.Id = AllResponsesEnumToString(AllResponsesEnum.ADVANCED_FETAL_POSITION);
                         var fetalPosition = new SingleValueResponseType();
-                        fetalPosition.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FETAL_POSITION);
-                        fetalPosition.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(FetalPositionEnum.Occipital_anterior);
+                        fetalPosition.Id = AllResponsesEnumToString(AllResponsesEnum.FETAL_POSITION);
+                        fetalPosition.NewValue = FetalPositionEnumToString(FetalPositionEnum.Occipital_anterior);
 
-                        if (val == Zalrevel.ScenarioFileLib.Enumerations.BirthingPositionEnumToString(BirthingPositionEnum.Occipital_anterior))
+                        if (val == BirthingPositionEnumToString(BirthingPositionEnum.Occipital_anterior))
                         {
-                            r.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(FetalPresentationEnum.vertex);
+                            r.NewValue = FetalPresentationEnumToString(FetalPresentationEnum.vertex);
                         }
-                        else if (val == Zalrevel.ScenarioFileLib.Enumerations.BirthingPositionEnumToString(BirthingPositionEnum.Occipital_posterior))
+                        else if (val == BirthingPositionEnumToString(BirthingPositionEnum.Occipital_posterior))
                         {
-                            r.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(FetalPresentationEnum.vertex_posterior);
-                            fetalPosition.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(FetalPositionEnum.Occipital_posterior);
+                            r.NewValue = FetalPresentationEnumToString(FetalPresentationEnum.vertex_posterior);
+                            fetalPosition.NewValue = FetalPositionEnumToString(FetalPositionEnum.Occipital_posterior);
                         }
-                        else if (val == Zalrevel.ScenarioFileLib.Enumerations.BirthingPositionEnumToString(BirthingPositionEnum.Occipital_anterior_to_Occipital_posterior))
+                        else if (val == BirthingPositionEnumToString(BirthingPositionEnum.Occipital_anterior_to_Occipital_posterior))
                         {
-                            r.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(FetalPresentationEnum.vertex_posterior);
-                            fetalPosition.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(FetalPositionEnum.Occipital_anterior_to_Occipital_posterior);
+                            r.NewValue = FetalPresentationEnumToString(FetalPresentationEnum.vertex_posterior);
+                            fetalPosition.NewValue = FetalPositionEnumToString(FetalPositionEnum.Occipital_anterior_to_Occipital_posterior);
                         }
-                        else if (val == Zalrevel.ScenarioFileLib.Enumerations.BirthingPositionEnumToString(BirthingPositionEnum.sinciput))
+                        else if (val == BirthingPositionEnumToString(BirthingPositionEnum.sinciput))
                         {
-                            r.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(FetalPresentationEnum.face);
+                            r.NewValue = FetalPresentationEnumToString(FetalPresentationEnum.face);
                         }
-                        else if (val == Zalrevel.ScenarioFileLib.Enumerations.BirthingPositionEnumToString(BirthingPositionEnum.breech))
+                        else if (val == BirthingPositionEnumToString(BirthingPositionEnum.breech))
                         {
-                            r.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(FetalPresentationEnum.breech);
+                            r.NewValue = FetalPresentationEnumToString(FetalPresentationEnum.breech);
                         }
 
                         scenarioInfo.Configurations.SingleValueResponseCol.Add(fetalPosition);

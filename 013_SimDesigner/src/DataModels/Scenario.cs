@@ -237,11 +237,11 @@ namespace SimDesigner.DataModels
             {
                 if (key == "ETAGT")
                 {
-                    return "ET" + Zalrevel.ScenarioFileLib.Enumerations.AnestethicLabelEnumToString(ScenarioInfo.AnestethicLabel);
+                    return "ET" + AnestethicLabelEnumToString(ScenarioInfo.AnestethicLabel);
                 }
                 if (key == "INAGT")
                 {
-                    return "IN" + Zalrevel.ScenarioFileLib.Enumerations.AnestethicLabelEnumToString(ScenarioInfo.AnestethicLabel);
+                    return "IN" + AnestethicLabelEnumToString(ScenarioInfo.AnestethicLabel);
                 }
             }
             return key;

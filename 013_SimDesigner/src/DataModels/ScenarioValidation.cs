@@ -191,13 +191,13 @@ namespace SimDesigner.DataModels
 					SingleValueResponseType response = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.BleedingLegLeft);
 					if (response == null)
 					{
-						response = new SingleValueResponseType() { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.BleedingLegLeft) };
+						response = new SingleValueResponseType() { Id = AllResponsesEnumToString(AllResponsesEnum.BleedingLegLeft) };
 						scenarioInfo.Configurations.SingleValueResponseCol.Add(response);
 					}
 
 					// This is always overwritten. NoBleeding is written unless some response in
 					// the scenario started bleeding on the lower port.
-					response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.BleedingConfigurationEnumToString(lowerPortBleeding ? BleedingConfigurationEnum.StartedBleeding : BleedingConfigurationEnum.NoBleeding);
+					response.NewValue = BleedingConfigurationEnumToString(lowerPortBleeding ? BleedingConfigurationEnum.StartedBleeding : BleedingConfigurationEnum.NoBleeding);
 				}
 
 				if (SimDesignerManikinCapabilitiesModel.get().HasFeature(AllResponsesEnum.CORE_IsHeadBleeding, manikinEnum))
@@ -210,13 +210,13 @@ namespace SimDesigner.DataModels
 					SingleValueResponseType response = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.BleedingHead);
 					if (response == null)
 					{
-						response = new SingleValueResponseType() { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.BleedingHead) };
+						response = new SingleValueResponseType() { Id = AllResponsesEnumToString(AllResponsesEnum.BleedingHead) };
 						scenarioInfo.Configurations.SingleValueResponseCol.Add(response);
 					}
 
 					// Upper port mirror of the leg logic above, driven by CORE_IsHeadBleeding
 					// responses.
-					response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.BleedingConfigurationEnumToString(upperPortBleeding ? BleedingConfigurationEnum.StartedBleeding : BleedingConfigurationEnum.NoBleeding);
+					response.NewValue = BleedingConfigurationEnumToString(upperPortBleeding ? BleedingConfigurationEnum.StartedBleeding : BleedingConfigurationEnum.NoBleeding);
 				}
 			}
 		}
@@ -446,9 +446,9 @@ namespace SimDesigner.DataModels
 							{
 								// NormalStridor is replaced by NormalClear at every listed lung
 								// and trachea location.
-								if (singleValueResponse.NewValue.Equals(Zalrevel.ScenarioFileLib.Enumerations.LungSoundEnumToString(LungSoundEnum.NormalStridor)))
+								if (singleValueResponse.NewValue.Equals(LungSoundEnumToString(LungSoundEnum.NormalStridor)))
 								{
-									singleValueResponse.NewValue = Zalrevel.ScenarioFileLib.Enumerations.LungSoundEnumToString(LungSoundEnum.NormalClear);
+									singleValueResponse.NewValue = LungSoundEnumToString(LungSoundEnum.NormalClear);
 								}
 							}
 						break;
@@ -600,7 +600,7 @@ namespace SimDesigner.DataModels
 										break;
 									case AllResponsesEnum.BasicRhythmType:
 										if (rsp.SingleValueResponses.SingleValueResponseCol[i].NewValue ==
-												Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.NormalSinusRhythmInSinus))
+												BasicRhythmEnumToString(BasicRhythmEnum.NormalSinusRhythmInSinus))
 										{
 											isNormalSinusRhythm = true;
 										}

@@ -287,7 +287,7 @@ namespace SimDesigner.DataModels
             signs.RemoveResponse(id);
             if (id == AllResponsesEnum.Rhythm)
             {
-                if (Value == Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.SVT) || Value == Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.NSR))
+                if (Value == BasicRhythmEnumToString(BasicRhythmEnum.SVT) || Value == BasicRhythmEnumToString(BasicRhythmEnum.NSR))
                 {
                     try
                     {

@@ -207,19 +207,19 @@ namespace SimDesigner.ViewModels
                             SingleValueResponseType sv = new SingleValueResponseType();
                             if (pattern.Type == CtgPatternEnum.Accel)
                             {
-                                sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL);
+                                sv.Id = AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL);
                             }
                             if (pattern.Type == CtgPatternEnum.Decel)
                             {
-                                sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE);
+                                sv.Id = AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE);
                             }
                             if (pattern.Type == CtgPatternEnum.Sinusoidal)
                             {
-                                sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL);
+                                sv.Id = AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL);
                             }
                             if (pattern.Type == CtgPatternEnum.Tachysystole)
                             {
-                                sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL);
+                                sv.Id = AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL);
                             }
 
                             sv.NewValue = pattern.Id;
@@ -239,7 +239,7 @@ namespace SimDesigner.ViewModels
                         {
                             var val = entry.Split(';');
                             SingleValueResponseType sv = new SingleValueResponseType();
-                            sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FHRBaseline);
+                            sv.Id = AllResponsesEnumToString(AllResponsesEnum.FHRBaseline);
                             // Only the part after the first ';' is used; anything after a second
                             // ';' is ignored.
                             sv.NewValue = val[1];
@@ -250,7 +250,7 @@ namespace SimDesigner.ViewModels
                         {
                             var val = entry.Split(';');
                             SingleValueResponseType sv = new SingleValueResponseType();
-                            sv.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.UABaseline);
+                            sv.Id = AllResponsesEnumToString(AllResponsesEnum.UABaseline);
                             sv.NewValue = val[1];
                             AddResponse(sv);
                             continue;
@@ -273,10 +273,10 @@ namespace SimDesigner.ViewModels
             {
                 if (responseEnum == AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
                 {
-                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL)
-                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE)
-                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL)
-                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
+                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL)
+                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE)
+                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL)
+                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
                         )
                     {
                         RemoveAdditionalSymptom(o);
@@ -284,8 +284,8 @@ namespace SimDesigner.ViewModels
                 }
                 else if (responseEnum == AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL)
                 {
-                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
-                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL)
+                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
+                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_SACCEL)
                         )
                     {
                         RemoveAdditionalSymptom(o);
@@ -293,8 +293,8 @@ namespace SimDesigner.ViewModels
                 }
                 else if (responseEnum == AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE)
                 {
-                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
-                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE)
+                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
+                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_120_120_250_BRADYCARDIA_VARIABLE)
                         )
                     {
                         RemoveAdditionalSymptom(o);
@@ -303,8 +303,8 @@ namespace SimDesigner.ViewModels
                 }
                 else if (responseEnum == AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL)
                 {
-                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
-                        || o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL)
+                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_250_450_450_TACHYSYSTOLE_FACCEL)
+                        || o.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponsePCV_250_500_100_250_SINUSOIDAL)
                         )
                     {
                         RemoveAdditionalSymptom(o);
@@ -312,14 +312,14 @@ namespace SimDesigner.ViewModels
                 }
                 else if (responseEnum == AllResponsesEnum.FHRBaseline)
                 {
-                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FHRBaseline))
+                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.FHRBaseline))
                     {
                         RemoveAdditionalSymptom(o);
                     }
                 }
                 else if (responseEnum == AllResponsesEnum.UABaseline)
                 {
-                    if (o.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.UABaseline))
+                    if (o.Id == AllResponsesEnumToString(AllResponsesEnum.UABaseline))
                     {
                         RemoveAdditionalSymptom(o);
                     }
@@ -408,7 +408,7 @@ namespace SimDesigner.ViewModels
             }
 
             var v = new SingleValueResponseType();
-            v.Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(r.EnumId);
+            v.Id = AllResponsesEnumToString(r.EnumId);
             // A null result means the id was a duplicate and a message was already shown.
             var i = AddResponse(v);
             if (i == null)

@@ -275,7 +275,7 @@ namespace SimDesigner.ViewModels
                     new AutomaticResponseViewModel(relay.GetLifeCycleViewModel().Scenario, frame,
                         FrameViewModel.ResponseLocationEnum.Exit, relay.GetLifeCycleViewModel(),
                         Application.AutomaticResponseViewModel_NewResponse);
-                var dialog = new EditDialogViewModel(viewModel, true);
+                var dialog = new EditDialogViewModel(viewModel, false);
                 dialog.Closed = (sender, canceled) => AddResponseDlgClosed(sender, canceled, item);
                 Globals.WindowManager.ShowDialog(dialog);
             }

@@ -60,7 +60,7 @@ namespace SimDesigner.ViewModels
 
         private void UpdateRange()
         {
-            if (rhythm.Value == Zalrevel.ScenarioFileLib.Enumerations.BasicRhythmEnumToString(BasicRhythmEnum.Asystole))
+            if (rhythm.Value == BasicRhythmEnumToString(BasicRhythmEnum.Asystole))
             {
                 // Asystole at severity 3 allows 10 to 40; any other asystole fixes the rate at 0.
                 if (severity.DoubleValue == 3)

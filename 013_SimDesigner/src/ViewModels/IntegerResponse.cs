@@ -1,5 +1,4 @@
 using Zalrevel.ScenarioFileLib;
-using static Zalrevel.ScenarioFileLib.Enumerations;
 
 namespace SimDesigner.ViewModels
 {
@@ -13,8 +12,8 @@ namespace SimDesigner.ViewModels
         /// <summary>
         /// ICP and EtCO2 values are shown in a converted unit.
         /// </summary>
-        public bool RequiresUnitConversion => Id == AllResponsesEnum.ICP || Id == AllResponsesEnum.CapnometerMeasured;
-        public bool RequiresCapnometerUnitConversion => Id == AllResponsesEnum.CapnometerMeasured; // EtCO2
-        public bool RequiresICPUnitConversion => Id == AllResponsesEnum.ICP; // Intracranial Pressure ICP
+        public bool RequiresUnitConversion => Id == IdType.ICP || Id == IdType.EtCO2;
+        public bool RequiresCapnometerUnitConversion => Id == IdType.EtCO2; // EtCO2
+        public bool RequiresICPUnitConversion => Id == IdType.ICP; // Intracranial Pressure ICP
     }
 }

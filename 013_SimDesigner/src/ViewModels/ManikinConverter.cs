@@ -228,7 +228,7 @@ namespace SimDesigner.ViewModels
                     // if BasicRhythm is _NOT_ sinus, we must use that BasicRythm #d7d
                     // Otherwise we must use the VitalSigns
                     // if VitalSigns are 99, we must use Sinus, otherwise Asystole
-                    if (x.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponseBasicRhythm))
+                    if (x.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponseBasicRhythm))
                     {
                         // Sinus alone is not decisive. If VitalSigns came earlier, it picks
                         // between sinus and asystole; otherwise the sinus is remembered and the
@@ -250,7 +250,7 @@ namespace SimDesigner.ViewModels
                         // earlier.
                         return x.NewValue;
                     }
-                    if (x.Id == Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponseVitalSigns))
+                    if (x.Id == AllResponsesEnumToString(AllResponsesEnum.ZalrevelResponseVitalSigns))
                     {
                         // The mirror case of the sinus branch: with sinus already seen, this
                         // VitalSigns value decides, either "3" giving sinus or any other value

@@ -600,7 +600,7 @@ namespace SimDesigner.ViewModels
 				{
 					if (d == AllResponsesEnum.FETAL_PRESENTATION_301)
 					{
-						return Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(this.SelectedFetalPresentation);
+						return FetalPresentationEnumToString(this.SelectedFetalPresentation);
 					}
 
 					return "";
@@ -1107,10 +1107,10 @@ namespace SimDesigner.ViewModels
 					var presentation = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.FETAL_PRESENTATION_301);
 					if (presentation == null)
 					{
-						presentation = new SingleValueResponseType() { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FETAL_PRESENTATION_301) };
+						presentation = new SingleValueResponseType() { Id = AllResponsesEnumToString(AllResponsesEnum.FETAL_PRESENTATION_301) };
 						scenarioInfo.Configurations.SingleValueResponseCol.Add(presentation);
 					}
-					presentation.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(fetalPresentation);
+					presentation.NewValue = FetalPresentationEnumToString(fetalPresentation);
 				}
 
 				if (hasFetalPosition)
@@ -1118,18 +1118,18 @@ namespace SimDesigner.ViewModels
 					var position = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.FETAL_POSITION_302);
 					if (position == null)
 					{
-						position = new SingleValueResponseType() { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FETAL_POSITION_302) };
+						position = new SingleValueResponseType() { Id = AllResponsesEnumToString(AllResponsesEnum.FETAL_POSITION_302) };
 						scenarioInfo.Configurations.SingleValueResponseCol.Add(position);
 					}
 					// If the position is set but not flagged as valid, LeftAnteriorDorsal is
 					// stored in its place. The entry is never left without a value.
 					if (fetalPositionIsValid)
 					{
-						position.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(fetalPosition);
+						position.NewValue = FetalPositionEnumToString(fetalPosition);
 					}
 					else
 					{
-						position.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(FetalPositionEnum.LeftAnteriorDorsal);
+						position.NewValue = FetalPositionEnumToString(FetalPositionEnum.LeftAnteriorDorsal);
 					}
 				}
 			}

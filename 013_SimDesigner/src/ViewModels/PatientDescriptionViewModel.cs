@@ -165,7 +165,7 @@ namespace SimDesigner.ViewModels
                 // Position choices depend on the current presentation. The callback supplies that
                 // value only when asked about the presentation response and returns an empty
                 // string for any other dependency.
-                return SimDesignerManikinCapabilitiesModel.get().GetEnumChoices((FetalPositionEnum.Other).GetType(), AllResponsesEnum.FetalPosition, manikinEnum, (dependsupon) => dependsupon != AllResponsesEnum.FetalPresentation ? "" : Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(FetalPresentation));
+                return SimDesignerManikinCapabilitiesModel.get().GetEnumChoices((FetalPositionEnum.Other).GetType(), AllResponsesEnum.FetalPosition, manikinEnum, (dependsupon) => dependsupon != AllResponsesEnum.FetalPresentation ? "" : FetalPresentationEnumToString(FetalPresentation));
             }
         }
 
@@ -231,15 +231,15 @@ namespace SimDesigner.ViewModels
                 var response = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.FetalPresentation);
                 if (response == null)
                 {
-                    response = new SingleValueResponseType { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FetalPresentation) };
+                    response = new SingleValueResponseType { Id = AllResponsesEnumToString(AllResponsesEnum.FetalPresentation) };
                     scenarioInfo.Configurations.SingleValueResponseCol.Add(response);
                 }
                 // A value the manikin does not offer is stored as Breech instead of the requested
                 // value.
                 if (FetalPresentationItems.Contains(value))
-                    response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(value);
+                    response.NewValue = FetalPresentationEnumToString(value);
                 else
-                    response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPresentationEnumToString(FetalPresentationEnum.Breech);   // Default  
+                    response.NewValue = FetalPresentationEnumToString(FetalPresentationEnum.Breech);   // Default  
 
                 // Changing the presentation changes which positions are valid, so the position
                 // list and its visibility are refreshed.
@@ -273,15 +273,15 @@ namespace SimDesigner.ViewModels
                 var response = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => x.IdEnum() == AllResponsesEnum.FetalPosition);
                 if (response == null)
                 {
-                    response = new SingleValueResponseType { Id = Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(AllResponsesEnum.FetalPosition) };
+                    response = new SingleValueResponseType { Id = AllResponsesEnumToString(AllResponsesEnum.FetalPosition) };
                     scenarioInfo.Configurations.SingleValueResponseCol.Add(response);
                 }
                 // A value outside the current choices is stored as LOA, which covers a
                 // presentation change that removed the old position.
                 if (FetalPositionItems.Contains(value))
-                    response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(value);
+                    response.NewValue = FetalPositionEnumToString(value);
                 else
-                    response.NewValue = Zalrevel.ScenarioFileLib.Enumerations.FetalPositionEnumToString(FetalPositionEnum.LOA);   // Default  
+                    response.NewValue = FetalPositionEnumToString(FetalPositionEnum.LOA);   // Default  
 
                 NotifyOfPropertyChange(() => FetalPosition);
             }

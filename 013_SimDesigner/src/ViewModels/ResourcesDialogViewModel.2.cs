@@ -54,21 +54,16 @@ namespace SimDesigner.ViewModels
 			}
 		}
 
+		/// <summary>The other spellings of these media types are aliases of the same values.</summary>
 		static RootFolder MediaFolder(MediaTypeEnum mediaType)
 		{
 			switch (mediaType)
 			{
 				case MediaTypeEnum.Radiology:
-				case MediaTypeEnum.RadiologyImage:
 					return RootFolder.Radiology;
 				case MediaTypeEnum.LAB:
-				case MediaTypeEnum.Lab:
-				case MediaTypeEnum.LabResults:
-				case MediaTypeEnum.LabPressure:
-				case MediaTypeEnum.LabData:
 					return RootFolder.Lab;
 				case MediaTypeEnum.Other:
-				case MediaTypeEnum.OtherGraphic:
 				case MediaTypeEnum.OtherMedia:
 					return RootFolder.Other;
 				default:

@@ -704,14 +704,14 @@ namespace SimDesigner.ViewModels
             // has filled in earlier.
             if (searchingFor == UsageFinder.SearchTypeEnum.SEARCH_UDV && inputDialogItems.Contains(searchString))
             {
-                Globals.MessageBox(Resources.Application.UsageViewModel_UDVSameNameInputDialog, Resources.Application.WindowTitle_NameConfusion, MessageBoxButton.OK);
+                MessageBox.Show(Resources.Application.UsageViewModel_UDVSameNameInputDialog, Resources.Application.WindowTitle_NameConfusion, System.Windows.MessageBoxButton.OK);
                 return;
             }
             else if (searchingFor == UsageFinder.SearchTypeEnum.SEARCH_INPUTDIALOG)
             {
                 if (udvItems.Contains(searchString) || timerItems.Contains(searchString))
                 {
-                    Globals.MessageBox(Resources.Application.UsageViewModel_InputDialogSameNameUDV, Resources.Application.WindowTitle_NameConfusion, MessageBoxButton.OK);
+                    MessageBox.Show(Resources.Application.UsageViewModel_InputDialogSameNameUDV, Resources.Application.WindowTitle_NameConfusion, System.Windows.MessageBoxButton.OK);
                     return;
                 }
             }
@@ -749,7 +749,7 @@ namespace SimDesigner.ViewModels
 
                                 if (item.event_ == null || (itemOld != null && itemOld.event_ == null))
                                 {
-                                    Globals.MessageBox(Resources.Application.UsageViewModel_NotCompatible, Resources.Application.WindowTitle_Incompatible, MessageBoxButton.OK);
+                                    MessageBox.Show(Resources.Application.UsageViewModel_NotCompatible, Resources.Application.WindowTitle_Incompatible, System.Windows.MessageBoxButton.OK);
                                     return;
                                 }
 

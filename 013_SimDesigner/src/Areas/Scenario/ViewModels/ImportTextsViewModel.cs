@@ -144,7 +144,7 @@ namespace SimDesigner.Areas.Scenario.ViewModels
                     }
                     if (newValue)
                     {
-                        if (Globals.MessageBox(Application.TextImport_Warning_ValueChanged, Application.TextImport_Warning_ValueChanged_Title, MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
+                        if (System.Windows.MessageBox.Show(Application.TextImport_Warning_ValueChanged, Application.TextImport_Warning_ValueChanged_Title, System.Windows.MessageBoxButton.OKCancel) == System.Windows.MessageBoxResult.Cancel)
                         {
                             return;
                         }
