@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using CtgStreaming;
-using Telravio.Tests.Shared;
+using Examples;
 using Xunit;
 using Zalrevel.ScenarioFileLib;
 

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
-using Telravio.Tests.Shared;
+using Examples;
 using Xunit;
 
 namespace TelravioMdns.Tests
