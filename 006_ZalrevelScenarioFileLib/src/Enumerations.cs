@@ -18,15 +18,6 @@ namespace Zalrevel.ScenarioFileLib
 			DAY,
 			HOUR,
 			MINUTE,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Days = DAY,
-			Hours = HOUR,
-			Minutes = MINUTE,
-			Year = YEAR,
-			AgeUnit_Years = YEAR,
-			AgeUnit_Days = DAY,
-			AgeUnit_Hours = HOUR,
-			AgeUnit_Minutes = MINUTE,
 		}
 
 		/// <summary>Reads the XML text of a AgeUnitEnum; an unknown text is an error.</summary>
@@ -44,10 +35,6 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			AGT,
 			UNSET,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Unset = UNSET,
-			AnestethicLabel_Unspecified = UNSET,
-			NotSet = UNSET,
 		}
 
 		/// <summary>Reads the XML text of a AnestethicLabelEnum; an unknown text is an error.</summary>
@@ -83,11 +70,6 @@ namespace Zalrevel.ScenarioFileLib
 			CHECKBOX,
 			ALL_SELECTED,
 			ONE_SELECTED,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			AllSelected = ALL_SELECTED,
-			OneSelected = ONE_SELECTED,
-			Simultaneous = ALL_SELECTED,
-			Exclusive = ONE_SELECTED,
 		}
 
 		/// <summary>Reads the XML text of a CompositeTypeEnum; an unknown text is an error.</summary>
@@ -110,19 +92,6 @@ namespace Zalrevel.ScenarioFileLib
 			GREATER_EQUAL,
 			IsAnyValue,
 			NOT_EQUAL,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Less = LESS,
-			Greater = GREATER,
-			GreaterEqual = GREATER_EQUAL,
-			GreaterAndEqual = GREATER_EQUAL,
-			Equal = EQUAL,
-			EQ = EQUAL,
-			LT = LESS,
-			GT = GREATER,
-			equal = EQUAL,
-			NE = NOT_EQUAL,
-			NotEqual = NOT_EQUAL,
-			NotEquals = NOT_EQUAL,
 		}
 
 		/// <summary>Reads the XML text of a ConditionOperatorEnum; an unknown text is an error.</summary>
@@ -229,8 +198,6 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			CM,
 			Inches,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			HeightUnit_Cm = CM,
 		}
 
 		/// <summary>Reads the XML text of a HeightUnitEnum; an unknown text is an error.</summary>
@@ -246,9 +213,12 @@ namespace Zalrevel.ScenarioFileLib
 
 		public enum MediaSizeEnum
 		{
+			// In the order of 013's MediaViewEnum, which converts to and from these by number.
+			HIDDEN,
+			CONTROLS_ONLY,
 			NORMAL,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Normal = NORMAL,
+			FIT_SCREEN,
+			FULL_SCREEN,
 		}
 
 		/// <summary>Reads the XML text of a MediaSizeEnum; an unknown text is an error.</summary>
@@ -273,17 +243,6 @@ namespace Zalrevel.ScenarioFileLib
 			OtherMedia,
 			Image,
 			Web,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Radiology = RADIOLOGY,
-			Media = MEDIA,
-			LabResults = LAB,
-			Lab = LAB,
-			Multimedia = MEDIA,
-			RadiologyImage = RADIOLOGY,
-			LabPressure = LAB,
-			LabData = LAB,
-			Other = OTHER,
-			OtherGraphic = OTHER,
 		}
 
 		/// <summary>Reads the XML text of a MediaTypeEnum; an unknown text is an error.</summary>
@@ -301,11 +260,6 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			ON,
 			OFF,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			OnOffEnum_OFF = OFF,
-			OnOffEnum_ON = ON,
-			On = ON,
-			Off = OFF,
 		}
 
 		/// <summary>Reads the XML text of a OnOffEnum; an unknown text is an error.</summary>
@@ -325,15 +279,6 @@ namespace Zalrevel.ScenarioFileLib
 			START,
 			END,
 			FAST_FORWARD,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Start = START,
-			End = END,
-			Pause = PAUSE,
-			FastForward = FAST_FORWARD,
-			EndScenario = END,
-			FastForwardScenario = FAST_FORWARD,
-			StartScenario = START,
-			PauseScenario = PAUSE,
 		}
 
 		/// <summary>Reads the XML text of a ScenarioControlEnum; an unknown text is an error.</summary>
@@ -359,17 +304,6 @@ namespace Zalrevel.ScenarioFileLib
 			Fixed,
 			Remove,
 			PresetDefaults,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			RELATIVE = SET_ADD,
-			Add = SET_ADD,
-			Set = SET_ABSOLUTE,
-			Plus = SET_ADD,
-			Minus = SET_SUB,
-			Sub = SET_SUB,
-			Overwrite = SET_ABSOLUTE,
-			setValue = SET_ABSOLUTE,
-			Subtract = SET_SUB,
-			ABSOLUTE = SET_ABSOLUTE,
 		}
 
 		/// <summary>Reads the XML text of a SetTypeEnum; an unknown text is an error.</summary>
@@ -388,13 +322,6 @@ namespace Zalrevel.ScenarioFileLib
 			MALE,
 			FEMALE,
 			UNSPECIFIED,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			female = FEMALE,
-			male = MALE,
-			SexEnum_Unspecified = UNSPECIFIED,
-			SexEnum_Male = MALE,
-			SexEnum_Female = FEMALE,
-			Unspecified = UNSPECIFIED,
 		}
 
 		/// <summary>Reads the XML text of a SexEnum; an unknown text is an error.</summary>
@@ -435,27 +362,6 @@ namespace Zalrevel.ScenarioFileLib
 			Phase3,
 			Phase4,
 			Expired,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			TimeInThisStateTimeoutType = RELATIVE_EXECUTION_ELEMENT,
-			TimeoutEnum_TimeSinceState = RELATIVE_EXECUTION_ELEMENT,
-			TimeoutEnum_TimeSinceEventOccurred = RELATIVE_VIEW,
-			TimeoutEnum_TimeSincePhaseChanged = RELATIVE_HANDLER,
-			TimeoutEnum_TimeSinceScenarioStarted = RELATIVE_SCENARIO,
-			RelativeTimer = RELATIVE_TIMER,
-			State = RELATIVE_EXECUTION_ELEMENT,
-			Phase = RELATIVE_VIEW,
-			Handler = RELATIVE_HANDLER,
-			Scenario = RELATIVE_SCENARIO,
-			Timer = RELATIVE_TIMER,
-			TIME_IN_PHASE = RELATIVE_EXECUTION_ELEMENT,
-			TIME_IN_HANDLER = RELATIVE_HANDLER,
-			TIME_IN_SCENARIO = RELATIVE_SCENARIO,
-			TIME_IN_EVENT = RELATIVE_VIEW,
-			ST = RELATIVE_EXECUTION_ELEMENT,
-			HL = RELATIVE_HANDLER,
-			PH = RELATIVE_VIEW,
-			SC = RELATIVE_SCENARIO,
-			TM = RELATIVE_TIMER,
 		}
 
 		/// <summary>Reads the XML text of a TimeoutEnum; an unknown text is an error.</summary>
@@ -480,12 +386,6 @@ namespace Zalrevel.ScenarioFileLib
 			Equal,
 			EXCEEDS_VALUE,
 			DROPS_BELOW_VALUE,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			GreaterThan = GREATER,
-			GreaterThanOrEqual = GREATER_EQUAL,
-			Greater = GREATER,
-			LessEqual = LESS_EQUAL,
-			GreaterEqual = GREATER_EQUAL,
 		}
 
 		/// <summary>Reads the XML text of a TimeoutOperatorEnum; an unknown text is an error.</summary>
@@ -504,9 +404,6 @@ namespace Zalrevel.ScenarioFileLib
 			START,
 			Idle,
 			NoChange,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Running = START,
-			StartCountdown = START,
 		}
 
 		/// <summary>Reads the XML text of a TimerStatusEnum; an unknown text is an error.</summary>
@@ -526,8 +423,6 @@ namespace Zalrevel.ScenarioFileLib
 			Timeout,
 			AFTER,
 			any,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			None = NONE,
 		}
 
 		/// <summary>Reads the XML text of a TransitionEnum; an unknown text is an error.</summary>
@@ -545,8 +440,6 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			LINEAR,
 			Exponential,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Linear = LINEAR,
 		}
 
 		/// <summary>Reads the XML text of a TrendCurveEnum; an unknown text is an error.</summary>
@@ -573,8 +466,6 @@ namespace Zalrevel.ScenarioFileLib
 			ONE,
 			DURING,
 			BEFORE,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			BecomesTrue = WHEN_TRUE,
 		}
 
 		/// <summary>Reads the XML text of a TrueWhenEnum; an unknown text is an error.</summary>
@@ -640,27 +531,6 @@ namespace Zalrevel.ScenarioFileLib
 			DateAndTime,
 			Array,
 			FixTimer,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Integer = int_,
-			TimeType = TIME,
-			Boolean = bool_,
-			String = string_,
-			Real = double_,
-			VariableType_TimerAscending = TIMER_UP,
-			VariableType_TimerDescending = TIMER_DOWN,
-			Enumeration = enum_,
-			Time = TIME,
-			Enum = enum_,
-			Timer = TIMER_UP,
-			Int = int_,
-			Double = double_,
-			Bool = bool_,
-			UPTIMER = TIMER_UP,
-			DOWNTIMER = TIMER_DOWN,
-			TIMER = TIMER_UP,
-			COUNTDOWN_TIMER = TIMER_DOWN,
-			Float = double_,
-			CountdownTimer = TIMER_DOWN,
 		}
 
 		/// <summary>Reads the XML text of a VariableTypeEnum; an unknown text is an error.</summary>
@@ -678,9 +548,6 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			KG,
 			Pounds,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Kilograms = KG,
-			WeightUnit_Kg = KG,
 		}
 
 		/// <summary>Reads the XML text of a WeightUnitEnum; an unknown text is an error.</summary>
@@ -700,8 +567,6 @@ namespace Zalrevel.ScenarioFileLib
 			__NULL,
 			No,
 			Maybe,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Yes = YES,
 		}
 
 		/// <summary>Reads the XML text of a YesNoMaybeEnum; an unknown text is an error.</summary>

@@ -380,7 +380,7 @@ namespace SimMan
 			theResponse.HandlerCol.Add(theInterface);
 			theInterface.Name = Unified.GetHandlerName(selectedPath);
 			// Stop checked maps to OFF, otherwise ON.
-			theInterface.NewState=stopABCHandlerButton.Checked==true?OnOffEnum.OnOffEnum_OFF:OnOffEnum.OnOffEnum_ON;
+			theInterface.NewState=stopABCHandlerButton.Checked==true?OnOffEnum.OFF:OnOffEnum.ON;
 		}
 
 		public override string getAssociatedCode()

@@ -415,14 +415,14 @@ namespace SimMan
                     {
                         // The accumulated mode registers its timer variable, initialised to "0",
                         // before the timeout condition references it by TimerId.
-                        Unified.addUserDefinedVariable(Unified.VENTILATIONS_TIMER, Zalrevel.ScenarioFileLib.Enumerations.VariableTypeEnum.Integer, "0");
+                        Unified.addUserDefinedVariable(Unified.VENTILATIONS_TIMER, Zalrevel.ScenarioFileLib.Enumerations.VariableTypeEnum.int_, "0");
 
                         Zalrevel.ScenarioFileLib.TimeoutConditionType timeoutConditionType = new Zalrevel.ScenarioFileLib.TimeoutConditionType();
                         TheAnyStopVent = new Zalrevel.ScenarioFileLib.AnyConditionType();
                         TheAnyStopVent.TimeoutCondition = timeoutConditionType;
 
                         timeoutConditionType.TimerId = Unified.VENTILATIONS_TIMER;
-                        timeoutConditionType.TestOperator = Zalrevel.ScenarioFileLib.Enumerations.TimeoutOperatorEnum.GreaterThan;
+                        timeoutConditionType.TestOperator = Zalrevel.ScenarioFileLib.Enumerations.TimeoutOperatorEnum.GREATER;
                         timeoutConditionType.TypeOfTimeout = Zalrevel.ScenarioFileLib.Enumerations.TimeoutEnum.ActionWaitWhenElapsed;
                         // The up-down is limited to 0–1000, so the cast to uint cannot go
                         // negative.
@@ -449,14 +449,14 @@ namespace SimMan
                     }
                     else if (accButton.Checked)
                     {
-                        Unified.addUserDefinedVariable(Unified.COMPRESSIONS_TIMER, Zalrevel.ScenarioFileLib.Enumerations.VariableTypeEnum.Integer, "0");
+                        Unified.addUserDefinedVariable(Unified.COMPRESSIONS_TIMER, Zalrevel.ScenarioFileLib.Enumerations.VariableTypeEnum.int_, "0");
 
                         Zalrevel.ScenarioFileLib.TimeoutConditionType timeoutConditionType = new Zalrevel.ScenarioFileLib.TimeoutConditionType();
                         TheAnyStopComp = new Zalrevel.ScenarioFileLib.AnyConditionType();
                         TheAnyStopComp.TimeoutCondition = timeoutConditionType;
 
                         timeoutConditionType.TimerId = Unified.COMPRESSIONS_TIMER;
-                        timeoutConditionType.TestOperator = Zalrevel.ScenarioFileLib.Enumerations.TimeoutOperatorEnum.GreaterThan;
+                        timeoutConditionType.TestOperator = Zalrevel.ScenarioFileLib.Enumerations.TimeoutOperatorEnum.GREATER;
                         timeoutConditionType.TypeOfTimeout = Zalrevel.ScenarioFileLib.Enumerations.TimeoutEnum.ActionWaitWhenElapsed;
                         timeoutConditionType.Seconds = (uint)secondsUpDown.Value;
 
@@ -479,14 +479,14 @@ namespace SimMan
                     }
                     else if (accButton.Checked)
                     {
-                        Unified.addUserDefinedVariable(Unified.CPR_TIMER, Zalrevel.ScenarioFileLib.Enumerations.VariableTypeEnum.Integer, "0");
+                        Unified.addUserDefinedVariable(Unified.CPR_TIMER, Zalrevel.ScenarioFileLib.Enumerations.VariableTypeEnum.int_, "0");
 
                         Zalrevel.ScenarioFileLib.TimeoutConditionType timeoutConditionType = new Zalrevel.ScenarioFileLib.TimeoutConditionType();
                         TheAnyStopCPR = new Zalrevel.ScenarioFileLib.AnyConditionType();
                         TheAnyStopCPR.TimeoutCondition = timeoutConditionType;
 
                         timeoutConditionType.TimerId = Unified.CPR_TIMER;
-                        timeoutConditionType.TestOperator = Zalrevel.ScenarioFileLib.Enumerations.TimeoutOperatorEnum.GreaterThan;
+                        timeoutConditionType.TestOperator = Zalrevel.ScenarioFileLib.Enumerations.TimeoutOperatorEnum.GREATER;
                         timeoutConditionType.TypeOfTimeout = Zalrevel.ScenarioFileLib.Enumerations.TimeoutEnum.ActionWaitWhenElapsed;
                         timeoutConditionType.Seconds = (uint)secondsUpDown.Value;
 

@@ -145,7 +145,7 @@ namespace SimMan
 			{
 				SingleValueResponseType response = Unified.getUserDefinedVariableResponse(responseGroup);
 				response.Id = Unified.getShockCountVariableName();
-				response.SetType = SetTypeEnum.Set;
+				response.SetType = SetTypeEnum.SET_ABSOLUTE;
 				response.NewValue = Unified.toUnifiedString(0);
 			}
 		}

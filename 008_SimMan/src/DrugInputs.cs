@@ -1621,15 +1621,15 @@ namespace SimMan
 						// if we have an OR drugcondition then replace the constraint on the amount (the value part):
 						if (conditionUpDown.SelectedItem.ToString() == "=")
 						{
-							acol.DrugAmountCondition.Amount.TestOperator = ConditionOperatorEnum.EQ;
+							acol.DrugAmountCondition.Amount.TestOperator = ConditionOperatorEnum.EQUAL;
 						}
 						else if (conditionUpDown.SelectedItem.ToString() == "<")
 						{
-							acol.DrugAmountCondition.Amount.TestOperator = ConditionOperatorEnum.LT;
+							acol.DrugAmountCondition.Amount.TestOperator = ConditionOperatorEnum.LESS;
 						}
 						else if (conditionUpDown.SelectedItem.ToString() == ">")
 						{
-							acol.DrugAmountCondition.Amount.TestOperator = ConditionOperatorEnum.GT;
+							acol.DrugAmountCondition.Amount.TestOperator = ConditionOperatorEnum.GREATER;
 						}
 					}
                 }

@@ -463,7 +463,7 @@ namespace SimMan
                                 TimerVariableResponseType timerResp = Unified.getTimerVariableResponse(ee.EntryResponse);
 	                            timerResp.Id = timeoutCondition.TimerId;
 	                            timerResp.NewSecondsValue = 0;
-                                timerResp.RunningStatus = Enumerations.TimerStatusEnum.Running;
+                                timerResp.RunningStatus = Enumerations.TimerStatusEnum.START;
 	                        }
 	                    }
 	                }

@@ -483,7 +483,7 @@ namespace SimMan
 						Zalrevel.ScenarioFileLib.HandlerType handler = new Zalrevel.ScenarioFileLib.HandlerType();
 						response.HandlerCol.Add(handler);
 						handler.Name = Unified.GetHandlerName(node.FullPath);
-						handler.NewState = start ? Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.On : Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.Off;
+						handler.NewState = start ? Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.ON : Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.OFF;
 					}
 				}
 			}

@@ -1006,15 +1006,15 @@ public class MediaAction : ScenarioElement
 			if (responseGroup.Responses.MediaResponses == null) responseGroup.Responses.MediaResponses = new Zalrevel.ScenarioFileLib.MediaResponsesType();
 			foreach (ListViewItem item in radiologyListView.Items)
 			{
-				this.addResponse(responseGroup, item, Zalrevel.ScenarioFileLib.Enumerations.MediaTypeEnum.Radiology);
+				this.addResponse(responseGroup, item, Zalrevel.ScenarioFileLib.Enumerations.MediaTypeEnum.RADIOLOGY);
 			}
 			foreach (ListViewItem item in otherfilesListView.Items)
 			{
-				this.addResponse(responseGroup, item, Zalrevel.ScenarioFileLib.Enumerations.MediaTypeEnum.Media);
+				this.addResponse(responseGroup, item, Zalrevel.ScenarioFileLib.Enumerations.MediaTypeEnum.MEDIA);
 			}
 			foreach (ListViewItem item in labsListView.Items)
 			{
-				this.addResponse(responseGroup, item, Zalrevel.ScenarioFileLib.Enumerations.MediaTypeEnum.LabResults);
+				this.addResponse(responseGroup, item, Zalrevel.ScenarioFileLib.Enumerations.MediaTypeEnum.LAB);
 			}
 		}
 

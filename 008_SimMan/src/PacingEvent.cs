@@ -445,7 +445,7 @@ namespace SimMan
 				anyCondition = new AnyConditionType();
 				anyCondition.TimeoutCondition = tc;
 				tc.TimerId = Unified.PACING_TIMER;
-				tc.TestOperator = TimeoutOperatorEnum.GreaterThanOrEqual;
+				tc.TestOperator = TimeoutOperatorEnum.GREATER_EQUAL;
 				tc.TypeOfTimeout = TimeoutEnum.NotInLoop;
 				// The cast drops any fraction. The default of 60 yields Seconds = 60, compared
 				// with >= against the pacing timer.

@@ -810,13 +810,13 @@ namespace SimMan
 			sCT.IdToTest = Unified.getEventFromInternalName(this.selectedParameterItem.InternalName);
 			switch((string)this.signListBox.SelectedItem)
 			{
-				case "<": sCT.TestOperator =Zalrevel.ScenarioFileLib.Enumerations.ConditionOperatorEnum.Less;
+				case "<": sCT.TestOperator =Zalrevel.ScenarioFileLib.Enumerations.ConditionOperatorEnum.LESS;
 					break;
-				case ">": sCT.TestOperator =Zalrevel.ScenarioFileLib.Enumerations.ConditionOperatorEnum.Greater;
+				case ">": sCT.TestOperator =Zalrevel.ScenarioFileLib.Enumerations.ConditionOperatorEnum.GREATER;
 					break;
 				case "<=":sCT.TestOperator =Zalrevel.ScenarioFileLib.Enumerations.ConditionOperatorEnum.LessEqual;
 					break;
-				case ">=":sCT.TestOperator =Zalrevel.ScenarioFileLib.Enumerations.ConditionOperatorEnum.GreaterEqual;
+				case ">=":sCT.TestOperator =Zalrevel.ScenarioFileLib.Enumerations.ConditionOperatorEnum.GREATER_EQUAL;
 					break;
 			}
 			sCT.StringValue = tmp;

@@ -413,15 +413,15 @@ namespace SimMan
                 }
                 else if (patientDescStruct.ageInDays)
                 {
-                    patient.AgeUnit = AgeUnitEnum.Days;
+                    patient.AgeUnit = AgeUnitEnum.DAY;
                 }
                 else if (patientDescStruct.ageInHours)
                 {
-                    patient.AgeUnit = AgeUnitEnum.Hours;
+                    patient.AgeUnit = AgeUnitEnum.HOUR;
                 }
                 else if (patientDescStruct.ageInMinutes)
                 {
-                    patient.AgeUnit = AgeUnitEnum.Minutes;
+                    patient.AgeUnit = AgeUnitEnum.MINUTE;
                 }
 
                 double txtWeight = Unified.safeToDouble(patientDescStruct.weight);
@@ -436,7 +436,7 @@ namespace SimMan
                 }
                 else if (patientDescStruct.weightInGrams)
                 {
-                    patient.WeightUnit = WeightUnitEnum.Kilograms;
+                    patient.WeightUnit = WeightUnitEnum.KG;
                     // A weight in grams is stored as kilograms. For example, 3500 g becomes 3.5
                     // kg.
                     patient.Weight = patient.Weight / 1000.0;
@@ -454,7 +454,7 @@ namespace SimMan
                     patient.Height = txtHeight;
                 }
 
-                patient.Sex = patientDescStruct.isWoman ? SexEnum.female : SexEnum.male;
+                patient.Sex = patientDescStruct.isWoman ? SexEnum.FEMALE : SexEnum.MALE;
 
                 
 
@@ -500,11 +500,11 @@ namespace SimMan
                 switch (Unified.vitalSimMode)
                 {
                     case Unified.VitalSimMode.MALE:
-                        patient.Sex = SexEnum.male;
+                        patient.Sex = SexEnum.MALE;
                         break;
                     case Unified.VitalSimMode.FEMALE:
                     case Unified.VitalSimMode.RASIM:
-                        patient.Sex = SexEnum.female;
+                        patient.Sex = SexEnum.FEMALE;
                         break;
                 }
 

@@ -363,11 +363,11 @@ namespace SimMan
 			if(this.PatientTimeButton.Checked == true)
 			{
 				//Create the variable if not (it will be shared with courses and times)
-				Unified.addUserDefinedVariable(Unified.PATIENT_TIME, Zalrevel.ScenarioFileLib.Enumerations.VariableTypeEnum.TimeType, null);
+				Unified.addUserDefinedVariable(Unified.PATIENT_TIME, Zalrevel.ScenarioFileLib.Enumerations.VariableTypeEnum.TIME, null);
 				Zalrevel.ScenarioFileLib.TimeoutConditionType newTime = Unified.getTimeoutCondition(conditions);
 				newTime.Seconds = (uint) (this.secondUpDown.Value + this.minuteUpDown.Value * 60);
 				newTime.TypeOfTimeout = Zalrevel.ScenarioFileLib.Enumerations.TimeoutEnum.PatientTimeTimeoutType;
-				newTime.TestOperator = Zalrevel.ScenarioFileLib.Enumerations.TimeoutOperatorEnum.LessEqual;
+				newTime.TestOperator = Zalrevel.ScenarioFileLib.Enumerations.TimeoutOperatorEnum.LESS_EQUAL;
 				newTime.TimerId = Unified.PATIENT_TIME;
 				return newTime;
 			}
@@ -378,8 +378,8 @@ namespace SimMan
 				specialWrap.TimeoutCondition = newTime;
 				conditions.ConditionCol.Add(specialWrap);
 				newTime.Seconds = (uint) (this.secondUpDown.Value + this.minuteUpDown.Value * 60);
-				newTime.TypeOfTimeout = Zalrevel.ScenarioFileLib.Enumerations.TimeoutEnum.TimeInThisStateTimeoutType;
-				newTime.TestOperator = Zalrevel.ScenarioFileLib.Enumerations.TimeoutOperatorEnum.GreaterEqual;
+				newTime.TypeOfTimeout = Zalrevel.ScenarioFileLib.Enumerations.TimeoutEnum.RELATIVE_EXECUTION_ELEMENT;
+				newTime.TestOperator = Zalrevel.ScenarioFileLib.Enumerations.TimeoutOperatorEnum.GREATER_EQUAL;
 				return newTime;
 			}
 			else

@@ -450,14 +450,14 @@ namespace SimMan
             if (this.radioSubTimeOut.Checked)
             {
 
-                timer.SetType = SetTypeEnum.RELATIVE;
+                timer.SetType = SetTypeEnum.SET_ADD;
                 // Subtraction is written as a relative change with a negative amount, e.g. 1 min
                 // 30 s becomes -90.
                 timer.NewSecondsValue = (double)-totalTime;
             } // if
             else if (this.radioAddTimeOut.Checked)
             {
-                timer.SetType = SetTypeEnum.RELATIVE;
+                timer.SetType = SetTypeEnum.SET_ADD;
                 timer.NewSecondsValue = (double)totalTime;
             } // else
             else

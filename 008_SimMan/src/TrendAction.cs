@@ -851,11 +851,11 @@ namespace SimMan
 
 			if(stopTrendButton.Checked)
 			{
-				trend.NewState = Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.Off;
+				trend.NewState = Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.OFF;
 			}
 			else if(startThisStopAll.Checked)
 			{
-				trend.NewState = Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.On;
+				trend.NewState = Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.ON;
 				trendResponse.StopAllOther = true;
 				trend.Offset_Seconds = (uint) startTimeUpDown.Value;
 				if(durationCheckBox.Checked)
@@ -865,7 +865,7 @@ namespace SimMan
 			}
 			else	// Start trend
 			{
-				trend.NewState = Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.On;
+				trend.NewState = Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.ON;
 				trend.Offset_Seconds = (uint) startTimeUpDown.Value;
 				if(durationCheckBox.Checked)
 				{

@@ -2030,7 +2030,7 @@ namespace SimMan
             theCondition.AndCondition.RightTerm = getEventValueCondition();
             theCondition.AndCondition.RightTerm.EventValueCondition.IdToTest = EnergyLevelEvent;
             theCondition.AndCondition.RightTerm.EventValueCondition.StringValue = "{Zalrevel.Response.Shock.Threshold_Joule}";
-            theCondition.AndCondition.RightTerm.EventValueCondition.TestOperator = ConditionOperatorEnum.GreaterAndEqual;
+            theCondition.AndCondition.RightTerm.EventValueCondition.TestOperator = ConditionOperatorEnum.GREATER_EQUAL;
             return theCondition;
         }
 
@@ -2144,7 +2144,7 @@ namespace SimMan
                 execElement.ExitResponse = new ResponseGroupType();
                 SingleValueResponseType response = getUserDefinedVariableResponse(execElement.ExitResponse);
                 response.Id = getShockCountVariableName();
-                response.SetType = SetTypeEnum.Add;
+                response.SetType = SetTypeEnum.SET_ADD;
                 response.NewValue = toUnifiedString(1);
 
                 autoResponses.ExecutionElementCol.Add(execElement);
@@ -2158,7 +2158,7 @@ namespace SimMan
                     execElement.Conditions = new ConditionsType();
                     TimeoutConditionType eventCount = getTimeoutCondition(execElement.Conditions);
                     eventCount.TypeOfTimeout = TimeoutEnum.Start;
-                    eventCount.TestOperator = TimeoutOperatorEnum.Greater;
+                    eventCount.TestOperator = TimeoutOperatorEnum.GREATER;
                     eventCount.Seconds = 0;
                     execElement.ExitResponse = new ResponseGroupType();
                     SingleValueResponseType resetResponse = getUserDefinedVariableResponse(execElement.ExitResponse);
@@ -2206,12 +2206,12 @@ namespace SimMan
             AnyConditionType eventCondition = getEventValueCondition();
             eventCondition.EventValueCondition.IdToTest = eventID;
             eventCondition.EventValueCondition.StringValue = "";
-            eventCondition.EventValueCondition.TestOperator = start ? ConditionOperatorEnum.Greater : ConditionOperatorEnum.Equal;
+            eventCondition.EventValueCondition.TestOperator = start ? ConditionOperatorEnum.GREATER : ConditionOperatorEnum.EQUAL;
             execElement.Conditions.ConditionCol.Add(eventCondition);
             execElement.ExitResponse = new ResponseGroupType();
             TimerVariableResponseType accCPRTimerResponse = getTimerVariableResponse(execElement.ExitResponse);
             accCPRTimerResponse.Id = timerID;
-            accCPRTimerResponse.RunningStatus = start ? TimerStatusEnum.Running : TimerStatusEnum.Idle;
+            accCPRTimerResponse.RunningStatus = start ? TimerStatusEnum.START : TimerStatusEnum.Idle;
             handler.ExecutionElementCol.Add(execElement);
             addRelevantViewItem(eventCondition.EventValueCondition);
         }
@@ -2232,7 +2232,7 @@ namespace SimMan
             execElement.ExitResponse = new ResponseGroupType();
             TimerVariableResponseType accCPRTimerResponse = getTimerVariableResponse(execElement.ExitResponse);
             accCPRTimerResponse.Id = timerID;
-            accCPRTimerResponse.RunningStatus = start ? TimerStatusEnum.Running : TimerStatusEnum.Idle;
+            accCPRTimerResponse.RunningStatus = start ? TimerStatusEnum.START : TimerStatusEnum.Idle;
             handler.ExecutionElementCol.Add(execElement);
             addRelevantViewItem(eventCondition.EventValueCondition);
         }
@@ -2265,7 +2265,7 @@ namespace SimMan
             Zalrevel.ScenarioFileLib.TimerVariableResponseType newResponse = new Zalrevel.ScenarioFileLib.TimerVariableResponseType();
             // New timer responses default to Running. Callers set Idle explicitly for stop
             // responses.
-            newResponse.RunningStatus = TimerStatusEnum.Running;
+            newResponse.RunningStatus = TimerStatusEnum.START;
             responseGroup.Responses.TimerVariableResponses.TimerVariableResponseCol.Add(newResponse);
             return newResponse;
         }
@@ -2313,7 +2313,7 @@ namespace SimMan
                 AnyConditionType any = getEventCountCondition();
                 EventCountConditionType outCondition = any.EventCountCondition;
                 outCondition.Limit = 0;
-                outCondition.TestOperator = ConditionOperatorEnum.GreaterAndEqual;
+                outCondition.TestOperator = ConditionOperatorEnum.GREATER_EQUAL;
                 outCondition.IdToTest = getEventFromDocName(docName, isNegatedEvent);
                 condition = outCondition;
 
@@ -2580,7 +2580,7 @@ namespace SimMan
             {
                 DrugAmountConditionType theCondition = new DrugAmountConditionType();
                 theCondition.IdToTest = drugId;
-                theCondition.TrueWhen = TrueWhenEnum.BecomesTrue;
+                theCondition.TrueWhen = TrueWhenEnum.WHEN_TRUE;
                 AnyConditionType any = new AnyConditionType() { DrugAmountCondition = theCondition };
                 conditions.Add(any);
             }
@@ -2593,7 +2593,7 @@ namespace SimMan
                     {
                         DrugInfusionConditionType theCondition = new DrugInfusionConditionType();
                         theCondition.IdToTest = drugId;
-                        theCondition.TrueWhen = TrueWhenEnum.BecomesTrue;
+                        theCondition.TrueWhen = TrueWhenEnum.WHEN_TRUE;
                         theCondition.RouteEnumId = toUnifiedString(currentRoute);
 
                         AnyConditionType any = new AnyConditionType() { DrugInfusionCondition = theCondition };
@@ -2603,13 +2603,13 @@ namespace SimMan
                     {
                         DrugAmountConditionType theCondition = new DrugAmountConditionType();
                         theCondition.IdToTest = drugId;
-                        theCondition.TrueWhen = TrueWhenEnum.BecomesTrue;
+                        theCondition.TrueWhen = TrueWhenEnum.WHEN_TRUE;
                         theCondition.RouteEnumId = toUnifiedString(currentRoute);
 
                         if (!Double.IsNaN(dose))
                         {
                             theCondition.Amount = new DrugAmountType();
-                            theCondition.Amount.TestOperator = ConditionOperatorEnum.Equal;
+                            theCondition.Amount.TestOperator = ConditionOperatorEnum.EQUAL;
                             // adminInfo.unit comes from tryGetConcentration. It is the parsed
                             // legacy unit when a dose was given, and the concentration's rate unit
                             // otherwise.
@@ -2950,7 +2950,7 @@ namespace SimMan
                     SingleValueConditionType valueCondition = any.EventValueCondition;
                     outCondition = valueCondition;
                     valueCondition.StringValue = value;
-                    valueCondition.TestOperator = ConditionOperatorEnum.Equal;
+                    valueCondition.TestOperator = ConditionOperatorEnum.EQUAL;
                     // uint.MaxValue means "no duration". Any other value is written as the time
                     // the condition must hold.
                     if (duration == uint.MaxValue)
@@ -3016,22 +3016,22 @@ namespace SimMan
         public static AnyConditionType getEventCondition()
         {
             SimpleConditionType condition = new SimpleConditionType();
-            condition.TrueWhen = TrueWhenEnum.BecomesTrue;
+            condition.TrueWhen = TrueWhenEnum.WHEN_TRUE;
             return new AnyConditionType() { EventCondition = condition };
         }
 
         public static AnyConditionType getCompositeEventCondition()
         {
             CompositeEventConditionType condition = new CompositeEventConditionType();
-            condition.TrueWhen = TrueWhenEnum.BecomesTrue;
+            condition.TrueWhen = TrueWhenEnum.WHEN_TRUE;
             return new AnyConditionType() { CompositeEventCondition = condition };
         }
 
         private static AnyConditionType getParamValueCondition()
         {
             SingleValueConditionType condition = new SingleValueConditionType("ParamValueCondition");
-            condition.TrueWhen = TrueWhenEnum.BecomesTrue;
-            condition.TestOperator = ConditionOperatorEnum.Equal;
+            condition.TrueWhen = TrueWhenEnum.WHEN_TRUE;
+            condition.TestOperator = ConditionOperatorEnum.EQUAL;
             return new AnyConditionType() { ParamValueCondition = condition };
         }
 
@@ -3045,16 +3045,16 @@ namespace SimMan
         public static AnyConditionType getEventValueCondition()
         {
             SingleValueConditionType condition = new SingleValueConditionType("EventValueCondition");
-            condition.TrueWhen = TrueWhenEnum.BecomesTrue;
-            condition.TestOperator = ConditionOperatorEnum.Equal;
+            condition.TrueWhen = TrueWhenEnum.WHEN_TRUE;
+            condition.TestOperator = ConditionOperatorEnum.EQUAL;
             return new AnyConditionType() { EventValueCondition = condition };
         }
 
         public static AnyConditionType getUserDefinedValueCondition()
         {
             SingleValueConditionType condition = new SingleValueConditionType("UserDefinedValueCondition");
-            condition.TrueWhen = TrueWhenEnum.BecomesTrue;
-            condition.TestOperator = ConditionOperatorEnum.Equal;
+            condition.TrueWhen = TrueWhenEnum.WHEN_TRUE;
+            condition.TestOperator = ConditionOperatorEnum.EQUAL;
             return new AnyConditionType() { UserDefinedValueCondition = condition };
         }
 
@@ -3068,8 +3068,8 @@ namespace SimMan
         public static AnyConditionType getEventCountCondition()
         {
             EventCountConditionType condition = new EventCountConditionType();
-            condition.TrueWhen = TrueWhenEnum.BecomesTrue;
-            condition.TestOperator = ConditionOperatorEnum.Equal;
+            condition.TrueWhen = TrueWhenEnum.WHEN_TRUE;
+            condition.TestOperator = ConditionOperatorEnum.EQUAL;
             return new AnyConditionType() { EventCountCondition = condition };
         }
 

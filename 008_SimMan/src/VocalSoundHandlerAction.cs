@@ -380,7 +380,7 @@ namespace SimMan
 
 			hartRythm.Name = Unified.GetHandlerName(selectedPath);
 			hartRythm.NewState = stopMiscHandlerLabel.Checked ? 
-				Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.Off : Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.On;
+				Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.OFF : Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.ON;
 		}
 
 		public override String getAssociatedCode()

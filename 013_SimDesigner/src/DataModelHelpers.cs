@@ -671,74 +671,74 @@ namespace SimDesigner {
         public static bool IsValidOperationByType(VariableTypeEnum type, SetTypeEnum setType) {
             // Boolean, String, TextFile and CSVFile allow only Set. Integer and Real allow all
             // arithmetic, Binary allows Set and Plus, and Null and unknown types allow nothing.
-            if (type == VariableTypeEnum.Boolean) {
-                return (setType == SetTypeEnum.Set);
-            } else if (type == VariableTypeEnum.Integer) {
-                return (setType == SetTypeEnum.Set)
-                    || (setType == SetTypeEnum.Plus)
-                    || (setType == SetTypeEnum.Minus)
+            if (type == VariableTypeEnum.bool_) {
+                return (setType == SetTypeEnum.SET_ABSOLUTE);
+            } else if (type == VariableTypeEnum.int_) {
+                return (setType == SetTypeEnum.SET_ABSOLUTE)
+                    || (setType == SetTypeEnum.SET_ADD)
+                    || (setType == SetTypeEnum.SET_SUB)
                     || (setType == SetTypeEnum.Multiply)
                     || (setType == SetTypeEnum.Divide);
             } else if (type == VariableTypeEnum.Null) {
                 return false;
-            } else if (type == VariableTypeEnum.String) {
-                return (setType == SetTypeEnum.Set);
-            } else if (type == VariableTypeEnum.Real) {
-                return (setType == SetTypeEnum.Set)
-                    || (setType == SetTypeEnum.Plus)
-                    || (setType == SetTypeEnum.Minus)
+            } else if (type == VariableTypeEnum.string_) {
+                return (setType == SetTypeEnum.SET_ABSOLUTE);
+            } else if (type == VariableTypeEnum.double_) {
+                return (setType == SetTypeEnum.SET_ABSOLUTE)
+                    || (setType == SetTypeEnum.SET_ADD)
+                    || (setType == SetTypeEnum.SET_SUB)
                     || (setType == SetTypeEnum.Multiply)
                     || (setType == SetTypeEnum.Divide);
             } else if (type == VariableTypeEnum.Binary) {
-                return (setType == SetTypeEnum.Set)
-                    || (setType == SetTypeEnum.Plus);
+                return (setType == SetTypeEnum.SET_ABSOLUTE)
+                    || (setType == SetTypeEnum.SET_ADD);
             } else if (type == VariableTypeEnum.TextFile) {
-                return (setType == SetTypeEnum.Set);
+                return (setType == SetTypeEnum.SET_ABSOLUTE);
             } else if (type == VariableTypeEnum.CSVFile) {
-                return (setType == SetTypeEnum.Set);
+                return (setType == SetTypeEnum.SET_ABSOLUTE);
             } else { // default
                 return false;
             }
         }
 
         public static SetTypeEnum GetDefaultOperationByType(VariableTypeEnum type) {
-            if (type == VariableTypeEnum.Boolean) {
-                return SetTypeEnum.Set;
-            } else if (type == VariableTypeEnum.Integer) {
+            if (type == VariableTypeEnum.bool_) {
+                return SetTypeEnum.SET_ABSOLUTE;
+            } else if (type == VariableTypeEnum.int_) {
                 // Numeric types default to Plus, and every other type defaults to Set. For Null,
                 // Set is returned even though IsValidOperationByType rejects every operation for
                 // Null.
-                return SetTypeEnum.Plus;
+                return SetTypeEnum.SET_ADD;
             } else if (type == VariableTypeEnum.Null) {
-                return SetTypeEnum.Set;
-            } else if (type == VariableTypeEnum.String) {
-                return SetTypeEnum.Set;
-            } else if (type == VariableTypeEnum.Real) {
-                return SetTypeEnum.Plus;
+                return SetTypeEnum.SET_ABSOLUTE;
+            } else if (type == VariableTypeEnum.string_) {
+                return SetTypeEnum.SET_ABSOLUTE;
+            } else if (type == VariableTypeEnum.double_) {
+                return SetTypeEnum.SET_ADD;
             } else if (type == VariableTypeEnum.Binary) {
-                return SetTypeEnum.Set;
+                return SetTypeEnum.SET_ABSOLUTE;
             } else if (type == VariableTypeEnum.TextFile) {
-                return SetTypeEnum.Set;
+                return SetTypeEnum.SET_ABSOLUTE;
             } else if (type == VariableTypeEnum.CSVFile) {
-                return SetTypeEnum.Set;
+                return SetTypeEnum.SET_ABSOLUTE;
             } else { // default
-                return SetTypeEnum.Set;
+                return SetTypeEnum.SET_ABSOLUTE;
             }
         }
 
         public static string GetDefaultValueByType(VariableTypeEnum type) {
-            if (type == VariableTypeEnum.Boolean) {
+            if (type == VariableTypeEnum.bool_) {
                 // The value is lowered because bool.ToString gives "False" while the stored value
                 // is lowercase "false".
                 return false.ToString().ToLower();
-            } else if (type == VariableTypeEnum.Integer) {
+            } else if (type == VariableTypeEnum.int_) {
                 // Numeric types start at "1", and every other type starts empty.
                 return "1";
             } else if (type == VariableTypeEnum.Null) {
                 return "";
-            } else if (type == VariableTypeEnum.String) {
+            } else if (type == VariableTypeEnum.string_) {
                 return "";
-            } else if (type == VariableTypeEnum.Real) {
+            } else if (type == VariableTypeEnum.double_) {
                 return "1";
             } else if (type == VariableTypeEnum.Binary) {
                 return "";

@@ -645,8 +645,8 @@ namespace SimDesigner
 
         public static bool IsTimer(this VariableDefinitionType v)
         {
-            return v.Type == VariableTypeEnum.VariableType_TimerAscending
-                || v.Type == VariableTypeEnum.VariableType_TimerDescending;
+            return v.Type == VariableTypeEnum.TIMER_UP
+                || v.Type == VariableTypeEnum.TIMER_DOWN;
         }
 
         /// <summary>
@@ -685,25 +685,25 @@ namespace SimDesigner
             }
             if (condition.TimeoutCondition != null)
             {
-                if (condition.TimeoutCondition.TypeOfTimeout == TimeoutEnum.TimeoutEnum_TimeSinceState)
+                if (condition.TimeoutCondition.TypeOfTimeout == TimeoutEnum.RELATIVE_EXECUTION_ELEMENT)
                 {
                     return IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInState;
                 }
                 else
                 {
-                    if (condition.TimeoutCondition.TypeOfTimeout == TimeoutEnum.TimeoutEnum_TimeSinceEventOccurred)
+                    if (condition.TimeoutCondition.TypeOfTimeout == TimeoutEnum.RELATIVE_VIEW)
                     {
                         return IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInPhase;
                     }
                     else
                     {
-                        if (condition.TimeoutCondition.TypeOfTimeout == TimeoutEnum.TimeoutEnum_TimeSincePhaseChanged)
+                        if (condition.TimeoutCondition.TypeOfTimeout == TimeoutEnum.RELATIVE_HANDLER)
                         {
                             return IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInHandler;
                         }
                         else
                         {
-                            if (condition.TimeoutCondition.TypeOfTimeout == TimeoutEnum.TimeoutEnum_TimeSinceScenarioStarted)
+                            if (condition.TimeoutCondition.TypeOfTimeout == TimeoutEnum.RELATIVE_SCENARIO)
                             {
                                 return IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInScenario;
                             }

@@ -215,7 +215,7 @@ namespace SimDesigner
 
                     // Anesthetic agent
                     String agentLabel = "";
-                    if (scenario.ScenarioInfo.IsValidAnestethicLabel && scenario.ScenarioInfo.AnestethicLabel != Zalrevel.ScenarioFileLib.Enumerations.AnestethicLabelEnum.Unset)
+                    if (scenario.ScenarioInfo.IsValidAnestethicLabel && scenario.ScenarioInfo.AnestethicLabel != Zalrevel.ScenarioFileLib.Enumerations.AnestethicLabelEnum.UNSET)
                     {
                         agentLabel = String.Format("agtLabel=\"{0}\"", Zalrevel.ScenarioFileLib.Enumerations.AnestethicLabelEnumToString(scenario.ScenarioInfo.AnestethicLabel));
                     }
@@ -341,7 +341,7 @@ namespace SimDesigner
                     SimDesigner.DataModels.Scenario scenario = Globals.Shell.GetScenario();
                     // SimMan only when the age unit is years and the age is above 1. An age of
                     // exactly 1 year, or any other unit, gives SimBaby.
-                    String runningMode = (scenario.ScenarioPatient.AgeUnit == Zalrevel.ScenarioFileLib.Enumerations.AgeUnitEnum.Year && scenario.ScenarioPatient.Age > 1) ? "runningMode=SimMan" : "runningMode=SimBaby";
+                    String runningMode = (scenario.ScenarioPatient.AgeUnit == Zalrevel.ScenarioFileLib.Enumerations.AgeUnitEnum.YEAR && scenario.ScenarioPatient.Age > 1) ? "runningMode=SimMan" : "runningMode=SimBaby";
                     // Si le paramètre trendfolder n'est pas présent alors le dossier sera celui du dossier du fichier à éditer
                     // Sinon, les trendes du dossier TempTrends pour la liste déroulante
                     String isSimStore = "isSimStoreTrend=1";

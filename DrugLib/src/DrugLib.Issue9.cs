@@ -257,8 +257,8 @@ namespace DrugLib
 			defaultValueIsRelativeWeight = defaultValue.unit.unitIsPrPt();
 			var route = getRoute();
 			hasFixedDose = fileConcentration.value == 0.0 ||
-				route == AdminTypeEnum.Intravenous || route == AdminTypeEnum.IV ||
-				route == AdminTypeEnum.Intraosseous || route == AdminTypeEnum.IO ||
+				route == AdminTypeEnum.IV || route == AdminTypeEnum.IV ||
+				route == AdminTypeEnum.IO || route == AdminTypeEnum.IO ||
 				route == AdminTypeEnum.INHALATION_LOCATION || route == AdminTypeEnum.INHALATION_MANUAL ||
 				route == AdminTypeEnum.INHALATION_TIMER;
 

@@ -14,8 +14,6 @@ namespace Zalrevel.ManikinCapabilitiesLib
         public enum ManikinNameEnum
         {
             Unknown,
-            Unknown_Manikin = Unknown,
-            Undefined = Unknown,
             ALS,
             AdultRescueNewborn,
             BLUE_SIM_ALEF_BIRTH,
@@ -116,11 +114,8 @@ namespace Zalrevel.ManikinCapabilitiesLib
         public enum PlatformNameEnum
         {
             PlatformNameEnum_NotSet,
-            _UnInitialized = PlatformNameEnum_NotSet,
             PlatformNameEnum_PC,
-            Local = PlatformNameEnum_PC,
             PlatformNameEnum_SimPad,
-            Device = PlatformNameEnum_SimPad,
             ADULT,
         }
 
@@ -130,7 +125,6 @@ namespace Zalrevel.ManikinCapabilitiesLib
         public enum CompatibilityStatusEnum
         {
             Compatible,
-            COMPATIBLE = Compatible,
             CompatibleOptionalFeature,
             CompatibleOptionalValue,
             CompatibleContainsExpression,
@@ -163,8 +157,7 @@ namespace Zalrevel.ManikinCapabilitiesLib
         /// </summary>
         public static string ManikinNameEnumToString(ManikinNameEnum value)
         {
-            // Aliases share a value; the first declared name is the one written.
-            return value == ManikinNameEnum.Unknown ? "Unknown" : value.ToString();
+            return value.ToString();
         }
 
         /// <summary>

@@ -39,9 +39,9 @@ namespace ManikinCapabilitiesHelper.Tests
         [Fact]
         public void RangeDependsOnManikin()
         {
-            Assert.Equal(140, Model.GetRange(AllResponsesEnum.CurrentHr, PlatformNameEnum.Device, ManikinNameEnum.SimNewB).Default);
-            Assert.Equal(80, Model.GetRange(AllResponsesEnum.CurrentHr, PlatformNameEnum.Device, ManikinNameEnum.SimMan3G).Default);
-            Assert.Null(Model.GetRange(AllResponsesEnum.SPEECH, PlatformNameEnum.Device, ManikinNameEnum.SimMan3G));
+            Assert.Equal(140, Model.GetRange(AllResponsesEnum.CurrentHr, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimNewB).Default);
+            Assert.Equal(80, Model.GetRange(AllResponsesEnum.CurrentHr, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimMan3G).Default);
+            Assert.Null(Model.GetRange(AllResponsesEnum.SPEECH, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimMan3G));
         }
 
         [Fact]
@@ -57,7 +57,7 @@ namespace ManikinCapabilitiesHelper.Tests
                 Assert.Equal(1, ManikinCapabilitiesModel.FromUnifiedFormat("TRUE"));
                 Assert.Throws<FormatException>(() => ManikinCapabilitiesModel.FromUnifiedFormat("1,5x"));
                 string default_;
-                Assert.True(Model.GetEnumMap(AllResponsesEnum.DefaultShockThreshold_Joule, out default_, PlatformNameEnum.Device, ManikinNameEnum.SimMan3G).ValueExist("150.0"));
+                Assert.True(Model.GetEnumMap(AllResponsesEnum.DefaultShockThreshold_Joule, out default_, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimMan3G).ValueExist("150.0"));
             }
             finally
             {
@@ -68,13 +68,13 @@ namespace ManikinCapabilitiesHelper.Tests
         [Fact]
         public void IsCompatibleChecksFeatureValueAndRange()
         {
-            Assert.Equal(CompatibilityStatusEnum.Compatible, Model.IsCompatible(AllResponsesEnum.CurrentHr, PlatformNameEnum.Device, ManikinNameEnum.SimMan3G, SetTypeEnum.Set, "120", null));
-            Assert.Equal(CompatibilityStatusEnum.IncompatibleValueOutOfRange, Model.IsCompatible(AllResponsesEnum.CurrentHr, PlatformNameEnum.Device, ManikinNameEnum.SimMan3G, SetTypeEnum.Set, "301", null));
-            Assert.Equal(CompatibilityStatusEnum.CompatibleContainsExpression, Model.IsCompatible(AllResponsesEnum.CurrentHr, PlatformNameEnum.Device, ManikinNameEnum.SimMan3G, SetTypeEnum.Set, "{HR}+10", null));
-            Assert.Equal(CompatibilityStatusEnum.IncompatibleFeatureNotSupported, Model.IsCompatible(AllResponsesEnum.SPEECH, PlatformNameEnum.Device, ManikinNameEnum.SimBaby, SetTypeEnum.Set, "x", null));
-            Assert.Equal(CompatibilityStatusEnum.CompatibleOptionalFeature, Model.IsCompatible(AllResponsesEnum.BOWEL_NOISE, PlatformNameEnum.Device, ManikinNameEnum.SimMom, SetTypeEnum.Set, "x", null));
-            Assert.Equal(CompatibilityStatusEnum.CompatibleOptionalValue, Model.IsCompatible(AllResponsesEnum.FETAL_PRESENTATION_301, PlatformNameEnum.Device, ManikinNameEnum.SimMom, SetTypeEnum.Set, "face", null));
-            Assert.Equal(CompatibilityStatusEnum.IncompatibleValueNotSupported, Model.IsCompatible(AllResponsesEnum.FETAL_PRESENTATION_301, PlatformNameEnum.Device, ManikinNameEnum.SimMom, SetTypeEnum.Set, "shoulder", null));
+            Assert.Equal(CompatibilityStatusEnum.Compatible, Model.IsCompatible(AllResponsesEnum.CurrentHr, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimMan3G, SetTypeEnum.SET_ABSOLUTE, "120", null));
+            Assert.Equal(CompatibilityStatusEnum.IncompatibleValueOutOfRange, Model.IsCompatible(AllResponsesEnum.CurrentHr, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimMan3G, SetTypeEnum.SET_ABSOLUTE, "301", null));
+            Assert.Equal(CompatibilityStatusEnum.CompatibleContainsExpression, Model.IsCompatible(AllResponsesEnum.CurrentHr, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimMan3G, SetTypeEnum.SET_ABSOLUTE, "{HR}+10", null));
+            Assert.Equal(CompatibilityStatusEnum.IncompatibleFeatureNotSupported, Model.IsCompatible(AllResponsesEnum.SPEECH, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimBaby, SetTypeEnum.SET_ABSOLUTE, "x", null));
+            Assert.Equal(CompatibilityStatusEnum.CompatibleOptionalFeature, Model.IsCompatible(AllResponsesEnum.BOWEL_NOISE, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimMom, SetTypeEnum.SET_ABSOLUTE, "x", null));
+            Assert.Equal(CompatibilityStatusEnum.CompatibleOptionalValue, Model.IsCompatible(AllResponsesEnum.FETAL_PRESENTATION_301, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimMom, SetTypeEnum.SET_ABSOLUTE, "face", null));
+            Assert.Equal(CompatibilityStatusEnum.IncompatibleValueNotSupported, Model.IsCompatible(AllResponsesEnum.FETAL_PRESENTATION_301, PlatformNameEnum.PlatformNameEnum_SimPad, ManikinNameEnum.SimMom, SetTypeEnum.SET_ABSOLUTE, "shoulder", null));
         }
 
         [Fact]

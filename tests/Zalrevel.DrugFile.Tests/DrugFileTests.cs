@@ -12,7 +12,7 @@ public class DrugFileTests
     {
         var lib = (DrugLib)Zalrevel.DrugFile.ClassFactory.FromXml(Data("DrugLib.xml"));
         DrugAdminInfoType admin = lib.DrugAdminInfos.DrugAdminInfoCol[0];
-        Assert.Equal(Enumerations.AdminTypeEnum.Intravenous, admin.AdminType);
+        Assert.Equal(Enumerations.AdminTypeEnum.IV, admin.AdminType);
         Assert.Equal("Morphine IV", admin.Title);
         Assert.False(admin.IsValidDescription);
         Assert.Equal(3, (int)admin.VersionLevel);

@@ -49,21 +49,6 @@ public class ScenarioFileTests
     }
 
     [Fact]
-    public void TwoCallersSpellingsOfOneValueWriteTheSameTextAndReadBackEqual()
-    {
-        var fromEditor = new ScenarioPatient();
-        fromEditor.FromXml(Data("ScenarioPatient.xml"));
-        var fromDesigner = new ScenarioPatient();
-        fromDesigner.FromXml(Data("ScenarioPatient.xml"));
-        fromEditor.Sex = Enumerations.SexEnum.male;               // 008's spelling
-        fromDesigner.Sex = Enumerations.SexEnum.SexEnum_Male;     // 013's spelling
-
-        Assert.Contains("<Sex>MALE</Sex>", fromDesigner.ToXml());
-        Assert.Equal(fromEditor.ToXml(), fromDesigner.ToXml());
-        Assert.Equal(fromEditor.Sex, SaveAndLoad(fromDesigner).Sex);
-    }
-
-    [Fact]
     public void ReadingAnUnsetOptionalValueThrows()
     {
         var patient = new ScenarioPatient();
@@ -74,7 +59,7 @@ public class ScenarioFileTests
     }
 
     [Theory]
-    [InlineData("<Sex>female</Sex>", "<Sex>ALIEN</Sex>")]                       // unknown enum text
+    [InlineData("<Sex>FEMALE</Sex>", "<Sex>ALIEN</Sex>")]                       // unknown enum text
     [InlineData("<Weight>70.5</Weight>", "")]                                  // mandatory element missing
     [InlineData("<Weight>70.5</Weight>", "<Weight>heavy</Weight>")]            // not a number
     [InlineData("<Name>Jane Doe</Name>", "<Name>Jane Doe</Name><Nickname/>")]  // element the class has not

@@ -52,11 +52,6 @@ namespace Zalrevel.DrugFileLib
 			IV,
 			IO,
 			Undefined,
-			// Other spellings of the values above (read from XML, used by callers); XxxToString writes the first.
-			Intravenous = IV,
-			Intraosseous = IO,
-			AnyRoute = ANY_ROUTE,
-			Any = ANY_ROUTE,
 		}
 
 		/// <summary>Reads the XML text of a AdminTypeEnum; an unknown text is an error.</summary>

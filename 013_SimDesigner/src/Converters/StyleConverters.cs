@@ -80,15 +80,15 @@ namespace SimDesigner.Converters
                 switch (IdPrefix.ToEnum((value as SpecialEventPresentationWrapper).Id))
                 {
                     case SpecialEventId.TimeInState:
-                        return Localization.TranslateEnum(TimeoutEnum.ST, true);
+                        return Localization.TranslateEnum(TimeoutEnum.RELATIVE_EXECUTION_ELEMENT, true);
                     case SpecialEventId.TimeInHandler:
-                        return Localization.TranslateEnum(TimeoutEnum.HL, true);
+                        return Localization.TranslateEnum(TimeoutEnum.RELATIVE_HANDLER, true);
                     case SpecialEventId.TimeInPhase:
-                        return Localization.TranslateEnum(TimeoutEnum.PH, true);
+                        return Localization.TranslateEnum(TimeoutEnum.RELATIVE_VIEW, true);
                     case SpecialEventId.TimeInScenario:
-                        return Localization.TranslateEnum(TimeoutEnum.SC, true);
+                        return Localization.TranslateEnum(TimeoutEnum.RELATIVE_SCENARIO, true);
                     case SpecialEventId.Timer:
-                        return Localization.TranslateEnum(TimeoutEnum.TM, true);
+                        return Localization.TranslateEnum(TimeoutEnum.RELATIVE_TIMER, true);
                 }
             }
             

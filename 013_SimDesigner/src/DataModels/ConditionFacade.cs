@@ -63,7 +63,7 @@ namespace SimDesigner.DataModels
                             Timeout_Seconds = 0,
                             Transition = TransitionEnum.any,
                             StringValue = "",
-                            TestOperator = ConditionOperatorEnum.equal
+                            TestOperator = ConditionOperatorEnum.EQUAL
                         }
                     };
                 if (id == SpecialEventId.TimeInState.ToString())
@@ -73,7 +73,7 @@ namespace SimDesigner.DataModels
                         {
                             NextExecutionElementStorageId = nextId,
                             Transition = TransitionEnum.any,
-                            TypeOfTimeout = TimeoutEnum.State,
+                            TypeOfTimeout = TimeoutEnum.RELATIVE_EXECUTION_ELEMENT,
                             Seconds = 0
                         }
                     };
@@ -84,7 +84,7 @@ namespace SimDesigner.DataModels
                         {
                             NextExecutionElementStorageId = nextId,
                             Transition = TransitionEnum.any,
-                            TypeOfTimeout = TimeoutEnum.Phase,
+                            TypeOfTimeout = TimeoutEnum.RELATIVE_VIEW,
                             Seconds = 0
                         }
                     };
@@ -95,7 +95,7 @@ namespace SimDesigner.DataModels
                         {
                             NextExecutionElementStorageId = nextId,
                             Transition = TransitionEnum.any,
-                            TypeOfTimeout = TimeoutEnum.Handler,
+                            TypeOfTimeout = TimeoutEnum.RELATIVE_HANDLER,
                             Seconds = 0
                         }
                     };
@@ -106,7 +106,7 @@ namespace SimDesigner.DataModels
                         {
                             NextExecutionElementStorageId = nextId,
                             Transition = TransitionEnum.any,
-                            TypeOfTimeout = TimeoutEnum.Scenario,
+                            TypeOfTimeout = TimeoutEnum.RELATIVE_SCENARIO,
                             Seconds = 0
                         }
                     };
@@ -117,7 +117,7 @@ namespace SimDesigner.DataModels
                         {
                             NextExecutionElementStorageId = nextId,
                             Transition = TransitionEnum.any,
-                            TypeOfTimeout = TimeoutEnum.Timer,
+                            TypeOfTimeout = TimeoutEnum.RELATIVE_TIMER,
                             Seconds = 0
                         },
                     };
@@ -133,7 +133,7 @@ namespace SimDesigner.DataModels
                             Timeout_Seconds = 0,
                             Transition = TransitionEnum.any,
                             StringValue = "",
-                            TestOperator = ConditionOperatorEnum.equal
+                            TestOperator = ConditionOperatorEnum.EQUAL
                         }
                     };
 
@@ -171,10 +171,10 @@ namespace SimDesigner.DataModels
                         NextExecutionElementStorageId = nextId,
                         WhenStarted = false,
                         // IV or IO drugs have a route
-                        RouteEnumId = d.getAdminRoutes().Contains(Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.Intravenous)
-                                        ? Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.Intravenous.ToString()
-                                        : d.getAdminRoutes().Contains(Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.Intraosseous)
-                                            ? Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.Intraosseous.ToString()
+                        RouteEnumId = d.getAdminRoutes().Contains(Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.IV)
+                                        ? Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.IV.ToString()
+                                        : d.getAdminRoutes().Contains(Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.IO)
+                                            ? Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.IO.ToString()
                                             : d.getDefaultConcentration().getRoute().ToString(),
                         IdToTest = eventId
                     }
@@ -186,8 +186,8 @@ namespace SimDesigner.DataModels
                 if (drugAdmin != null)
                 {
                     // IV or IO drugs have a route
-                    if ((drugAdmin.RouteEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.Intravenous.ToString())
-                        || (drugAdmin.RouteEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.Intraosseous.ToString()))
+                    if ((drugAdmin.RouteEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.IV.ToString())
+                        || (drugAdmin.RouteEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.IO.ToString()))
                         return new AnyConditionType()
                         {
                             DrugInfusionCondition = new DrugInfusionConditionType()

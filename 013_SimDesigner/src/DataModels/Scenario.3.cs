@@ -423,7 +423,7 @@ namespace SimDesigner.DataModels
                                 {
                                     string subFolder = "";
 
-                                    if (type == MediaTypeEnum.Lab)
+                                    if (type == MediaTypeEnum.LAB)
                                         subFolder = Storage.GetRelativePath(RootFolder.Lab);
                                     else if (type == MediaTypeEnum.Techmed)
                                         subFolder = Storage.GetRelativePath(RootFolder.Radiology);

@@ -212,7 +212,7 @@ namespace SimDesigner.DataModels
             // Create a fresh one
             VariableDefinitionType ud = new VariableDefinitionType();
             ud.Name.PrimitiveValue = varName;
-            ud.Type = VariableTypeEnum.Enumeration;
+            ud.Type = VariableTypeEnum.enum_;
             ud.AllowedValues = new AllowedValuesType();
             ud.InitialValue = "NOT SET";
             ud.AllowedValues.AllowedValueCol.Add(ud.InitialValue);
@@ -238,7 +238,7 @@ namespace SimDesigner.DataModels
             {
                 ud = new VariableDefinitionType();
                 ud.Name.PrimitiveValue = varName;
-                ud.Type = VariableTypeEnum.String;
+                ud.Type = VariableTypeEnum.string_;
                 AddUserDefinedVariable(ud);
             }
             else

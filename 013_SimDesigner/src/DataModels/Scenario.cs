@@ -233,7 +233,7 @@ namespace SimDesigner.DataModels
             // Only active when a valid and specified anesthetic label is set. Then "ETAGT" becomes
             // "ET" plus the label's text, and "INAGT" becomes "IN" plus the label's text. All
             // other keys pass through unchanged.
-            if (ScenarioInfo.IsValidAnestethicLabel && ScenarioInfo.AnestethicLabel != AnestethicLabelEnum.AnestethicLabel_Unspecified)
+            if (ScenarioInfo.IsValidAnestethicLabel && ScenarioInfo.AnestethicLabel != AnestethicLabelEnum.UNSET)
             {
                 if (key == "ETAGT")
                 {
@@ -610,7 +610,7 @@ namespace SimDesigner.DataModels
                 scenarioPatient.Age = 0;
                 scenarioPatient.Height = 0;
                 scenarioPatient.Weight = 0;
-                scenarioPatient.Sex = SexEnum.SexEnum_Unspecified;
+                scenarioPatient.Sex = SexEnum.UNSPECIFIED;
                 scenarioPatient.ShowAgeInLearnerBrief = false;
                 scenarioPatient.ShowHeightInLearnerBrief = false;
                 scenarioPatient.ShowNameInLearnerBrief = false;
@@ -626,32 +626,32 @@ namespace SimDesigner.DataModels
             if (!foundCustomEntry)
                 scenarioPatient.Name = dflts.isMale ? SimDesigner.Resources.Application.DefaultPatientName_Male : SimDesigner.Resources.Application.DefaultPatientName_Female;
             double ageValue = dflts.ageYear;
-            AgeUnitEnum ageUnit = AgeUnitEnum.AgeUnit_Years;
+            AgeUnitEnum ageUnit = AgeUnitEnum.YEAR;
             // The age is stepped down to the first unit in which it reaches 1. For example, 0.002
             // years is 0.73 days, which is 17.52 hours, stored as 18 hours.
             if (ageValue < 1)
             {
                 ageValue *= 365;
-                ageUnit = AgeUnitEnum.AgeUnit_Days;
+                ageUnit = AgeUnitEnum.DAY;
             }
             if (ageValue < 1)
             {
                 ageValue *= 24;
-                ageUnit = AgeUnitEnum.AgeUnit_Hours;
+                ageUnit = AgeUnitEnum.HOUR;
             }
             if (ageValue < 1)
             {
                 ageValue *= 60;
-                ageUnit = AgeUnitEnum.AgeUnit_Minutes;
+                ageUnit = AgeUnitEnum.MINUTE;
             }
             // Math.Round rounds halves to even, so 182.5 days is stored as 182.
             scenarioPatient.Age = (int)Math.Round(ageValue);
             scenarioPatient.AgeUnit = ageUnit;
             scenarioPatient.Weight = dflts.weightKg;
-            scenarioPatient.WeightUnit = WeightUnitEnum.WeightUnit_Kg;
+            scenarioPatient.WeightUnit = WeightUnitEnum.KG;
             scenarioPatient.Height = dflts.lengthCm;
-            scenarioPatient.HeightUnit = HeightUnitEnum.HeightUnit_Cm;
-            scenarioPatient.Sex = dflts.isMale ? SexEnum.SexEnum_Male : SexEnum.SexEnum_Female;
+            scenarioPatient.HeightUnit = HeightUnitEnum.CM;
+            scenarioPatient.Sex = dflts.isMale ? SexEnum.MALE : SexEnum.FEMALE;
         }
 
 

@@ -806,7 +806,7 @@ namespace SimDesigner.DataModels
 					// the check just below.
 					timeoutCondition.TimerId = "";
 				}
-				if (timeoutCondition.TypeOfTimeout == TimeoutEnum.RelativeTimer)
+				if (timeoutCondition.TypeOfTimeout == TimeoutEnum.RELATIVE_TIMER)
 				{
 					if (String.IsNullOrWhiteSpace(timeoutCondition.TimerId))
 					{
@@ -840,7 +840,7 @@ namespace SimDesigner.DataModels
 						userDefinedVariableMap.ContainsKey(timeoutCondition.TimerId) )
 					{
 						var	variable = userDefinedVariableMap[timeoutCondition.TimerId];
-						timeoutCondition.TestOperator = variable.Type == VariableTypeEnum.Time ? TimeoutOperatorEnum.MinThan : TimeoutOperatorEnum.Equal;
+						timeoutCondition.TestOperator = variable.Type == VariableTypeEnum.TIME ? TimeoutOperatorEnum.MinThan : TimeoutOperatorEnum.Equal;
 					}
 				}
 			}
@@ -891,7 +891,7 @@ namespace SimDesigner.DataModels
 				}
 
 
-				if (sct.IsValidTypeOfTimeout && sct.TypeOfTimeout == TimeoutEnum.RelativeTimer)
+				if (sct.IsValidTypeOfTimeout && sct.TypeOfTimeout == TimeoutEnum.RELATIVE_TIMER)
 				{
 					// A relative timer needs a timer id, and the scenario is rejected without one.
 					// Every other case drops the timer id.

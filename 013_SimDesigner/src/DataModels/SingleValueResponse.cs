@@ -70,7 +70,7 @@ namespace SimDesigner.DataModels
         /// </summary>
         public bool IsMultiplyType { get { return SetType == SetTypeEnum.Multiply || SetType == SetTypeEnum.Divide; } }
 
-        public bool IsAddOrSubType { get { return SetType == SetTypeEnum.Add || SetType == SetTypeEnum.Sub; } }
+        public bool IsAddOrSubType { get { return SetType == SetTypeEnum.SET_ADD || SetType == SetTypeEnum.SET_SUB; } }
 
         public SetTypeEnum SetType
         {
@@ -78,7 +78,7 @@ namespace SimDesigner.DataModels
             {
                 if (sign == null)
                 {
-                    return SetTypeEnum.Overwrite;
+                    return SetTypeEnum.SET_ABSOLUTE;
                 }
                 return sign.SetType;
             }
@@ -120,14 +120,14 @@ namespace SimDesigner.DataModels
                 {
                     return String.Format("/{0}", value);
                 }
-                else if (SetType == SetTypeEnum.Sub)
+                else if (SetType == SetTypeEnum.SET_SUB)
                 {
                     if (value >= 0)
                         return String.Format("-{0}", value);
                     else
                         return String.Format("+{0}", -value);
                 }
-                else if (SetType == SetTypeEnum.Add)
+                else if (SetType == SetTypeEnum.SET_ADD)
                 {
                     if (value >= 0)
                         return String.Format("+{0}", value);
@@ -550,7 +550,7 @@ namespace SimDesigner.DataModels
                 {
                     return multiplyRange;
                 }
-                if (SetType == SetTypeEnum.Sub || SetType == SetTypeEnum.Add)
+                if (SetType == SetTypeEnum.SET_SUB || SetType == SetTypeEnum.SET_ADD)
                 {
                     double range = Math.Abs(this.range.Max - this.range.Min);
                     return new Range(-range, range, 0, this.range.Decimals);

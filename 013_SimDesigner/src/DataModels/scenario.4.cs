@@ -160,19 +160,19 @@ namespace SimDesigner.DataModels
                             if (fileFolder.ToLowerInvariant() == "labs".ToLowerInvariant())
                             {
                                 Storage.WriteFile(fileName, memoryStream, RootFolder.Lab);
-                                AddMediaResource(fileName, MediaTypeEnum.Lab);
+                                AddMediaResource(fileName, MediaTypeEnum.LAB);
                                 continue;
                             }
                             if (fileFolder.ToLowerInvariant() == "medias".ToLowerInvariant())
                             {
                                 Storage.WriteFile(fileName, memoryStream, RootFolder.Media);
-                                AddMediaResource(fileName, MediaTypeEnum.Multimedia);
+                                AddMediaResource(fileName, MediaTypeEnum.MEDIA);
                                 continue;
                             }
                             if (fileFolder.ToLowerInvariant() == "radiologies".ToLowerInvariant())
                             {
                                 Storage.WriteFile(fileName, memoryStream, RootFolder.Radiology);
-                                AddMediaResource(fileName, MediaTypeEnum.Radiology);
+                                AddMediaResource(fileName, MediaTypeEnum.RADIOLOGY);
                                 continue;
                             }
                         }
@@ -349,7 +349,7 @@ namespace SimDesigner.DataModels
         {
             var trendType = new TrendType
             {
-                NewState = OnOffEnum.On,
+                NewState = OnOffEnum.ON,
                 Delay_Seconds = 0,
                 Offset_Seconds = 0,
                 Duration_Seconds = 0,
@@ -412,13 +412,13 @@ namespace SimDesigner.DataModels
         {
             var allSuffices = FileLocationFilter.GetSuffices(FileSuffixEnum.MediaFile).Split(';').ToList();
             CopyAllFilesFromScenarioFolder(sourceFolder, RootFolder.Media); //copy all files from scenario root
-            MergeMediaResource(Storage.MediaRoot, MediaTypeEnum.Multimedia, ref allSuffices);
+            MergeMediaResource(Storage.MediaRoot, MediaTypeEnum.MEDIA, ref allSuffices);
 
             CopyAllFilesFromScenarioFolder(sourceFolder, RootFolder.Lab); //copy all files from scenario root
-            MergeMediaResource(Storage.LabRoot, MediaTypeEnum.Lab, ref allSuffices);
+            MergeMediaResource(Storage.LabRoot, MediaTypeEnum.LAB, ref allSuffices);
 
             CopyAllFilesFromScenarioFolder(sourceFolder, RootFolder.Radiology); //copy all files from scenario root
-            MergeMediaResource(Storage.RadiologyRoot, MediaTypeEnum.Radiology, ref allSuffices);
+            MergeMediaResource(Storage.RadiologyRoot, MediaTypeEnum.RADIOLOGY, ref allSuffices);
         }
 
         private void MergeMediaResource(string sourceFolder, MediaTypeEnum mediaType, ref List<string> suffices)
@@ -574,15 +574,15 @@ namespace SimDesigner.DataModels
             {
                 foreach (var mediaFile in MediaFiles)
                 {
-                    if (mediaFile.MediaType == MediaTypeEnum.Multimedia)
+                    if (mediaFile.MediaType == MediaTypeEnum.MEDIA)
                     {
                         Storage.CopyToFolder(mediaFile.FileName, RootFolder.Media, destinationFolder, "", Storage.GetRelativePath(RootFolder.Media));
                     }
-                    if (mediaFile.MediaType == MediaTypeEnum.Lab)
+                    if (mediaFile.MediaType == MediaTypeEnum.LAB)
                     {
                         Storage.CopyToFolder(mediaFile.FileName, RootFolder.Lab, destinationFolder, "", Storage.GetRelativePath(RootFolder.Lab));
                     }
-                    if (mediaFile.MediaType == MediaTypeEnum.Radiology)
+                    if (mediaFile.MediaType == MediaTypeEnum.RADIOLOGY)
                     {
                         Storage.CopyToFolder(mediaFile.FileName, RootFolder.Radiology, destinationFolder, "", Storage.GetRelativePath(RootFolder.Radiology));
                     }
@@ -891,7 +891,7 @@ namespace SimDesigner.DataModels
                 ingMarVariableDefinition = new VariableDefinitionType
                 {
                     Name = Localization.CreateDefaultTranslatableStringType("ASL_5000_LungModel"),
-                    Type = VariableTypeEnum.String,
+                    Type = VariableTypeEnum.string_,
                     IsValidSignificantChangeForLogging = false,
                     InitialValue = string.Empty
                 };

@@ -150,7 +150,7 @@ namespace SimDesigner.ViewModels
         {
             get
             {
-                if (responseData == null) return TrendCurveEnum.Linear;
+                if (responseData == null) return TrendCurveEnum.LINEAR;
                 return responseData.SetDurationCurveType;
             }
 

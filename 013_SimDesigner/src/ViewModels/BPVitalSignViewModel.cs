@@ -60,7 +60,7 @@ namespace SimDesigner.ViewModels
             }
             // A multiply-type value is relative, so a fixed gap in points has no meaning for it.
             if (dia.IsMultiplyType || sys.IsMultiplyType) return;
-            if (sys.SetType == SetTypeEnum.ABSOLUTE && dia.SetType == SetTypeEnum.ABSOLUTE)
+            if (sys.SetType == SetTypeEnum.SET_ABSOLUTE && dia.SetType == SetTypeEnum.SET_ABSOLUTE)
             {
                 // Raises systolic only; diastolic is never changed here, and setting systolic runs
                 // sys_PropertyChanged, which leaves diastolic alone because the gap now holds.
@@ -78,7 +78,7 @@ namespace SimDesigner.ViewModels
                 return;
             }
             if (dia.IsMultiplyType || sys.IsMultiplyType) return;
-            if (sys.SetType == SetTypeEnum.ABSOLUTE && dia.SetType == SetTypeEnum.ABSOLUTE)
+            if (sys.SetType == SetTypeEnum.SET_ABSOLUTE && dia.SetType == SetTypeEnum.SET_ABSOLUTE)
             {
                 if(sys.DoubleValue < dia.DoubleValue + SystolicOverDiastolicMax)
                 {
@@ -197,7 +197,7 @@ namespace SimDesigner.ViewModels
         {
             get
             {
-                if (sys.SetType == SetTypeEnum.ABSOLUTE && dia.SetType == SetTypeEnum.ABSOLUTE)
+                if (sys.SetType == SetTypeEnum.SET_ABSOLUTE && dia.SetType == SetTypeEnum.SET_ABSOLUTE)
                 {
                     // Mean pressure is diastolic plus a third of the pulse pressure, e.g. 120/80
                     // gives 80 + 40/3 = 93.3, shown as 93.

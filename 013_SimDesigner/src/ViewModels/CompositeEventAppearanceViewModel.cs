@@ -119,9 +119,9 @@ namespace SimDesigner.ViewModels
             }
             // Any type other than Simultaneous or Exclusive is reset to Simultaneous on the event
             // itself, even if Save is never called; AllowMultiple then reads true for it.
-            if ((e.CompositeType != Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.Simultaneous) &&
-                (e.CompositeType != Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.Exclusive))
-                e.CompositeType = Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.Simultaneous;
+            if ((e.CompositeType != Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.ALL_SELECTED) &&
+                (e.CompositeType != Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.ONE_SELECTED))
+                e.CompositeType = Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.ALL_SELECTED;
             compositeType = e.CompositeType;
         }
 
@@ -140,7 +140,7 @@ namespace SimDesigner.ViewModels
             get {
                 // Only Simultaneous composites allow several preselected sub-events; Exclusive
                 // allows one.
-                return (compositeType == Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.Simultaneous);
+                return (compositeType == Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.ALL_SELECTED);
             }
         }
 

@@ -283,7 +283,7 @@ namespace SimDesigner.ViewModels
 				{
 					AndConditionType and = new AndConditionType();
 
-					and.Transition = TransitionEnum.None;
+					and.Transition = TransitionEnum.NONE;
 					and.NextExecutionElementStorageId = nextId;
 
 					and.LeftTerm = leftTerm;

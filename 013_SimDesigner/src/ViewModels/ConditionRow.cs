@@ -198,7 +198,7 @@ namespace SimDesigner.ViewModels
 				{
 					OrConditionType or = new OrConditionType();
 
-					or.Transition = TransitionEnum.None;
+					or.Transition = TransitionEnum.NONE;
 					or.NextExecutionElementStorageId = nextId;
 
 					or.LeftTerm = leftTerm;

@@ -104,7 +104,7 @@ namespace SimDesigner.ViewModels
 
                 // A trend applied to zero would have no effect, so a zero value gets the first
                 // nonzero of default, min and max; max is used even if it is zero.
-                if (this.responseData.SetType != SetTypeEnum.Set && Tools.IsStringValueZero(this.StringValue) && !useExpression)
+                if (this.responseData.SetType != SetTypeEnum.SET_ABSOLUTE && Tools.IsStringValueZero(this.StringValue) && !useExpression)
                 {
                     if (range.Default != 0)
                         this.Value = range.Default;
@@ -157,7 +157,7 @@ namespace SimDesigner.ViewModels
                 string prefix = "";
                 // A non-Set type is shown before the value, e.g. the translated trend name
                 // followed by " 120".
-                if (this.SetType != SetTypeEnum.Set)
+                if (this.SetType != SetTypeEnum.SET_ABSOLUTE)
                 {
                     prefix = Localization.TranslateEnum(this.SetType) + " ";
                 }

@@ -125,7 +125,7 @@ namespace SimDesigner.ViewModels
                     drugLibConcentration = drug.getDefaultConcentration();
                 }
 
-                if (RouteEnumId != AdminTypeEnum.Any)
+                if (RouteEnumId != AdminTypeEnum.ANY_ROUTE)
                 {
                     hasVolume = true;
                     if (DrugAmountCondition != null && (forceDefaultConcentration || DrugAmountCondition.Concentration == null))
@@ -156,8 +156,8 @@ namespace SimDesigner.ViewModels
                 // own steps can still be shown and entered.
                 DoseDecimalPlaces = drugLibConcentration.getDoseDecimals() + 1;
                 DoseUnit = drugLibConcentration.getDoseUnitName();
-                AmountDecimalPlaces = RouteEnumId != AdminTypeEnum.Any ? drugLibConcentration.getAmountDecimals() + 1 : 2;
-                AmountUnit = RouteEnumId != AdminTypeEnum.Any ? GetAmountUnitName(drugLibConcentration) : "";
+                AmountDecimalPlaces = RouteEnumId != AdminTypeEnum.ANY_ROUTE ? drugLibConcentration.getAmountDecimals() + 1 : 2;
+                AmountUnit = RouteEnumId != AdminTypeEnum.ANY_ROUTE ? GetAmountUnitName(drugLibConcentration) : "";
 
                 // The fixed dose branch is used only when the stored concentration differs from
                 // the drug value. Then the concentration is the size of one dose step. For
@@ -200,8 +200,8 @@ namespace SimDesigner.ViewModels
                 }
                 else
                 {
-                    defaultAmountIncrement = RouteEnumId != AdminTypeEnum.Any ? drugLibConcentration.getAmountIncrement() : double.NaN;
-                    defaultAmountMax = RouteEnumId != AdminTypeEnum.Any ? drugLibConcentration.getMaxAmount() : double.NaN;
+                    defaultAmountIncrement = RouteEnumId != AdminTypeEnum.ANY_ROUTE ? drugLibConcentration.getAmountIncrement() : double.NaN;
+                    defaultAmountMax = RouteEnumId != AdminTypeEnum.ANY_ROUTE ? drugLibConcentration.getMaxAmount() : double.NaN;
                     defaultAmountMin = 0;
                 }
 
@@ -326,7 +326,7 @@ namespace SimDesigner.ViewModels
             NotifyOfPropertyChange(() => DoseValue);
             NotifyOfPropertyChange(() => HasDoseAndVolume);
 
-            if (RouteEnumId != AdminTypeEnum.Any)
+            if (RouteEnumId != AdminTypeEnum.ANY_ROUTE)
             {
                 NotifyOfPropertyChange(() => AmountDecimalPlaces);
                 NotifyOfPropertyChange(() => AmountFormatString);
@@ -358,12 +358,12 @@ namespace SimDesigner.ViewModels
             // Requires route to exist
             if (HasConcentration)
             {
-                if (RouteEnumId != AdminTypeEnum.Any)
+                if (RouteEnumId != AdminTypeEnum.ANY_ROUTE)
                 {
                     return DrugHelper.ConvertFromConcentration(Zalrevel.ScenarioFileLib.Enumerations.DoseAdjustEnum.ML, false, 0, DrugAmountCondition.Concentration.ConcentrationValue, v);
                 }
             }
-            if (drugLibConcentration != null && RouteEnumId != AdminTypeEnum.Any) {
+            if (drugLibConcentration != null && RouteEnumId != AdminTypeEnum.ANY_ROUTE) {
                 // Default
                 return drugLibConcentration.getAmountFromDose(v);
             }
@@ -378,12 +378,12 @@ namespace SimDesigner.ViewModels
         {
             if (HasConcentration)
             {
-                if (RouteEnumId != AdminTypeEnum.Any)
+                if (RouteEnumId != AdminTypeEnum.ANY_ROUTE)
                 {
                     return DrugHelper.ConvertToConcentration(Zalrevel.ScenarioFileLib.Enumerations.DoseAdjustEnum.ML, false, 0, DrugAmountCondition.Concentration.ConcentrationValue, v);
                 }
             }
-            if (drugLibConcentration != null && RouteEnumId != AdminTypeEnum.Any)
+            if (drugLibConcentration != null && RouteEnumId != AdminTypeEnum.ANY_ROUTE)
             {
                 return drugLibConcentration.getDoseFromAmount(v);
             }

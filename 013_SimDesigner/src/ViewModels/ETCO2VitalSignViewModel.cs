@@ -172,7 +172,7 @@ namespace SimDesigner.ViewModels
                         value = Math.Round(PrimaryResponse.DoubleValue, PrimaryResponse.Range.Decimals);
                         return string.Format("/{0}", value);
                     }
-                    else if (PrimaryResponse.SetType == SetTypeEnum.Add)
+                    else if (PrimaryResponse.SetType == SetTypeEnum.SET_ADD)
                     {
                         // Add is shown with the opposite sign, so a stored 5 reads "-5" and a
                         // stored -5 reads "+5".

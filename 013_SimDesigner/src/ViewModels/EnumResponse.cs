@@ -95,8 +95,8 @@ namespace SimDesigner.ViewModels
             }
         }
 
-        private static PlatformNameEnum platform= PlatformNameEnum.Local;
-        private static ManikinNameEnum manikin = ManikinNameEnum.Undefined;
+        private static PlatformNameEnum platform= PlatformNameEnum.PlatformNameEnum_PC;
+        private static ManikinNameEnum manikin = ManikinNameEnum.Unknown;
         
         /// <summary>
         /// A platform change empties all three caches; a manikin change alone keeps the full map,
@@ -152,7 +152,7 @@ namespace SimDesigner.ViewModels
                     string defaultValue;
                     // Built with an undefined manikin so that it covers every value the platform
                     // knows.
-                    fullEnumMapDict.Add(idEnum, manikinCapabilities.GetEnumMap(idEnum, out defaultValue, platform, ManikinNameEnum.Undefined));
+                    fullEnumMapDict.Add(idEnum, manikinCapabilities.GetEnumMap(idEnum, out defaultValue, platform, ManikinNameEnum.Unknown));
                 }
                 return fullEnumMapDict[idEnum];
             }

@@ -142,7 +142,7 @@ namespace SimDesigner.ViewModels
     }
     public void AddMedia()
     {
-      ResourcesDialogViewModel.MediaFilesBrowse(Globals.Shell.GetScenario(), MediaTypeEnum.Media, h => MediaFileName = h.FileName);
+      ResourcesDialogViewModel.MediaFilesBrowse(Globals.Shell.GetScenario(), MediaTypeEnum.MEDIA, h => MediaFileName = h.FileName);
     }
 
     public AnyViewItemType AnyViewItem
@@ -218,9 +218,9 @@ namespace SimDesigner.ViewModels
           {
             switch (Globals.Shell.GetScenario().MediaFiles[SelectedMediaIndex - 1].MediaType)
             {
-              case MediaTypeEnum.Lab: imageFile = Storage.GetFolderPath(viewItem.MediaFileName, RootFolder.Lab); break;
-              case MediaTypeEnum.Radiology: imageFile = Storage.GetFolderPath(viewItem.MediaFileName, RootFolder.Radiology); break;
-              case MediaTypeEnum.Media: imageFile = Storage.GetFolderPath(viewItem.MediaFileName, RootFolder.Media); break;
+              case MediaTypeEnum.LAB: imageFile = Storage.GetFolderPath(viewItem.MediaFileName, RootFolder.Lab); break;
+              case MediaTypeEnum.RADIOLOGY: imageFile = Storage.GetFolderPath(viewItem.MediaFileName, RootFolder.Radiology); break;
+              case MediaTypeEnum.MEDIA: imageFile = Storage.GetFolderPath(viewItem.MediaFileName, RootFolder.Media); break;
             }
 
             // If the folder for the declared type lacks the file, try Lab, then Radiology, then

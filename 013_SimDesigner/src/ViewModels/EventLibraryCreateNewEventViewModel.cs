@@ -1482,7 +1482,7 @@ namespace SimDesigner.ViewModels
                     {
                         Id = SimDesigner.DataModels.IdPrefix.CustomEvent + EventName,
                         Lang = Localization.DefaultLang,
-                        CompositeType = AllowMultipleSelected ? Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.AllSelected : Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.OneSelected,
+                        CompositeType = AllowMultipleSelected ? Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.ALL_SELECTED : Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.ONE_SELECTED,
                         ShowAsSimple = ShowAsSimple,
                     }
                 };
@@ -1871,7 +1871,7 @@ namespace SimDesigner.ViewModels
                 CompositeViewItemType compView = customEvent.AnyViewItem.CompositeViewItem;
                 // The grouped-event flag is read from the category item, not from the composite
                 // view item itself.
-                AllowMultipleSelected = customEvent.CompositeType == Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.AllSelected;
+                AllowMultipleSelected = customEvent.CompositeType == Zalrevel.ScenarioFileLib.Enumerations.CompositeTypeEnum.ALL_SELECTED;
                 ShowAsSimple = customEvent.AnyViewItem.CompositeViewItem.IsValidShowAsSimple && customEvent.AnyViewItem.CompositeViewItem.ShowAsSimple;
 
                 if (customEvent.AnyViewItem.CompositeViewItem.ViewItems != null)

@@ -82,7 +82,7 @@ namespace SimDesigner.ViewModels
 					{
 						if (StringValue == EvalLaterMark)
 						{
-							if (this.TestOperator == ConditionOperatorEnum.Equal)
+							if (this.TestOperator == ConditionOperatorEnum.EQUAL)
 							{
 								result.Add(Resources.Application.EventValueConditionViewModel_TheEvalLaterString);
 							}
@@ -305,14 +305,14 @@ namespace SimDesigner.ViewModels
 				// gives the same choice.
 				if (string.IsNullOrEmpty(stringValue))
 				{
-					if (this.TestOperator == ConditionOperatorEnum.Equal)
+					if (this.TestOperator == ConditionOperatorEnum.EQUAL)
 					{
 						this.valueChoice = ValueChoiceEnum.NoValue;
 					}
 					else
 					{
 						this.valueChoice = ValueChoiceEnum.AnyValue;
-						this.TestOperator = ConditionOperatorEnum.NotEquals;
+						this.TestOperator = ConditionOperatorEnum.NOT_EQUAL;
 					}
 				}
 				else if (stringValue.StartsWith("{") && stringValue.EndsWith("}"))
@@ -378,14 +378,14 @@ namespace SimDesigner.ViewModels
 				this.stringValue = anyCondition.EventValueSetCondition.StringValue;
 				if (string.IsNullOrEmpty(this.stringValue))
 				{
-					if (this.TestOperator == ConditionOperatorEnum.Equal)
+					if (this.TestOperator == ConditionOperatorEnum.EQUAL)
 					{
 						this.valueChoice = ValueChoiceEnum.NoValue;
 					}
 					else
 					{
 						this.valueChoice = ValueChoiceEnum.AnyValue;
-						this.TestOperator = ConditionOperatorEnum.NotEquals;
+						this.TestOperator = ConditionOperatorEnum.NOT_EQUAL;
 					}
 				}
 				else
@@ -598,13 +598,13 @@ namespace SimDesigner.ViewModels
 					case ValueChoiceEnum.NoValue:
 						IsNthTime = false;
 						StringValue = "";
-						TestOperator = ConditionOperatorEnum.Equal;
+						TestOperator = ConditionOperatorEnum.EQUAL;
 						break;
 
 					case ValueChoiceEnum.AnyValue:
 						IsNthTime = false;
 						StringValue = "";
-						TestOperator = ConditionOperatorEnum.NotEquals;
+						TestOperator = ConditionOperatorEnum.NOT_EQUAL;
 						break;
 
 					case ValueChoiceEnum.SpecifiedValue:
@@ -620,7 +620,7 @@ namespace SimDesigner.ViewModels
 							// example, a default of 0 with MinValue 5 gives 5.
 							this.NumericValue = DefaultNumericValue > MinValue ? DefaultNumericValue : MinValue;
 						}
-						TestOperator = ConditionOperatorEnum.Equal;
+						TestOperator = ConditionOperatorEnum.EQUAL;
 						break;
 
 					case ValueChoiceEnum.TestOnCount:
@@ -631,19 +631,19 @@ namespace SimDesigner.ViewModels
 					case ValueChoiceEnum.UserDefinedVariable:
 						IsNthTime = false;
 						StringValue = "";
-						TestOperator = ConditionOperatorEnum.Equal;
+						TestOperator = ConditionOperatorEnum.EQUAL;
 						break;
 
 					case ValueChoiceEnum.Response:
 						IsNthTime = false;
 						StringValue = "";
-						TestOperator = ConditionOperatorEnum.Equal;
+						TestOperator = ConditionOperatorEnum.EQUAL;
 						break;
 
 					case ValueChoiceEnum.Event:
 						IsNthTime = false;
 						StringValue = "";
-						TestOperator = ConditionOperatorEnum.Equal;
+						TestOperator = ConditionOperatorEnum.EQUAL;
 						break;
 				}
 				// The operator may have changed above, so every view that shows it and the count
@@ -722,13 +722,13 @@ namespace SimDesigner.ViewModels
 		{
 			get
 			{
-				return TestOperator == ConditionOperatorEnum.Equal ? EqualsOrNotEnum.Equals : EqualsOrNotEnum.NotEquals;
+				return TestOperator == ConditionOperatorEnum.EQUAL ? EqualsOrNotEnum.Equals : EqualsOrNotEnum.NotEquals;
 			}
 			set
 			{
-				// Equals and Contains both map to ConditionOperatorEnum.Equal, and every other
+				// Equals and Contains both map to ConditionOperatorEnum.EQUAL, and every other
 				// choice maps to NotEquals.
-				TestOperator = (value == EqualsOrNotEnum.Equals) ? ConditionOperatorEnum.Equal : ConditionOperatorEnum.NotEquals;
+				TestOperator = (value == EqualsOrNotEnum.Equals) ? ConditionOperatorEnum.EQUAL : ConditionOperatorEnum.NOT_EQUAL;
 				NotifyOfPropertyChange(() => EqualsOrNot);
 				NotifyOfPropertyChange(() => Comparison);
 				NotifyOfPropertyChange(() => ContainsOrNot);
@@ -744,11 +744,11 @@ namespace SimDesigner.ViewModels
 		{
 			get
 			{
-				return TestOperator == ConditionOperatorEnum.Equal ? ContainsOrNotEnum.Contains : ContainsOrNotEnum.DoesNotContain;
+				return TestOperator == ConditionOperatorEnum.EQUAL ? ContainsOrNotEnum.Contains : ContainsOrNotEnum.DoesNotContain;
 			}
 			set
 			{
-				TestOperator = (value == ContainsOrNotEnum.Contains) ? ConditionOperatorEnum.Equal : ConditionOperatorEnum.NotEquals;
+				TestOperator = (value == ContainsOrNotEnum.Contains) ? ConditionOperatorEnum.EQUAL : ConditionOperatorEnum.NOT_EQUAL;
 				NotifyOfPropertyChange(() => ContainsOrNot);
 				NotifyOfPropertyChange(() => Comparison);
 				NotifyOfPropertyChange(() => EqualsOrNot);
@@ -957,7 +957,7 @@ namespace SimDesigner.ViewModels
 					intVariableItems = new List<UserDefinedVariable>();
 					foreach (var item in VariableItems)
 					{
-						if (item.Type == VariableTypeEnum.Int)
+						if (item.Type == VariableTypeEnum.int_)
 						{
 							intVariableItems.Add(item);
 						}
@@ -976,7 +976,7 @@ namespace SimDesigner.ViewModels
 					doubleVariableItems = new List<UserDefinedVariable>();
 					foreach (var item in VariableItems)
 					{
-						if (item.Type == VariableTypeEnum.Double)
+						if (item.Type == VariableTypeEnum.double_)
 						{
 							doubleVariableItems.Add(item);
 						}
@@ -995,7 +995,7 @@ namespace SimDesigner.ViewModels
 					boolVariableItems = new List<UserDefinedVariable>();
 					foreach (var item in VariableItems)
 					{
-						if (item.Type == VariableTypeEnum.Bool)
+						if (item.Type == VariableTypeEnum.bool_)
 						{
 							boolVariableItems.Add(item);
 						}
@@ -1014,7 +1014,7 @@ namespace SimDesigner.ViewModels
 					stringVariableItems = new List<UserDefinedVariable>();
 					foreach (var item in VariableItems)
 					{
-						if (item.Type == VariableTypeEnum.String)
+						if (item.Type == VariableTypeEnum.string_)
 						{
 							stringVariableItems.Add(item);
 						}

@@ -175,7 +175,7 @@ namespace SimDesigner.ViewModels
                         {
                             // Timers and countdown timers are left out here; they are listed
                             // separately in TimerItems.
-                            if (def.Type != VariableTypeEnum.Timer && def.Type != VariableTypeEnum.CountdownTimer)
+                            if (def.Type != VariableTypeEnum.TIMER_UP && def.Type != VariableTypeEnum.TIMER_DOWN)
                             {
                                 udvItems.Add(new UDVChoice(def));
                             }
@@ -213,7 +213,7 @@ namespace SimDesigner.ViewModels
                         {
                             // This is the exact complement of the filter in UDVItems, so every
                             // variable appears in one of the two lists.
-                            if (def.Type == VariableTypeEnum.Timer || def.Type == VariableTypeEnum.CountdownTimer)
+                            if (def.Type == VariableTypeEnum.TIMER_UP || def.Type == VariableTypeEnum.TIMER_DOWN)
                             {
                                 timerItems.Add(new TimeoutChoice(def));
                             }

@@ -19,7 +19,7 @@ namespace SimDesigner.ViewModels
             this.handler = handler;
 
             // Any value other than Off maps to Start, so On shows as Start.
-            newState = handler.NewState == OnOffEnum.Off ? NewStateEnum.Stop : NewStateEnum.Start;
+            newState = handler.NewState == OnOffEnum.OFF ? NewStateEnum.Stop : NewStateEnum.Start;
         }
 
         public override bool EqualsResponse(IResponseType other)
@@ -62,9 +62,9 @@ namespace SimDesigner.ViewModels
                     return;
                 newState = value;
                 if (newState == NewStateEnum.Stop)
-                    handler.NewState = OnOffEnum.Off;
+                    handler.NewState = OnOffEnum.OFF;
                 else
-                    handler.NewState = OnOffEnum.On;
+                    handler.NewState = OnOffEnum.ON;
                 NotifyOfPropertyChange(() => NewState);
                 NotifyOfPropertyChange(() => IsNewStateStart);
             }

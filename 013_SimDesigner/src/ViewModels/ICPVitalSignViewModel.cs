@@ -28,7 +28,7 @@ namespace SimDesigner.ViewModels
                     {
                         // The flag tells the conversion whether the value is an absolute Set value
                         // or a relative change.
-                        value = Tools.ICP_mmHg_To_cmH2O(PrimaryResponse.DoubleValue, PrimaryResponse.SetType == SetTypeEnum.Set);
+                        value = Tools.ICP_mmHg_To_cmH2O(PrimaryResponse.DoubleValue, PrimaryResponse.SetType == SetTypeEnum.SET_ABSOLUTE);
                         value = Math.Round(value, 0);
                     }
                     // Fixed and Multiply show the stored value in mmHg, ignoring the chosen unit.
@@ -42,7 +42,7 @@ namespace SimDesigner.ViewModels
                         value = Math.Round(PrimaryResponse.DoubleValue, PrimaryResponse.Range.Decimals);
                         return string.Format("/{0}", value);
                     }
-                    else if (PrimaryResponse.SetType == SetTypeEnum.Add)
+                    else if (PrimaryResponse.SetType == SetTypeEnum.SET_ADD)
                     {
                         // Add is shown with the opposite sign: a stored 3 reads "-3".
                         if (value >= 0) { return string.Format("-{0}", value); }

@@ -302,7 +302,7 @@ namespace SimDesigner.ViewModels
                             case MediaTypeEnum.Image:
                                 fullFileName = Storage.GetFolderPath(dialog.MediaFileName, RootFolder.Lab);
                                 break;
-                            case MediaTypeEnum.Media:
+                            case MediaTypeEnum.MEDIA:
                                 fullFileName = Storage.GetFolderPath(dialog.MediaFileName, RootFolder.Radiology);
                                 break;
                             case MediaTypeEnum.Web:

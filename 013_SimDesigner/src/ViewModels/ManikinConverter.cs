@@ -57,7 +57,7 @@ namespace SimDesigner.ViewModels
 
                         CheckAllResponsesEnum(
                             Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(response),
-                            SetTypeEnum.setValue,
+                            SetTypeEnum.SET_ABSOLUTE,
                             sound.ValueEnum.ToString(), null, soundPresets);
                     }
                     catch (Exception)
@@ -384,7 +384,7 @@ namespace SimDesigner.ViewModels
 
                                 CheckAllResponsesEnum(
                                     Zalrevel.ScenarioFileLib.Enumerations.AllResponsesEnumToString(response),
-                                    SetTypeEnum.setValue,
+                                    SetTypeEnum.SET_ABSOLUTE,
                                     sound.ValueEnum.ToString(),
                                     getDependency,
                                     soundPresets);

@@ -98,7 +98,7 @@ namespace SimDesigner.ViewModels
                     // The platform is left uninitialized, so the check runs against the manikin
                     // alone. The bool result is ignored because the message already states pass or
                     // fail.
-                    CheckCompatibility(PlatformNameEnum._UnInitialized, manikinName, out string message);
+                    CheckCompatibility(PlatformNameEnum.PlatformNameEnum_NotSet, manikinName, out string message);
                     messages.Add($"\n{message}");
                 }
             }
@@ -135,7 +135,7 @@ namespace SimDesigner.ViewModels
         {
             List<string> messages = new List<string>();
             messages.Add($"\n\n[ {Localization.TranslateEnum(currentManikin)} ]");
-            CheckCompatibility(PlatformNameEnum._UnInitialized, currentManikin, out string message);
+            CheckCompatibility(PlatformNameEnum.PlatformNameEnum_NotSet, currentManikin, out string message);
             messages.Add($"\n{message}");
 
             TextViewModel messageModel = new TextViewModel()

@@ -62,11 +62,11 @@ namespace SimDesigner.ViewModels {
 
             // Media of any type other than these three is dropped from the lists and so is lost on
             // CopyTo.
-            if (responseVm.MediaType == MediaTypeEnum.Lab)
+            if (responseVm.MediaType == MediaTypeEnum.LAB)
                 labResponses.Add(responseVm);
-            else if (responseVm.MediaType == MediaTypeEnum.Other)
+            else if (responseVm.MediaType == MediaTypeEnum.OTHER)
                 otherResponses.Add(responseVm);
-            else if (responseVm.MediaType == MediaTypeEnum.Radiology)
+            else if (responseVm.MediaType == MediaTypeEnum.RADIOLOGY)
                 radiologyResponses.Add(responseVm);
         }
 
@@ -159,11 +159,11 @@ namespace SimDesigner.ViewModels {
         /// </summary>
         private void AddMediaFile(Zalrevel.ScenarioFileLib.Enumerations.MediaTypeEnum mediaType) {
             ResourcesDialogViewModel.MediaFilesBrowse(scenario, mediaType, new Action<MediaResponseType>((media) => {
-                if (media.MediaType == MediaTypeEnum.Lab) {
+                if (media.MediaType == MediaTypeEnum.LAB) {
                     LabResponses.Add(new MediaResponse(media, null, null));
-                } else if (media.MediaType == MediaTypeEnum.Other) {
+                } else if (media.MediaType == MediaTypeEnum.OTHER) {
                     OtherResponses.Add(new MediaResponse(media, null, null));
-                } else if (media.MediaType == MediaTypeEnum.Radiology) {
+                } else if (media.MediaType == MediaTypeEnum.RADIOLOGY) {
                     RadiologyResponses.Add(new MediaResponse(media, null, null));
                 }                
 
@@ -179,11 +179,11 @@ namespace SimDesigner.ViewModels {
             Globals.WindowManager.ShowDialog(mediaUrl,null );
 
             ResourcesDialogViewModel.ExternalMediaFilesBrowse(scenario, mediaType,mediaUrl , new Action<MediaResponseType>((media) => {
-                if (media.MediaType == MediaTypeEnum.Lab) {
+                if (media.MediaType == MediaTypeEnum.LAB) {
                     LabResponses.Add(new MediaResponse(media, null, null));
-                } else if (media.MediaType == MediaTypeEnum.Other) {
+                } else if (media.MediaType == MediaTypeEnum.OTHER) {
                     OtherResponses.Add(new MediaResponse(media, null, null));
-                } else if (media.MediaType == MediaTypeEnum.Radiology) {
+                } else if (media.MediaType == MediaTypeEnum.RADIOLOGY) {
                     RadiologyResponses.Add(new MediaResponse(media, null, null));
                 }
 
@@ -195,22 +195,22 @@ namespace SimDesigner.ViewModels {
         /// </summary>
         public ICommand AddLabFileCommand =>
               new DelegateCommand((a) => {
-                  AddMediaFile(MediaTypeEnum.Lab);
+                  AddMediaFile(MediaTypeEnum.LAB);
               });
 
         public ICommand AddRadiologyFileCommand =>
             new DelegateCommand((a) => {
-                AddMediaFile(MediaTypeEnum.Radiology);
+                AddMediaFile(MediaTypeEnum.RADIOLOGY);
             });
 
         public ICommand AddOtherFileCommand =>
                 new DelegateCommand((a) => {
-                    AddMediaFile(MediaTypeEnum.Other);
+                    AddMediaFile(MediaTypeEnum.OTHER);
                 });
 
         public ICommand AddOtherExternalFileCommand =>
                 new DelegateCommand((a) => {
-                    AddExternalMediaFile(MediaTypeEnum.Other);
+                    AddExternalMediaFile(MediaTypeEnum.OTHER);
                 });
 
         public string MultimediaUrl { get => multimediaUrl;  }

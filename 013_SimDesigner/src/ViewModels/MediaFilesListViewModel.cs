@@ -87,9 +87,9 @@ namespace SimDesigner.ViewModels
                 RootFolder loc = RootFolder.Other;
                 switch ((o as MediaResponseType).MediaType)
                 {
-                    case MediaTypeEnum.LabData:
+                    case MediaTypeEnum.LAB:
                         loc = RootFolder.Lab; break;
-                    case MediaTypeEnum.RadiologyImage:
+                    case MediaTypeEnum.RADIOLOGY:
                         loc = RootFolder.Radiology; break;
                     case MediaTypeEnum.OtherMedia:
                         loc = RootFolder.Media; break;

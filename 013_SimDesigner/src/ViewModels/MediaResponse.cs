@@ -26,7 +26,7 @@ namespace SimDesigner.ViewModels {
             if (response.IsValidWaitForOngoing&&!response.WaitForOngoing) {
                 response.IsValidWaitForOngoing = false;
             }
-            if (response.IsValidMediaSize && response.MediaSize == MediaSizeEnum.Normal) {
+            if (response.IsValidMediaSize && response.MediaSize == MediaSizeEnum.NORMAL) {
                 response.IsValidMediaSize=false;
             }
             if (response.IsValidAutoCloseAfter_Seconds && response.AutoCloseAfter_Seconds == 0) {
@@ -59,7 +59,7 @@ namespace SimDesigner.ViewModels {
                 response.IsValidWaitForOngoing = false;
             }
 
-            if (response.IsValidMediaSize && response.MediaSize == MediaSizeEnum.Normal) {
+            if (response.IsValidMediaSize && response.MediaSize == MediaSizeEnum.NORMAL) {
                 response.IsValidMediaSize = false;
             }
         }

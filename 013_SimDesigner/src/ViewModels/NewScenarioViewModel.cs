@@ -863,13 +863,13 @@ namespace SimDesigner.ViewModels
 		}
 
 
-		protected YesNoMaybeEnum _manualParameterSettingAllowed = YesNoMaybeEnum.Yes;
+		protected YesNoMaybeEnum _manualParameterSettingAllowed = YesNoMaybeEnum.YES;
 
 		public bool ManualParameterSettingAllowed_Yes
 		{
 			get
 			{
-				return this._manualParameterSettingAllowed.Equals(YesNoMaybeEnum.Yes);
+				return this._manualParameterSettingAllowed.Equals(YesNoMaybeEnum.YES);
 			}
 			// Only a true value takes effect, as with radio buttons. An unchecked button sending
 			// false leaves the state as it is.
@@ -879,7 +879,7 @@ namespace SimDesigner.ViewModels
 				{
 					return;
 				}
-				this._manualParameterSettingAllowed = YesNoMaybeEnum.Yes;
+				this._manualParameterSettingAllowed = YesNoMaybeEnum.YES;
 				this.NotifyOfPropertyChange(() => this.ManualParameterSettingAllowed_Yes);
 				this.NotifyOfPropertyChange(() => this.ManualParameterSettingAllowed_No);
 				this.NotifyOfPropertyChange(() => this.ManualParameterSettingAllowed_Maybe);
@@ -1347,7 +1347,7 @@ namespace SimDesigner.ViewModels
 			}
 
 			var anestethicLabel = AnestethicLabelEnumFromString(vm.AGT_Label);
-			if (anestethicLabel != AnestethicLabelEnum.NotSet) {
+			if (anestethicLabel != AnestethicLabelEnum.UNSET) {
 				scenario.ScenarioInfo.AnestethicLabel = anestethicLabel;
 			} else {
 				scenario.ScenarioInfo.IsValidAnestethicLabel = false;
@@ -1617,7 +1617,7 @@ namespace SimDesigner.ViewModels
 			if (scenario.ScenarioInfo.IsValidAnestethicLabel) {
 				vm.AGT_Label = Zalrevel.ScenarioFileLib.Enumerations.AnestethicLabelEnumToString(scenario.ScenarioInfo.AnestethicLabel);
 			} else {
-				vm.AGT_Label = Zalrevel.ScenarioFileLib.Enumerations.AnestethicLabelEnumToString(AnestethicLabelEnum.NotSet);
+				vm.AGT_Label = Zalrevel.ScenarioFileLib.Enumerations.AnestethicLabelEnumToString(AnestethicLabelEnum.UNSET);
 			}
 
 			Translator.AGT_LabelUsed = vm.AGT_Label;
@@ -1630,7 +1630,7 @@ namespace SimDesigner.ViewModels
 			}
 			else
 			{
-				vm._manualParameterSettingAllowed = YesNoMaybeEnum.Yes;	// Default value when optional
+				vm._manualParameterSettingAllowed = YesNoMaybeEnum.YES;	// Default value when optional
 			}
 
 			var zalrevelEquipment = scenario.ScenarioInfo.ZalrevelEquipment;

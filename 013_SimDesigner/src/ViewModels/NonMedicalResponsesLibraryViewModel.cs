@@ -102,12 +102,12 @@ namespace SimDesigner.ViewModels {
 
         public async void StartScenario() {
             await TryCloseAsync();
-            vm.ScenarioControl(Zalrevel.ScenarioFileLib.Enumerations.ScenarioControlEnum.Start);
+            vm.ScenarioControl(Zalrevel.ScenarioFileLib.Enumerations.ScenarioControlEnum.START);
         }
 
         public async void EndScenario() {
             await TryCloseAsync();
-            vm.ScenarioControl(Zalrevel.ScenarioFileLib.Enumerations.ScenarioControlEnum.End);
+            vm.ScenarioControl(Zalrevel.ScenarioFileLib.Enumerations.ScenarioControlEnum.END);
         }
 
         /// <summary>
@@ -115,17 +115,17 @@ namespace SimDesigner.ViewModels {
         /// </summary>
         public async void EndScenarioAndDebrief() {
             await TryCloseAsync();
-            vm.ScenarioControl(Zalrevel.ScenarioFileLib.Enumerations.ScenarioControlEnum.End,true);
+            vm.ScenarioControl(Zalrevel.ScenarioFileLib.Enumerations.ScenarioControlEnum.END,true);
         }
 
         public async void PauseScenario() {
             await TryCloseAsync();
-            vm.ScenarioControl(Zalrevel.ScenarioFileLib.Enumerations.ScenarioControlEnum.Pause);
+            vm.ScenarioControl(Zalrevel.ScenarioFileLib.Enumerations.ScenarioControlEnum.PAUSE);
         }
 
         public async void FastForwardScenario() {
             await TryCloseAsync();
-            vm.ScenarioControl(Zalrevel.ScenarioFileLib.Enumerations.ScenarioControlEnum.FastForward);
+            vm.ScenarioControl(Zalrevel.ScenarioFileLib.Enumerations.ScenarioControlEnum.FAST_FORWARD);
         }
 
         public async void RegisterEvent() {

@@ -252,7 +252,7 @@ namespace SimDesigner.ViewModels
             {
                 foreach (VariableDefinitionType variableDefinition in scenario.ScenarioFile.UserDefinedVariables.VariableDefinitionCol)
                 {
-                    if (variableDefinition.Type == VariableTypeEnum.Double || variableDefinition.Type == VariableTypeEnum.Timer)
+                    if (variableDefinition.Type == VariableTypeEnum.double_ || variableDefinition.Type == VariableTypeEnum.TIMER_UP)
                     {
                         timerVariableEncountered = true;
                         break;
@@ -313,7 +313,7 @@ namespace SimDesigner.ViewModels
                 {
                     foreach (VariableDefinitionType variableDefinition in scenario.ScenarioFile.UserDefinedVariables.VariableDefinitionCol)
                     {
-                        if (variableDefinition.Type == VariableTypeEnum.Double || variableDefinition.Type == VariableTypeEnum.Timer)
+                        if (variableDefinition.Type == VariableTypeEnum.double_ || variableDefinition.Type == VariableTypeEnum.TIMER_UP)
                         {
                             string id = variableDefinition.Name.PrimitiveValue;
                             double seconds;
@@ -364,7 +364,7 @@ namespace SimDesigner.ViewModels
                 foreach (VariableDefinitionType variableDefinition in scenario.ScenarioFile.UserDefinedVariables.VariableDefinitionCol)
                 {
                     // timers are message only
-                    if (variableDefinition.Type != VariableTypeEnum.Double && variableDefinition.Type != VariableTypeEnum.Timer)
+                    if (variableDefinition.Type != VariableTypeEnum.double_ && variableDefinition.Type != VariableTypeEnum.TIMER_UP)
                     {
                         userDefinedVariableEncountered = true;
                         break;
@@ -410,7 +410,7 @@ namespace SimDesigner.ViewModels
                 foreach (VariableDefinitionType userDefinedVariable in scenario.UserDefinedVariables)
                 {
                     // timers are message only
-                    if (userDefinedVariable.Type != VariableTypeEnum.Double && userDefinedVariable.Type != VariableTypeEnum.Timer)
+                    if (userDefinedVariable.Type != VariableTypeEnum.double_ && userDefinedVariable.Type != VariableTypeEnum.TIMER_UP)
                     {
                         string id = userDefinedVariable.Name.PrimitiveValue;
                         // If the initial value is invalid or blank, the type's default value is
@@ -620,7 +620,7 @@ namespace SimDesigner.ViewModels
                     NewState = state,
                     DirectlyToDebriefAtEnd = gotoDebrief
                 };
-                if (state == ScenarioControlEnum.FastForward)
+                if (state == ScenarioControlEnum.FAST_FORWARD)
                 {
                     scenarioControlResponse.Duration_Seconds = 60;
                 }
@@ -962,23 +962,23 @@ namespace SimDesigner.ViewModels
             }
             else if (responseId.EnumId == NonMedicalResponseEnum.StartScenario)
             {
-                ScenarioControl(ScenarioControlEnum.StartScenario, false);
+                ScenarioControl(ScenarioControlEnum.START, false);
             }
             else if (responseId.EnumId == NonMedicalResponseEnum.EndScenario)
             {
-                ScenarioControl(ScenarioControlEnum.EndScenario, false);
+                ScenarioControl(ScenarioControlEnum.END, false);
             }
             else if (responseId.EnumId == NonMedicalResponseEnum.EndScenarioAndDebrief)
             {
-                ScenarioControl(ScenarioControlEnum.EndScenario, true);
+                ScenarioControl(ScenarioControlEnum.END, true);
             }
             else if (responseId.EnumId == NonMedicalResponseEnum.PauseScenario)
             {
-                ScenarioControl(ScenarioControlEnum.Pause, false);
+                ScenarioControl(ScenarioControlEnum.PAUSE, false);
             }
             else if (responseId.EnumId == NonMedicalResponseEnum.FastForwardScenario)
             {
-                ScenarioControl(ScenarioControlEnum.FastForward, false);
+                ScenarioControl(ScenarioControlEnum.FAST_FORWARD, false);
             }
             else if (responseId.EnumId == NonMedicalResponseEnum.SetGUILayout)
             {

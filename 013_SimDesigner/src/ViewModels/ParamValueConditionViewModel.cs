@@ -215,8 +215,8 @@ namespace SimDesigner.ViewModels
                 // from ParamValue
                 return new List<ConditionOperatorEnum>
                 {
-                    ConditionOperatorEnum.EQ, 
-                    ConditionOperatorEnum.NE 
+                    ConditionOperatorEnum.EQUAL, 
+                    ConditionOperatorEnum.NOT_EQUAL 
                 };
             }
         }
@@ -279,10 +279,10 @@ namespace SimDesigner.ViewModels
 
             // Parameters without a numeric comparison allow only EQ and NE, so any other operator
             // is reset to EQ.
-            if (!paramValue.HasNumericComparison && (TestOperator != ConditionOperatorEnum.EQ && TestOperator != ConditionOperatorEnum.NE))
+            if (!paramValue.HasNumericComparison && (TestOperator != ConditionOperatorEnum.EQUAL && TestOperator != ConditionOperatorEnum.NOT_EQUAL))
             {
                 // ensure that we reset the operator automatically
-                TestOperator = ConditionOperatorEnum.EQ;
+                TestOperator = ConditionOperatorEnum.EQUAL;
             }
 
             NotifyOfPropertyChange(() => ParamValue);

@@ -30,7 +30,7 @@ namespace SimDesigner.ViewModels
         private ScenarioInfo scenarioInfo;
         private string error;
 
-        public SexEnum UndefinedSex => SexEnum.Unspecified;
+        public SexEnum UndefinedSex => SexEnum.UNSPECIFIED;
         public int UndefinedAge => 0;
         /// <summary>
         /// Age counts as undefined only when it is zero and also hidden from the learner brief. A

@@ -54,16 +54,16 @@ namespace SimDesigner.ViewModels
 			}
 		}
 
-		/// <summary>The other spellings of these media types are aliases of the same values.</summary>
+		/// <summary>The resource root folder that holds files of a media type.</summary>
 		static RootFolder MediaFolder(MediaTypeEnum mediaType)
 		{
 			switch (mediaType)
 			{
-				case MediaTypeEnum.Radiology:
+				case MediaTypeEnum.RADIOLOGY:
 					return RootFolder.Radiology;
 				case MediaTypeEnum.LAB:
 					return RootFolder.Lab;
-				case MediaTypeEnum.Other:
+				case MediaTypeEnum.OTHER:
 				case MediaTypeEnum.OtherMedia:
 					return RootFolder.Other;
 				default:

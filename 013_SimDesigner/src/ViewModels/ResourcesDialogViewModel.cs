@@ -203,7 +203,7 @@ namespace SimDesigner.ViewModels
 							if (RewriteHandler(fileName, file, fileStream, true, out isCompatibleWithScenario))
 							{
 								Storage.AddResourceFile(file, RootFolder.Handler, "");
-								handler = new HandlerType() { NewState = OnOffEnum.On, Delay_Seconds = 0, Name = fileName };
+								handler = new HandlerType() { NewState = OnOffEnum.ON, Delay_Seconds = 0, Name = fileName };
 							}
 							else
 							{
@@ -350,7 +350,7 @@ namespace SimDesigner.ViewModels
                     UndoManagerAccess.UndoManager.PushIgnore();
                     // The trend is built with undo recording suspended; the trend length is read
                     // from the file itself.
-                    TrendType trend = new TrendType() { NewState = OnOffEnum.On, Delay_Seconds = 0, Offset_Seconds = 0, Duration_Seconds = 0, TrendLength_Seconds = DataModelHelpers.GetTrendLength_Seconds(file), FileName = file.Name };
+                    TrendType trend = new TrendType() { NewState = OnOffEnum.ON, Delay_Seconds = 0, Offset_Seconds = 0, Duration_Seconds = 0, TrendLength_Seconds = DataModelHelpers.GetTrendLength_Seconds(file), FileName = file.Name };
                     UndoManagerAccess.UndoManager.PopIgnore();
 					if (foreachAction != null)
 					{
@@ -585,7 +585,7 @@ namespace SimDesigner.ViewModels
 		{
 			await TryCloseAsync();
 			// MediaFilesBrowse is declared in another part of this partial class.
-			MediaFilesBrowse(scenario, MediaTypeEnum.Radiology, null);
+			MediaFilesBrowse(scenario, MediaTypeEnum.RADIOLOGY, null);
 		}
 
 		/// <summary>
@@ -594,7 +594,7 @@ namespace SimDesigner.ViewModels
 		public async void LabFilesButton()
 		{
 			await TryCloseAsync();
-			MediaFilesBrowse(scenario, MediaTypeEnum.LabPressure, null);
+			MediaFilesBrowse(scenario, MediaTypeEnum.LAB, null);
 		}
 		/// <summary>
 		/// Open the browser for other graphic files.
@@ -602,7 +602,7 @@ namespace SimDesigner.ViewModels
 		public async void OtherFilesButton()
 		{
 			await TryCloseAsync();
-			MediaFilesBrowse(scenario, MediaTypeEnum.OtherGraphic, null);
+			MediaFilesBrowse(scenario, MediaTypeEnum.OTHER, null);
 		}
 		/// <summary>
 		/// Open the browser for trend files.

@@ -40,7 +40,7 @@ namespace SimDesigner.ViewModels
 
 				// The debrief-at-end option is only valid for EndScenario, so any other state
 				// clears its validity flag.
-				if (value != ScenarioControlEnum.EndScenario)
+				if (value != ScenarioControlEnum.END)
 				{
 					response.IsValidDirectlyToDebriefAtEnd = false;
 				}
@@ -55,7 +55,7 @@ namespace SimDesigner.ViewModels
 			{
 				// True only when all three are true: the state is EndScenario, the flag is valid,
 				// and it is set.
-				return response.NewState == ScenarioControlEnum.EndScenario && response.IsValidDirectlyToDebriefAtEnd && response.DirectlyToDebriefAtEnd;
+				return response.NewState == ScenarioControlEnum.END && response.IsValidDirectlyToDebriefAtEnd && response.DirectlyToDebriefAtEnd;
 			}
 			set
 			{
@@ -83,7 +83,7 @@ namespace SimDesigner.ViewModels
 		{
 			get
 			{
-				if (State == ScenarioControlEnum.FastForwardScenario)
+				if (State == ScenarioControlEnum.FAST_FORWARD)
 				{
 					string text = ScenarioControlResponse_Duration;
 					if (response.IsValidDuration_Seconds)
@@ -106,9 +106,9 @@ namespace SimDesigner.ViewModels
 			{
 				switch (State)
 				{
-					case ScenarioControlEnum.StartScenario:
+					case ScenarioControlEnum.START:
 						return Localization.PatchScenarioToTheme(ScenarioControlResponse_StartScenario);
-					case ScenarioControlEnum.EndScenario:
+					case ScenarioControlEnum.END:
 
 						if (DirectlyToDebrief)
 						{
@@ -116,9 +116,9 @@ namespace SimDesigner.ViewModels
 						}
 						
 						return Localization.PatchScenarioToTheme(ScenarioControlResponse_EndScenario);
-					case ScenarioControlEnum.PauseScenario:
+					case ScenarioControlEnum.PAUSE:
 						return Localization.PatchScenarioToTheme(ScenarioControlResponse_PauseScenario);
-					case ScenarioControlEnum.FastForwardScenario:
+					case ScenarioControlEnum.FAST_FORWARD:
 						return Localization.PatchScenarioToTheme(ScenarioControlResponse_FastForwardScenario);
 					default:
 						return "";
@@ -130,7 +130,7 @@ namespace SimDesigner.ViewModels
 		{
 			get
 			{
-				return State == ScenarioControlEnum.FastForwardScenario;
+				return State == ScenarioControlEnum.FAST_FORWARD;
 			}
 		}
 

@@ -433,12 +433,12 @@ public class SimpleConditionViewModel : ConditionBaseViewModel
                         continue;
                     }
 
-                    if (!IsWithinHandler && t == TimeoutEnum.TIME_IN_HANDLER)
+                    if (!IsWithinHandler && t == TimeoutEnum.RELATIVE_HANDLER)
                     {
                         continue;
                     }
 
-                    if (!IsWithinFrame && t == TimeoutEnum.TIME_IN_PHASE)
+                    if (!IsWithinFrame && t == TimeoutEnum.RELATIVE_EXECUTION_ELEMENT)
                     {
                         continue;
                     }
@@ -449,7 +449,7 @@ public class SimpleConditionViewModel : ConditionBaseViewModel
                 {
                     foreach (var v in Container.Scenario.UserDefinedVariables)
                     {
-                        if ((v.Type == VariableTypeEnum.UPTIMER) || (v.Type == VariableTypeEnum.DOWNTIMER))
+                        if ((v.Type == VariableTypeEnum.TIMER_UP) || (v.Type == VariableTypeEnum.TIMER_DOWN))
                         {
                             timeoutItems.Add(new TimeoutChoice(v));
                         }

@@ -40,7 +40,7 @@ namespace SimDesigner.ViewModels {
 			// An event count condition has no route, so it falls back to any route, as does a
 			// missing, flagged-invalid or unparsable route string.
 			if (DrugCondition == null || !DrugCondition.IsValidRouteEnumId) {
-				routeEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.AnyRoute;
+				routeEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE;
 			}
 			else {
 				if (Enum.TryParse<Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum>(DrugCondition.RouteEnumId, out routeEnumId)) {
@@ -51,7 +51,7 @@ namespace SimDesigner.ViewModels {
 					}
 				}
 				else {
-					routeEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.AnyRoute;
+					routeEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE;
 				}
 			}
 		}
@@ -64,7 +64,7 @@ namespace SimDesigner.ViewModels {
 			else {
 				// With no drug found, any route is the only choice offered.
 				routeItems = new List<Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum>() {
-					Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.AnyRoute
+					Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE
 				};
 			}
 		}
@@ -94,7 +94,7 @@ namespace SimDesigner.ViewModels {
 
 		public bool IsAnyRoute {
 			get {
-				return routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.AnyRoute;
+				return routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE;
 			}
 		}
 
@@ -139,7 +139,7 @@ namespace SimDesigner.ViewModels {
 
 					// Any route is stored as an empty string with the valid flag cleared, not as
 					// an enum name.
-					if (routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.AnyRoute) {
+					if (routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE) {
 						anyCondition.DrugInfusionCondition.RouteEnumId = "";
 						anyCondition.DrugInfusionCondition.IsValidRouteEnumId = false;
 					}
@@ -161,7 +161,7 @@ namespace SimDesigner.ViewModels {
 						TypeOfTimeout = simpleCondition.TypeOfTimeout
 					};
 
-					if (routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.AnyRoute) {
+					if (routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE) {
 						amountCondition.RouteEnumId = "";
 						amountCondition.IsValidRouteEnumId = false;
 					}
@@ -182,7 +182,7 @@ namespace SimDesigner.ViewModels {
 				else {
 					// The backing type already fits the route, so only the route is updated in
 					// place. The replace branches notify nothing here.
-					if (routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.AnyRoute) {
+					if (routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE) {
 						DrugCondition.RouteEnumId = "";
 						DrugCondition.IsValidRouteEnumId = false;
 					}
@@ -206,7 +206,7 @@ namespace SimDesigner.ViewModels {
 				NotifyOfPropertyChange(() => ConcentrationUnitString);
 
 				// A specific route rules out the nth time mode, which is kept only for any route.
-				if (routeEnumId != Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.AnyRoute &&
+				if (routeEnumId != Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE &&
 				   IsNthTime) {
 					  ResetNthTime();
 				}
@@ -292,7 +292,7 @@ namespace SimDesigner.ViewModels {
 		//--------------------------------------------------------------------------------------------
 
 		private List<Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum> routeItems;
-		private Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum routeEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.AnyRoute;
+		private Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum routeEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE;
 	}
 
 	//================================================================================================

@@ -28,7 +28,7 @@ namespace SimDesigner.ViewModels
                     {
                         // The flag tells the conversion whether the value is an absolute Set value
                         // or a relative change.
-                        value = Tools.CelsiusToFahrenheit(PrimaryResponse.DoubleValue, PrimaryResponse.SetType == SetTypeEnum.Set);
+                        value = Tools.CelsiusToFahrenheit(PrimaryResponse.DoubleValue, PrimaryResponse.SetType == SetTypeEnum.SET_ABSOLUTE);
                         value = Math.Round(value, 1);
                     }
                     // Fixed and Multiply show the stored Celsius value, since they are not
@@ -43,7 +43,7 @@ namespace SimDesigner.ViewModels
                         value = Math.Round(PrimaryResponse.DoubleValue, PrimaryResponse.Range.Decimals);
                         return string.Format("/{0}", value);
                     }
-                    else if (PrimaryResponse.SetType == SetTypeEnum.Add)
+                    else if (PrimaryResponse.SetType == SetTypeEnum.SET_ADD)
                     {
                         // Add is shown with the opposite sign: a stored 1.5 reads "-1.5".
                         if (value >= 0) { return string.Format("-{0}", value); }

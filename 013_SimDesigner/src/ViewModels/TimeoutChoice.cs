@@ -24,7 +24,7 @@ namespace SimDesigner.ViewModels
             {
                 throw new ArgumentException("Variable cannot be null");
             }
-            if (timerVariable.Type != VariableTypeEnum.UPTIMER && timerVariable.Type != VariableTypeEnum.DOWNTIMER)
+            if (timerVariable.Type != VariableTypeEnum.TIMER_UP && timerVariable.Type != VariableTypeEnum.TIMER_DOWN)
             {
                 throw new ArgumentException("Variable must be of timer type");
             }
@@ -65,9 +65,9 @@ namespace SimDesigner.ViewModels
         public string TimerId => timerVariable != null ? timerVariable.Name.PrimitiveValue : "";
 
 
-        public bool IsUpTimer => timerVariable.Type == VariableTypeEnum.UPTIMER;
+        public bool IsUpTimer => timerVariable.Type == VariableTypeEnum.TIMER_UP;
 
-        public bool IsDownTimer => timerVariable.Type == VariableTypeEnum.DOWNTIMER;
+        public bool IsDownTimer => timerVariable.Type == VariableTypeEnum.TIMER_DOWN;
 
         public VariableTypeEnum VariableType => timerVariable.Type;
 

@@ -91,11 +91,11 @@ public class TimeoutConditionViewModel : ConditionBaseViewModel
         {
             switch (condition.TypeOfTimeout)
             {
-                case TimeoutEnum.TIME_IN_PHASE: return Localization.TranslateEventId(IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInState.ToString());
-                case TimeoutEnum.TIME_IN_HANDLER: return Localization.TranslateEventId(IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInHandler.ToString());
-                case TimeoutEnum.TIME_IN_SCENARIO: return Localization.TranslateEventId(IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInScenario.ToString());
+                case TimeoutEnum.RELATIVE_EXECUTION_ELEMENT: return Localization.TranslateEventId(IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInState.ToString());
+                case TimeoutEnum.RELATIVE_HANDLER: return Localization.TranslateEventId(IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInHandler.ToString());
+                case TimeoutEnum.RELATIVE_SCENARIO: return Localization.TranslateEventId(IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInScenario.ToString());
                 case TimeoutEnum.RELATIVE_TIMER: return Localization.TranslateEventId(IdPrefix.ZalrevelEventSpecial + SpecialEventId.Timer.ToString());
-                case TimeoutEnum.TIME_IN_EVENT: return Localization.TranslateEventId(IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInPhase.ToString());
+                case TimeoutEnum.RELATIVE_VIEW: return Localization.TranslateEventId(IdPrefix.ZalrevelEventSpecial + SpecialEventId.TimeInPhase.ToString());
                 default: return condition.TypeOfTimeout.TranslateEnum();
             }
         }
@@ -114,10 +114,10 @@ public class TimeoutConditionViewModel : ConditionBaseViewModel
     {
         if (!condition.IsValidTestOperator)
         {
-            if (condition.TypeOfTimeout == TimeoutEnum.TIME_IN_SCENARIO ||
-                condition.TypeOfTimeout == TimeoutEnum.TIME_IN_PHASE ||
-                condition.TypeOfTimeout == TimeoutEnum.TIME_IN_HANDLER ||
-                condition.TypeOfTimeout == TimeoutEnum.TIME_IN_EVENT)
+            if (condition.TypeOfTimeout == TimeoutEnum.RELATIVE_SCENARIO ||
+                condition.TypeOfTimeout == TimeoutEnum.RELATIVE_EXECUTION_ELEMENT ||
+                condition.TypeOfTimeout == TimeoutEnum.RELATIVE_HANDLER ||
+                condition.TypeOfTimeout == TimeoutEnum.RELATIVE_VIEW)
             {
                 condition.TestOperator = TimeoutOperatorEnum.EXCEEDS_VALUE;
                 return;
@@ -175,7 +175,7 @@ public class TimeoutConditionViewModel : ConditionBaseViewModel
                 {
                     foreach (var v in Container.Scenario.UserDefinedVariables)
                     {
-                        if ((v.Type == VariableTypeEnum.UPTIMER) || (v.Type == VariableTypeEnum.DOWNTIMER))
+                        if ((v.Type == VariableTypeEnum.TIMER_UP) || (v.Type == VariableTypeEnum.TIMER_DOWN))
                         {
                             timeoutItems.Add(new TimeoutChoice(v));
                         }

@@ -47,7 +47,7 @@ using System.Collections.Generic;
 			this.variable = new VariableDefinitionType()
 			{
 				Name = Localization.CreateDefaultTranslatableStringType(""),
-				Type = VariableTypeEnum.Timer,
+				Type = VariableTypeEnum.TIMER_UP,
 				InitialValue = "10"
 			};
 		}

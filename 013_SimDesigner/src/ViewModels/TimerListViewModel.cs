@@ -80,7 +80,7 @@ using Zalrevel.ScenarioFileLib;
             {
                 // Both Timer and FixTimer variables count as timers; other user variables are left
                 // out.
-                if (v.Type == VariableTypeEnum.Timer || v.Type == VariableTypeEnum.FixTimer)
+                if (v.Type == VariableTypeEnum.TIMER_UP || v.Type == VariableTypeEnum.FixTimer)
                 {
                     timers.Add(v);
                 }

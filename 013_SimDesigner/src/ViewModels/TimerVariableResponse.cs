@@ -177,7 +177,7 @@ namespace SimDesigner.ViewModels
 					response.NewSecondsValue = 60;
 
 				response.RunningStatus = TimerStatusEnum.NoChange;
-				response.SetType = SetTypeEnum.Set;
+				response.SetType = SetTypeEnum.SET_ABSOLUTE;
 
 				NotifyOfPropertyChange( () => SetType );
 				NotifyOfPropertyChange(() => HasSetType);
@@ -215,11 +215,11 @@ namespace SimDesigner.ViewModels
 				// IsValidSetType being false.
 				if( ! response.IsValidSetType )
 					return TimerOperationEnum.Unchanged;
-				if( response.SetType == SetTypeEnum.Set )
+				if( response.SetType == SetTypeEnum.SET_ABSOLUTE )
 					return TimerOperationEnum.Set;
-				if( response.SetType == SetTypeEnum.Add)
+				if( response.SetType == SetTypeEnum.SET_ADD)
 					return TimerOperationEnum.Add;
-				if (response.SetType == SetTypeEnum.Subtract)
+				if (response.SetType == SetTypeEnum.SET_SUB)
 					return TimerOperationEnum.Subtract;
 
 				throw new Exception("TimerVariableResponse.SetType must be Set,Add, or Subtract");
@@ -248,7 +248,7 @@ namespace SimDesigner.ViewModels
 				// switched to StartCountdown so the response still does something.
 				if (( response.RunningStatus == TimerStatusEnum.NoChange) && (!response.IsValidSetType))
 				{
-					RunningStatus = TimerStatusEnum.StartCountdown;
+					RunningStatus = TimerStatusEnum.START;
 				}
 
 				NotifyOfPropertyChange( () => SetType );
@@ -290,7 +290,7 @@ namespace SimDesigner.ViewModels
 					{
 						foreach (var item in userDefinedVariables)
 						{
-							if ((item.Type == VariableTypeEnum.Float) || (item.Type == VariableTypeEnum.Time))
+							if ((item.Type == VariableTypeEnum.double_) || (item.Type == VariableTypeEnum.TIME))
 							{
 								variableItems.Add(new UserDefinedVariable(item));
 							}

@@ -29,7 +29,7 @@ namespace SimDesigner.ViewModels
 			this.trend = trend;
 			// The file stores On/Off; the view uses Start/Stop, any value other than Off meaning
 			// Start.
-			this.newState = trend.NewState == OnOffEnum.Off ? NewStateEnum.Stop : NewStateEnum.Start;
+			this.newState = trend.NewState == OnOffEnum.OFF ? NewStateEnum.Stop : NewStateEnum.Start;
 		}
 		#endregion // Constructors
 
@@ -67,9 +67,9 @@ namespace SimDesigner.ViewModels
 				
 				this.newState = value;
 				if( newState == NewStateEnum.Stop )
-					trend.NewState = OnOffEnum.Off;
+					trend.NewState = OnOffEnum.OFF;
 				else
-					trend.NewState = OnOffEnum.On;
+					trend.NewState = OnOffEnum.ON;
 
 				NotifyOfPropertyChange( () => NewState );
 				NotifyOfPropertyChange(() => IsNewStateStart);

@@ -21,7 +21,7 @@ public class UDVChoice
         {
             throw new ArgumentException("Variable cannot be null");
         }
-        if (userDefVariable.Type == VariableTypeEnum.UPTIMER || userDefVariable.Type == VariableTypeEnum.DOWNTIMER)
+        if (userDefVariable.Type == VariableTypeEnum.TIMER_UP || userDefVariable.Type == VariableTypeEnum.TIMER_DOWN)
         {
             throw new ArgumentException("Variable must not be of timer type");
         }

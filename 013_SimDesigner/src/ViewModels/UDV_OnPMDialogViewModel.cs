@@ -288,8 +288,8 @@ namespace SimDesigner.ViewModels
                     {
                         if (i.Name.PrimitiveValue == SelectedUDVOnPM.MonitorParameter.PrimaryVariableName)
                         {
-                            return i.Type == VariableTypeEnum.Integer || i.Type == VariableTypeEnum.Float ||
-                                i.Type == VariableTypeEnum.DateAndTime || i.Type == VariableTypeEnum.Time;
+                            return i.Type == VariableTypeEnum.int_ || i.Type == VariableTypeEnum.double_ ||
+                                i.Type == VariableTypeEnum.DateAndTime || i.Type == VariableTypeEnum.TIME;
                         }
                     }
                 }

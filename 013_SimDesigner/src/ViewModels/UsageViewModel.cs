@@ -273,7 +273,7 @@ namespace SimDesigner.ViewModels
                         {
                             // Timers are left out here because they get a list of their own in
                             // TimerItems.
-                            if (uvd.Type != VariableTypeEnum.TIMER && uvd.Type != VariableTypeEnum.COUNTDOWN_TIMER)
+                            if (uvd.Type != VariableTypeEnum.TIMER_UP && uvd.Type != VariableTypeEnum.TIMER_DOWN)
                             {
                                 udvItems.Add(uvd.Name.PrimitiveValue);
                             }
@@ -324,7 +324,7 @@ namespace SimDesigner.ViewModels
                     {
                         foreach (var uvd in scenario.UserDefinedVariables)
                         {
-                            if (uvd.Type == VariableTypeEnum.TIMER || uvd.Type == VariableTypeEnum.COUNTDOWN_TIMER)
+                            if (uvd.Type == VariableTypeEnum.TIMER_UP || uvd.Type == VariableTypeEnum.TIMER_DOWN)
                             {
                                 timerItems.Add(uvd.Name.PrimitiveValue);
                             }

@@ -91,8 +91,8 @@ namespace SimDesigner.ViewModels {
 				// Choice variables only support Equal and NotEqual, and the value is forced onto
 				// the first allowed choice when the current one is not in the list.
 				if(variable.HasAllowedValues) {
-					if(TestOperator!=ConditionOperatorEnum.Equal && TestOperator!=ConditionOperatorEnum.NotEqual) {
-						TestOperator=ConditionOperatorEnum.Equal;
+					if(TestOperator!=ConditionOperatorEnum.EQUAL && TestOperator!=ConditionOperatorEnum.NOT_EQUAL) {
+						TestOperator=ConditionOperatorEnum.EQUAL;
 					}
 					if(!variable.AllowedValues.Contains(StringValue)) {
 						StringValue=variable.AllowedValues[0];
@@ -121,7 +121,7 @@ namespace SimDesigner.ViewModels {
 				if(variable.HasAllowedValues) {
 					return false;
 				}
-				return variable.Type==VariableTypeEnum.String || variable.Type==VariableTypeEnum.Language;
+				return variable.Type==VariableTypeEnum.string_ || variable.Type==VariableTypeEnum.Language;
 			}
 		}
 		public bool							IsChoiceType {
@@ -148,7 +148,7 @@ namespace SimDesigner.ViewModels {
 				if(variable.HasAllowedValues) {
 					return false;
 				}
-				return variable.Type==VariableTypeEnum.Boolean;
+				return variable.Type==VariableTypeEnum.bool_;
 			}
 		}
 		public bool							IsNumericType {
@@ -159,7 +159,7 @@ namespace SimDesigner.ViewModels {
 				if(variable.HasAllowedValues) {
 					return false;
 				}
-				return variable.Type==VariableTypeEnum.Integer || variable.Type==VariableTypeEnum.Decimal ||
+				return variable.Type==VariableTypeEnum.int_ || variable.Type==VariableTypeEnum.Decimal ||
 					variable.Type==VariableTypeEnum.Expression || variable.Type==VariableTypeEnum.Date;
 			}
 		}
@@ -193,7 +193,7 @@ namespace SimDesigner.ViewModels {
 		}
 		public List<ConditionOperatorEnum>	TestOperatorChoiceItems {
 			get {
-				return new List<ConditionOperatorEnum> { ConditionOperatorEnum.Equal,ConditionOperatorEnum.NotEqual };
+				return new List<ConditionOperatorEnum> { ConditionOperatorEnum.EQUAL,ConditionOperatorEnum.NOT_EQUAL };
 			}
 		}
 		
@@ -223,7 +223,7 @@ namespace SimDesigner.ViewModels {
 							throw new ValidationException(Application.Validation_InvalidExpression);
 						}
 					} else if(IsNumericType) {
-						if(variable.Type==VariableTypeEnum.Integer) {
+						if(variable.Type==VariableTypeEnum.int_) {
 							if(!Int32.TryParse(value,out int ivalue)) {
 								throw new ValidationException(Application.Validation_ValueMustBeIntegerValue);
 							}

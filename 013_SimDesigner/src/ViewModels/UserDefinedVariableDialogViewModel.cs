@@ -56,7 +56,7 @@ namespace SimDesigner.ViewModels
 			variable = new VariableDefinitionType
 				{
 					Name = Localization.CreateDefaultTranslatableStringType(""),
-					Type = VariableTypeEnum.Integer,
+					Type = VariableTypeEnum.int_,
 					InitialValue = "0",
 				};
 		}
@@ -72,7 +72,7 @@ namespace SimDesigner.ViewModels
 		    // check.
 		    orgName = variable.Name?.PrimitiveValue;
 
-            if (this.variable.Type == VariableTypeEnum.Enum)
+            if (this.variable.Type == VariableTypeEnum.enum_)
 			{
 				foreach (var item in this.variable.AllowedValues.AllowedValueCol)
 				{
@@ -139,7 +139,7 @@ namespace SimDesigner.ViewModels
 
 			// An enum needs one value selected as its default, which also means it has at least
 			// one value.
-			if (variable.Type == VariableTypeEnum.Enum)
+			if (variable.Type == VariableTypeEnum.enum_)
 			{
 				var found = false;
 				foreach (var item in enumValueItems)
@@ -208,7 +208,7 @@ namespace SimDesigner.ViewModels
 
 				// Allowed values only mean anything for enums, so they are dropped when switching
 				// away.
-				if (variable.Type != VariableTypeEnum.Enum)
+				if (variable.Type != VariableTypeEnum.enum_)
 				{
 					variable.AllowedValues = null;
 				}
@@ -587,7 +587,7 @@ namespace SimDesigner.ViewModels
 		{
 			if (!CheckVariable()) return;
 
-			if (variable.Type == VariableTypeEnum.Enum)
+			if (variable.Type == VariableTypeEnum.enum_)
 			{
 				// Allowed values are rebuilt from the rows in their displayed order, replacing any
 				// earlier list; the selected row sets the initial value.

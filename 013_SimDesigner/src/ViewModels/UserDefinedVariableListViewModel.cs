@@ -85,7 +85,7 @@ namespace SimDesigner.ViewModels
             {
                 // Path and String variables are left out of this list.
                 if (item.Type != VariableTypeEnum.Path && 
-                    item.Type != VariableTypeEnum.String)
+                    item.Type != VariableTypeEnum.string_)
                 {
 	                variables.Add(item);
                 }

@@ -184,7 +184,7 @@ namespace SimDesigner.ViewModels
             {
                 return new List<SetTypeEnum>
                 {
-                    SetTypeEnum.Set,
+                    SetTypeEnum.SET_ABSOLUTE,
                     SetTypeEnum.ToggleState
                 };
             }
@@ -214,7 +214,7 @@ namespace SimDesigner.ViewModels
                     }
                 }
 
-                if (this.SetType != SetTypeEnum.Set)
+                if (this.SetType != SetTypeEnum.SET_ABSOLUTE)
                 {
                     return name + ": " +  Localization.TranslateEnum(this.SetType)+ " " + value;
                 }
@@ -308,7 +308,7 @@ namespace SimDesigner.ViewModels
             {
                 if (this.response == null)
                 {
-                    return TrendCurveEnum.Linear;
+                    return TrendCurveEnum.LINEAR;
                 }
                 return this.response.SetDurationCurveType;
             }
@@ -383,7 +383,7 @@ namespace SimDesigner.ViewModels
                 {
                     return false;
                 }
-                return ( this.Variable.Type == VariableTypeEnum.String || this.Variable.Type == VariableTypeEnum.Object );
+                return ( this.Variable.Type == VariableTypeEnum.string_ || this.Variable.Type == VariableTypeEnum.Object );
             }
         }
 
@@ -423,7 +423,7 @@ namespace SimDesigner.ViewModels
                 {
                     return false;
                 }
-              return this.variable.Type == VariableTypeEnum.Bool;  
+              return this.variable.Type == VariableTypeEnum.bool_;  
             }
         }
 
@@ -439,7 +439,7 @@ namespace SimDesigner.ViewModels
                 {
                     return false;
                 }
-                return ( this.variable.Type == VariableTypeEnum.Int || this.variable.Type == VariableTypeEnum.Double );
+                return ( this.variable.Type == VariableTypeEnum.int_ || this.variable.Type == VariableTypeEnum.double_ );
             }
         }
 
@@ -567,7 +567,7 @@ namespace SimDesigner.ViewModels
                 else if (this.IsNumericType == true)
                 {
                     bool valueIsZero = false;
-                    if (this.variable.Type == VariableTypeEnum.Int)
+                    if (this.variable.Type == VariableTypeEnum.int_)
                     {
                         int val;
                         if (Int32.TryParse(value, out val) == false)

@@ -419,7 +419,7 @@ namespace Zalrevel.ManikinCapabilitiesHelper
                     return CompatibilityStatusEnum.IncompatibleValueNotSupported;
                 }
                 ResponseRange range = GetRange(responseId, platform, manikinName, getDependencyValue);
-                if (range != null && (setType == SetTypeEnum.Set || setType == SetTypeEnum.PresetDefaults) && (d < range.Min || d > range.Max))
+                if (range != null && (setType == SetTypeEnum.SET_ABSOLUTE || setType == SetTypeEnum.PresetDefaults) && (d < range.Min || d > range.Max))
                 {
                     return CompatibilityStatusEnum.IncompatibleValueOutOfRange;
                 }

@@ -793,8 +793,8 @@ namespace System.DataModels.ThemeConversion
                         // reports the plain left-volume response as compatible. The check can
                         // depend on responses already added to this state, so parameter order
                         // affects the result.
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.LungSoundsLeftVolume_Percent, PlatformNameEnum.Device, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
-                                == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.LungSoundsLeftVolume_Percent, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
+                                == CompatibilityStatusEnum.Compatible)
                         {
                             responseName = AllResponsesEnum.LungSoundsLeftAnteriorVolume_Percent;
                         }else{
@@ -813,8 +813,8 @@ namespace System.DataModels.ThemeConversion
                 case "EtCO2ExpirationSlope": responseName = AllResponsesEnum.EtCO2Down_Mmhg; break;
                 case "LungSoundVolumeRight":
                     {
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.LungSoundsRightVolume_Percent, PlatformNameEnum.Device, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
-                                == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.LungSoundsRightVolume_Percent, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
+                                == CompatibilityStatusEnum.Compatible)
                         {
                             responseName = AllResponsesEnum.LungSoundsRightAnteriorVolume_Percent;
                         }else{
@@ -875,8 +875,8 @@ namespace System.DataModels.ThemeConversion
                     {
                         // For the individual pulse sites, the response is skipped when the device
                         // reports it as compatible, and it is added only otherwise.
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPRightArm_Id, PlatformNameEnum.Device, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
-                                == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPRightArm_Id, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
+                                == CompatibilityStatusEnum.Compatible)
                         {
                             return;
                         }else{
@@ -885,8 +885,8 @@ namespace System.DataModels.ThemeConversion
                     } break;
                 case "RightLeg": 
                     {
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPRightLeg_Id, PlatformNameEnum.Device, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
-                                == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPRightLeg_Id, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
+                                == CompatibilityStatusEnum.Compatible)
                         {
                             return;
                         }else{
@@ -895,8 +895,8 @@ namespace System.DataModels.ThemeConversion
                     } break;
                 case "LeftHand": 
                     {
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPLeftHand_Id, PlatformNameEnum.Device, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
-                                == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPLeftHand_Id, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
+                                == CompatibilityStatusEnum.Compatible)
                         {
                             return;
                         }else{
@@ -905,8 +905,8 @@ namespace System.DataModels.ThemeConversion
                     } break;
                 case "LeftFoot": 
                     {
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPLeftFoot_Id, PlatformNameEnum.Device, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
-                                == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPLeftFoot_Id, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
+                                == CompatibilityStatusEnum.Compatible)
                         {
                             return;
                         }else{
@@ -946,8 +946,8 @@ namespace System.DataModels.ThemeConversion
                 case "TongueFallback": responseName = AllResponsesEnum.TongueLocationPartiallyObstructedAndTongueFallback_Id; break;
                 case "LungSoundRight":
                     {
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.LungSoundsRight_Id, PlatformNameEnum.Device, manikinName, 
-                        SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip)) == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.LungSoundsRight_Id, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, 
+                        SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip)) == CompatibilityStatusEnum.Compatible)
                         {
                             responseName = AllResponsesEnum.LungSoundsRightAnterior_Id;
                         }else{
@@ -977,8 +977,8 @@ namespace System.DataModels.ThemeConversion
                 case "MovementState": responseName = AllResponsesEnum.MuscleTone; break;
                 case "LungSoundLeft":
                     {
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.LungSoundsLeft_Id, PlatformNameEnum.Device, manikinName, 
-                                SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip)) == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.LungSoundsLeft_Id, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, 
+                                SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip)) == CompatibilityStatusEnum.Compatible)
                         {
                             responseName = AllResponsesEnum.LungSoundsLeftAnterior_Id;
                         }else{
@@ -990,8 +990,8 @@ namespace System.DataModels.ThemeConversion
                 case "EnlargedLiver": responseName = AllResponsesEnum.EnlargedLiver_Id; break;
                 case "LeftArm":
                     {
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPLeftArm_Id, PlatformNameEnum.Device, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
-                                == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPLeftArm_Id, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
+                                == CompatibilityStatusEnum.Compatible)
                         {
                             return;
                         }else{
@@ -1001,8 +1001,8 @@ namespace System.DataModels.ThemeConversion
                     }
                 case "LeftLeg":
                     {
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPLeftLeg_Id, PlatformNameEnum.Device, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
-                                == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPLeftLeg_Id, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
+                                == CompatibilityStatusEnum.Compatible)
                         {
                             return;
                         }else{
@@ -1012,8 +1012,8 @@ namespace System.DataModels.ThemeConversion
                     }
                 case "RightHand":
                     {
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPRightHand_Id, PlatformNameEnum.Device, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
-                                == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPRightHand_Id, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
+                                == CompatibilityStatusEnum.Compatible)
                         {
                             return;
                         }else{
@@ -1023,8 +1023,8 @@ namespace System.DataModels.ThemeConversion
                     }
                 case "RightFoot":
                     {
-                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPRightFoot_Id, PlatformNameEnum.Device, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
-                                == CompatibilityStatusEnum.COMPATIBLE)
+                        if(SimDesignerManikinCapabilitiesModel.get().IsCompatible(AllResponsesEnum.PalpableBPRightFoot_Id, PlatformNameEnum.PlatformNameEnum_SimPad, manikinName, SetTypeEnum.PresetDefaults, p.value, dip => ManikinConverter.GetDependencyValue(resType.SingleValueResponses, dip))
+                                == CompatibilityStatusEnum.Compatible)
                         {
                             return;
                         }else{

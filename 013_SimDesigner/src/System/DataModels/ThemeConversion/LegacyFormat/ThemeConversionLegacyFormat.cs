@@ -163,7 +163,7 @@ namespace System.DataModels.ThemeConversion.LegacyFormat
                 case 150:
                     return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.SimManWOLungSim4;
                 default:
-                    return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.Unknown_Manikin;
+                    return Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.Unknown;
             }
         }
     }
