@@ -180,7 +180,7 @@ namespace SimDesigner
                 {
                     String runningApplicationPath = Params.ScenarioEditorPath;
                     String handle = "handle=0"; // no parent
-                    String editFolder = String.Format("folder=\"{0}\"", Globals.SettingsManager.Settings.FileLocations.GetPath(UnifiedTools.FileLocationEnum.Layout, true));
+                    String editFolder = String.Format("folder=\"{0}\"", Globals.SettingsManager.Settings.FileLocations.GetPath(UnifiedTools.FileLocationEnum.MonitorLayout, true));
                     String layoutFile = String.Format("layout=\"{0}\"", file);
                     // Passes the parent of folder, not folder itself: "C:\a\b\c" gives "C:\a\b".
                     String tmpFolder = String.Format("tmpFolder=\"{0}\"", Path.GetDirectoryName(folder));

@@ -14,23 +14,14 @@ using UnifiedTools_CS;
 namespace UnifiedTools
 {
     /// <summary>
-    /// The kinds of files the programs keep in the user's folders. Several members are other
-    /// spellings that callers use for the same location.
+    /// The kinds of files the programs keep in the user's folders.
     /// </summary>
     public enum FileLocationEnum
     {
         Scenario,
-        SCENARIO = Scenario,
-        ScenarioFile = Scenario,
-        SCENARIOFILE = Scenario,
-        Scenarios = Scenario,
         Theme,
-        THEME = Theme,
-        SCENARIO_THEME = Theme,
         Handler,
-        Handlers = Handler,
         Trends,
-        TrendFiles = Trends,
         Phase,
         Sounds,
         VocalSounds,
@@ -39,7 +30,6 @@ namespace UnifiedTools
         EquipmentCheckList,
         Container,
         MonitorLayout,
-        Layout = MonitorLayout,
         LLEAPGUILayout,
         ItalianSoundFunction,
         NeoAmiiPresetsFolder,
@@ -62,7 +52,6 @@ namespace UnifiedTools
         sdh,
         HandlerFile,
         TRD,
-        Trend = TRD,
         MediaFile,
     }
 

@@ -308,7 +308,7 @@ namespace SimDesigner.DataModels
         {
             CopyAllFilesFromScenarioFolder(sourceFolder, RootFolder.Trend); //copy all files from scenario root
 
-            var resourceNames = Storage.GetFileNamesRecursive(FileLocationFilter.GetSuffices(FileSuffixEnum.Trend), Storage.TrendRoot);
+            var resourceNames = Storage.GetFileNamesRecursive(FileLocationFilter.GetSuffices(FileSuffixEnum.TRD), Storage.TrendRoot);
 
             if (resourceNames != null && resourceNames.Count() > 0)
             {

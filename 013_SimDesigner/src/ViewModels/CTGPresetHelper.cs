@@ -108,7 +108,7 @@ namespace SimDesigner.ViewModels
             // User presets live beside the scenarios folder and are flagged false, the same as
             // factory presets.
             string customPresetPath = Path.Combine(
-                Globals.SettingsManager.Settings.FileLocations.GetPath(UnifiedTools.FileLocationEnum.Scenarios, true),
+                Globals.SettingsManager.Settings.FileLocations.GetPath(UnifiedTools.FileLocationEnum.Scenario, true),
                 Params.CtgPresetFilename);
 
             string CustomPresetsXml = "";
@@ -457,7 +457,7 @@ namespace SimDesigner.ViewModels
                     // the flag.
                     if (Launch.CheckCtgPresetEditor())
                     {
-                        string scenarioPath = Path.Combine(Globals.SettingsManager.Settings.FileLocations.GetPath(UnifiedTools.FileLocationEnum.Scenarios, true), Params.CtgPresetFilename);
+                        string scenarioPath = Path.Combine(Globals.SettingsManager.Settings.FileLocations.GetPath(UnifiedTools.FileLocationEnum.Scenario, true), Params.CtgPresetFilename);
                         string themePath = Path.Combine(Storage.CtgRoot, Params.CtgPresetFilename);
 
                         // Both preset folders must exist before the editor starts, since the
@@ -502,7 +502,7 @@ namespace SimDesigner.ViewModels
                 {
                     if (Launch.CheckCtgPresetEditor())
                     {
-                        string scenarioPath = Path.Combine(Globals.SettingsManager.Settings.FileLocations.GetPath(UnifiedTools.FileLocationEnum.Scenarios, true), Params.CtgPresetFilename);
+                        string scenarioPath = Path.Combine(Globals.SettingsManager.Settings.FileLocations.GetPath(UnifiedTools.FileLocationEnum.Scenario, true), Params.CtgPresetFilename);
                         string themePath = Path.Combine(Storage.CtgRoot, Params.CtgPresetFilename);
                         string tempDir = Path.Combine(Storage.GetFolderPath("", RootFolder.Temp), "ctg");
                         // The picked patterns and the log go to temp files with fixed names under

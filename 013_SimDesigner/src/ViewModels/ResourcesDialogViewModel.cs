@@ -169,7 +169,7 @@ namespace SimDesigner.ViewModels
 		/// <param name="foreachAction">The foreach action.</param>
 		public static void HandlersBrowse(Scenario scenario, Action<HandlerType> foreachAction)
 		{
-			CustomOpenFileDialog openFileDialog = new CustomOpenFileDialog(FileLocationEnum.ScenarioFile);
+			CustomOpenFileDialog openFileDialog = new CustomOpenFileDialog(FileLocationEnum.Scenario);
           
 			openFileDialog.Multiselect = true;
 			if (openFileDialog.ShowDialog() == true)
@@ -329,7 +329,7 @@ namespace SimDesigner.ViewModels
 		{
 			// The target folder depends on the scenario's manikin type, so the same handler name
 			// may exist once per manikin.
-			string path = Globals.SettingsManager.Settings.FileLocations.GetManikinTypePath(FileLocationEnum.ScenarioFile, scenario.ManikinName.ToString());       
+			string path = Globals.SettingsManager.Settings.FileLocations.GetManikinTypePath(FileLocationEnum.Scenario, scenario.ManikinName.ToString());       
 			Storage.WriteFile(fileName, scenarioFileStream, path, RootFolder.Absolute);
 			return new FileInfo(Path.Combine(path, fileName));
 		}
@@ -341,7 +341,7 @@ namespace SimDesigner.ViewModels
 		/// <param name="foreachAction">The foreach action.</param>
 		public static void TrendsBrowse(Scenario scenario, Action<TrendType> foreachAction = null)
 		{
-			CustomOpenFileDialog openFileDialog = new CustomOpenFileDialog(FileLocationEnum.TrendFiles);
+			CustomOpenFileDialog openFileDialog = new CustomOpenFileDialog(FileLocationEnum.Trends);
 			openFileDialog.Multiselect = true;
             if (openFileDialog.ShowDialog() == true)
 			{

@@ -190,7 +190,7 @@ namespace SimDesigner.ViewModels
 					// id, e.g. SimDesignerTweak-4120.txt, where another process can find it.
 					if (startupGUIMode == GUIMode.Tweak)
 					{
-						var path = scenario.ScenarioFilePath + Path.DirectorySeparatorChar + scenario.ScenarioName + UnifiedTools.FileLocationFilter.GetDefaultSuffix(Globals.Shell.IsTheme ? UnifiedTools.FileLocationEnum.THEME : UnifiedTools.FileLocationEnum.SCENARIOFILE, true);
+						var path = scenario.ScenarioFilePath + Path.DirectorySeparatorChar + scenario.ScenarioName + UnifiedTools.FileLocationFilter.GetDefaultSuffix(Globals.Shell.IsTheme ? UnifiedTools.FileLocationEnum.Theme : UnifiedTools.FileLocationEnum.Scenario, true);
 						File.WriteAllText(Path.Combine(Path.GetTempPath(), "SimDesignerTweak-" + System.Diagnostics.Process.GetCurrentProcess().Id.ToString() + ".txt"), path);
 					}
 				}
@@ -204,7 +204,7 @@ namespace SimDesigner.ViewModels
 			// Themes skip this step. Scenario folders are keyed by manikin name for ALS MegaCode,
 			// by LSTARBaby for standardized patient and by LifeCycleBaby for every other type.
 			if (!IsTheme)
-				Storage.TryCreateFolder(Globals.SettingsManager.Settings.FileLocations.GetManikinTypePath(UnifiedTools.FileLocationEnum.SCENARIOFILE, (scenario.ScenarioType == ScenarioTypeEnum.ALSMegaCode ? scenario.ManikinName.ToString() : scenario.ScenarioType == ScenarioTypeEnum.StandardizedPatient ? ManikinNameEnum.LSTARBaby.ToString() : ManikinNameEnum.LifeCycleBaby.ToString()), false));
+				Storage.TryCreateFolder(Globals.SettingsManager.Settings.FileLocations.GetManikinTypePath(UnifiedTools.FileLocationEnum.Scenario, (scenario.ScenarioType == ScenarioTypeEnum.ALSMegaCode ? scenario.ManikinName.ToString() : scenario.ScenarioType == ScenarioTypeEnum.StandardizedPatient ? ManikinNameEnum.LSTARBaby.ToString() : ManikinNameEnum.LifeCycleBaby.ToString()), false));
 
 		}
 

@@ -58,7 +58,7 @@ namespace SimDesigner.ViewModels
     {
       // The returned scenario is not used here.
       Globals.Shell.GetScenario();
-      CustomOpenFileDialog dialog = new CustomOpenFileDialog(UnifiedTools.FileLocationEnum.Handlers); //open file
+      CustomOpenFileDialog dialog = new CustomOpenFileDialog(UnifiedTools.FileLocationEnum.Handler); //open file
       dialog.Multiselect = false; //only 1 file at a time
       if (dialog.ShowDialog() == true)
       {

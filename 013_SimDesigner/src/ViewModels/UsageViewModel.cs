@@ -853,7 +853,7 @@ namespace SimDesigner.ViewModels
                 // file from its path.
                 Globals.Shell.Save();
 
-                DataModels.LoadScenario.Load(new FileInfo(scenario.ScenarioFilePath + Path.DirectorySeparatorChar + scenario.ScenarioName + FileLocationFilter.GetDefaultSuffix(Globals.Shell.IsTheme ? FileLocationEnum.SCENARIO_THEME : FileLocationEnum.SCENARIO, true)));
+                DataModels.LoadScenario.Load(new FileInfo(scenario.ScenarioFilePath + Path.DirectorySeparatorChar + scenario.ScenarioName + FileLocationFilter.GetDefaultSuffix(Globals.Shell.IsTheme ? FileLocationEnum.Theme : FileLocationEnum.Scenario, true)));
                 scenario = Globals.Shell.GetScenario();
 
                 string searchStringOld = searchString;
