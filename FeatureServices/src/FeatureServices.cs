@@ -55,7 +55,7 @@ namespace FeatureServices
 
     /// <summary>
     /// OpenFeature provider that reads flags from a JSON file: an object whose members are flag
-    /// keys and whose values are booleans, strings or numbers, e.g. { "NewaAges": true }. The file
+    /// keys and whose values are booleans, e.g. { "NewaAges": true }. The file
     /// is read when the provider is set.
     /// </summary>
     public sealed class JsonFileProvider : FeatureProvider
@@ -67,8 +67,6 @@ namespace FeatureServices
         {
             this.path = path;
         }
-
-        public override Metadata GetMetadata() => new Metadata("JsonFileProvider");
 
         public override Task InitializeAsync(EvaluationContext context, CancellationToken cancellationToken = default)
         {
@@ -83,15 +81,12 @@ namespace FeatureServices
         {
             if (!flags.TryGetValue(flagKey, out var token))
                 return Task.FromResult(new ResolutionDetails<T>(flagKey, defaultValue, ErrorType.FlagNotFound, Reason.Error));
-            if (token.Type != type && !(type == JTokenType.Float && token.Type == JTokenType.Integer))
+            if (token.Type != type)
                 return Task.FromResult(new ResolutionDetails<T>(flagKey, defaultValue, ErrorType.TypeMismatch, Reason.Error));
             return Task.FromResult(new ResolutionDetails<T>(flagKey, token.ToObject<T>(), reason: Reason.Static));
         }
 
         public override Task<ResolutionDetails<bool>> ResolveBooleanValueAsync(string flagKey, bool defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Resolve(flagKey, defaultValue, JTokenType.Boolean);
-        public override Task<ResolutionDetails<string>> ResolveStringValueAsync(string flagKey, string defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Resolve(flagKey, defaultValue, JTokenType.String);
-        public override Task<ResolutionDetails<int>> ResolveIntegerValueAsync(string flagKey, int defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Resolve(flagKey, defaultValue, JTokenType.Integer);
-        public override Task<ResolutionDetails<double>> ResolveDoubleValueAsync(string flagKey, double defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Resolve(flagKey, defaultValue, JTokenType.Float);
     }
 }
 

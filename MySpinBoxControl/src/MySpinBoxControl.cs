@@ -21,9 +21,6 @@ namespace MySpinBoxControl
 		private readonly Label noChangeLabel = new Label();
 		private decimal defaultValue = 0;
 
-		public event EventHandler ValueChanged;
-		public event EventHandler ChangeChanged;
-
 		public MySpinBoxControl()
 		{
 			textLabel.Location = new Point(0, 4);
@@ -40,7 +37,6 @@ namespace MySpinBoxControl
 			Size = new Size(300, 24);
 
 			changeCheckBox.CheckedChanged += new EventHandler(changeCheckBox_CheckedChanged);
-			upDown.ValueChanged += new EventHandler(upDown_ValueChanged);
 			upDown.Validated += new EventHandler(upDown_Validated);
 			showChangeState();
 		}
@@ -123,11 +119,6 @@ namespace MySpinBoxControl
 			set { upDown.Value = Math.Max(upDown.Minimum, Math.Min(upDown.Maximum, value)); }
 		}
 
-		public void ResetToDefault()
-		{
-			CurrentValue = defaultValue;
-		}
-
 		private void showChangeState()
 		{
 			upDown.Enabled = changeCheckBox.Checked;
@@ -138,18 +129,6 @@ namespace MySpinBoxControl
 		private void changeCheckBox_CheckedChanged(object sender, EventArgs e)
 		{
 			showChangeState();
-			if (ChangeChanged != null)
-			{
-				ChangeChanged(this, e);
-			}
-		}
-
-		private void upDown_ValueChanged(object sender, EventArgs e)
-		{
-			if (ValueChanged != null)
-			{
-				ValueChanged(this, e);
-			}
 		}
 
 		private void upDown_Validated(object sender, EventArgs e)

@@ -26,10 +26,5 @@ namespace OpenSaveLibrary
 			}
 			Tables.Add(patient);
 		}
-
-		public DataTable ScenarioPatient
-		{
-			get { return Tables["ScenarioPatient"]; }
-		}
 	}
 }

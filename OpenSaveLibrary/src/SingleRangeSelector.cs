@@ -22,8 +22,6 @@ namespace OpenSaveLibrary
 		private bool overLap = false;
 		private bool updating = false;
 
-		public event EventHandler RangeChanged;
-
 		public SingleRangeSelector()
 		{
 			titleLabel.Location = new Point(0, 0);
@@ -168,10 +166,6 @@ namespace OpenSaveLibrary
 			keepOrder((NumericUpDown)sender);
 			updating = false;
 			bar.Invalidate();
-			if (RangeChanged != null)
-			{
-				RangeChanged(this, EventArgs.Empty);
-			}
 		}
 
 		private void bar_Paint(object sender, PaintEventArgs e)

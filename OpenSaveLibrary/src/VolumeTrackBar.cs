@@ -7,7 +7,7 @@ namespace OpenSaveLibrary
 {
 	/// <summary>
 	/// Track bar drawn as a rising wedge (like a volume control): the part of the wedge up to
-	/// CurrentValue is filled. Clicking or dragging sets the value; ValueChanged follows.
+	/// CurrentValue is filled. Clicking or dragging sets the value.
 	/// </summary>
 	public class VolumeTrackBar : Control
 	{
@@ -16,34 +16,14 @@ namespace OpenSaveLibrary
 		private int currentValue = 0;
 		private Color fillColor = Color.SteelBlue;
 
-		public event EventHandler ValueChanged;
-
 		public VolumeTrackBar()
 		{
 			SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.ResizeRedraw, true);
 			Size = new Size(100, 24);
 		}
 
-		public int Minimum
-		{
-			get { return minimum; }
-			set { minimum = Math.Min(value, maximum); CurrentValue = currentValue; Invalidate(); }
-		}
-
-		public int Maximum
-		{
-			get { return maximum; }
-			set { maximum = Math.Max(value, minimum); CurrentValue = currentValue; Invalidate(); }
-		}
-
-		public Color FillColor
-		{
-			get { return fillColor; }
-			set { fillColor = value; Invalidate(); }
-		}
-
 		/// <summary>
-		/// The value, kept within Minimum..Maximum.
+		/// The value, kept within 0..100.
 		/// </summary>
 		public int CurrentValue
 		{
@@ -55,10 +35,6 @@ namespace OpenSaveLibrary
 				{
 					currentValue = v;
 					Invalidate();
-					if (ValueChanged != null)
-					{
-						ValueChanged(this, EventArgs.Empty);
-					}
 				}
 			}
 		}

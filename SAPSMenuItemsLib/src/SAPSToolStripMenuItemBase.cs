@@ -48,10 +48,6 @@ namespace SAPSMenuItemsLib
 		{
 		}
 
-		public SAPSToolStripMenuItemBase(string text) : base(text)
-		{
-		}
-
 		public string ParameterName
 		{
 			get { return parameterName; }

@@ -61,15 +61,6 @@ namespace SAPSMenuItemsLib
 			}
 		}
 
-		public void writeMenu(string menuName, List<MenuItemMemento> items)
-		{
-			Directory.CreateDirectory(MenuFolder);
-			using (FileStream stream = File.Create(Path.Combine(MenuFolder, menuName + ".xml")))
-			{
-				serializer.Serialize(stream, items);
-			}
-		}
-
 		/// <summary>
 		/// Fills menu with the items of the named menu file; translate says whether the texts go
 		/// through Translate.

@@ -57,15 +57,6 @@ namespace SapsCommonResources
 			get { return locale; }
 		}
 
-		/// <summary>
-		/// False after SapsCommonResourcesBridge_disableBridge: the program then translates on
-		/// its own and does not hand its texts on to other SAPS components.
-		/// </summary>
-		public static bool BridgeEnabled
-		{
-			get { return bridgeEnabled; }
-		}
-
 		public static void SapsCommonResourcesBridge_disableBridge()
 		{
 			bridgeEnabled = false;

@@ -27,14 +27,6 @@ namespace Setup
 			}
 		}
 
-		public static void setCurrentProfile(string profile)
-		{
-			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(SetupKey))
-			{
-				key.SetValue(ProfileValue, profile ?? "");
-			}
-		}
-
 		/// <summary>
 		/// The comment grade scale saved for the active profile, or null when none is saved.
 		/// </summary>

@@ -105,8 +105,6 @@ namespace UnifiedTools
         /// <summary>The search patterns of the suffix, separated by ';', e.g. "*.sdh;*.hnd".</summary>
         public static string GetSuffices(FileSuffixEnum suffix) => string.Join(";", suffixes[suffix].Select(s => "*" + s));
 
-        public static string GetSuffices(FileLocationEnum location) => string.Join(";", locationSuffixes[location].Select(s => "*" + s));
-
         /// <summary>
         /// A dialog filter with one entry per location ("Scenario (*.scx;*.sce)|*.scx;*.sce"); with
         /// firstSuffixOnly, each entry has only the default suffix.
@@ -230,11 +228,6 @@ namespace UnifiedTools
             ageThresholdAdult = adultYears;
             ageThresholdChild = childYears;
         }
-
-        /// <summary>The patient's age group by the thresholds: Geriatric, Adult, Child or Infant.</summary>
-        public string AgeGroup => age >= ageThresholdGeriatric ? "Geriatric" : age >= ageThresholdAdult ? "Adult" : age >= ageThresholdChild ? "Child" : "Infant";
-
-        public string Gender => gender;
 
         /// <summary>
         /// Creates the folders of every location, per manikin and per scenario type, and lists the

@@ -15,11 +15,8 @@ namespace UnifiedTools
     {
         public string Name { get; }
         public Version CurrentVersion { get; }
-        public string DownloadURL { get; }
         public string VersionURL { get; }
-        public string FullDownloadURL { get; }
         public string FullVersionURL { get; }
-        public string InformationURL { get; }
 
         public Version AvailableVersion { get; private set; }
         public Version AvailableFullVersion { get; private set; }
@@ -29,11 +26,8 @@ namespace UnifiedTools
         {
             Name = name;
             CurrentVersion = currentVersion;
-            DownloadURL = downloadURL;
             VersionURL = versionURL;
-            FullDownloadURL = fullDownloadURL;
             FullVersionURL = fullVersionURL;
-            InformationURL = informationURL;
         }
 
         /// <summary>

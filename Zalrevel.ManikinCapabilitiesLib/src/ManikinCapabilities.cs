@@ -88,14 +88,6 @@ namespace Zalrevel.ManikinCapabilitiesLib
             }
         }
 
-        /// <summary>
-        /// Read from a file; malformed data throws LtValidationException.
-        /// </summary>
-        public void FromXmlFile(string fileName)
-        {
-            FromXml(File.ReadAllText(fileName));
-        }
-
         private void Read(XElement root)
         {
             if (root.Name.LocalName != "ManikinCapabilities")

@@ -27,12 +27,6 @@ namespace Caliburn.Micro
     {
         public static readonly DependencyProperty IsGeneratedProperty =
             DependencyProperty.RegisterAttached("IsGenerated", typeof(bool), typeof(View), new PropertyMetadata(false));
-
-        public static readonly DependencyProperty ModelProperty =
-            DependencyProperty.RegisterAttached("Model", typeof(object), typeof(View), new PropertyMetadata(null));
-
-        public static object GetModel(DependencyObject d) => d.GetValue(ModelProperty);
-        public static void SetModel(DependencyObject d, object value) => d.SetValue(ModelProperty, value);
     }
 
     /// <summary>Finds the view of a model by naming convention.</summary>
@@ -83,7 +77,6 @@ namespace Caliburn.Micro
         {
             if (view == null)
                 return;
-            View.SetModel(view, viewModel);
             if (view is FrameworkElement element)
             {
                 element.DataContext = viewModel;
@@ -158,19 +151,12 @@ namespace Caliburn.Micro
 
     public interface IWindowManager
     {
-        Task<bool?> ShowDialogAsync(object rootModel, object context = null, IDictionary<string, object> settings = null);
         Task ShowWindowAsync(object rootModel, object context = null, IDictionary<string, object> settings = null);
     }
 
     /// <summary>Shows models in windows.</summary>
     public class WindowManager : IWindowManager
     {
-        public virtual async Task<bool?> ShowDialogAsync(object rootModel, object context = null, IDictionary<string, object> settings = null)
-        {
-            var window = CreateWindow(rootModel, true, context);
-            return window.ShowDialog();
-        }
-
         public virtual async Task ShowWindowAsync(object rootModel, object context = null, IDictionary<string, object> settings = null)
         {
             CreateWindow(rootModel, false, context).Show();

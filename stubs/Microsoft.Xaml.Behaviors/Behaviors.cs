@@ -1,22 +1,11 @@
 // Stand-in for Microsoft.Xaml.Behaviors (Microsoft.Xaml.Behaviors.Wpf), which no served package
-// holds: the behaviour and targeted trigger-action bases SimDesigner derives from, attached
-// through Interaction.GetBehaviors / Interaction.GetTriggers.
+// holds: the behaviour and targeted trigger-action bases SimDesigner derives from.
 using System;
-using System.Collections.ObjectModel;
-using System.Collections.Specialized;
 using System.Windows;
 
 namespace Microsoft.Xaml.Behaviors
 {
-    /// <summary>Something that can be attached to one dependency object.</summary>
-    public interface IAttachedObject
-    {
-        DependencyObject AssociatedObject { get; }
-        void Attach(DependencyObject dependencyObject);
-        void Detach();
-    }
-
-    public abstract class Behavior : Freezable, IAttachedObject
+    public abstract class Behavior : Freezable
     {
         readonly Type associatedType;
         DependencyObject associatedObject;
@@ -57,7 +46,7 @@ namespace Microsoft.Xaml.Behaviors
     }
 
     /// <summary>An action run by a trigger, against a target element (by default the one it is attached to).</summary>
-    public abstract class TriggerAction : Freezable, IAttachedObject
+    public abstract class TriggerAction : Freezable
     {
         DependencyObject associatedObject;
 
@@ -74,8 +63,6 @@ namespace Microsoft.Xaml.Behaviors
             OnDetaching();
             associatedObject = null;
         }
-
-        public void CallInvoke(object parameter) => Invoke(parameter);
 
         protected abstract void Invoke(object parameter);
         protected virtual void OnAttached() { }
@@ -115,33 +102,6 @@ namespace Microsoft.Xaml.Behaviors
                     return element.FindName(TargetName) as T;
                 return AssociatedObject as T;
             }
-        }
-    }
-
-    public sealed class BehaviorCollection : ObservableCollection<Behavior> { }
-
-    /// <summary>Attached Behaviors collection; members added are attached to the owner.</summary>
-    public static class Interaction
-    {
-        static readonly DependencyProperty BehaviorsProperty =
-            DependencyProperty.RegisterAttached("ShadowBehaviors", typeof(BehaviorCollection), typeof(Interaction), new PropertyMetadata(null));
-
-        public static BehaviorCollection GetBehaviors(DependencyObject obj)
-        {
-            var behaviors = (BehaviorCollection)obj.GetValue(BehaviorsProperty);
-            if (behaviors == null)
-            {
-                behaviors = new BehaviorCollection();
-                behaviors.CollectionChanged += (s, e) =>
-                {
-                    if (e.OldItems != null)
-                        foreach (Behavior b in e.OldItems) b.Detach();
-                    if (e.NewItems != null)
-                        foreach (Behavior b in e.NewItems) b.Attach(obj);
-                };
-                obj.SetValue(BehaviorsProperty, behaviors);
-            }
-            return behaviors;
         }
     }
 }

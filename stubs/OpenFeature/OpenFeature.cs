@@ -1,6 +1,6 @@
 // Stand-in for the OpenFeature SDK (OpenFeature, with OpenFeature.Providers.Memory), which no
 // served package holds: the API singleton, a client, the provider base and the in-memory
-// provider, with boolean, string, integer and double flags only.
+// provider, with boolean flags only.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -8,13 +8,6 @@ using System.Threading.Tasks;
 
 namespace OpenFeature
 {
-    /// <summary>Names a provider.</summary>
-    public class Metadata
-    {
-        public Metadata(string name) { Name = name; }
-        public string Name { get; }
-    }
-
     /// <summary>Attributes evaluated against (not used by the providers here).</summary>
     public sealed class EvaluationContext
     {
@@ -23,7 +16,6 @@ namespace OpenFeature
 
     public static class ErrorType
     {
-        public const string None = null;
         public const string FlagNotFound = "FLAG_NOT_FOUND";
         public const string TypeMismatch = "TYPE_MISMATCH";
     }
@@ -40,44 +32,31 @@ namespace OpenFeature
     {
         public ResolutionDetails(string flagKey, T value, string errorType = null, string reason = null, string variant = null)
         {
-            FlagKey = flagKey;
             Value = value;
             ErrorType = errorType;
             Reason = reason;
-            Variant = variant;
         }
 
-        public string FlagKey { get; }
         public T Value { get; }
         public string ErrorType { get; }
         public string Reason { get; }
-        public string Variant { get; }
     }
 
     /// <summary>Base of every provider: resolves a flag key to a typed value.</summary>
     public abstract class FeatureProvider
     {
-        public abstract Metadata GetMetadata();
-
         public virtual Task InitializeAsync(EvaluationContext context, CancellationToken cancellationToken = default) => Task.CompletedTask;
 
         public virtual Task ShutdownAsync(CancellationToken cancellationToken = default) => Task.CompletedTask;
 
         public abstract Task<ResolutionDetails<bool>> ResolveBooleanValueAsync(string flagKey, bool defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default);
-        public abstract Task<ResolutionDetails<string>> ResolveStringValueAsync(string flagKey, string defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default);
-        public abstract Task<ResolutionDetails<int>> ResolveIntegerValueAsync(string flagKey, int defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default);
-        public abstract Task<ResolutionDetails<double>> ResolveDoubleValueAsync(string flagKey, double defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default);
     }
 
     /// <summary>The provider in force until another is set: every flag gives the caller's default.</summary>
     public sealed class NoOpProvider : FeatureProvider
     {
-        public override Metadata GetMetadata() => new Metadata("No-op Provider");
         static Task<ResolutionDetails<T>> Default<T>(string key, T value) => Task.FromResult(new ResolutionDetails<T>(key, value, reason: Reason.Default));
         public override Task<ResolutionDetails<bool>> ResolveBooleanValueAsync(string flagKey, bool defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Default(flagKey, defaultValue);
-        public override Task<ResolutionDetails<string>> ResolveStringValueAsync(string flagKey, string defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Default(flagKey, defaultValue);
-        public override Task<ResolutionDetails<int>> ResolveIntegerValueAsync(string flagKey, int defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Default(flagKey, defaultValue);
-        public override Task<ResolutionDetails<double>> ResolveDoubleValueAsync(string flagKey, double defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Default(flagKey, defaultValue);
     }
 
     /// <summary>Evaluates flags through the provider set on the API.</summary>
@@ -85,24 +64,13 @@ namespace OpenFeature
     {
         readonly Api api;
 
-        internal FeatureClient(Api api, string name) { this.api = api; Name = name; }
-
-        public string Name { get; }
+        internal FeatureClient(Api api, string name) { this.api = api; }
 
         public async Task<bool> GetBooleanValueAsync(string flagKey, bool defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default)
             => (await GetBooleanDetailsAsync(flagKey, defaultValue, context, cancellationToken).ConfigureAwait(false)).Value;
 
         public Task<ResolutionDetails<bool>> GetBooleanDetailsAsync(string flagKey, bool defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default)
             => Evaluate(p => p.ResolveBooleanValueAsync(flagKey, defaultValue, context, cancellationToken), flagKey, defaultValue);
-
-        public async Task<string> GetStringValueAsync(string flagKey, string defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default)
-            => (await Evaluate(p => p.ResolveStringValueAsync(flagKey, defaultValue, context, cancellationToken), flagKey, defaultValue).ConfigureAwait(false)).Value;
-
-        public async Task<int> GetIntegerValueAsync(string flagKey, int defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default)
-            => (await Evaluate(p => p.ResolveIntegerValueAsync(flagKey, defaultValue, context, cancellationToken), flagKey, defaultValue).ConfigureAwait(false)).Value;
-
-        public async Task<double> GetDoubleValueAsync(string flagKey, double defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default)
-            => (await Evaluate(p => p.ResolveDoubleValueAsync(flagKey, defaultValue, context, cancellationToken), flagKey, defaultValue).ConfigureAwait(false)).Value;
 
         /// <summary>A provider that throws gives the default value with reason ERROR.</summary>
         async Task<ResolutionDetails<T>> Evaluate<T>(Func<FeatureProvider, Task<ResolutionDetails<T>>> resolve, string flagKey, T defaultValue)
@@ -149,8 +117,6 @@ namespace OpenFeature
                 return provider;
         }
 
-        public Metadata GetProviderMetadata() => GetProvider().GetMetadata();
-
         public FeatureClient GetClient(string name = null) => new FeatureClient(this, name);
     }
 }
@@ -180,19 +146,6 @@ namespace OpenFeature.Providers.Memory
             this.flags = flags == null ? new Dictionary<string, object>() : new Dictionary<string, object>(flags);
         }
 
-        public override Metadata GetMetadata() => new Metadata("InMemory");
-
-        public void UpdateFlags(IDictionary<string, object> newFlags)
-        {
-            lock (flags)
-            {
-                flags.Clear();
-                if (newFlags != null)
-                    foreach (var pair in newFlags)
-                        flags[pair.Key] = pair.Value;
-            }
-        }
-
         Task<ResolutionDetails<T>> Resolve<T>(string flagKey, T defaultValue)
         {
             object flag;
@@ -206,8 +159,5 @@ namespace OpenFeature.Providers.Memory
         }
 
         public override Task<ResolutionDetails<bool>> ResolveBooleanValueAsync(string flagKey, bool defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Resolve(flagKey, defaultValue);
-        public override Task<ResolutionDetails<string>> ResolveStringValueAsync(string flagKey, string defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Resolve(flagKey, defaultValue);
-        public override Task<ResolutionDetails<int>> ResolveIntegerValueAsync(string flagKey, int defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Resolve(flagKey, defaultValue);
-        public override Task<ResolutionDetails<double>> ResolveDoubleValueAsync(string flagKey, double defaultValue, EvaluationContext context = null, CancellationToken cancellationToken = default) => Resolve(flagKey, defaultValue);
     }
 }

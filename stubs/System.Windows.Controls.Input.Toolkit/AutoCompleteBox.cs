@@ -19,9 +19,7 @@ namespace System.Windows.Controls
     /// <summary>The list part of the control.</summary>
     public interface ISelectionAdapter
     {
-        object SelectedItem { get; set; }
         IEnumerable ItemsSource { get; set; }
-        event SelectionChangedEventHandler SelectionChanged;
     }
 
     /// <summary>A ListBox that serves as the selection adapter.</summary>
@@ -32,12 +30,9 @@ namespace System.Windows.Controls
         public SelectorSelectionAdapter(ListBox listBox)
         {
             this.listBox = listBox;
-            listBox.SelectionChanged += (s, e) => SelectionChanged?.Invoke(this, e);
         }
 
-        public object SelectedItem { get => listBox.SelectedItem; set => listBox.SelectedItem = value; }
         public IEnumerable ItemsSource { get => listBox.ItemsSource; set => listBox.ItemsSource = value; }
-        public event SelectionChangedEventHandler SelectionChanged;
     }
 
     public class AutoCompleteBox : Control
@@ -54,8 +49,6 @@ namespace System.Windows.Controls
             DependencyProperty.Register("SearchText", typeof(string), typeof(AutoCompleteBox), new PropertyMetadata(string.Empty));
         public static readonly DependencyProperty IsDropDownOpenProperty =
             DependencyProperty.Register("IsDropDownOpen", typeof(bool), typeof(AutoCompleteBox), new PropertyMetadata(false, OnIsDropDownOpenChanged));
-        public static readonly DependencyProperty ItemTemplateProperty =
-            DependencyProperty.Register("ItemTemplate", typeof(DataTemplate), typeof(AutoCompleteBox), new PropertyMetadata(null));
 
         readonly TextBox textBox = new TextBox();
         readonly ListBox listBox = new ListBox();
@@ -74,7 +67,6 @@ namespace System.Windows.Controls
             AddLogicalChild(panel);
             root = panel;
 
-            listBox.SetBinding(ItemsControl.ItemTemplateProperty, new Binding("ItemTemplate") { Source = this });
             SelectionAdapter = new SelectorSelectionAdapter(listBox) { ItemsSource = new ObservableCollection<object>() };
             textBox.TextChanged += (s, e) =>
             {
@@ -109,17 +101,9 @@ namespace System.Windows.Controls
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
         public string SearchText { get => (string)GetValue(SearchTextProperty); private set => SetValue(SearchTextProperty, value); }
         public bool IsDropDownOpen { get => (bool)GetValue(IsDropDownOpenProperty); set => SetValue(IsDropDownOpenProperty, value); }
-        public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
 
         /// <summary>Gives the display text of an item (Path and Converter are used).</summary>
         public Binding ValueMemberBinding { get; set; }
-
-        /// <summary>Gives the display text of an item by property path.</summary>
-        public string ValueMemberPath
-        {
-            get => ValueMemberBinding?.Path?.Path;
-            set => ValueMemberBinding = value == null ? null : new Binding(value);
-        }
 
         protected internal ISelectionAdapter SelectionAdapter { get; set; }
 

@@ -58,11 +58,6 @@ namespace Indigo
 			}
 		}
 
-		public Size FullSize
-		{
-			get { return isCollapsed ? fullSize : Size; }
-		}
-
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);

@@ -1,5 +1,5 @@
 // Stand-in for the DotNetOpenSource ImageMap control: shows an image with clickable regions
-// (polygons, rectangles, ellipses) given in image coordinates. A click inside a region raises
+// (polygons) given in image coordinates. A click inside a region raises
 // RegionClick with the region's index and key; the first region added wins where regions
 // overlap. The pointer turns into a hand over a region.
 using System;
@@ -42,20 +42,6 @@ namespace DotNetOpenSource.Controls
 			{
 				path.AddPolygon(points);
 			}
-			return add(key, path);
-		}
-
-		public int AddRectangle(string key, Rectangle rectangle)
-		{
-			GraphicsPath path = new GraphicsPath();
-			path.AddRectangle(rectangle);
-			return add(key, path);
-		}
-
-		public int AddEllipse(string key, Rectangle bounds)
-		{
-			GraphicsPath path = new GraphicsPath();
-			path.AddEllipse(bounds);
 			return add(key, path);
 		}
 

@@ -13,51 +13,22 @@ namespace LiquidTechnologies.Runtime
             string elementName, string namespaceUri, bool isElement, bool isAbstract, bool isMixed)
         {
             GroupType = groupType;
-            ElementType = elementType;
             ElementName = elementName;
             Namespace = namespaceUri;
-            IsElement = isElement;
-            IsAbstract = isAbstract;
-            IsMixed = isMixed;
         }
 
         public XmlObjectBase.XmlElementGroupType GroupType { get; private set; }
-        public XmlObjectBase.XmlElementType ElementType { get; private set; }
         public string ElementName { get; private set; }
         public string Namespace { get; private set; }
-        public bool IsElement { get; private set; }
-        public bool IsAbstract { get; private set; }
-        public bool IsMixed { get; private set; }
     }
 
-    /// <summary>Restrictions (facets) of a primitive value; kept as given.</summary>
+    /// <summary>Restrictions (facets) of a primitive value; not checked.</summary>
     public class PrimitiveRestrictions
     {
         public PrimitiveRestrictions(string pattern, long minLength, long maxLength, string minInclusive, string maxInclusive,
             string minExclusive, string maxExclusive, long totalDigits, long fractionDigits, long length)
         {
-            Pattern = pattern;
-            MinLength = minLength;
-            MaxLength = maxLength;
-            MinInclusive = minInclusive;
-            MaxInclusive = maxInclusive;
-            MinExclusive = minExclusive;
-            MaxExclusive = maxExclusive;
-            TotalDigits = totalDigits;
-            FractionDigits = fractionDigits;
-            Length = length;
         }
-
-        public string Pattern { get; private set; }
-        public long MinLength { get; private set; }
-        public long MaxLength { get; private set; }
-        public string MinInclusive { get; private set; }
-        public string MaxInclusive { get; private set; }
-        public string MinExclusive { get; private set; }
-        public string MaxExclusive { get; private set; }
-        public long TotalDigits { get; private set; }
-        public long FractionDigits { get; private set; }
-        public long Length { get; private set; }
     }
 
     /// <summary>Common part of every member attribute: the XML name and namespace ("" = unqualified).</summary>
@@ -89,14 +60,11 @@ namespace LiquidTechnologies.Runtime
             Conversion = conversion;
             Whitespace = whitespace;
             DefaultValue = defaultValue;
-            Restrictions = new PrimitiveRestrictions(pattern, minLength, maxLength, minInclusive, maxInclusive,
-                minExclusive, maxExclusive, totalDigits, fractionDigits, length);
         }
 
         public Conversions.ConversionType Conversion { get; private set; }
         public WhitespaceUtils.WhitespaceRule Whitespace { get; private set; }
         public string DefaultValue { get; private set; }
-        public PrimitiveRestrictions Restrictions { get; private set; }
     }
 
     /// <summary>Member attribute of an enum value, converted through the named XxxFromString / XxxToString methods.</summary>
@@ -158,13 +126,10 @@ namespace LiquidTechnologies.Runtime
         {
             Conversion = conversion;
             Whitespace = whitespace;
-            Restrictions = new PrimitiveRestrictions(pattern, minLength, maxLength, minInclusive, maxInclusive,
-                minExclusive, maxExclusive, totalDigits, fractionDigits, length);
         }
 
         public Conversions.ConversionType Conversion { get; private set; }
         public WhitespaceUtils.WhitespaceRule Whitespace { get; private set; }
-        public PrimitiveRestrictions Restrictions { get; private set; }
     }
 
     /// <summary>Mandatory child element with a primitive value.</summary>
@@ -223,20 +188,16 @@ namespace LiquidTechnologies.Runtime
         protected ClassMemberInfoAttribute(string name, string namespaceUri, XmlObjectBase.XmlElementType elementType, Type memberType)
             : base(name, namespaceUri, null)
         {
-            ElementType = elementType;
             MemberType = memberType;
         }
 
-        public XmlObjectBase.XmlElementType ElementType { get; private set; }
         public Type MemberType { get; private set; }
     }
 
     public class ElementInfoSeqClsMndAttribute : ClassMemberInfoAttribute
     {
         public ElementInfoSeqClsMndAttribute(string name, string namespaceUri, XmlObjectBase.XmlElementType elementType, Type memberType, bool createdByInit)
-            : base(name, namespaceUri, elementType, memberType) { CreatedByInit = createdByInit; }
-
-        public bool CreatedByInit { get; private set; }
+            : base(name, namespaceUri, elementType, memberType) { }
     }
 
     public class ElementInfoSeqClsOptAttribute : ClassMemberInfoAttribute
@@ -255,9 +216,7 @@ namespace LiquidTechnologies.Runtime
     public class ElementInfoSeqClsColAttribute : MemberInfoAttribute
     {
         public ElementInfoSeqClsColAttribute(string name, string namespaceUri, XmlObjectBase.XmlElementType elementType)
-            : base(name, namespaceUri, null) { ElementType = elementType; }
-
-        public XmlObjectBase.XmlElementType ElementType { get; private set; }
+            : base(name, namespaceUri, null) { }
     }
 
     /// <summary>Element of an abstract type: its object is made by the named static method of the class factory.</summary>
@@ -292,11 +251,6 @@ namespace LiquidTechnologies.Runtime
         public ElementInfoSeqUntpdOptAttribute(string name, string namespaceUri, string allowedNamespaces, string targetNamespace)
             : base(name, namespaceUri, null)
         {
-            AllowedNamespaces = allowedNamespaces;
-            TargetNamespace = targetNamespace;
         }
-
-        public string AllowedNamespaces { get; private set; }
-        public string TargetNamespace { get; private set; }
     }
 }

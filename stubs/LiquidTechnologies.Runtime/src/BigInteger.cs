@@ -4,32 +4,16 @@ using System;
 
 namespace LiquidTechnologies.Runtime
 {
-    public struct BigInteger : IComparable, IComparable<BigInteger>, IEquatable<BigInteger>, IFormattable
+    public struct BigInteger : IEquatable<BigInteger>, IFormattable
     {
         readonly System.Numerics.BigInteger _value;
 
         public BigInteger(System.Numerics.BigInteger value) { _value = value; }
         public BigInteger(long value) { _value = value; }
 
-        public System.Numerics.BigInteger Value { get { return _value; } }
-
         public static implicit operator BigInteger(int value) { return new BigInteger(value); }
-        public static implicit operator BigInteger(long value) { return new BigInteger(value); }
-        public static implicit operator BigInteger(uint value) { return new BigInteger(value); }
         public static explicit operator int(BigInteger value) { return (int)value._value; }
-        public static explicit operator long(BigInteger value) { return (long)value._value; }
-        public static explicit operator uint(BigInteger value) { return (uint)value._value; }
-        public static explicit operator double(BigInteger value) { return (double)value._value; }
 
-        public static bool operator ==(BigInteger a, BigInteger b) { return a._value == b._value; }
-        public static bool operator !=(BigInteger a, BigInteger b) { return a._value != b._value; }
-        public static bool operator <(BigInteger a, BigInteger b) { return a._value < b._value; }
-        public static bool operator >(BigInteger a, BigInteger b) { return a._value > b._value; }
-        public static bool operator <=(BigInteger a, BigInteger b) { return a._value <= b._value; }
-        public static bool operator >=(BigInteger a, BigInteger b) { return a._value >= b._value; }
-
-        public int CompareTo(BigInteger other) { return _value.CompareTo(other._value); }
-        public int CompareTo(object obj) { return obj is BigInteger ? CompareTo((BigInteger)obj) : 1; }
         public bool Equals(BigInteger other) { return _value == other._value; }
         public override bool Equals(object obj) { return obj is BigInteger && Equals((BigInteger)obj); }
         public override int GetHashCode() { return _value.GetHashCode(); }

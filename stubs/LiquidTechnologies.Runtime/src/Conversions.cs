@@ -10,7 +10,6 @@ namespace LiquidTechnologies.Runtime
         /// <summary>XML Schema primitive type of a value. The aliases are the spellings the generated files use.</summary>
         public enum ConversionType
         {
-            Unknown = 0,
             U1 = 3,
             U8 = U1,
             I4 = 5,
@@ -76,11 +75,6 @@ namespace LiquidTechnologies.Runtime
             return r;
         }
 
-        public static string ui4ToString(uint value)
-        {
-            return value.ToString(CultureInfo.InvariantCulture);
-        }
-
         public static int i4FromString(string value, WhitespaceUtils.WhitespaceRule rule)
         {
             int r;
@@ -132,11 +126,6 @@ namespace LiquidTechnologies.Runtime
             if (!System.Numerics.BigInteger.TryParse(v, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out r))
                 throw Bad(value, "integer");
             return new BigInteger(r);
-        }
-
-        public static string integerToString(BigInteger value)
-        {
-            return value.ToString();
         }
 
         public static decimal decimalFromString(string value, WhitespaceUtils.WhitespaceRule rule)

@@ -11,15 +11,12 @@ namespace LiquidTechnologies.Runtime
         CRLF = 0,
         Windows = CRLF,
         LF = 1,
-        Unix = LF,
     }
 
     /// <summary>Kind of schema the generated classes come from.</summary>
     public enum SchemaType
     {
         XSD = 0,
-        XDR = 1,
-        DTD = 2,
     }
 
     public static class WhitespaceUtils

@@ -28,7 +28,6 @@ namespace LiquidTechnologies.Runtime
             SeqElements = Sequence, seqtype = Sequence, Seq = Sequence, eNone = Sequence, Standard = Sequence,
             Single = Sequence, eType_ET_NORMAL = Sequence, Implicit = Sequence, ELEMENT_GROUP_NONE = Sequence,
             Choice = 1,
-            All = 2,
         }
 
         /// <summary>Kind of element a class or member maps to; descriptive only.</summary>
@@ -39,10 +38,7 @@ namespace LiquidTechnologies.Runtime
             Cls = Element, eRegularElement = Element, Unknown = Element, ElementInitialized = Element, XmlElement = Element,
             Sequence = Element, eType_ET_CLASS = Element, Standard = Element, COMPLEX_OBJECT = Element, EXPLICIT = Element,
             ELEMENT_LOCAL = Element, Local = Element,
-            PseudoElement = 1,
         }
-
-        static string _licensee, _schemaName, _licenseKey;
 
         /// <summary>Element name this object is written under; set by the constructors and by the parent's setters.</summary>
         protected string _elementName;
@@ -100,14 +96,11 @@ namespace LiquidTechnologies.Runtime
         internal void InitInternal() { Init(); }
         internal void SetElementNameInternal(string name) { _elementName = name; }
 
-        /// <summary>Records the licensee, schema and key the generated code registers with.</summary>
+        /// <summary>Checks the licensee and schema the generated code registers with.</summary>
         public static void Register(string licensee, string schemaName, string licenseKey)
         {
             if (string.IsNullOrEmpty(licensee) || string.IsNullOrEmpty(schemaName))
                 throw new ArgumentException("Registration needs a licensee and a schema name.");
-            _licensee = licensee;
-            _schemaName = schemaName;
-            _licenseKey = licenseKey;
         }
 
         public static XmlDocument LoadXmlDocument(string xmlIn, SerializationContext context)
@@ -164,11 +157,6 @@ namespace LiquidTechnologies.Runtime
             return ToXml(true, Formatting.Indented, EOLType.CRLF, SerializationContext.Default);
         }
 
-        public string ToXml(bool includeDocHeader, Formatting formatting, EOLType eolType)
-        {
-            return ToXml(includeDocHeader, formatting, eolType, SerializationContext.Default);
-        }
-
         public string ToXml(bool includeDocHeader, Formatting formatting, EOLType eolType, SerializationContext context)
         {
             var sw = new Utf8StringWriter();
@@ -182,11 +170,6 @@ namespace LiquidTechnologies.Runtime
             return ToXmlStream(true, Formatting.Indented, Encoding.UTF8, EOLType.CRLF, SerializationContext.Default);
         }
 
-        public Stream ToXmlStream(bool includeDocHeader, Formatting formatting, Encoding encoding, EOLType eolType)
-        {
-            return ToXmlStream(includeDocHeader, formatting, encoding, eolType, SerializationContext.Default);
-        }
-
         /// <summary>Writes the document into a new memory stream, returned at position 0.</summary>
         public Stream ToXmlStream(bool includeDocHeader, Formatting formatting, Encoding encoding, EOLType eolType, SerializationContext context)
         {
@@ -196,22 +179,12 @@ namespace LiquidTechnologies.Runtime
             return ms;
         }
 
-        public void ToXmlStream(Stream stream, bool includeDocHeader, Formatting formatting, Encoding encoding, EOLType eolType)
-        {
-            ToXmlStream(stream, includeDocHeader, formatting, encoding, eolType, SerializationContext.Default);
-        }
-
         public void ToXmlStream(Stream stream, bool includeDocHeader, Formatting formatting, Encoding encoding, EOLType eolType, SerializationContext context)
         {
             var settings = XmlBinder.WriterSettings(includeDocHeader, formatting, encoding ?? Encoding.UTF8, eolType);
             settings.CloseOutput = false;
             using (XmlWriter w = XmlWriter.Create(stream, settings))
                 XmlBinder.WriteDocument(this, w, context ?? SerializationContext.Default);
-        }
-
-        public void ToXmlFile(string fileName)
-        {
-            ToXmlFile(fileName, true, Formatting.Indented, Encoding.UTF8, EOLType.CRLF, SerializationContext.Default);
         }
 
         public void ToXmlFile(string fileName, bool includeDocHeader, Formatting formatting, Encoding encoding, EOLType eolType)
@@ -251,17 +224,8 @@ namespace LiquidTechnologies.Runtime
             doc.AppendChild(_element);
         }
 
-        public Element(string xml)
-        {
-            var doc = new XmlDocument { PreserveWhitespace = true };
-            doc.LoadXml(xml);
-            _element = doc.DocumentElement;
-        }
-
         public XmlElement XmlElement { get { return _element; } }
         public string Namespace { get { return _element.NamespaceURI; } }
-        public string Name { get { return _element.LocalName; } }
-        public string ToXml() { return _element.OuterXml; }
         public object Clone() { return new Element(_element); }
     }
 

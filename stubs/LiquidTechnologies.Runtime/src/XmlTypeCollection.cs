@@ -25,7 +25,6 @@ namespace LiquidTechnologies.Runtime
         protected XmlTypeCollection(string elementName, string namespaceUri, int minOccurs, int maxOccurs)
         {
             ElementName = elementName;
-            ElementNamespace = namespaceUri ?? "";
             MinOccurs = minOccurs;
             MaxOccurs = maxOccurs;
             _kind = ItemKind.Object;
@@ -39,7 +38,6 @@ namespace LiquidTechnologies.Runtime
             _kind = ItemKind.Simple;
             _conversion = conversion;
             _whitespace = whitespace;
-            Restrictions = restrictions;
         }
 
         /// <summary>Collection of enum values, converted through the named methods of the Enumerations class.</summary>
@@ -54,11 +52,9 @@ namespace LiquidTechnologies.Runtime
         }
 
         public string ElementName { get; private set; }
-        public string ElementNamespace { get; private set; }
         public int MinOccurs { get; private set; }
         /// <summary>Upper bound, -1 for unbounded.</summary>
         public int MaxOccurs { get; private set; }
-        public PrimitiveRestrictions Restrictions { get; private set; }
 
         public event NotifyCollectionChangedEventHandler CollectionChanged;
 

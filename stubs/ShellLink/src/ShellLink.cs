@@ -11,9 +11,7 @@ namespace vbAccelerator.Components.Shell
 	{
 		public enum LinkDisplayMode : uint
 		{
-			edmNormal = 1,
-			edmMaximized = 3,
-			edmMinimized = 7
+			edmNormal = 1
 		}
 
 		private IShellLinkW link;
@@ -36,23 +34,11 @@ namespace vbAccelerator.Components.Shell
 
 		public string WorkingDirectory
 		{
-			get
-			{
-				StringBuilder sb = new StringBuilder(260);
-				link.GetWorkingDirectory(sb, sb.Capacity);
-				return sb.ToString();
-			}
 			set { link.SetWorkingDirectory(value); }
 		}
 
 		public string Description
 		{
-			get
-			{
-				StringBuilder sb = new StringBuilder(1024);
-				link.GetDescription(sb, sb.Capacity);
-				return sb.ToString();
-			}
 			set { link.SetDescription(value); }
 		}
 
@@ -61,7 +47,6 @@ namespace vbAccelerator.Components.Shell
 
 		public string IconPath
 		{
-			get { return iconPath; }
 			set
 			{
 				iconPath = value ?? "";
@@ -71,7 +56,6 @@ namespace vbAccelerator.Components.Shell
 
 		public int IconIndex
 		{
-			get { return iconIndex; }
 			set
 			{
 				iconIndex = value;
@@ -81,12 +65,6 @@ namespace vbAccelerator.Components.Shell
 
 		public LinkDisplayMode DisplayMode
 		{
-			get
-			{
-				uint cmd;
-				link.GetShowCmd(out cmd);
-				return (LinkDisplayMode)cmd;
-			}
 			set { link.SetShowCmd((uint)value); }
 		}
 

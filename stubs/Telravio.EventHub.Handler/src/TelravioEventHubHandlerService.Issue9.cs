@@ -10,12 +10,7 @@ namespace Zalrevel.Events.Models.Enums
     /// <summary>Severity of a generic log event.</summary>
     public enum LogLevel
     {
-        Trace,
-        Debug,
-        Information,
-        Warning,
         Error,
-        Critical,
     }
 
     /// <summary>Why an application session ended.</summary>

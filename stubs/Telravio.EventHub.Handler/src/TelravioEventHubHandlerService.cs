@@ -12,20 +12,14 @@ namespace Telravio.EventHub.Handler.Services.TelravioEventHubHandler
         private static readonly object InstanceLock = new object();
         private static TelravioEventHubHandlerService _instance;
 
-        /// <summary>Assembly that identifies the application the events come from.</summary>
-        public Assembly ApplicationAssembly { get; }
+        private TelravioEventHubHandlerService() { }
 
-        private TelravioEventHubHandlerService(Assembly applicationAssembly)
-        {
-            ApplicationAssembly = applicationAssembly;
-        }
-
-        /// <summary>The shared instance; the first call fixes the application assembly.</summary>
+        /// <summary>The shared instance.</summary>
         public static TelravioEventHubHandlerService Instance(Assembly applicationAssembly = null)
         {
             lock (InstanceLock)
             {
-                return _instance ?? (_instance = new TelravioEventHubHandlerService(applicationAssembly ?? Assembly.GetEntryAssembly()));
+                return _instance ?? (_instance = new TelravioEventHubHandlerService());
             }
         }
 

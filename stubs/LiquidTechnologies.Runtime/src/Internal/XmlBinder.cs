@@ -13,12 +13,9 @@ namespace LiquidTechnologies.Runtime.Internal
     /// <summary>What the reader and writer need from a collection of repeated elements.</summary>
     public interface IXmlTypeCollection
     {
-        string ElementName { get; }
-        string ElementNamespace { get; }
         int MinOccurs { get; }
         int MaxOccurs { get; }
         int Count { get; }
-        void Clear();
         bool HoldsObjects { get; }
         Type ItemType { get; }
         void AddObject(XmlObjectBase item);
