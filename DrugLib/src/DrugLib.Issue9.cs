@@ -54,42 +54,13 @@ namespace DrugLib
 	/// <summary>Units of the drug file in the library's unit algebra.</summary>
 	internal static class DrugFileUnits
 	{
-		/// <summary>
-		/// A unit element by its drug file names: the unit (g, l, s, min, h, kg of patient, U, mol,
-		/// with or without "UNIT_") and the prefix (nano, micro, milli, centi, deci, kilo).
-		/// </summary>
+		/// <summary>A unit element by its drug file names; an unknown unit is an error.</summary>
 		public static UnitElement Element(string unitName, string prefixName, int exponent)
 		{
-			string u = unitName.ToUpperInvariant();
-			if (u.StartsWith("UNIT_"))
-				u = u.Substring(5);
-			UnitPrefix prefix;
-			switch (prefixName.ToUpperInvariant())
-			{
-				case "NANO": prefix = UnitPrefix.NANO; break;
-				case "MICRO": prefix = UnitPrefix.MICRO; break;
-				case "MILLI": prefix = UnitPrefix.MILLI; break;
-				case "CENTI": prefix = UnitPrefix.CENTI; break;
-				case "DECI": prefix = UnitPrefix.DECI; break;
-				case "KILO": prefix = UnitPrefix.KILO; break;
-				default: prefix = UnitPrefix.PREFIX_NONE; break;
-			}
-			switch (u)
-			{
-				case "G": return new UnitElement(UnitTypeEnum.Mass, prefix, exponent);
-				case "L": return new UnitElement(UnitTypeEnum.Volume, prefix, exponent);
-				case "U":
-				case "IU": return new UnitElement(UnitTypeEnum.UNITS, prefix, exponent);
-				case "MOL": return new UnitElement(UnitTypeEnum.Mass, UnitPrefix.MOLI, exponent);
-				case "S": return new UnitElement(UnitTypeEnum.UNIT_TIME, UnitPrefix.PREFIX_NONE, exponent);
-				case "MIN": return new UnitElement(UnitTypeEnum.UNIT_TIME, UnitPrefix.MINUTE, exponent);
-				case "H":
-				case "HR": return new UnitElement(UnitTypeEnum.UNIT_TIME, UnitPrefix.HOUR, exponent);
-				case "KG":
-				case "KGPT":
-				case "PT": return new UnitElement(UnitTypeEnum.PATIENT, UnitPrefix.UNIT, exponent);
-				default: throw new ArgumentException("Unknown drug file unit " + unitName);
-			}
+			UnitElement element = DrugListAdminService.toElement(unitName, prefixName, exponent);
+			if (element == null)
+				throw new ArgumentException("Unknown drug file unit " + unitName);
+			return element;
 		}
 
 		/// <summary>The value of the drug file; a missing value is 0 (no unit).</summary>
@@ -97,11 +68,10 @@ namespace DrugLib
 		{
 			if (source == null)
 				return new UnitValue(0, new Unit());
-			Unit unit = new Unit();
-			if (source.Unit != null)
-				foreach (UnitElementType e in source.Unit.UnitElementCol)
-					unit.addElement(Element(e.UnitType.ToString(), e.Prefix.ToString(), (int)e.Exponent));
-			return new UnitValue(source.Value, unit);
+			UnitValue value;
+			if (!DrugListAdminService.toUnitValue(source, out value))
+				throw new ArgumentException("Unknown drug file unit in a value");
+			return value;
 		}
 	}
 

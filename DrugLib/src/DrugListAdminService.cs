@@ -202,7 +202,7 @@ namespace DrugLib
 			return Enum.TryParse(name, out value) && Enum.IsDefined(typeof(T), value);
 		}
 
-		private static bool toUnitValue(UnitValueType source, out UnitValue result)
+		internal static bool toUnitValue(UnitValueType source, out UnitValue result)
 		{
 			result = null;
 			if (source == null)
@@ -230,7 +230,7 @@ namespace DrugLib
 		/// A drug file unit element by its names: the unit (g, l, s, min, h, kg of patient, U, mol,
 		/// with or without "UNIT_") and the prefix (nano, micro, milli, centi, deci, kilo).
 		/// </summary>
-		private static UnitElement toElement(string unitName, string prefixName, int exponent)
+		internal static UnitElement toElement(string unitName, string prefixName, int exponent)
 		{
 			string u = unitName.ToUpperInvariant();
 			if (u.StartsWith("UNIT_"))
