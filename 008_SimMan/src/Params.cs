@@ -638,6 +638,8 @@ namespace SimMan
 				path = path.Substring(6);
 			else if (path.StartsWith("file://")) 
 				path = path.Substring(7);
+			else if (path.StartsWith("file:/")) 
+				path = path.Substring(5);
 			path.Replace('\\', Path.DirectorySeparatorChar);
 			path.Replace('/', Path.DirectorySeparatorChar);
 			path = path + Path.DirectorySeparatorChar;

@@ -37,6 +37,10 @@ namespace SimMan
             {
                 ss = ss.Substring(7);
             }
+            else if (ss.StartsWith("file:/"))
+            {
+                ss = ss.Substring(5);
+            }
 
             ss.Replace('\\', Path.DirectorySeparatorChar);
             ss.Replace('/', Path.DirectorySeparatorChar);
@@ -70,6 +74,10 @@ namespace SimMan
             {
                 ss = ss.Substring(7);
             }
+            else if (ss.StartsWith("file:/"))
+            {
+                ss = ss.Substring(5);
+            }
             ss.Replace('\\', Path.DirectorySeparatorChar);
             ss.Replace('/', Path.DirectorySeparatorChar);
 
@@ -96,6 +104,10 @@ namespace SimMan
             else if (ss.StartsWith(@"file://"))
             {
                 ss = ss.Substring(7);
+            }
+            else if (ss.StartsWith("file:/"))
+            {
+                ss = ss.Substring(5);
             }
             ss.Replace('\\', Path.DirectorySeparatorChar);
             ss.Replace('/', Path.DirectorySeparatorChar);

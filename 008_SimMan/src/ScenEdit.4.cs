@@ -976,7 +976,7 @@ namespace SimMan
             // Register the new FrameIconComponent in all the bookkeeping classes.
             frameComponent.EventsClicked += new ScenEdit.EventsClickedHandler(OnEventsClicked);
             frameComponent.ActionsClicked += new ScenEdit.ActionsClickedHandler(OnActionsClicked);
-            frameComponent.MouseEnter += new EventHandler(this.setFocusHandler);
+            frameComponent.MouseEnter += this.setFocusHandler;
 
             return frameComponent;
         }
@@ -993,7 +993,7 @@ namespace SimMan
             // Register the new FrameIconComponent in all the bookkeeping classes.
             frameComponent.EventsClicked += new ScenEdit.EventsClickedHandler(OnEventsClicked);
             frameComponent.ActionsClicked += new ScenEdit.ActionsClickedHandler(OnActionsClicked);
-            frameComponent.MouseEnter += new EventHandler(this.setFocusHandler);
+            frameComponent.MouseEnter += this.setFocusHandler;
 
             frameComponent.BringToFront();
 

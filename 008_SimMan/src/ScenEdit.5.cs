@@ -98,7 +98,7 @@ namespace SimMan
 			this.panel2.Controls.Add(fic);
 			fic.EventsClicked += OnEventsClicked;
 			fic.ActionsClicked += OnActionsClicked;
-			fic.MouseEnter += new EventHandler(this.setFocusHandler);
+			fic.MouseEnter += this.setFocusHandler;
 			fic.SetDisplayTitle(Params.resTranslate("Initial State"));
 			fic.AllowRenameFrame = false;
 		}

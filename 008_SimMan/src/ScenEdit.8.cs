@@ -381,13 +381,20 @@ namespace SimMan
             }
             else
             {
-                SplashForm splash = new SplashForm();
-                Thread worker = new Thread(new ParameterizedThreadStart(ConverterWorker));
-                worker.Start(args);
-                Application.EnableVisualStyles();
-                Application.Run(splash);
+                RunWithSplash(args);
             }
 
+        }
+
+        // Its own method so that Main compiles without SplashForm, which hosts WPF (Mono has none).
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void RunWithSplash(string[] args)
+        {
+            SplashForm splash = new SplashForm();
+            Thread worker = new Thread(new ParameterizedThreadStart(ConverterWorker));
+            worker.Start(args);
+            Application.EnableVisualStyles();
+            Application.Run(splash);
         }
 
         private static void ConverterWorker(object state)
