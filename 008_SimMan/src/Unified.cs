@@ -2263,7 +2263,7 @@ namespace SimMan
                 responseGroup.Responses.TimerVariableResponses = new Zalrevel.ScenarioFileLib.TimerVariableResponsesType();
             }
             Zalrevel.ScenarioFileLib.TimerVariableResponseType newResponse = new Zalrevel.ScenarioFileLib.TimerVariableResponseType();
-            // New timer responses default to Running. Callers set Idle explicitly for stop
+            // New timer responses default to START. Callers set Idle explicitly for stop
             // responses.
             newResponse.RunningStatus = TimerStatusEnum.START;
             responseGroup.Responses.TimerVariableResponses.TimerVariableResponseCol.Add(newResponse);
