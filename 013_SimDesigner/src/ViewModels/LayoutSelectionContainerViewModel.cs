@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Linq.Expressions;
 using Caliburn.Micro;
 using System.Xml.Serialization;
-using static SimDesigner.ViewModels.ToolbarFramesViewModel;
 
 namespace SimDesigner.ViewModels
 {
