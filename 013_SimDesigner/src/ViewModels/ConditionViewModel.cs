@@ -439,7 +439,7 @@ namespace SimDesigner.ViewModels
         }
 
         /// <summary>
-        /// A condition has nothing to reset; it is replaced or deleted instead.
+        /// Left empty: nothing calls Clear on an IEditViewable (the edit dialogs only clone, copy back and detach).
         /// </summary>
         public void Clear()
         {

@@ -75,7 +75,8 @@ namespace SimDesigner.ViewModels
 		}
 
 		/// <summary>
-		/// The lists are edited in place through the data wrapper, never through a copy.
+		/// Clone and CopyFrom are left unsupported: no edit dialog gets an event list to copy and restore
+		/// (the phase dialog edits the lists in place through the data wrapper), so nothing calls them.
 		/// </summary>
 		public IEditViewable Clone()
 		{
