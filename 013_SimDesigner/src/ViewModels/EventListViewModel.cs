@@ -37,8 +37,8 @@ namespace SimDesigner.ViewModels
             // is not the same object as this one.
             wrapperHandler.RegisterEventViewChanged(ev => this.NotifyEventChanged());
             ItemsType = eventItemsType;
-			// Any type other than Events gets the related-events title, so only Events counts as
-			// correct treatment.
+			// Any type other than CorrectTreatment gets the related-events title, so only
+			// CorrectTreatment counts as correct treatment.
 			DisplayName = eventItemsType == ViewItemsCollectionWrapperBase.ViewItemsCollectionType.CorrectTreatment ? Resources.Application.WindowTitle_CorrectTreatment.ToUpper() : Resources.Application.WindowTitle_RelatedEvents.ToUpper();
 			DisplayNameEdit = eventItemsType == ViewItemsCollectionWrapperBase.ViewItemsCollectionType.CorrectTreatment ? Resources.Application.WindowTitle_CorrectTreatment_Edit.ToUpper() : Resources.Application.WindowTitle_RelatedEvents_Edit.ToUpper();
 			IsEditable = true;
