@@ -9,7 +9,7 @@ namespace SimDesigner
 {
     /// <summary>
     /// A ListBox whose items can be dragged to a new place: a drop runs DropCommand with a DropInfo
-    /// (target index, dragged item, copy when Ctrl is held). It also holds the drag helpers that
+    /// (target index, dragged item). It also holds the drag helpers that
     /// DataGridEx shares: the cursor position and the window that shows the dragged item.
     /// </summary>
     public class ListBoxEx : ListBox
@@ -159,28 +159,21 @@ namespace SimDesigner
             var target = ItemAt(e.GetPosition(this));
             int dropIndex = target == null ? Items.Count : Items.IndexOf(target);
             if (data != null)
-                DropCommand.Execute(new DropInfo(dropIndex, data, (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control ? DropInfo.DropAction.Copy : DropInfo.DropAction.Move));
+                DropCommand.Execute(new DropInfo(dropIndex, data));
         }
 
-        /// <summary>What DropCommand receives: target index, dragged item, and copy or move.</summary>
+        /// <summary>What DropCommand receives: the target index and the dragged item, which is all
+        /// that the category drop (WrapperHandler.DropCategory) reads; a dropped category is moved.</summary>
         public class DropInfo
         {
-            public enum DropAction
-            {
-                Copy,
-                Move,
-            }
-
-            public DropInfo(int dropIndex, object data, DropAction action)
+            public DropInfo(int dropIndex, object data)
             {
                 DropIndex = dropIndex;
                 Data = data;
-                Action = action;
             }
 
             public int DropIndex { get; private set; }
             public object Data { get; private set; }
-            public DropAction Action { get; private set; }
         }
     }
 }
