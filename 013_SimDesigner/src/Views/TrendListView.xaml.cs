@@ -1,0 +1,35 @@
+using System.Windows;
+using System.Windows.Controls;
+using SimDesigner.ViewModels;
+
+namespace SimDesigner.Views
+{
+    /// <summary>
+    /// Lists the scenario's trends. Add is bound by name convention; each row's buttons hand
+    /// their row to the view model's action of the same name.
+    /// </summary>
+    public partial class TrendListView : UserControl
+    {
+        public TrendListView()
+        {
+            InitializeComponent();
+        }
+
+        private TrendListViewModel Model => DataContext as TrendListViewModel;
+
+        private void Update_Click(object sender, RoutedEventArgs e)
+        {
+            Model.Update((sender as FrameworkElement).DataContext);
+        }
+
+        private void Edit_Click(object sender, RoutedEventArgs e)
+        {
+            Model.Edit((sender as FrameworkElement).DataContext);
+        }
+
+        private void Remove_Click(object sender, RoutedEventArgs e)
+        {
+            Model.Remove((sender as FrameworkElement).DataContext);
+        }
+    }
+}
