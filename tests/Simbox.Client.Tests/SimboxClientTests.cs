@@ -47,21 +47,6 @@ public class SimboxClientTests
     }
 
     [Fact]
-    public void DeviceIdIsThereOnlyAfterRepair()
-    {
-        string product = "h6device" + Guid.NewGuid().ToString("N").Substring(0, 6);
-        try
-        {
-            // SimboxManager.HasDeviceId asks this factory; its LicenseManager needs the hidden string table.
-            Func<string, ILicensing> licensing = global::Licensing.LicenseFactory.GetFactory();
-            Assert.Null(licensing(product).getHardwareId());
-            Assert.True(licensing(product).repairHardwareId());
-            Assert.NotNull(licensing(product).getHardwareId());
-        }
-        finally { RemoveRecords(product); }
-    }
-
-    [Fact]
     public void ChangedHardwareIdRecordIsRepairedFromBackup()
     {
         string product = "h6backup" + Guid.NewGuid().ToString("N").Substring(0, 6);

@@ -71,9 +71,9 @@ namespace Licensing
     internal class LicenseFactory
     {
         /// <summary>
-        /// By default each name produces a new Licensing.
+        /// By default each name produces a new HardwareLicense.
         /// </summary>
-        private static Func<string, ILicensing> licensingImplFactory = (name) => new Simbox.Client.Licensing(name);
+        private static Func<string, ILicensing> licensingImplFactory = (name) => new HardwareLicense(name);
 
         internal static Func<string, ILicensing> GetFactory()
         {
