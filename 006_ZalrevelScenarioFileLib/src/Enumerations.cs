@@ -1,5 +1,6 @@
 using System;
 using LiquidTechnologies.Runtime;
+using static Zalrevel.DrugFileLib.EnumXmlText;
 
 namespace Zalrevel.ScenarioFileLib
 {
@@ -1907,42 +1908,6 @@ namespace Zalrevel.ScenarioFileLib
 		public static string UrineFlowEnumToString(UrineFlowEnum value)
 		{
 			return ToString<UrineFlowEnum>(value);
-		}
-
-		static T FromString<T>(string value) where T : struct
-		{
-			if (value != null)
-				foreach (string name in Enum.GetNames(typeof(T)))
-					if (name == value)
-						return (T)Enum.Parse(typeof(T), name);
-			throw new LtValidationException(string.Format("'{0}' is not a valid value for {1}.", value, typeof(T).Name));
-		}
-
-		static string ToString<T>(T value) where T : struct
-		{
-			string name;
-			if (FirstNames<T>.Map.TryGetValue(value, out name))
-				return name;
-			throw new LtValidationException(string.Format("{0} is not a valid value of {1}.", value, typeof(T).Name));
-		}
-
-		// Several names may share a value; the one declared first is the XML text
-		// (Enum.GetName leaves the choice among them open).
-		static class FirstNames<T> where T : struct
-		{
-			internal static readonly System.Collections.Generic.Dictionary<T, string> Map = Build();
-
-			static System.Collections.Generic.Dictionary<T, string> Build()
-			{
-				var map = new System.Collections.Generic.Dictionary<T, string>();
-				foreach (System.Reflection.FieldInfo field in typeof(T).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
-				{
-					T value = (T)field.GetValue(null);
-					if (!map.ContainsKey(value))
-						map.Add(value, field.Name);
-				}
-				return map;
-			}
 		}
 	}
 
