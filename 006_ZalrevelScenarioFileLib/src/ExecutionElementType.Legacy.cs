@@ -225,8 +225,6 @@ namespace Zalrevel.ScenarioFileLib
             return clone;
         }
 
-        protected override string TargetNamespace { get { return @"http://www.zalrevel.com/Scenario"; } }
-
         [AttributeInfoPrimitive(@"TimerBehavior", "", @"IsValidTimerBehaviorStr", Conversions.ConversionType.String, null, WhitespaceUtils.WhitespaceRule.E_collapse, @"", -1, -1, "", "", "", "", -1, -1, -1, null)]
         public string TimerBehaviorStr
         {
@@ -282,10 +280,6 @@ namespace Zalrevel.ScenarioFileLib
                 }
             }
         }
-
-        public override string Namespace { get { return @"http://www.zalrevel.com/Scenario"; } }
-
-        public override XmlObjectBase GetBase() { return this; }
     }
 
     /// <summary>The Execute part of a handler element in the older format: its timer and the responses it sets.</summary>
@@ -311,8 +305,6 @@ namespace Zalrevel.ScenarioFileLib
             if (m_SingleValueResponses != null) clone.m_SingleValueResponses = (ExecuteSingleValueResponsesType)m_SingleValueResponses.Clone();
             return clone;
         }
-
-        protected override string TargetNamespace { get { return @"http://www.zalrevel.com/Scenario"; } }
 
         [ElementInfoSeqClsOpt(@"Timer", "", XmlObjectBase.XmlElementType.cls, typeof(ExecutionTimerType))]
         public ExecutionTimerType Timer
@@ -346,76 +338,34 @@ namespace Zalrevel.ScenarioFileLib
                 NotifyPropertyChanged("SingleValueResponses");
             }
         }
-
-        public override string Namespace { get { return @"http://www.zalrevel.com/Scenario"; } }
-
-        public override XmlObjectBase GetBase() { return this; }
     }
 
     /// <summary>The single value responses an element of the older format sets when it executes.</summary>
     [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.seqtype, XmlObjectBase.XmlElementType.cls, @"ExecuteSingleValueResponsesType", @"http://www.zalrevel.com/Scenario", true, false, false)]
-    public class ExecuteSingleValueResponsesType : XmlCommonBase
+    public class ExecuteSingleValueResponsesType : ElementListType<SingleValueResponseType>
     {
-        protected XmlObjectCollection<SingleValueResponseType> m_ExecuteSingleValueResponseType;
-        public ExecuteSingleValueResponsesType() { _elementName = @"ExecuteSingleValueResponsesType"; Init(); }
-        public ExecuteSingleValueResponsesType(string elementName) { _elementName = elementName; Init(); }
-        protected override void Init()
-        {
-            Registration.iRegistrationIndicator = 0;
-            m_ExecuteSingleValueResponseType = new XmlObjectCollection<SingleValueResponseType>("SingleValueResponse", "", 0, -1, false);
-        }
-        public override System.Object Clone()
-        {
-            ExecuteSingleValueResponsesType clone = new ExecuteSingleValueResponsesType(_elementName);
-            foreach (SingleValueResponseType item in m_ExecuteSingleValueResponseType)
-                clone.m_ExecuteSingleValueResponseType.Add((SingleValueResponseType)item.Clone());
-            return clone;
-        }
-
-        protected override string TargetNamespace { get { return @"http://www.zalrevel.com/Scenario"; } }
+        public ExecuteSingleValueResponsesType() : this(@"ExecuteSingleValueResponsesType") { }
+        public ExecuteSingleValueResponsesType(string elementName) : base(elementName, "SingleValueResponse") { }
 
         [ElementInfoSeqClsCol(@"SingleValueResponse", "", XmlObjectBase.XmlElementType.cls)]
         public XmlObjectCollection<SingleValueResponseType> ExecuteSingleValueResponseType
         {
-            get { return m_ExecuteSingleValueResponseType; }
+            get { return m_Items; }
         }
-
-        public override string Namespace { get { return @"http://www.zalrevel.com/Scenario"; } }
-
-        public override XmlObjectBase GetBase() { return this; }
     }
 
     /// <summary>The list of responses of an element in the older format.</summary>
     [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.seqtype, XmlObjectBase.XmlElementType.cls, @"ExecutionResponsesType", @"http://www.zalrevel.com/Scenario", true, false, false)]
-    public class ExecutionResponsesType : XmlCommonBase
+    public class ExecutionResponsesType : ElementListType<ExecutionResponseType>
     {
-        protected XmlObjectCollection<ExecutionResponseType> m_ResponseCol;
-        public ExecutionResponsesType() { _elementName = @"ExecutionResponsesType"; Init(); }
-        public ExecutionResponsesType(string elementName) { _elementName = elementName; Init(); }
-        protected override void Init()
-        {
-            Registration.iRegistrationIndicator = 0;
-            m_ResponseCol = new XmlObjectCollection<ExecutionResponseType>("Response", "", 0, -1, false);
-        }
-        public override System.Object Clone()
-        {
-            ExecutionResponsesType clone = new ExecutionResponsesType(_elementName);
-            foreach (ExecutionResponseType item in m_ResponseCol)
-                clone.m_ResponseCol.Add((ExecutionResponseType)item.Clone());
-            return clone;
-        }
-
-        protected override string TargetNamespace { get { return @"http://www.zalrevel.com/Scenario"; } }
+        public ExecutionResponsesType() : this(@"ExecutionResponsesType") { }
+        public ExecutionResponsesType(string elementName) : base(elementName, "Response") { }
 
         [ElementInfoSeqClsCol(@"Response", "", XmlObjectBase.XmlElementType.cls)]
         public XmlObjectCollection<ExecutionResponseType> ResponseCol
         {
-            get { return m_ResponseCol; }
+            get { return m_Items; }
         }
-
-        public override string Namespace { get { return @"http://www.zalrevel.com/Scenario"; } }
-
-        public override XmlObjectBase GetBase() { return this; }
     }
 
     /// <summary>One response of an element in the older format: the single value responses it sets.</summary>
@@ -438,8 +388,6 @@ namespace Zalrevel.ScenarioFileLib
             return clone;
         }
 
-        protected override string TargetNamespace { get { return @"http://www.zalrevel.com/Scenario"; } }
-
         [ElementInfoSeqClsOpt(@"SingleValueResponses", "", XmlObjectBase.XmlElementType.cls, typeof(SingleValueResponsesType))]
         public SingleValueResponsesType SingleValueResponsesCol
         {
@@ -456,9 +404,5 @@ namespace Zalrevel.ScenarioFileLib
                 NotifyPropertyChanged("SingleValueResponsesCol");
             }
         }
-
-        public override string Namespace { get { return @"http://www.zalrevel.com/Scenario"; } }
-
-        public override XmlObjectBase GetBase() { return this; }
     }
 }

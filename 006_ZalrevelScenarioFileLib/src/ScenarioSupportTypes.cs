@@ -5,21 +5,16 @@ using Zalrevel.ScenarioFile;
 namespace Zalrevel.ScenarioFileLib
 {
 	/// <summary>
-	/// The handlers of a phase (event view): each Handler holds the execution elements it runs.
+	/// A type whose only content is one list of child elements, each named itemElementName.
 	/// </summary>
-	[XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element, "HandlersType", "http://www.zalrevel.com/Scenario", true, false, false)]
-	public class HandlersType : XmlCommonBase
+	public abstract class ElementListType<T> : XmlCommonBase where T : XmlObjectBase
 	{
-		protected XmlObjectCollection<HandlerExecutionElementsType> m_HandlerCol;
+		private readonly string itemElementName;
+		protected XmlObjectCollection<T> m_Items;
 
-		public HandlersType()
+		protected ElementListType(string elementName, string itemElementName)
 		{
-			_elementName = "HandlersType";
-			Init();
-		}
-
-		public HandlersType(string elementName)
-		{
+			this.itemElementName = itemElementName;
 			_elementName = elementName;
 			Init();
 		}
@@ -27,67 +22,60 @@ namespace Zalrevel.ScenarioFileLib
 		protected override void Init()
 		{
 			Registration.iRegistrationIndicator = 0;
-			m_HandlerCol = new XmlObjectCollection<HandlerExecutionElementsType>("Handler", "", 0, -1, false);
+			m_Items = new XmlObjectCollection<T>(itemElementName, "", 0, -1, false);
 		}
 
 		public override object Clone()
 		{
-			HandlersType clone = new HandlersType(_elementName);
-			foreach (HandlerExecutionElementsType item in m_HandlerCol)
-				clone.m_HandlerCol.Add((HandlerExecutionElementsType)item.Clone());
+			ElementListType<T> clone = (ElementListType<T>)Activator.CreateInstance(GetType(), _elementName);
+			foreach (T item in m_Items)
+				clone.m_Items.Add((T)item.Clone());
 			return clone;
 		}
+	}
 
-		protected override string TargetNamespace
+	/// <summary>
+	/// The handlers of a phase (event view): each Handler holds the execution elements it runs.
+	/// </summary>
+	[XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element, "HandlersType", "http://www.zalrevel.com/Scenario", true, false, false)]
+	public class HandlersType : ElementListType<HandlerExecutionElementsType>
+	{
+		public HandlersType() : this("HandlersType")
 		{
-			get { return "http://www.zalrevel.com/Scenario"; }
+		}
+
+		public HandlersType(string elementName) : base(elementName, "Handler")
+		{
 		}
 
 		[ElementInfoSeqClsCol("Handler", "", XmlObjectBase.XmlElementType.Element)]
 		public XmlObjectCollection<HandlerExecutionElementsType> HandlerCol
 		{
-			get { return m_HandlerCol; }
-		}
-
-		public override string Namespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		public override XmlObjectBase GetBase()
-		{
-			return this;
+			get { return m_Items; }
 		}
 	}
 
 	/// <summary>
-	/// One handler a HandlerResponse switches: its name and the state (on or off) it is set to.
+	/// One handler a HandlerResponse switches: its name and the state (on or off) it is set to,
+	/// after the delay of the response.
 	/// </summary>
 	[XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element, "HandlerType", "http://www.zalrevel.com/Scenario", true, false, false)]
-	public class HandlerType : XmlCommonBase, IResponseType
+	public class HandlerType : ResponseType
 	{
-		protected bool m_IsValidDelay_Seconds;
-		protected uint m_Delay_Seconds;
 		protected string m_Name;
 		protected Enumerations.OnOffEnum m_NewState;
 
-		public HandlerType()
+		public HandlerType() : base("HandlerType")
 		{
-			_elementName = "HandlerType";
-			Init();
 		}
 
-		public HandlerType(string elementName)
+		public HandlerType(string elementName) : base(elementName)
 		{
-			_elementName = elementName;
-			Init();
 		}
 
 		protected override void Init()
 		{
-			Registration.iRegistrationIndicator = 0;
-			m_Delay_Seconds = Conversions.ui4FromString("0", WhitespaceUtils.WhitespaceRule.Collapse);
-			m_IsValidDelay_Seconds = true;
+			base.Init();
 			m_Name = "";
 			m_NewState = Enumerations.OnOffEnum.ON;
 		}
@@ -100,42 +88,6 @@ namespace Zalrevel.ScenarioFileLib
 			clone.m_Name = m_Name;
 			clone.m_NewState = m_NewState;
 			return clone;
-		}
-
-		protected override string TargetNamespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		[AttributeInfoPrimitive("Delay_Seconds", "", "IsValidDelay_Seconds", Conversions.ConversionType.ui4, null, WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, "0")]
-		public uint Delay_Seconds
-		{
-			get
-			{
-				if (!m_IsValidDelay_Seconds)
-					throw new LtInvalidStateException("The Property Delay_Seconds is not valid. Set Delay_SecondsValid = true");
-				return m_Delay_Seconds;
-			}
-			set
-			{
-				UndoManagerAccess.UndoManager.OnChanged(this, "Delay_Seconds", m_Delay_Seconds, value);
-				m_IsValidDelay_Seconds = true;
-				m_Delay_Seconds = value;
-				NotifyPropertyChanged("Delay_Seconds");
-			}
-		}
-
-		public bool IsValidDelay_Seconds
-		{
-			get { return m_IsValidDelay_Seconds; }
-			set
-			{
-				if (value != m_IsValidDelay_Seconds)
-				{
-					m_Delay_Seconds = Conversions.ui4FromString("0", WhitespaceUtils.WhitespaceRule.Collapse);
-					m_IsValidDelay_Seconds = value;
-				}
-			}
 		}
 
 		[AttributeInfoPrimitive("Name", "", Conversions.ConversionType.type_string, null, WhitespaceUtils.WhitespaceRule.Preserve, "", -1, -1, "", "", "", "", -1, -1, -1, null)]
@@ -162,71 +114,26 @@ namespace Zalrevel.ScenarioFileLib
 				NotifyPropertyChanged("NewState");
 			}
 		}
-
-		public override string Namespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		public override XmlObjectBase GetBase()
-		{
-			return this;
-		}
 	}
 
 	/// <summary>
 	/// The input dialogs a scenario defines; InputDialogResponse refers to them by name.
 	/// </summary>
 	[XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element, "InputDialogsType", "http://www.zalrevel.com/Scenario", true, false, false)]
-	public class InputDialogsType : XmlCommonBase
+	public class InputDialogsType : ElementListType<InputDialogType>
 	{
-		protected XmlObjectCollection<InputDialogType> m_InputDialogCol;
-
-		public InputDialogsType()
+		public InputDialogsType() : this("InputDialogsType")
 		{
-			_elementName = "InputDialogsType";
-			Init();
 		}
 
-		public InputDialogsType(string elementName)
+		public InputDialogsType(string elementName) : base(elementName, "InputDialog")
 		{
-			_elementName = elementName;
-			Init();
-		}
-
-		protected override void Init()
-		{
-			Registration.iRegistrationIndicator = 0;
-			m_InputDialogCol = new XmlObjectCollection<InputDialogType>("InputDialog", "", 0, -1, false);
-		}
-
-		public override object Clone()
-		{
-			InputDialogsType clone = new InputDialogsType(_elementName);
-			foreach (InputDialogType item in m_InputDialogCol)
-				clone.m_InputDialogCol.Add((InputDialogType)item.Clone());
-			return clone;
-		}
-
-		protected override string TargetNamespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
 		}
 
 		[ElementInfoSeqClsCol("InputDialog", "", XmlObjectBase.XmlElementType.Element)]
 		public XmlObjectCollection<InputDialogType> InputDialogCol
 		{
-			get { return m_InputDialogCol; }
-		}
-
-		public override string Namespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		public override XmlObjectBase GetBase()
-		{
-			return this;
+			get { return m_Items; }
 		}
 	}
 
@@ -234,29 +141,21 @@ namespace Zalrevel.ScenarioFileLib
 	/// Response that shows an input dialog, named by Id, after Delay_Seconds.
 	/// </summary>
 	[XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element, "InputDialogResponseType", "http://www.zalrevel.com/Scenario", true, false, false)]
-	public class InputDialogResponseType : XmlCommonBase, IResponseType
+	public class InputDialogResponseType : ResponseType
 	{
-		protected bool m_IsValidDelay_Seconds;
-		protected uint m_Delay_Seconds;
 		protected string m_Id;
 
-		public InputDialogResponseType()
+		public InputDialogResponseType() : base("InputDialogResponseType")
 		{
-			_elementName = "InputDialogResponseType";
-			Init();
 		}
 
-		public InputDialogResponseType(string elementName)
+		public InputDialogResponseType(string elementName) : base(elementName)
 		{
-			_elementName = elementName;
-			Init();
 		}
 
 		protected override void Init()
 		{
-			Registration.iRegistrationIndicator = 0;
-			m_Delay_Seconds = Conversions.ui4FromString("0", WhitespaceUtils.WhitespaceRule.Collapse);
-			m_IsValidDelay_Seconds = true;
+			base.Init();
 			m_Id = "";
 		}
 
@@ -267,42 +166,6 @@ namespace Zalrevel.ScenarioFileLib
 			clone.m_IsValidDelay_Seconds = m_IsValidDelay_Seconds;
 			clone.m_Id = m_Id;
 			return clone;
-		}
-
-		protected override string TargetNamespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		[AttributeInfoPrimitive("Delay_Seconds", "", "IsValidDelay_Seconds", Conversions.ConversionType.ui4, null, WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, "0")]
-		public uint Delay_Seconds
-		{
-			get
-			{
-				if (!m_IsValidDelay_Seconds)
-					throw new LtInvalidStateException("The Property Delay_Seconds is not valid. Set Delay_SecondsValid = true");
-				return m_Delay_Seconds;
-			}
-			set
-			{
-				UndoManagerAccess.UndoManager.OnChanged(this, "Delay_Seconds", m_Delay_Seconds, value);
-				m_IsValidDelay_Seconds = true;
-				m_Delay_Seconds = value;
-				NotifyPropertyChanged("Delay_Seconds");
-			}
-		}
-
-		public bool IsValidDelay_Seconds
-		{
-			get { return m_IsValidDelay_Seconds; }
-			set
-			{
-				if (value != m_IsValidDelay_Seconds)
-				{
-					m_Delay_Seconds = Conversions.ui4FromString("0", WhitespaceUtils.WhitespaceRule.Collapse);
-					m_IsValidDelay_Seconds = value;
-				}
-			}
 		}
 
 		[AttributeInfoPrimitive("Id", "http://www.zalrevel.com/Scenario", Conversions.ConversionType.type_string, null, WhitespaceUtils.WhitespaceRule.Preserve, "", -1, -1, "", "", "", "", -1, -1, -1, null)]
@@ -316,16 +179,6 @@ namespace Zalrevel.ScenarioFileLib
 				m_Id = value;
 				NotifyPropertyChanged("Id");
 			}
-		}
-
-		public override string Namespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		public override XmlObjectBase GetBase()
-		{
-			return this;
 		}
 	}
 
@@ -363,25 +216,10 @@ namespace Zalrevel.ScenarioFileLib
 			return clone;
 		}
 
-		protected override string TargetNamespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
 		[ElementInfoSeqPrimCol("AllowedValue", "")]
 		public XmlSimpleTypeCollection<string> AllowedValueCol
 		{
 			get { return m_AllowedValueCol; }
-		}
-
-		public override string Namespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		public override XmlObjectBase GetBase()
-		{
-			return this;
 		}
 	}
 
@@ -431,11 +269,6 @@ namespace Zalrevel.ScenarioFileLib
 			clone.m_LowAlarm = m_LowAlarm == null ? null : (AlarmLimitType)m_LowAlarm.Clone();
 			clone.m_HighAlarm = m_HighAlarm == null ? null : (AlarmLimitType)m_HighAlarm.Clone();
 			return clone;
-		}
-
-		protected override string TargetNamespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
 		}
 
 		[ElementInfoSeqPrimOpt("AlarmText", "", "IsValidAlarmText", null, Conversions.ConversionType.type_string, null, WhitespaceUtils.WhitespaceRule.Preserve, "", -1, -1, "", "", "", "", -1, -1, -1, null)]
@@ -536,16 +369,6 @@ namespace Zalrevel.ScenarioFileLib
 				NotifyPropertyChanged("HighAlarm");
 			}
 		}
-
-		public override string Namespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		public override XmlObjectBase GetBase()
-		{
-			return this;
-		}
 	}
 
 	/// <summary>
@@ -588,11 +411,6 @@ namespace Zalrevel.ScenarioFileLib
 			clone.m_StepSize = m_StepSize;
 			clone.m_DefaultAlarmLimit = m_DefaultAlarmLimit;
 			return clone;
-		}
-
-		protected override string TargetNamespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
 		}
 
 		[ElementInfoSeqPrimMnd("MinValue", "", null, Conversions.ConversionType.type_r8, null, WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, null)]
@@ -642,16 +460,6 @@ namespace Zalrevel.ScenarioFileLib
 				NotifyPropertyChanged("DefaultAlarmLimit");
 			}
 		}
-
-		public override string Namespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		public override XmlObjectBase GetBase()
-		{
-			return this;
-		}
 	}
 
 	/// <summary>
@@ -681,21 +489,6 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			InitialEventValuesType clone = new InitialEventValuesType(_elementName);
 			return clone;
-		}
-
-		protected override string TargetNamespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		public override string Namespace
-		{
-			get { return "http://www.zalrevel.com/Scenario"; }
-		}
-
-		public override XmlObjectBase GetBase()
-		{
-			return this;
 		}
 	}
 

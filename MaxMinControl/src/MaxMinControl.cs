@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace MaxMinControl
@@ -12,19 +11,19 @@ namespace MaxMinControl
 	/// IdText names the parameter. OnChange, when set, is called with the child control that
 	/// changed (its Parent is this control) after a check or value change.
 	/// </summary>
-	public class MaxMinControl : UserControl
+	public class MaxMinControl : MySpinBoxControl.SpinBoxChangeControl
 	{
-		private readonly CheckBox changeCheckBox = new CheckBox();
-		private readonly DelimitedUpDown maxUpDown = new DelimitedUpDown();
-		private readonly DelimitedUpDown minUpDown = new DelimitedUpDown();
-		private readonly Label noChangeLabel = new Label();
+		private readonly NumericUpDown maxUpDown;
+		private readonly NumericUpDown minUpDown;
 		private string idText = "";
 		private int padding = 4;
 
 		public EventHandler OnChange;
 
-		public MaxMinControl()
+		public MaxMinControl() : base(2)
 		{
+			maxUpDown = SpinBox(0);
+			minUpDown = SpinBox(1);
 			changeCheckBox.Location = new Point(0, 2);
 			changeCheckBox.Size = new Size(100, 20);
 			maxUpDown.Size = new Size(60, 20);
@@ -37,7 +36,6 @@ namespace MaxMinControl
 			changeCheckBox.CheckedChanged += new EventHandler(child_Changed);
 			maxUpDown.ValueChanged += new EventHandler(child_Changed);
 			minUpDown.ValueChanged += new EventHandler(child_Changed);
-			showChangeState();
 		}
 
 		private void layoutChildren()
@@ -63,12 +61,6 @@ namespace MaxMinControl
 			set { idText = value ?? ""; }
 		}
 
-		public bool Change
-		{
-			get { return changeCheckBox.Checked; }
-			set { changeCheckBox.Checked = value; showChangeState(); }
-		}
-
 		public bool Checked()
 		{
 			return changeCheckBox.Checked;
@@ -79,72 +71,10 @@ namespace MaxMinControl
 			Change = value;
 		}
 
-		public string CheckText
-		{
-			get { return changeCheckBox.Text; }
-			set { changeCheckBox.Text = value; }
-		}
-
 		public int CheckBoxWidth
 		{
 			get { return changeCheckBox.Width; }
 			set { changeCheckBox.Width = value; layoutChildren(); }
-		}
-
-		public string NoChangeText
-		{
-			get { return noChangeLabel.Text; }
-			set { noChangeLabel.Text = value; showChangeState(); }
-		}
-
-		public decimal Minimum
-		{
-			get { return maxUpDown.Minimum; }
-			set
-			{
-				maxUpDown.Minimum = value;
-				minUpDown.Minimum = value;
-			}
-		}
-
-		public decimal Maximum
-		{
-			get { return maxUpDown.Maximum; }
-			set
-			{
-				maxUpDown.Maximum = value;
-				minUpDown.Maximum = value;
-			}
-		}
-
-		public decimal Step
-		{
-			get { return maxUpDown.Increment; }
-			set
-			{
-				maxUpDown.Increment = value;
-				minUpDown.Increment = value;
-			}
-		}
-
-		public int DecimalPlaces
-		{
-			get { return maxUpDown.DecimalPlaces; }
-			set
-			{
-				maxUpDown.DecimalPlaces = value;
-				minUpDown.DecimalPlaces = value;
-			}
-		}
-
-		public char Delimiter
-		{
-			get { return maxUpDown.Delimiter; }
-			set
-			{
-				maxUpDown.Delimiter = value;
-				minUpDown.Delimiter = value;
-			}
 		}
 
 		/// <summary>
@@ -165,71 +95,12 @@ namespace MaxMinControl
 			set { minUpDown.Value = clamp(value); }
 		}
 
-		private decimal clamp(decimal v)
-		{
-			return Math.Max(maxUpDown.Minimum, Math.Min(maxUpDown.Maximum, v));
-		}
-
-		private void showChangeState()
-		{
-			bool on = changeCheckBox.Checked;
-			maxUpDown.Enabled = on;
-			minUpDown.Enabled = on;
-			bool showNoChange = !on && !string.IsNullOrEmpty(noChangeLabel.Text);
-			maxUpDown.Visible = !showNoChange;
-			minUpDown.Visible = !showNoChange;
-			noChangeLabel.Visible = showNoChange;
-		}
-
 		private void child_Changed(object sender, EventArgs e)
 		{
-			if (sender == changeCheckBox)
-			{
-				showChangeState();
-			}
 			if (OnChange != null)
 			{
 				OnChange(sender, e);
 			}
-		}
-	}
-
-	/// <summary>
-	/// NumericUpDown that shows and reads its value with Delimiter as the decimal separator.
-	/// </summary>
-	internal class DelimitedUpDown : NumericUpDown
-	{
-		private char delimiter = '.';
-
-		public char Delimiter
-		{
-			get { return delimiter; }
-			set { delimiter = value; UpdateEditText(); }
-		}
-
-		private NumberFormatInfo Format
-		{
-			get
-			{
-				NumberFormatInfo nfi = (NumberFormatInfo)CultureInfo.InvariantCulture.NumberFormat.Clone();
-				nfi.NumberDecimalSeparator = delimiter.ToString();
-				return nfi;
-			}
-		}
-
-		protected override void UpdateEditText()
-		{
-			Text = Value.ToString("F" + DecimalPlaces, Format);
-		}
-
-		protected override void ValidateEditText()
-		{
-			decimal v;
-			if (decimal.TryParse(Text, NumberStyles.Number, Format, out v))
-			{
-				Value = Math.Max(Minimum, Math.Min(Maximum, v));
-			}
-			UpdateEditText();
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace MySpinBoxControl
@@ -12,17 +11,15 @@ namespace MySpinBoxControl
 	/// is disabled and NoChangeText shows in its place. DefaultValue is what the value returns to
 	/// when ResetToDefault is called.
 	/// </summary>
-	public class MySpinBoxControl : UserControl
+	public class MySpinBoxControl : SpinBoxChangeControl
 	{
-		private readonly CheckBox changeCheckBox = new CheckBox();
 		private readonly Label textLabel = new Label();
-		private readonly DelimitedUpDown upDown = new DelimitedUpDown();
 		private readonly Label unitLabel = new Label();
-		private readonly Label noChangeLabel = new Label();
 		private decimal defaultValue = 0;
 
-		public MySpinBoxControl()
+		public MySpinBoxControl() : base(1)
 		{
+			NumericUpDown upDown = SpinBox(0);
 			textLabel.Location = new Point(0, 4);
 			textLabel.Size = new Size(90, 16);
 			upDown.Location = new Point(92, 1);
@@ -36,30 +33,7 @@ namespace MySpinBoxControl
 			Controls.AddRange(new Control[] { textLabel, upDown, noChangeLabel, unitLabel, changeCheckBox });
 			Size = new Size(300, 24);
 
-			changeCheckBox.CheckedChanged += new EventHandler(changeCheckBox_CheckedChanged);
 			upDown.Validated += new EventHandler(upDown_Validated);
-			showChangeState();
-		}
-
-		/// <summary>
-		/// Whether the value is to be changed (the check box).
-		/// </summary>
-		public bool Change
-		{
-			get { return changeCheckBox.Checked; }
-			set { changeCheckBox.Checked = value; showChangeState(); }
-		}
-
-		public string CheckText
-		{
-			get { return changeCheckBox.Text; }
-			set { changeCheckBox.Text = value; }
-		}
-
-		public string NoChangeText
-		{
-			get { return noChangeLabel.Text; }
-			set { noChangeLabel.Text = value; }
 		}
 
 		public string TextLabel
@@ -74,36 +48,6 @@ namespace MySpinBoxControl
 			set { unitLabel.Text = value; }
 		}
 
-		public decimal Minimum
-		{
-			get { return upDown.Minimum; }
-			set { upDown.Minimum = value; }
-		}
-
-		public decimal Maximum
-		{
-			get { return upDown.Maximum; }
-			set { upDown.Maximum = value; }
-		}
-
-		public decimal Step
-		{
-			get { return upDown.Increment; }
-			set { upDown.Increment = value; }
-		}
-
-		public int DecimalPlaces
-		{
-			get { return upDown.DecimalPlaces; }
-			set { upDown.DecimalPlaces = value; }
-		}
-
-		public char Delimiter
-		{
-			get { return upDown.Delimiter; }
-			set { upDown.Delimiter = value; }
-		}
-
 		public decimal DefaultValue
 		{
 			get { return defaultValue; }
@@ -115,64 +59,13 @@ namespace MySpinBoxControl
 		/// </summary>
 		public decimal CurrentValue
 		{
-			get { return upDown.Value; }
-			set { upDown.Value = Math.Max(upDown.Minimum, Math.Min(upDown.Maximum, value)); }
-		}
-
-		private void showChangeState()
-		{
-			upDown.Enabled = changeCheckBox.Checked;
-			upDown.Visible = changeCheckBox.Checked || string.IsNullOrEmpty(noChangeLabel.Text);
-			noChangeLabel.Visible = !upDown.Visible;
-		}
-
-		private void changeCheckBox_CheckedChanged(object sender, EventArgs e)
-		{
-			showChangeState();
+			get { return SpinBox(0).Value; }
+			set { SpinBox(0).Value = clamp(value); }
 		}
 
 		private void upDown_Validated(object sender, EventArgs e)
 		{
 			OnValidated(e);
-		}
-	}
-
-	/// <summary>
-	/// NumericUpDown that shows and reads its value with Delimiter as the decimal separator.
-	/// </summary>
-	internal class DelimitedUpDown : NumericUpDown
-	{
-		private char delimiter = '.';
-
-		public char Delimiter
-		{
-			get { return delimiter; }
-			set { delimiter = value; UpdateEditText(); }
-		}
-
-		private NumberFormatInfo Format
-		{
-			get
-			{
-				NumberFormatInfo nfi = (NumberFormatInfo)CultureInfo.InvariantCulture.NumberFormat.Clone();
-				nfi.NumberDecimalSeparator = delimiter.ToString();
-				return nfi;
-			}
-		}
-
-		protected override void UpdateEditText()
-		{
-			Text = Value.ToString("F" + DecimalPlaces, Format);
-		}
-
-		protected override void ValidateEditText()
-		{
-			decimal v;
-			if (decimal.TryParse(Text, NumberStyles.Number, Format, out v))
-			{
-				Value = Math.Max(Minimum, Math.Min(Maximum, v));
-			}
-			UpdateEditText();
 		}
 	}
 }

@@ -161,14 +161,6 @@ namespace Zalrevel.ManikinCapabilitiesLib
         }
 
         /// <summary>
-        /// Name to enum; throws ArgumentException for a name that is no platform.
-        /// </summary>
-        public static PlatformNameEnum PlatformNameEnumFromString(string name)
-        {
-            return FromString<PlatformNameEnum>(name);
-        }
-
-        /// <summary>
         /// Enum to name.
         /// </summary>
         public static string PlatformNameEnumToString(PlatformNameEnum value)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using System.Xml;
 using LiquidTechnologies.Runtime;
@@ -8,9 +7,9 @@ using LiquidTechnologies.Runtime;
 namespace Zalrevel.ScenarioFile
 {
 	/// <summary>
-	/// ClassFactory for ScenarioFileLib: picks the generated class for an element, from its
-	/// explicit type (xsi:type) or else its name, and makes the objects of the abstract
-	/// elements (Event, EventCondition, Frames).
+	/// ClassFactory for ScenarioFileLib: makes the objects of the abstract elements (Event,
+	/// EventCondition, Frames), picking the generated class from the element's explicit type
+	/// (xsi:type). Documents are loaded through the generated classes themselves.
 	/// </summary>
 	public static class ClassFactory
 	{
@@ -33,62 +32,6 @@ namespace Zalrevel.ScenarioFile
 					_nsMap.Add(info.Namespace, names = new Dictionary<string, Type>());
 				names[info.ElementName] = t;
 			}
-		}
-
-		public static XmlObjectBase FromXml(string xmlIn)
-		{
-			return FromXml(xmlIn, SerializationContext.Default);
-		}
-
-		public static XmlObjectBase FromXml(string xmlIn, SerializationContext context)
-		{
-			XmlDocument xmlDoc = XmlObjectBase.LoadXmlDocument(xmlIn, context);
-			return FromXmlElement(xmlDoc.DocumentElement, context);
-		}
-
-		public static XmlObjectBase FromXmlFile(string FileName)
-		{
-			return FromXmlFile(FileName, SerializationContext.Default);
-		}
-
-		public static XmlObjectBase FromXmlFile(string FileName, SerializationContext context)
-		{
-			using (Stream fp = new FileStream(FileName, FileMode.Open, FileAccess.Read, FileShare.Read))
-			{
-				return FromXmlStream(fp, context);
-			}
-		}
-
-		public static XmlObjectBase FromXmlStream(Stream stream)
-		{
-			return FromXmlStream(stream, SerializationContext.Default);
-		}
-
-		public static XmlObjectBase FromXmlStream(Stream stream, SerializationContext context)
-		{
-			XmlDocument xmlDoc = XmlObjectBase.LoadXmlDocument(stream, context);
-			return FromXmlElement(xmlDoc.DocumentElement, context);
-		}
-
-		public static XmlObjectBase FromXmlElement(XmlElement xmlParent)
-		{
-			return FromXmlElement(xmlParent, SerializationContext.Default);
-		}
-
-		public static XmlObjectBase FromXmlElement(XmlElement xmlParent, SerializationContext context)
-		{
-			XmlObjectBase xmlObject = Create(xmlParent, context);
-			if (xmlObject == null)
-				throw new LtException(string.Format("Failed load the element {0}:{1}. No appropriate class exists to load the data into. Ensure that the XML document complies with the schema.", xmlParent.LocalName, xmlParent.NamespaceURI));
-			xmlObject.FromXmlElement(xmlParent, context);
-			return xmlObject;
-		}
-
-		static XmlObjectBase Create(XmlElement xmlParent, SerializationContext context)
-		{
-			if (ClassFactoryHelper.GetElementType(xmlParent) == "")
-				return ClassFactoryHelper.CreateObject(_nsMap, xmlParent.LocalName, xmlParent.NamespaceURI, context);
-			return ClassFactoryHelper.CreateObject(_nsMap, ClassFactoryHelper.GetElementType(xmlParent), ClassFactoryHelper.GetElementTypeNamespaceUri(xmlParent), context);
 		}
 
 		/// <summary>
