@@ -58,7 +58,7 @@ namespace Simbox.Client
 		public static string getSystemDrive()
 		{
 			if (IsWindows)
-				return wmi("SELECT VolumeSerialNumber FROM Win32_LogicalDisk WHERE DeviceID = '" + Environment.GetEnvironmentVariable("SystemDrive") + "'", "VolumeSerialNumber").FirstOrDefault();
+				return wmi("SELECT VolumeSerialNumber FROM Win32_LogicalDisk WHERE DeviceID = " + wqlString(Environment.GetEnvironmentVariable("SystemDrive")), "VolumeSerialNumber").FirstOrDefault();
 			string device = File.ReadAllLines("/proc/mounts").Select(l => l.Split(' ')).Where(f => f.Length > 1 && f[1] == "/").Select(f => f[0]).LastOrDefault();
 			if (device == null || !device.StartsWith("/dev/") || !File.Exists(device)) return null;
 			byte[] super = new byte[1024];
@@ -82,7 +82,7 @@ namespace Simbox.Client
 		/// </summary>
 		public static string[] getHardwareId(string classGuid, string pciClass, string[] pciSubclasses)
 		{
-			if (IsWindows) return wmi("SELECT PNPDeviceID FROM Win32_PnPEntity WHERE ClassGuid = '" + classGuid + "'", "PNPDeviceID");
+			if (IsWindows) return wmi("SELECT PNPDeviceID FROM Win32_PnPEntity WHERE ClassGuid = " + wqlString(classGuid), "PNPDeviceID");
 			var ids = new List<string>();
 			if (pciClass == null)
 			{
@@ -131,6 +131,12 @@ namespace Simbox.Client
 				}
 			}
 			return values.ToArray();
+		}
+
+		// A value as a WQL string literal: WQL takes no parameters, so backslashes and quotes are escaped.
+		private static string wqlString(string value)
+		{
+			return "'" + (value ?? "").Replace("\\", "\\\\").Replace("'", "\\'") + "'";
 		}
 
 		// Content of a small system file, trimmed; null when it is not there or not readable.
