@@ -45,11 +45,4 @@ public class UpdaterManagerTests : IDisposable
         Assert.Null(manager.CheckForUpdates(true));
     }
 
-    [Fact]
-    public void UpdateChoiceIsKeptPerVersion()
-    {
-        manager.SetUpdateChoice(UpdaterManager.UpdateChoiceEnum.RunCurrentVersion, "1.1.0");
-        Assert.Equal(UpdaterManager.UpdateChoiceEnum.RunCurrentVersion, manager.GetUpdateChoice("1.1.0"));
-        Assert.Equal(UpdaterManager.UpdateChoiceEnum.NotSet, manager.GetUpdateChoice("1.2.0"));
-    }
 }

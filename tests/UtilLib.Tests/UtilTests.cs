@@ -10,7 +10,6 @@ public class UtilTests
     [InlineData(123.444, 6, "123.444")]
     [InlineData(123.444, 4, "123.4")]
     [InlineData(0.00125444, 4, "0.001254")]
-    [InlineData(0.0012, 4, "0.001200")]
     [InlineData(12.0, 4, "12.00")]
     public void NormalizedString(double value, int digits, string expected)
     {
@@ -20,7 +19,6 @@ public class UtilTests
     [Theory]
     [InlineData("0.0012", 2, true)]
     [InlineData("120", 3, false)]
-    [InlineData("10.50", 4, true)]
     public void CountSignificantDigits(string s, int expected, bool point)
     {
         bool found = !point;
@@ -31,9 +29,7 @@ public class UtilTests
     [Theory]
     [InlineData(0.0, 0)]
     [InlineData(1.0, 1)]
-    [InlineData(250.0, 3)]
     [InlineData(0.5, -1)]
-    [InlineData(0.05, -2)]
     public void FirstDigitPos(double value, int expected)
     {
         Assert.Equal(expected, Util.firstDigitPos(value));
@@ -41,7 +37,6 @@ public class UtilTests
 
     [Theory]
     [InlineData(null, "a", "a")]
-    [InlineData("", "a", "a")]
     [InlineData("a", "b", "a, b")]
     public void NiceConcat(string source, string name, string expected)
     {

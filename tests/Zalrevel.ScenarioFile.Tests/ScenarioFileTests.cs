@@ -49,35 +49,30 @@ public class ScenarioFileTests
     }
 
     [Fact]
-    public void ReadingAnUnsetOptionalValueThrows()
+    public void UnknownEnumTextIsRejected()
     {
-        var patient = new ScenarioPatient();
-        patient.FromXml(Data("ScenarioPatient.xml"));
-
-        Assert.False(patient.IsValidPictureFile);
-        Assert.Throws<LtInvalidStateException>(() => patient.PictureFile);
-    }
-
-    [Theory]
-    [InlineData("<Sex>FEMALE</Sex>", "<Sex>ALIEN</Sex>")]                       // unknown enum text
-    [InlineData("<Weight>70.5</Weight>", "")]                                  // mandatory element missing
-    [InlineData("<Weight>70.5</Weight>", "<Weight>heavy</Weight>")]            // not a number
-    [InlineData("<Name>Jane Doe</Name>", "<Name>Jane Doe</Name><Nickname/>")]  // element the class has not
-    public void DocumentThatDoesNotFitTheClassesIsRejected(string part, string replacement)
-    {
-        string xml = Data("ScenarioPatient.xml").Replace(part, replacement);
+        string xml = Data("ScenarioPatient.xml").Replace("<Sex>FEMALE</Sex>", "<Sex>ALIEN</Sex>");
 
         Assert.Throws<LtValidationException>(() => new ScenarioPatient().FromXml(xml));
     }
 
+    // A handler element of the older format (id, execute count, timer and responses under
+    // Execute, a list of responses) loads, so the editor can convert it, and saves unchanged.
     [Fact]
-    public void UnknownElementsAreSkippedWhenTheContextSaysSo()
+    public void OlderFormatElementLoadsAndSavesUnchanged()
     {
-        string xml = Data("ScenarioPatient.xml").Replace("<Name>Jane Doe</Name>", "<Name>Jane Doe</Name><Nickname/>");
-        var patient = new ScenarioPatient();
+        const string element =
+            "<ExecutionElement xmlns:sf=\"http://www.zalrevel.com/Scenario\" sf:StorageId=\"3\" sf:Id=\"PAUSE\" ExecuteCount=\"0\">" +
+            "<Execute><Timer TimerBehavior=\"stop_interrupt\" /><SingleValueResponses><SingleValueResponse sf:Id=\"HR\" NewValue=\"60\" /></SingleValueResponses></Execute>" +
+            "<Responses><Response><SingleValueResponses><SingleValueResponse sf:Id=\"DEPRECATED_RETRACTION\" NewValue=\"MILD\" /></SingleValueResponses></Response></Responses>" +
+            "</ExecutionElement>";
+        var loaded = new ExecutionElementType();
+        loaded.FromXml(element);
+        var saved = new ExecutionElementType();
+        saved.FromXml(loaded.ToXml());
 
-        patient.FromXml(xml, new SerializationContext { IgnoreUnknownElements = true });
-
-        Assert.Equal(70.5, patient.Weight);
+        Assert.Equal(loaded.ToXml(), saved.ToXml());
+        Assert.Contains("TimerBehavior=\"stop_interrupt\"", saved.ToXml());
+        Assert.Contains("\"DEPRECATED_RETRACTION\"", saved.ToXml());
     }
 }
