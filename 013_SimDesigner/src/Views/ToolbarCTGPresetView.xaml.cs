@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace SimDesigner.Views
+{
+    public partial class ToolbarCTGPresetView : UserControl
+    {
+        /// <summary>
+        /// Code-behind only. Each button calls the action of its name.
+        /// </summary>
+        public ToolbarCTGPresetView()
+        {
+            InitializeComponent();
+        }
+    }
+}
