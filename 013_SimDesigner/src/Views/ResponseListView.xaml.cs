@@ -3,6 +3,7 @@ namespace SimDesigner.Views
     using System;
     using System.Windows;
     using System.Windows.Controls;
+    using SimDesigner.ViewModels;
 
 
 
@@ -28,6 +29,25 @@ namespace SimDesigner.Views
             {
                 LayoutRoot.ScrollIntoView(LayoutRoot.Items[0]);
             }
+        }
+
+        /// <summary>
+        /// The list deletes only its selected response, so the clicked one is selected first.
+        /// </summary>
+        private void Delete_Click(Object sender, RoutedEventArgs e)
+        {
+            var list = DataContext as IResponseListViewModel;
+            var response = (sender as FrameworkElement)?.DataContext as IResponseBase;
+            if (list != null && response != null)
+            {
+                list.SelectedResponse = response;
+                list.DeleteResponse(response);
+            }
+        }
+
+        private void LayoutRoot_LostFocus(Object sender, RoutedEventArgs e)
+        {
+            (DataContext as IResponseListViewModel)?.Deselect(sender);
         }
     }
 }
