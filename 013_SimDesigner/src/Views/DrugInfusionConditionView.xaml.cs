@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace SimDesigner.Views
+{
+    public partial class DrugInfusionConditionView : UserControl
+    {
+        /// <summary>
+        /// Code-behind only. The condition is bound by name convention.
+        /// </summary>
+        public DrugInfusionConditionView()
+        {
+            InitializeComponent();
+        }
+    }
+}
