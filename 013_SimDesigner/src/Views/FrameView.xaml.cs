@@ -7,8 +7,9 @@ namespace SimDesigner.Views
     public partial class FrameView : UserControl
     {
         /// <summary>
-        /// The state's settings are bound by name convention, its three response lists show in
-        /// ResponseListView, and the vital sign buttons open the editor of their sign.
+        /// The state's settings are bound by name and explicitly too, so the view also works inside
+        /// AutomaticResponseView. Its three response lists show in ResponseListView, and the vital
+        /// sign buttons open the editor of their sign.
         /// </summary>
         public FrameView()
         {
