@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+
+namespace SimDesigner.Views
+{
+    /// <summary>
+    /// The appearance panel of a composite event: which of its sub events the event's menu shows and which are pre-selected (one only unless more than one may be chosen), and its explanation. A pre-selection goes through
+    /// IsPreselectedTrigger, which clears the others when only one is allowed.
+    /// </summary>
+    public partial class CompositeEventAppearanceView : UserControl
+    {
+        public CompositeEventAppearanceView()
+        {
+            InitializeComponent();
+        }
+    }
+}
