@@ -2,7 +2,8 @@
 // served package holds: Caliburn.Micro.Core 5.0.258 lacks the bootstrapper, window manager,
 // view location and binding. Only the members SimDesigner calls, with plain working behaviour:
 // views are found by name (…ViewModel -> …View) in the assemblies of AssemblySource, and named
-// elements are joined to the model's methods and properties of the same name.
+// elements are joined to the model's methods and properties of the same name; a model shown in a
+// content control or as an item of an items control gets its own view, located and bound.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,6 +28,46 @@ namespace Caliburn.Micro
     {
         public static readonly DependencyProperty IsGeneratedProperty =
             DependencyProperty.RegisterAttached("IsGenerated", typeof(bool), typeof(View), new PropertyMetadata(false));
+
+        /// <summary>
+        /// Set on a content control, shows the model's view there, located and bound as for a
+        /// window; text, numbers and elements are shown as they are.
+        /// </summary>
+        public static readonly DependencyProperty ModelProperty =
+            DependencyProperty.RegisterAttached("Model", typeof(object), typeof(View), new PropertyMetadata(null, OnModelChanged));
+
+        public static object GetModel(DependencyObject d) => d.GetValue(ModelProperty);
+
+        public static void SetModel(DependencyObject d, object value) => d.SetValue(ModelProperty, value);
+
+        static void OnModelChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (!(d is ContentControl host))
+                return;
+            var model = e.NewValue;
+            if (model == null || model is UIElement || model is string || model.GetType().IsValueType)
+            {
+                host.Content = model;
+                return;
+            }
+            var view = ViewLocator.LocateForModel(model, host, null);
+            // A view shown before stands in another control: it moves here.
+            if (view is FrameworkElement element && element.Parent is ContentControl oldHost && oldHost != host)
+                oldHost.Content = null;
+            ViewModelBinder.Bind(model, view, null);
+            host.Content = view;
+        }
+
+        /// <summary>The item template of items controls whose items are models.</summary>
+        internal static readonly DataTemplate ItemTemplate = CreateItemTemplate();
+
+        static DataTemplate CreateItemTemplate()
+        {
+            var content = new FrameworkElementFactory(typeof(ContentControl));
+            content.SetBinding(ModelProperty, new Binding());
+            content.SetValue(Control.IsTabStopProperty, false);
+            return new DataTemplate { VisualTree = content };
+        }
     }
 
     /// <summary>Finds the view of a model by naming convention.</summary>
@@ -81,7 +122,7 @@ namespace Caliburn.Micro
             {
                 element.DataContext = viewModel;
                 if (viewModel != null)
-                    foreach (var named in NamedElements(element))
+                    foreach (var named in NamedElements(element).ToList())
                         ApplyConvention(viewModel, named);
             }
             if (viewModel is IViewAware aware)
@@ -94,6 +135,9 @@ namespace Caliburn.Micro
             {
                 if (child is FrameworkElement fe && !string.IsNullOrEmpty(fe.Name))
                     yield return fe;
+                // A nested view is bound to its own model.
+                if (child is UserControl)
+                    continue;
                 foreach (var inner in NamedElements(child))
                     yield return inner;
             }
@@ -104,10 +148,14 @@ namespace Caliburn.Micro
             var type = model.GetType();
             if (element is System.Windows.Controls.Primitives.ButtonBase button)
             {
-                var method = type.GetMethod(element.Name, BindingFlags.Public | BindingFlags.Instance, null, Type.EmptyTypes, null);
+                // An action may have optional parameters: it is called with their defaults.
+                var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                    .Where(m => m.Name == element.Name && m.GetParameters().All(p => p.IsOptional))
+                    .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
                 if (method != null)
                 {
-                    button.Click += (s, e) => method.Invoke(model, null);
+                    var arguments = method.GetParameters().Select(p => p.DefaultValue).ToArray();
+                    button.Click += (s, e) => method.Invoke(model, arguments);
                     var guard = type.GetProperty("Can" + element.Name);
                     if (guard != null && guard.PropertyType == typeof(bool))
                         button.SetBinding(UIElement.IsEnabledProperty, new Binding(guard.Name));
@@ -124,12 +172,19 @@ namespace Caliburn.Micro
                 element is System.Windows.Controls.Primitives.ToggleButton ? System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty :
                 element is ItemsControl ? ItemsControl.ItemsSourceProperty :
                 element is TextBlock ? TextBlock.TextProperty :
-                element is ContentControl ? ContentControl.ContentProperty :
+                element is ContentControl content ? (content.ContentTemplate == null && content.ContentTemplateSelector == null ? View.ModelProperty : ContentControl.ContentProperty) :
                 element is System.Windows.Controls.Primitives.RangeBase ? System.Windows.Controls.Primitives.RangeBase.ValueProperty :
                 null;
             if (target == null || ConventionManager.HasBinding(element, target))
                 return;
             if (target == ItemsControl.ItemsSourceProperty)
+            {
+                mode = BindingMode.OneWay;
+                var items = (ItemsControl)element;
+                if (items.ItemTemplate == null && items.ItemTemplateSelector == null && string.IsNullOrEmpty(items.DisplayMemberPath) && !HoldsPlainValues(property.PropertyType))
+                    items.ItemTemplate = View.ItemTemplate;
+            }
+            if (target == View.ModelProperty)
                 mode = BindingMode.OneWay;
             element.SetBinding(target, new Binding(element.Name) { Mode = target == TextBlock.TextProperty ? BindingMode.OneWay : mode });
             if (element is System.Windows.Controls.Primitives.Selector selector)
@@ -138,6 +193,14 @@ namespace Caliburn.Micro
                 if (selected != null)
                     selector.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, new Binding(selected.Name) { Mode = BindingMode.TwoWay });
             }
+        }
+
+        /// <summary>Items that are text or values are shown as they are, not as models.</summary>
+        static bool HoldsPlainValues(Type collectionType)
+        {
+            var itemType = collectionType.IsArray ? collectionType.GetElementType()
+                : collectionType.IsGenericType ? collectionType.GetGenericArguments()[0] : null;
+            return itemType != null && (itemType.IsValueType || itemType == typeof(string));
         }
 
         static string Singular(string name) => name.EndsWith("ies") ? name.Substring(0, name.Length - 3) + "y" : name.EndsWith("s") ? name.Substring(0, name.Length - 1) : name;
