@@ -25,26 +25,32 @@ namespace SimDesigner.DataModels
                     return false;
                 file = dialog.File;
             }
-            return Load(file, null);
+            if (Load(file, null, false))
+                return true;
+            // As after a failed load from the command line, a blank scenario replaces the
+            // half-loaded one.
+            Globals.Shell.GetScenario().LoadBlankScenario(Zalrevel.ManikinCapabilitiesLib.Enumerations.ManikinNameEnum.Noelle_4);
+            return false;
         }
 
         /// <summary>
         /// Loads a file by name, as the command line and batch conversion do. With an error log
-        /// file, a failure is written there instead of shown.
+        /// file, a failure is written there instead of shown; an automatic conversion shows no
+        /// dialog.
         /// </summary>
         public static bool Load(string fileName, bool autoConversion, string errorLogFile)
         {
             try
             {
-                return Load(new FileInfo(fileName), errorLogFile);
+                return Load(new FileInfo(fileName), errorLogFile, autoConversion);
             }
             catch (Exception ex)
             {
-                return Fail(fileName, ex, errorLogFile);
+                return Fail(fileName, ex, errorLogFile, autoConversion);
             }
         }
 
-        static bool Load(FileInfo file, string errorLogFile)
+        static bool Load(FileInfo file, string errorLogFile, bool autoConversion)
         {
             var scenario = Globals.Shell.GetScenario();
             try
@@ -74,20 +80,28 @@ namespace SimDesigner.DataModels
                 scenario.SetChangeData();
                 Globals.Shell.ScenarioSettingsChanged();
                 Log.Info("Loaded scenario {0} (editor version {1})", file.FullName, version);
+
+                // A scenario for a simulator no longer supported is moved to another one, or, when
+                // the user declines, not opened; a replaced target is then chosen in the settings.
+                bool selectNewManikinType = false;
+                if (!autoConversion && !scenario.HandleObsoleteSimulators(out selectNewManikinType))
+                    return false;
+                if (selectNewManikinType)
+                    Scenario.SetNewManikinTypeForObsoleteSimulator();
                 return true;
             }
             catch (Exception ex)
             {
-                return Fail(file.FullName, ex, errorLogFile);
+                return Fail(file.FullName, ex, errorLogFile, autoConversion);
             }
         }
 
-        static bool Fail(string fileName, Exception ex, string errorLogFile)
+        static bool Fail(string fileName, Exception ex, string errorLogFile, bool autoConversion)
         {
             Log.Error(ex, "Loading scenario " + fileName + " failed");
             if (errorLogFile != null)
                 File.WriteAllText(errorLogFile, fileName + Environment.NewLine + ex);
-            else
+            else if (!autoConversion)
                 Globals.MessageBox(Localization.PatchScenarioToTheme(Resources.Application.LoadScenario_UnableToOpenTheScenarioFile) + "\n" + ex.Message, MessageBoxButton.OK);
             return false;
         }

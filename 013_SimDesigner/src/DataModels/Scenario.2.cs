@@ -265,6 +265,9 @@ namespace SimDesigner.DataModels
             UndoManager.PopIgnore();
             UndoManager.ClearIgnore();
             UndoManager.Clear();
+
+            if (!suppressNotification) Globals.EventAggregator.PublishAsync(new global::SimDesigner.ApplicationEvents.ScenarioLoaded(), a => a());
+
             ScenarioValidation.IsLoadingScenario = false;
 
             // The forced locale follows the scenario's default language, so a language left over
