@@ -148,8 +148,9 @@ namespace Caliburn.Micro
             var type = model.GetType();
             if (element is System.Windows.Controls.Primitives.ButtonBase button)
             {
-                // An action may have optional parameters: it is called with their defaults.
-                var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                // An action may be non-public, and may have optional parameters: it is called
+                // with their defaults.
+                var method = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
                     .Where(m => m.Name == element.Name && m.GetParameters().All(p => p.IsOptional))
                     .OrderBy(m => m.GetParameters().Length).FirstOrDefault();
                 if (method != null)
