@@ -304,6 +304,8 @@ namespace SimDesigner.ViewModels
         {
             InitEventLibraryView();
             EventLibraryCreateNewEventViewModel = new EventLibraryCreateNewEventViewModel();
+            // A changed library (a custom event added) reaches HandleAsync.
+            Globals.EventAggregator.SubscribeOnPublishedThread(this);
         }
 
         public EventLibraryCreateNewEventViewModel EventLibraryCreateNewEventViewModel { get; private set; }
