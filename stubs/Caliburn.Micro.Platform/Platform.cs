@@ -121,8 +121,10 @@ namespace Caliburn.Micro
             if (view is FrameworkElement element)
             {
                 element.DataContext = viewModel;
+                // In a window made around a view, the named elements are the view's.
+                var scope = element is Window window && (bool)window.GetValue(View.IsGeneratedProperty) && window.Content is FrameworkElement content ? content : element;
                 if (viewModel != null)
-                    foreach (var named in NamedElements(element).ToList())
+                    foreach (var named in NamedElements(scope).ToList())
                         ApplyConvention(viewModel, named);
             }
             if (viewModel is IViewAware aware)
@@ -173,7 +175,8 @@ namespace Caliburn.Micro
                 element is System.Windows.Controls.Primitives.ToggleButton ? System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty :
                 element is ItemsControl ? ItemsControl.ItemsSourceProperty :
                 element is TextBlock ? TextBlock.TextProperty :
-                element is ContentControl content ? (content.ContentTemplate == null && content.ContentTemplateSelector == null ? View.ModelProperty : ContentControl.ContentProperty) :
+                // A content control that already holds elements (a user control, say) keeps them.
+                element is ContentControl content ? (content.Content is DependencyObject ? null : content.ContentTemplate == null && content.ContentTemplateSelector == null ? View.ModelProperty : ContentControl.ContentProperty) :
                 element is System.Windows.Controls.Primitives.RangeBase ? System.Windows.Controls.Primitives.RangeBase.ValueProperty :
                 null;
             if (target == null || ConventionManager.HasBinding(element, target))
