@@ -172,6 +172,7 @@ namespace MySpinBoxControl
 			{
 				Value = Math.Max(Minimum, Math.Min(Maximum, v));
 			}
+			UserEdit = false;
 			UpdateEditText();
 		}
 	}
