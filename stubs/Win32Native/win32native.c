@@ -1,6 +1,7 @@
 /*
  * Stand-in, for Mono on Linux only, for the Windows entry points that ScenarioEditor.exe (008_SimMan)
- * reaches on its jobs: kernel32 GetSystemDefaultLCID, user32 MessageBeep, and the product's WmCpyDta.dll,
+ * reaches on its jobs: kernel32 GetSystemDefaultLCID, user32 MessageBeep, RegisterWindowMessage and
+ * FindWindow, and the product's WmCpyDta.dll,
  * which on Windows hands the layout dialog's result to the window that started it as WM_COPYDATA.
  * ScenarioEditor.exe.config maps those DLL names to this library (dllmap); the build compiles it next to
  * the exe. There is no window to reach here, so a WM_COPYDATA send is written to standard error.
@@ -33,6 +34,30 @@ int MessageBeep(unsigned int sound)
 {
     (void)sound;
     return 1;
+}
+
+/* One message id per distinct name, from 0xC000 up as on Windows; the table lives in this process only. */
+static char *messageNames[256];
+static unsigned int messageCount = 0;
+
+unsigned int RegisterWindowMessage(const char *name)
+{
+    unsigned int i;
+    for (i = 0; i < messageCount; i++)
+        if (strcmp(messageNames[i], name) == 0)
+            return 0xC000 + i;
+    if (messageCount == sizeof messageNames / sizeof messageNames[0])
+        return 0;
+    messageNames[messageCount] = strdup(name);
+    return 0xC000 + messageCount++;
+}
+
+/* There are no native top-level windows to search here: no window is found. */
+int FindWindow(const char *className, const char *title)
+{
+    (void)className;
+    (void)title;
+    return 0;
 }
 
 static char encrypt = 0;
