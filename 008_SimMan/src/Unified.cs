@@ -198,8 +198,51 @@ namespace SimMan
             ReadAlternateIdMapping();
         }
 
+        /// <summary>
+        /// Adds this scenario to the statistics file at path: each event the conversion placed in
+        /// a category, and each event of the statistics files of the handlers it converted, counts
+        /// the scenario once among its users.
+        /// </summary>
         public static void UpdateStatistics(string path, string scenarioId)
         {
+            EventStatistics statistics = safeLoadStatistics<EventStatistics>(path);
+            List<Event> used = new List<Event>();
+            foreach (KeyValuePair<string, List<Zalrevel.ScenarioFileLib.AnyViewItemType>> category in categories)
+            {
+                foreach (Zalrevel.ScenarioFileLib.AnyViewItemType item in category.Value)
+                {
+                    IViewItemType viewItem = GetViewItem(item);
+                    if (viewItem != null)
+                    {
+                        used.Add(new Event { Id = viewItem.Id, Category = category.Key });
+                    }
+                }
+            }
+            foreach (string handlerStatistics in usedHandlers)
+            {
+                used.AddRange(safeLoadStatistics<EventStatistics>(handlerStatistics).Events);
+            }
+
+            foreach (Event usedEvent in used)
+            {
+                Event entry = statistics.Events.Find(e => e.Id == usedEvent.Id && e.Category == usedEvent.Category);
+                if (entry == null)
+                {
+                    entry = new Event { Id = usedEvent.Id, Category = usedEvent.Category };
+                    statistics.Events.Add(entry);
+                }
+                if (!entry.Users.Contains(scenarioId))
+                {
+                    entry.Users.Add(scenarioId);
+                    entry.UsageCount = entry.Users.Count;
+                }
+            }
+
+            XmlSerializer serializer = new XmlSerializer(typeof(EventStatistics));
+            using (Stream stream = File.Create(path))
+            {
+                serializer.Serialize(stream, statistics);
+            }
         }
 
         /// <summary>
