@@ -1,0 +1,29 @@
+using SimMan;
+using Xunit;
+
+public class ConversionRulesTests
+{
+    [Fact]
+    public void LegacyTagsMapToStandardEventsThroughTheAlternateIdMappingElseToCustomEvents()
+    {
+        Unified.Initialize();
+        Assert.Equal("Zalrevel.Event.Cpr.CompressionStarted", Unified.getStandardEventId("CPR"));
+        Assert.Equal("Zalrevel.Event.Cpr.VentilationDetected", Unified.getEventIdFromTag("Ventilations"));
+        // The tag is looked up mangled (trimmed of space, slash, backslash and dot; inner ones become '_'),
+        // and an unknown one stays a custom event under its own text.
+        Assert.Equal("Zalrevel.Event.Cpr.CompressionStarted", Unified.getStandardEventId(" CPR. "));
+        Assert.Equal("Custom.Event.Give O2/mask", Unified.getStandardEventId("Give O2/mask"));
+    }
+
+    [Fact]
+    public void TrendsOfOneNameFromTwoFoldersGetNumberedNamesAndKeepThemPerFolder()
+    {
+        Unified.Initialize();
+        string first = Unified.GetTrendName("a/Shock.tnd", "Trends");
+        string second = Unified.GetTrendName("b/Shock.tnd", "Trends");
+        Assert.NotEqual(first, second);
+        Assert.Equal(first, Unified.GetTrendName("a/Shock.tnd", "Trends"));
+        Assert.Equal(second, Unified.GetTrendName("b/Shock.tnd", "Trends"));
+        Assert.EndsWith(".tnd", second);
+    }
+}

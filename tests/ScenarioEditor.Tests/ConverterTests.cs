@@ -1,0 +1,128 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
+using Xunit;
+using Zalrevel.ScenarioFileLib;
+
+public class ConverterTests : IDisposable
+{
+    private static readonly string Root = FindRoot();
+    private readonly string dir = Path.Combine(Path.GetTempPath(), "ConverterTests" + Guid.NewGuid().ToString("N"));
+
+    public ConverterTests()
+    {
+        Directory.CreateDirectory(dir);
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(dir, true);
+    }
+
+    private static string FindRoot()
+    {
+        string root = AppDomain.CurrentDomain.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "Zalrevel.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+        return root;
+    }
+
+    /// <summary>Starts ScenarioEditor.exe as README.md does and returns its exit status (a byte, as the system gives it).</summary>
+    private int Convert(string openFile)
+    {
+        string exe = Path.Combine(Root, "008_SimMan", "bin", "Debug", "net48", "ScenarioEditor.exe");
+        var info = new ProcessStartInfo("mono", "\"" + exe + "\" convertMode=UNIFIED \"openFile=" + openFile + "\" autoConvert=true batchMode=true")
+        {
+            UseShellExecute = false,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true
+        };
+        info.EnvironmentVariables["MONO_IOMAP"] = "all";
+        // The converter's temp and user folders (LocalApplicationData) are this test's own.
+        info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(dir, "data");
+        info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(dir, "config");
+        using (var process = Process.Start(info))
+        {
+            process.ErrorDataReceived += (s, e) => { };
+            process.BeginErrorReadLine();
+            process.StandardOutput.ReadToEnd();
+            Assert.True(process.WaitForExit(180000));
+            return process.ExitCode & 0xFF;
+        }
+    }
+
+    /// <summary>Zips the hand-made legacy scenario in Data/Ward (scenario.tcl and its trend) as the legacy editor saved it.</summary>
+    private static void MakeLegacyScenario(string path)
+    {
+        using (var zip = new ZipOutputStream(File.Create(path)))
+        {
+            foreach (string file in new[] { "scenario.tcl", "Falling.tnd" })
+            {
+                zip.PutNextEntry(new ZipEntry(file));
+                byte[] data = File.ReadAllBytes(Path.Combine(Root, "tests", "ScenarioEditor.Tests", "Data", "Ward", file));
+                zip.Write(data, 0, data.Length);
+            }
+        }
+    }
+
+    private static string ReadEntry(string zipPath, string entry)
+    {
+        using (var zip = new ZipFile(zipPath))
+        using (var reader = new StreamReader(zip.GetInputStream(zip.GetEntry(entry))))
+        {
+            return reader.ReadToEnd();
+        }
+    }
+
+    [Fact]
+    public void ConvertsAFolderOfLegacyScenariosIntoScxFilesAndStatistics()
+    {
+        MakeLegacyScenario(Path.Combine(dir, "Ward.sce"));
+        Directory.CreateDirectory(Path.Combine(dir, "more"));
+        MakeLegacyScenario(Path.Combine(dir, "more", "Ward2.sce"));
+
+        // 1 is the code's "converted" exit code (ScenEdit.OnSave).
+        Assert.Equal(1, Convert(Path.Combine(dir, "*.sce")));
+        Assert.True(File.Exists(Path.Combine(dir, "more", "Ward2.scx")));
+        Assert.False(File.Exists(Path.Combine(dir, "Ward.sce.errlog")));
+
+        var scenario = new ScenarioFile();
+        scenario.FromXml(ReadEntry(Path.Combine(dir, "Ward.scx"), "Scenario.xml"));
+        Assert.Equal(1u, scenario.StartExecutionElementStorageId);
+        var frames = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol;
+        Assert.Equal(new[] { "Initial State", "Recovered" }, frames.Select(f => f.DisplayName.PrimitiveValue));
+        var start = frames[0].EntryResponse.Responses;
+        Assert.Equal("97", start.SingleValueResponses.SingleValueResponseCol.Single(r => r.Id == "SpO2InPercent").NewValue);
+        Assert.Equal(37.0, double.Parse(start.SingleValueResponses.SingleValueResponseCol.Single(r => r.Id == "BloodTemperatureInDegreeCelcius").NewValue,
+            System.Globalization.CultureInfo.InvariantCulture), 1);
+        Assert.Equal("Falling.tnd", start.TrendResponse.TrendCol.Single().FileName);
+        var onCpr = (SimpleConditionType)frames[0].Conditions.ConditionCol.Single().EventCondition;
+        Assert.Equal("Zalrevel.Event.Cpr.CompressionStarted", onCpr.IdToTest);
+        Assert.Equal(frames[1].StorageId, onCpr.NextExecutionElementStorageId);
+        Assert.Equal("99", frames[1].EntryResponse.Responses.SingleValueResponses.SingleValueResponseCol.Single().NewValue);
+        Assert.Equal(File.ReadAllText(Path.Combine(Root, "tests", "ScenarioEditor.Tests", "Data", "Ward", "Falling.tnd")),
+            ReadEntry(Path.Combine(dir, "Ward.scx"), "Trends/Falling.tnd"));
+
+        string statistics = File.ReadAllText(Path.Combine(dir, "Statistics.xml"));
+        Assert.Contains("Id=\"Zalrevel.Event.Cpr.CompressionStarted\" Category=\"CPR\" UsageCount=\"2\"", statistics);
+        Assert.Contains("<User>more/Ward2.sce</User>", statistics);
+    }
+
+    [Fact]
+    public void RefusesAFileItCannotOpenAndAnEncryptedScenarioWithoutLicence()
+    {
+        File.WriteAllText(Path.Combine(dir, "NotAZip.sce"), "not a scenario");
+        Assert.Equal(255, Convert(Path.Combine(dir, "NotAZip.sce")));
+        Assert.Contains("File could not be opened: " + Path.Combine(dir, "NotAZip.sce"), File.ReadAllText(Path.Combine(dir, "NotAZip.sce.errlog")));
+        Assert.False(File.Exists(Path.Combine(dir, "NotAZip.scx")));
+
+        File.WriteAllBytes(Path.Combine(dir, "Locked.esce"), Encoding.ASCII.GetBytes("encrypted scenario"));
+        Assert.Equal(255, Convert(Path.Combine(dir, "Locked.esce")));
+        Assert.Contains("No valid license found.", File.ReadAllText(Path.Combine(dir, "Locked.esce.errlog")));
+
+        Convert(Path.Combine(dir, "Missing.sce"));
+        Assert.Contains("File was not found: " + Path.Combine(dir, "Missing.sce"), File.ReadAllText(Path.Combine(dir, "Missing.sce.errlog")));
+    }
+}
