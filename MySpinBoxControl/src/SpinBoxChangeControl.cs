@@ -144,6 +144,7 @@ namespace MySpinBoxControl
 			{
 				Value = Math.Max(Minimum, Math.Min(Maximum, v));
 			}
+			UserEdit = false;
 			UpdateEditText();
 		}
 	}
