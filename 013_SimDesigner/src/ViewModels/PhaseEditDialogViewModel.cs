@@ -331,6 +331,27 @@ public class PhaseEditDialogViewModel : Screen, IEditable, IHandle<ApplicationEv
         EditToolState = EditToolStateEnum.SelectEventsToCopyToPhases;
     }
 
+    /// <summary>
+    /// Load phase: the chosen phase file is unpacked into the Phase folder, as Save phase packs
+    /// it, and merged into this phase with the parts the load dialog chooses.
+    /// </summary>
+    public void PhaseImport()
+    {
+        var openFileDialog = new CustomOpenFileDialog(UnifiedTools.FileLocationEnum.Phase);
+        if (openFileDialog.ShowDialog() != true)
+            return;
+        Storage.CleanupFiles(RootFolder.Phase);
+        using (var stream = openFileDialog.File.OpenRead())
+            _ = Storage.UnzipScenario(stream, RootFolder.Phase);
+        var vm = new PhaseLoadSaveDialogViewModel(false);
+        _ = Globals.WindowManager.ShowDialog(vm);
+        vm.Closed += (sender, canceled) =>
+        {
+            if (!canceled)
+                PhaseImport(openFileDialog.File.Name, vm.LoadSaveChoice != PhaseLoadSaveDialogViewModel.PhaseLoadSaveEnum.StatesOnly, vm.LoadSaveChoice != PhaseLoadSaveDialogViewModel.PhaseLoadSaveEnum.EventOnly);
+        };
+    }
+
     private void PhaseImport(string fileName, bool importEvents, bool importStates)
     {
         bool mergeConflicts = false;
