@@ -24,5 +24,15 @@ namespace SimDesigner.Views
             // 40.
             v.ScrollToVerticalOffset(v.VerticalOffset - e.Delta / 3);
         }
+
+        // A group's selected responses follow the rows selected in its grid.
+        private void DataGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var group = (sender as DataGrid).DataContext as ViewModels.AdditionalSymptomsLibraryViewModel.ResponseGroup;
+            foreach (ViewModels.ResponseId response in e.RemovedItems)
+                group.ResponsesSelected.Remove(response);
+            foreach (ViewModels.ResponseId response in e.AddedItems)
+                group.ResponsesSelected.Add(response);
+        }
     }
 }
