@@ -18,6 +18,18 @@ namespace SimDesigner.Views
         public InputDialogDialogView()
         {
             InitializeComponent();
+            // The media radio buttons stand for the model's media choice.
+            DataContextChanged += (s, e) =>
+            {
+                if (DataContext is InputDialogDialogViewModel vm)
+                    (vm.MediaChoice == MediaChoiceEnum.Externalmedia ? ExternalMediaRadioButton : EmbeddedMediaRadioButton).IsChecked = true;
+            };
+        }
+
+        private void MediaChoice_Checked(object sender, RoutedEventArgs e)
+        {
+            if (DataContext is InputDialogDialogViewModel vm)
+                vm.MediaChoice = sender == ExternalMediaRadioButton ? MediaChoiceEnum.Externalmedia : MediaChoiceEnum.Embeddedmedia;
         }
         /// <summary>
         /// In XAML this runs on the Image's Loaded event. It sets the width from the pixel aspect
