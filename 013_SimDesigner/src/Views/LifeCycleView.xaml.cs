@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using SimDesigner.Controls;
@@ -28,6 +29,21 @@ namespace SimDesigner.Views
             {
                 Globals.Shell.SourceEdit(lifeCycle);
             }
+        }
+
+        /// <summary>
+        /// The rows selected in an events group's grid are its current items, which its move and
+        /// delete act on (none while the group itself moves a row).
+        /// </summary>
+        private void Rows_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var current = ((sender as FrameworkElement).DataContext as ViewItemsCollectionWrapperBase)?.CurrentItems;
+            if (current == null)
+                return;
+            foreach (var row in e.RemovedItems.OfType<EventPresentationWrapperBase>())
+                current.Remove(row);
+            foreach (var row in e.AddedItems.OfType<EventPresentationWrapperBase>().Where(r => !current.Contains(r)))
+                current.Add(row);
         }
     }
 }
