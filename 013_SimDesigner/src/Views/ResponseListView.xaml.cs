@@ -1,6 +1,7 @@
 namespace SimDesigner.Views
 {
     using System;
+    using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Controls;
     using SimDesigner.ViewModels;
@@ -42,6 +43,33 @@ namespace SimDesigner.Views
             {
                 list.SelectedResponse = response;
                 list.DeleteResponse(response);
+            }
+        }
+
+        /// <summary>
+        /// A value of an event that takes several (EventResponse.SelectedEnumItems, on the box's Tag)
+        /// is checked when the response holds it.
+        /// </summary>
+        private void EnumValue_Loaded(Object sender, RoutedEventArgs e)
+        {
+            var box = (CheckBox)sender;
+            box.IsChecked = (box.Tag as ICollection<string>)?.Contains(box.Content as string) == true;
+        }
+
+        /// <summary>
+        /// A click adds the value to the response's values, or removes it.
+        /// </summary>
+        private void EnumValue_Click(Object sender, RoutedEventArgs e)
+        {
+            var box = (CheckBox)sender;
+            var values = box.Tag as ICollection<string>;
+            if (values != null)
+            {
+                values.Remove(box.Content as string);
+                if (box.IsChecked == true)
+                {
+                    values.Add(box.Content as string);
+                }
             }
         }
 
