@@ -229,6 +229,7 @@ namespace MaxMinControl
 			{
 				Value = Math.Max(Minimum, Math.Min(Maximum, v));
 			}
+			UserEdit = false;
 			UpdateEditText();
 		}
 	}
