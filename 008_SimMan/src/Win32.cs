@@ -293,9 +293,10 @@ namespace SimMan
 			if (toUnifiedFormat)
 			{
 				// The pipe name must match the one the child connects to. The pipe is asynchronous
-				// so that BeginWaitForConnection can be used.
+				// so that BeginWaitForConnection can be used. Mono's pipes off Windows have no message
+				// mode; the status is read line by line, which byte mode carries as well.
 				npss = new NamedPipeServerStream("HandlerConversionStatusPipe", 
-					PipeDirection.In, 10, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+					PipeDirection.In, 10, Environment.OSVersion.Platform == PlatformID.Win32NT ? PipeTransmissionMode.Message : PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
 				stopUpdateThread = false;
 				updateThreadStopped = new EventWaitHandle(false, EventResetMode.AutoReset);
 				callBackResult = npss.BeginWaitForConnection(new AsyncCallback(statusUpdate), npss);
