@@ -222,12 +222,12 @@ namespace SimMan
 
             // For "A\B\Oxygen" the item is "Oxygen" and the category "B"; a path with no separator
             // gets the generic translated ABC category.
-            int dummy = selectedPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+            int dummy = selectedPath.LastIndexOf('\\');
             if (dummy > -1)
             {
                 selectedString = selectedPath.Substring(dummy + 1);
                 String tempcat = selectedPath.Substring(0, dummy);
-                dummy = tempcat.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+                dummy = tempcat.LastIndexOf('\\');
                 if (dummy > -1)
                 {
                     selectedCategory = tempcat.Substring(dummy + 1);

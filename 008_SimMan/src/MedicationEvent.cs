@@ -164,7 +164,7 @@ namespace SimMan
 				selectedPath = TreeViewUtils.translateEvent(selectedPath, TreeViewUtils.MedicMenuType);
 
 				// find last part of the path:
-				int idx = selectedPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+				int idx = selectedPath.LastIndexOf('\\');
 				// For a path "A\B\C" the drug is "C" and the category is "B", the segment just
 				// before it.
 				if (idx > -1)
@@ -172,7 +172,7 @@ namespace SimMan
 					selectedString = selectedPath.Substring(idx+1);
 					string category = selectedPath.Substring(0,idx);
 					// find category:
-					idx = category.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+					idx = category.LastIndexOf('\\');
 					if (idx > -1)
 					{
 						selectedCategory = category.Substring(idx+1);

@@ -261,12 +261,12 @@ namespace SimMan
 				attributes = "";
 
 			this.selectedPath = attributes;
-			int s = this.selectedPath.LastIndexOf(Path.DirectorySeparatorChar);
+			int s = this.selectedPath.LastIndexOf('\\');
 			if (s > -1)
 			{
 				this.selectedString = this.selectedPath.Substring(s+1);
 				string categor = this.selectedPath.Substring(0, s);
-				s = categor.LastIndexOf(Path.DirectorySeparatorChar);
+				s = categor.LastIndexOf('\\');
 				if (s > -1)
 					this.selectedCategory = categor.Substring(s + 1);
 				else
