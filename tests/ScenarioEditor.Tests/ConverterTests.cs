@@ -53,15 +53,15 @@ public class ConverterTests : IDisposable
         }
     }
 
-    /// <summary>Zips the hand-made legacy scenario in Data/Ward (scenario.tcl and its trend) as the legacy editor saved it.</summary>
-    private static void MakeLegacyScenario(string path)
+    /// <summary>Zips a hand-made legacy scenario of Data (Ward: scenario.tcl and its trend) as the legacy editor saved it.</summary>
+    private static void MakeLegacyScenario(string path, string sample = "Ward", params string[] files)
     {
         using (var zip = new ZipOutputStream(File.Create(path)))
         {
-            foreach (string file in new[] { "scenario.tcl", "Falling.tnd" })
+            foreach (string file in files.Length > 0 ? files : new[] { "scenario.tcl", "Falling.tnd" })
             {
                 zip.PutNextEntry(new ZipEntry(file));
-                byte[] data = File.ReadAllBytes(Path.Combine(Root, "tests", "ScenarioEditor.Tests", "Data", "Ward", file));
+                byte[] data = File.ReadAllBytes(Path.Combine(Root, "tests", "ScenarioEditor.Tests", "Data", sample, file));
                 zip.Write(data, 0, data.Length);
             }
         }
@@ -108,6 +108,39 @@ public class ConverterTests : IDisposable
         string statistics = File.ReadAllText(Path.Combine(dir, "Statistics.xml"));
         Assert.Contains("Id=\"Zalrevel.Event.Cpr.CompressionStarted\" Category=\"CPR\" UsageCount=\"2\"", statistics);
         Assert.Contains("<User>more/Ward2.sce</User>", statistics);
+    }
+
+    [Fact]
+    public void ConvertsSoundPresetsMedicationsDrugHandlersAndTheNoCodeEvents()
+    {
+        MakeLegacyScenario(Path.Combine(dir, "Treatment.sce"), "Treatment", "scenario.tcl", "commonActions.xml");
+
+        // -1: the drug handler's own file is converted by EventHandlerEditor.exe, which is not here, so it is
+        // missing from the .scx; the scenario itself converts.
+        Assert.Equal(255, Convert(Path.Combine(dir, "Treatment.sce")));
+        string log = File.ReadAllText(Path.Combine(dir, "Treatment.sce.errlog"));
+        // The medication action of commonActions.xml went through the drug alias list (no message box) to the
+        // drug library, which holds no drug here.
+        Assert.Contains("Drug not found: MORPHINE", log);
+        Assert.Contains("Pain (Medication Handler)", log);
+
+        var scenario = new ScenarioFile();
+        scenario.FromXml(ReadEntry(Path.Combine(dir, "Treatment.scx"), "Scenario.xml"));
+        var frames = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol;
+        var start = frames[0].EntryResponse.Responses;
+        var values = start.SingleValueResponses.SingleValueResponseCol.ToDictionary(r => r.Id, r => r.NewValue);
+        // The heart preset 0 of the sound preset template, and the urine flow 'None' of the fluids action.
+        Assert.Equal("Normal", values["Sound_AuscultationSoundPresetHeart"]);
+        Assert.Equal("None", values["SetUrineFlow"]);
+        var handler = start.HandlerResponse.HandlerCol.Single();
+        Assert.Equal("Pain", handler.Name);
+        Assert.Equal(Enumerations.OnOffEnum.ON, handler.NewState);
+
+        // The medication keeps its menu category; defibrillation and the precordial thump are events of their own.
+        string statistics = File.ReadAllText(Path.Combine(dir, "Statistics.xml"));
+        Assert.Contains("Id=\"Custom.Event.Epinephrine\" Category=\"Medications\"", statistics);
+        Assert.Contains("Id=\"Custom.Event.Use defibrillator\"", statistics);
+        Assert.Contains("Id=\"Custom.Event.Precordial thump\"", statistics);
     }
 
     [Fact]
