@@ -51,6 +51,7 @@ namespace Zalrevel.DrugFileLib
 			BAG_VALVE_MASK,
 			ANY_ROUTE,
 			IV,
+			IVBolus,
 			IO,
 			Undefined,
 		}
@@ -148,9 +149,40 @@ namespace Zalrevel.DrugFileLib
 			return ToString<EditionTypeEnum>(value);
 		}
 
+		// PICT_NONE, then the pictures of DrugLib's FocusPictureType that a drug entry can name (DrugLib maps them by name).
 		public enum FocusPictureTypeEnum
 		{
 			PICT_NONE,
+			BOLUS_INJECTION,
+			INTRAVENOUS,
+			INTRAVENOUS_DRIP,
+			INTRAVENOUS_DRIP_SYRINGE,
+			SYRINGE_WITH_DROPS,
+			DROPS,
+			TABLET,
+			VIAL,
+			INHALATION,
+			IVBolus,
+			IMuscular,
+			IVDrip,
+			Nebulized,
+			Oral,
+			Rectal,
+			Subcutaneous,
+			Tracheal,
+			Spray,
+			Inhaler,
+			Gastric,
+			Drink,
+			DrinkCut,
+			AutoInjector,
+			AutoInjectorUp,
+			AutoInjectorDown,
+			AutoInjectorTop,
+			AutoInjectorBottom,
+			IMuscularUp,
+			DermalPatch,
+			DermalPaste,
 		}
 
 		/// <summary>Reads the XML text of a FocusPictureTypeEnum; an unknown text is an error.</summary>
@@ -200,6 +232,7 @@ namespace Zalrevel.DrugFileLib
 		public enum UnitPrefixEnum
 		{
 			NANO,
+			MILLI,
 			kilo,
 		}
 
