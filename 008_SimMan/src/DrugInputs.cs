@@ -786,9 +786,9 @@ namespace SimMan
 		/// </summary>
 		private void fillWeightUpDownBox()
 		{
-			unitUpDown.Items.Clear();
-			// Clearing first, with no selection, keeps stale units from being matched below.
+			// No selection before the clearing: Mono's Clear keeps the old index, and setting -1 on it then throws.
 			unitUpDown.SelectedIndex = -1;
+			unitUpDown.Items.Clear();
 
 			Object[] strings = selectedRouteConcentration.getDrugUnits();
 			if(anyRoute())
