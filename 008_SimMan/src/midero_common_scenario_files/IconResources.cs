@@ -7,8 +7,8 @@ namespace SimMan.midero_common_scenario_files
 {
 	/// <summary>
 	/// Icons of the vocal sound list (favourite / not favourite), read from the embedded
-	/// resources "SimMan.Resources.Starred.ico" and "SimMan.Resources.Unstarred.ico"; the art is
-	/// not in this repository, so a missing icon is a blank 16 x 16 placeholder.
+	/// resources "SimMan.Resources.Starred.ico" and "SimMan.Resources.Unstarred.ico" (blank
+	/// 16 x 16 placeholders: the art is not in this repository).
 	/// </summary>
 	internal static class IconResources
 	{
@@ -29,14 +29,7 @@ namespace SimMan.midero_common_scenario_files
 		{
 			using (Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream("SimMan.Resources." + name + ".ico"))
 			{
-				if (s != null)
-				{
-					return new Icon(s);
-				}
-			}
-			using (Bitmap blank = new Bitmap(16, 16))
-			{
-				return Icon.FromHandle(blank.GetHicon());
+				return new Icon(s);
 			}
 		}
 	}
