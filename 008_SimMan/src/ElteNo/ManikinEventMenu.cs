@@ -122,6 +122,9 @@ namespace ElteNo
                 // The general actions menu is stored under the serialized name "OtherEventsMenu".
                 simManMenuSerializer.deserializeMenu(ref GeneralActionsMenu, "OtherEventsMenu", true);
                 GeneralActionsMenu.ItemClicked += new ToolStripItemClickedEventHandler(MenuItemClicked);
+                // Mono's ContextMenuStrip(IContainer) leaves the container empty; .NET has added them already (a no-op then).
+                foreach (ContextMenuStrip menu in new[] { HeadMenu, NeckMenu, MouthMenu, ArmMenu, TorsoMenu, PelvisMenu, BowelMenu, ThighMenu, GeneralActionsMenu })
+                    components.Add(menu);
 
                 // Submenus of general actions raise their own ItemClicked, so each gets the
                 // handler here; adding it to the container also makes GetMenuItems search it.
@@ -161,6 +164,7 @@ namespace ElteNo
                 simManMenuSerializer.appendDeserializedAutoMenu(ref mementoList, "ThighAutoMenu");
                 simManMenuSerializer.appendDeserializedAutoMenu(ref mementoList, "OtherEventsAutoMenu");
                 AutoMenu = new ContextMenuStrip(components);
+                components.Add(AutoMenu);
                 simManMenuSerializer.CreateDeserializedAutoMenu(ref AutoMenu, mementoList);
                 AutoMenu.ItemClicked += new ToolStripItemClickedEventHandler(MenuItemClicked);
 
