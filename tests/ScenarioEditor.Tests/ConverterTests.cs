@@ -111,7 +111,7 @@ public class ConverterTests : IDisposable
     }
 
     [Fact]
-    public void ConvertsSoundPresetsMedicationsDrugHandlersAndTheNoCodeEvents()
+    public void ConvertsActionsAndEventsWithTheSuppliedDrugLibraryTrendParametersAndMenus()
     {
         MakeLegacyScenario(Path.Combine(dir, "Treatment.sce"), "Treatment", "scenario.tcl", "commonActions.xml");
 
@@ -120,24 +120,36 @@ public class ConverterTests : IDisposable
         Assert.Equal(255, Convert(Path.Combine(dir, "Treatment.sce")));
         string log = File.ReadAllText(Path.Combine(dir, "Treatment.sce.errlog"));
         // The medication action of commonActions.xml went through the drug alias list (no message box) to the
-        // drug library, which holds no drug here.
-        Assert.Contains("Drug not found: MORPHINE", log);
+        // drug library (DrugLib.xml), which holds MORPHINE.
+        Assert.DoesNotContain("Drug not found", log);
         Assert.Contains("Pain (Medication Handler)", log);
 
+        string xml = ReadEntry(Path.Combine(dir, "Treatment.scx"), "Scenario.xml");
         var scenario = new ScenarioFile();
-        scenario.FromXml(ReadEntry(Path.Combine(dir, "Treatment.scx"), "Scenario.xml"));
+        scenario.FromXml(xml);
         var frames = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol;
         var start = frames[0].EntryResponse.Responses;
         var values = start.SingleValueResponses.SingleValueResponseCol.ToDictionary(r => r.Id, r => r.NewValue);
         // The heart preset 0 of the sound preset template, and the urine flow 'None' of the fluids action.
         Assert.Equal("Normal", values["Sound_AuscultationSoundPresetHeart"]);
         Assert.Equal("None", values["SetUrineFlow"]);
+        // The trend limits of SpO2 (curve 1) and of the blood temperature (curve 3, stored times 100).
+        Assert.Equal(new[] { "90", "95", "35.5", "38.5" }, new[] { "SatLowerBound", "SatUpperBound", "BodyTemperatureLowerBound", "BodyTemperatureUpperBound" }.Select(id => values[id]));
         var handler = start.HandlerResponse.HandlerCol.Single();
         Assert.Equal("Pain", handler.Name);
         Assert.Equal(Enumerations.OnOffEnum.ON, handler.NewState);
 
+        // The drug event: 5 mg (in g) of morphine as an IV bolus, +/- 1 mg; the menu item event of the legs' menu.
+        var conditions = System.Xml.Linq.XDocument.Parse(xml).Descendants().Where(e => e.Attribute("NextExecutionElementStorageId")?.Value == "2").ToList();
+        var drug = conditions.Single(e => e.Name.LocalName == "DrugAmountCondition");
+        Assert.Equal(new[] { "Zalrevel.Drug.MORPHINE", "IVBolus" }, new[] { (string)drug.Attribute("IdToTest"), (string)drug.Attribute("RouteEnumId") });
+        var amount = drug.Elements().Single();
+        Assert.Equal(new[] { "EQUAL", "0.005", "0.001" }, new[] { "TestOperator", "DoubleValue", "EqualTolerance" }.Select(a => (string)amount.Attribute(a)));
+        Assert.Contains(conditions, e => (string)e.Attribute("IdToTest") == "Custom.Event.Tourniquet/leg");
+
         // The medication keeps its menu category; defibrillation and the precordial thump are events of their own.
         string statistics = File.ReadAllText(Path.Combine(dir, "Statistics.xml"));
+        Assert.Contains("Id=\"Zalrevel.Drug.MORPHINE\" Category=\"Drugs\"", statistics);
         Assert.Contains("Id=\"Custom.Event.Epinephrine\" Category=\"Medications\"", statistics);
         Assert.Contains("Id=\"Custom.Event.Use defibrillator\"", statistics);
         Assert.Contains("Id=\"Custom.Event.Precordial thump\"", statistics);
