@@ -363,8 +363,8 @@ namespace SimDesigner.ViewModels
         private void OnNewScenarioSucceeded(NewScenarioViewModel vm)
         {
             // With the wizard, the new scenario becomes current only if the wizard is not
-            // cancelled; without it, the scenario is applied at once. Either way ScenarioLoaded
-            // is published, so the shell wraps the new scenario.
+            // cancelled; without it, the scenario is applied at once and ScenarioLoaded is
+            // published.
             if (vm.UseWizard)
             {
                 Scenario blankScenario = NewScenarioViewModel.CreateScenario(vm);
@@ -372,10 +372,7 @@ namespace SimDesigner.ViewModels
                 wizard.Closed = (s, canceled) =>
                 {
                     if (!canceled)
-                    {
                         Globals.Shell.SetNewScenario(blankScenario);
-                        Globals.EventAggregator.PublishAsync(new ScenarioLoaded(), f => f());
-                    }
                 };
 
                 Globals.WindowManager.ShowDialog(wizard);
