@@ -33,7 +33,7 @@ public class SimDesignerTests
     static Sound SoundOf(SoundPreset preset, Legacy.SoundAreaEnum area) => preset.Sounds.Single(s => s.Area == area);
 
     [Fact]
-    public void LegacySoundPresetsImportIntoPartsAndAreasWithScaledVolumes()
+    public void LegacySoundPresetsImportIntoTheirGroupsWithAreasAndScaledVolumes()
     {
         var presets = SoundPresets.FromXml_ConvertIfNeeded(LegacyPresets, ManikinNameEnum.SimMan3G);
 
@@ -52,6 +52,10 @@ public class SimDesignerTests
         // Crackles are no longer a sound of their own: they become coarse crackles.
         Assert.Equal(LungSoundEnum.CoarseCrackles, SoundOf(lung, Legacy.SoundAreaEnum.LungLeftUpperAnterior).ValueEnum);
         Assert.Equal(7, SoundOf(lung, Legacy.SoundAreaEnum.LungLeftUpperAnterior).Volume);
+
+        // A heart or lung noise response offers the presets of its group.
+        Assert.Equal("Stenosis", Assert.Single(ResponseFactory.GetSoundPresetItems(presets, Legacy.SoundPresetEnum.HEART_NOISE)).Value);
+        Assert.Equal("Crackles left", Assert.Single(ResponseFactory.GetSoundPresetItems(presets, Legacy.SoundPresetEnum.LUNG_NOISE)).Value);
     }
 
     [Fact]

@@ -6,7 +6,7 @@ namespace Legacy
     /// Sound preset parts and groups. The preset-name responses and the sound groups carry the
     /// value of their response id, so a response id can be tested and cast to this enum. The parts
     /// read from legacy preset files (Heart, lungs, Bowel) are negative so they never match a
-    /// response id.
+    /// response id; Group gives the noise group they belong to.
     /// </summary>
     public enum SoundPresetEnum
     {
@@ -22,6 +22,18 @@ namespace Legacy
         HeartSoundsType = AllResponsesEnum.ZalrevelResponseHeartSoundPresetName,
         LungSoundsType = AllResponsesEnum.ZalrevelResponseLungSoundPresetName,
         RhythmSoundsType = AllResponsesEnum.ZalrevelResponseRhythmSoundPresetName,
+    }
+
+    public static class SoundPresetParts
+    {
+        /// <summary>
+        /// The group a preset of this part is edited and chosen in: heart, both lungs and bowel
+        /// belong to their noise; any other part is its own group.
+        /// </summary>
+        public static SoundPresetEnum Group(this SoundPresetEnum part) =>
+            part == SoundPresetEnum.Heart ? SoundPresetEnum.HEART_NOISE :
+            part == SoundPresetEnum.LungLeft || part == SoundPresetEnum.LungRight ? SoundPresetEnum.LUNG_NOISE :
+            part == SoundPresetEnum.Bowel ? SoundPresetEnum.BOWEL_NOISE : part;
     }
 
     /// <summary>

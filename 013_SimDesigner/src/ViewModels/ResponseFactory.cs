@@ -471,7 +471,7 @@ namespace SimDesigner.ViewModels
 			List<EnumReponseItem> items = new List<EnumReponseItem>();
 			foreach (SoundPreset presetName in soundPresets)
 			{
-				if (presetName.Part == part)
+				if (Legacy.SoundPresetParts.Group(presetName.Part) == part)
 				{
 					items.Add(new EnumReponseItem(presetName.DisplayName, presetName.Name));
 				}

@@ -121,9 +121,9 @@ namespace SimDesigner.ViewModels
             {
                 // A preset for a part the manikin lacks would make the indexer throw; this check
                 // skips it instead.
-                if (Groups.ContainsKey(preset.Part))
+                if (Groups.ContainsKey(preset.Part.Group()))
                 {
-                    AddPresetToGroup(Groups[preset.Part], preset, manikin);
+                    AddPresetToGroup(Groups[preset.Part.Group()], preset, manikin);
                 }
             }
 
@@ -163,7 +163,7 @@ namespace SimDesigner.ViewModels
 
             foreach (var kvp in emptyGroupKVPs)
             {
-                foreach (var preset in Defaultpresets.Where(d => d.Part == kvp.Key))
+                foreach (var preset in Defaultpresets.Where(d => d.Part.Group() == kvp.Key))
                 {
                     AddPresetToGroup(kvp.Value, preset, manikin);
                 }
