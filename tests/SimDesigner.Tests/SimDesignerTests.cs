@@ -59,13 +59,13 @@ public class SimDesignerTests
     }
 
     [Fact]
-    public void LegacySoundPresetsExportAndImportAgain()
+    public void WhatExportWritesImportsAgain()
     {
         var presets = SoundPresets.FromXml_ConvertIfNeeded(LegacyPresets, ManikinNameEnum.SimMan3G);
         SoundOf(presets[0], Legacy.SoundAreaEnum.HeartMitral).Volume = -1;
 
-        var legacy = SoundPresets.ToXml(ManikinNameEnum.SimMan3G, presets, true);
-        // An unset volume is left out of the legacy file.
+        // Export writes the legacy format, the one Import takes; an unset volume is left out of it.
+        var legacy = SoundPresets.ToXml(ManikinNameEnum.SimMan3G, presets);
         Assert.Contains("<soundPresets", legacy);
         Assert.DoesNotContain("<MitralVolume>", legacy);
         Assert.Contains("<AorticArea>AorticStenosis</AorticArea>", legacy);
@@ -81,7 +81,7 @@ public class SimDesignerTests
     public void SoundPresetsOfTheCurrentFormatReadBackAndOtherFilesAreRefused()
     {
         var presets = SoundPresets.FromXml_ConvertIfNeeded(LegacyPresets, ManikinNameEnum.SimMan3G);
-        var xml = SoundPresets.ToXml(ManikinNameEnum.SimMan3G, presets);
+        var xml = SoundPresets.ToXml(ManikinNameEnum.SimMan3G, presets, false);
         Assert.Contains("ArrayOfSoundPreset", xml);
 
         var again = SoundPresets.FromXml_ConvertIfNeeded(xml, ManikinNameEnum.SimMan3G);

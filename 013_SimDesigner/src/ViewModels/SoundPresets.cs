@@ -394,7 +394,7 @@ namespace SimDesigner.ViewModels
             return result;
         }
 
-        public static string ToXml(ManikinNameEnum manikinName, List<SoundPreset> soundPresets, bool writeOldFormat = false)
+        public static string ToXml(ManikinNameEnum manikinName, List<SoundPreset> soundPresets, bool writeOldFormat = true)
         {
             // This runs before either format is written, so unset sounds are filled from the
             // defaults and the caller's list changes too.
