@@ -33,7 +33,7 @@ public class SimDesignerTests
     static Sound SoundOf(SoundPreset preset, Legacy.SoundAreaEnum area) => preset.Sounds.Single(s => s.Area == area);
 
     [Fact]
-    public void LegacySoundPresetsImportIntoPartsAndAreasWithScaledVolumes()
+    public void LegacySoundPresetsImportIntoTheirGroupsWithAreasAndScaledVolumes()
     {
         var presets = SoundPresets.FromXml_ConvertIfNeeded(LegacyPresets, ManikinNameEnum.SimMan3G);
 
@@ -52,16 +52,20 @@ public class SimDesignerTests
         // Crackles are no longer a sound of their own: they become coarse crackles.
         Assert.Equal(LungSoundEnum.CoarseCrackles, SoundOf(lung, Legacy.SoundAreaEnum.LungLeftUpperAnterior).ValueEnum);
         Assert.Equal(7, SoundOf(lung, Legacy.SoundAreaEnum.LungLeftUpperAnterior).Volume);
+
+        // A heart or lung noise response offers the presets of its group.
+        Assert.Equal("Stenosis", Assert.Single(ResponseFactory.GetSoundPresetItems(presets, Legacy.SoundPresetEnum.HEART_NOISE)).Value);
+        Assert.Equal("Crackles left", Assert.Single(ResponseFactory.GetSoundPresetItems(presets, Legacy.SoundPresetEnum.LUNG_NOISE)).Value);
     }
 
     [Fact]
-    public void LegacySoundPresetsExportAndImportAgain()
+    public void WhatExportWritesImportsAgain()
     {
         var presets = SoundPresets.FromXml_ConvertIfNeeded(LegacyPresets, ManikinNameEnum.SimMan3G);
         SoundOf(presets[0], Legacy.SoundAreaEnum.HeartMitral).Volume = -1;
 
-        var legacy = SoundPresets.ToXml(ManikinNameEnum.SimMan3G, presets, true);
-        // An unset volume is left out of the legacy file.
+        // Export writes the legacy format, the one Import takes; an unset volume is left out of it.
+        var legacy = SoundPresets.ToXml(ManikinNameEnum.SimMan3G, presets);
         Assert.Contains("<soundPresets", legacy);
         Assert.DoesNotContain("<MitralVolume>", legacy);
         Assert.Contains("<AorticArea>AorticStenosis</AorticArea>", legacy);
@@ -77,7 +81,7 @@ public class SimDesignerTests
     public void SoundPresetsOfTheCurrentFormatReadBackAndOtherFilesAreRefused()
     {
         var presets = SoundPresets.FromXml_ConvertIfNeeded(LegacyPresets, ManikinNameEnum.SimMan3G);
-        var xml = SoundPresets.ToXml(ManikinNameEnum.SimMan3G, presets);
+        var xml = SoundPresets.ToXml(ManikinNameEnum.SimMan3G, presets, false);
         Assert.Contains("ArrayOfSoundPreset", xml);
 
         var again = SoundPresets.FromXml_ConvertIfNeeded(xml, ManikinNameEnum.SimMan3G);
