@@ -1,22 +1,35 @@
+using System.Windows;
+using SimDesigner.DataModels;
+using SimDesigner.ViewModels;
+
 namespace SimDesigner.Views
 {
     public partial class GradesDialogView : CustomChildWindow
     {
         public GradesDialogView()
         {
-            // Loads the XAML-defined dialog; behaviour lives in the markup and data context.
+            // Loads the XAML-defined dialog; the buttons of a grade row are handled below.
             InitializeComponent();
         }
 
         // A grade row's buttons hand their grade to the model's action.
-        ViewModels.GradesDialogViewModel Model => DataContext as ViewModels.GradesDialogViewModel;
+        private GradesDialogViewModel Model => DataContext as GradesDialogViewModel;
 
-        DataModels.Grade Row(object sender) => (sender as System.Windows.FrameworkElement).DataContext as DataModels.Grade;
+        private static Grade Row(object sender) => (sender as FrameworkElement).DataContext as Grade;
 
-        void MoveUp_Click(object sender, System.Windows.RoutedEventArgs e) => Model.MoveUp(Row(sender));
+        private void MoveUp_Click(object sender, RoutedEventArgs e)
+        {
+            Model.MoveUp(Row(sender));
+        }
 
-        void MoveDown_Click(object sender, System.Windows.RoutedEventArgs e) => Model.MoveDown(Row(sender));
+        private void MoveDown_Click(object sender, RoutedEventArgs e)
+        {
+            Model.MoveDown(Row(sender));
+        }
 
-        void Delete_Click(object sender, System.Windows.RoutedEventArgs e) => Model.DeleteGrade(Row(sender));
+        private void Delete_Click(object sender, RoutedEventArgs e)
+        {
+            Model.DeleteGrade(Row(sender));
+        }
     }
 }
