@@ -11,6 +11,10 @@ public class UtilTests
     [InlineData(123.444, 4, "123.4")]
     [InlineData(0.00125444, 4, "0.001254")]
     [InlineData(12.0, 4, "12.00")]
+    [InlineData(-1.5, 4, "-1.500")]
+    [InlineData(0.0125, 3, "0.0125")]
+    [InlineData(12345.6, 3, "12346")]
+    [InlineData(12345.0, 3, "12345")]
     public void NormalizedString(double value, int digits, string expected)
     {
         Assert.Equal(expected, Util.normalizedString(value, digits));

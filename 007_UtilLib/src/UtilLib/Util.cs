@@ -37,9 +37,9 @@ namespace UtilLib
 
 				// Position of the leading digit: 1 for 1..9.99, 3 for 100..999, -1 for 0.1..0.99,
 				// -3 for 0.001..0.0099.
-				int startingDigitPos = firstDigitPos(value);
+				int startingDigitPos = firstDigitPos(Math.Abs(value));
 				// Counts digits in the invariant text form, so the separator is always '.'.
-				int significantDigitsFound = countSignificantDigits(value.ToString(CultureInfo.InvariantCulture), ref decimalPointFound);
+				int significantDigitsFound = countSignificantDigits(Math.Abs(value).ToString(CultureInfo.InvariantCulture), ref decimalPointFound);
 
 				// If we have the exact amount of significant digits that we need. no further
 				// modification needs to be done
@@ -48,6 +48,8 @@ namespace UtilLib
 					// the first digit is > 0 (like 123.444 or 0.00123444)
 					if (startingDigitPos > 0)
 						decimalDigitsToUse = significantDigits - startingDigitPos;
+					else if (startingDigitPos < 0)
+						decimalDigitsToUse = significantDigits + Math.Abs(startingDigitPos + 1);
 				}
 					// There is a decimal point in the number we are trying to fit
 					// into a display space of 'significantDigits'
@@ -59,14 +61,9 @@ namespace UtilLib
 					// Example: 0.00125444 with 4 digits has startingDigitPos -3, giving 4 + 2 = 6
 					// decimals, printed as 0.001254.
 					if (startingDigitPos >= 0)
-						decimalDigitsToUse = significantDigits - startingDigitPos;
+						decimalDigitsToUse = Math.Max(0, significantDigits - startingDigitPos);
 					else
 						decimalDigitsToUse = significantDigits + Math.Abs(startingDigitPos + 1);
-
-					// Round to remove any digits that are left over after removing 
-					// significantDigits.
-
-					Math.Round(value, decimalDigitsToUse);
 				}
 					// The given number is under the significantDigits number, this means
 					// that we can add all the digits before the decimal point together
@@ -76,7 +73,7 @@ namespace UtilLib
 				{
 					// Example: 0.0012 has 2 significant digits; with 4 wanted this gives 2
 					// decimals.
-					decimalDigitsToUse = significantDigits - significantDigitsFound;
+					decimalDigitsToUse = Math.Max(0, significantDigits - significantDigitsFound);
 				}
 
 				// "F" format rounds to decimalDigitsToUse decimals.
