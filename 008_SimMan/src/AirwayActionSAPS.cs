@@ -249,8 +249,7 @@ namespace SimMan
             float fbao = 0;
 
 
-            // In SimMan mode no branch re-checks this box, so the resistance sliders come out
-            // disabled after loading.
+            // The resistance branches below check this box again when the file sets a value.
             resistanceChangeCheckBox.Checked = false;
 
             int version = RuntimeModeController.CurrentScenarioVersionMajor();
@@ -299,6 +298,8 @@ namespace SimMan
                             // gives step 4, then 1.0, then 0; 0.5 gives step 3, then 0.67, then
                             // about 33.
                             rightLungResistance = (int)(100 - 100 * resistanceConverter(resistanceConverter((double)tmpFloat) - 1 + 1));
+                            resistanceChangeCheckBox.Checked = true;
+                            resistanceRightSlider.Value = resistanceConverter((double)tmpFloat) - 1;
                         }
                     }
                     else
@@ -316,6 +317,8 @@ namespace SimMan
                             // Same snapping and inversion as the right lung: 0 gives 100 and 1
                             // gives 0.
                             leftLungResistance = (int)(100 - 100 * resistanceConverter(resistanceConverter((double)tmpFloat) - 1 + 1));
+                            resistanceChangeCheckBox.Checked = true;
+                            resistanceLeftSlider.Value = resistanceConverter((double)tmpFloat) - 1;
                         }
                     }
                     else
