@@ -416,9 +416,16 @@ namespace SimMan
 			{ // front jaw impact
 				res.Append(";" + stk.NextToken());
 			}
-			// Three fixed "-1" fields close the output, so it always ends with these placeholders
-			// no matter how many input fields are left.
-			res.Append(";" + "-1");	// jaw impact, forced
+			// Three fields close the output: the throat impact (or "-1" when it is missing) and two
+			// fixed "-1" placeholders, no matter how many input fields are left.
+			if(stk.HasMoreTokens())
+			{ // throat impact
+				res.Append(";" + stk.NextToken());
+			}
+			else
+			{
+				res.Append(";" + "-1");	// throat impact, forced
+			}
 			res.Append(";" + "-1");	// chin impact, forced
 			res.Append(";" + "-1");	// head impact, forced
 
