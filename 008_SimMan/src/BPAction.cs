@@ -406,9 +406,10 @@ namespace SimMan
                 theToken = theTokenizer.NextToken();
                 if (theToken.Equals("-"))
                 {
-                    // A "-" volume only resets BPVolume. The slider and korotkoffValueLabel keep
-                    // whatever they showed before.
+                    // A "-" volume resets BPVolume and marks korotkoffValueLabel as unset. The
+                    // slider keeps whatever it showed before.
                     BPVolume = -1;
+                    korotkoffValueLabel.Text = "---";
 
                 }else{
                     korotkoffTrackBar.Value = int.Parse(theToken);
