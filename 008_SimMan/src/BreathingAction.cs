@@ -320,6 +320,7 @@ namespace SimMan
 					}
 					else
 					{
+						respRateNoChangeCheckBox.Checked = false;
 						i = System.Int32.Parse(s);
 					}
 				}
