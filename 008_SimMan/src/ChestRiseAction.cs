@@ -52,11 +52,11 @@ namespace SimMan {
 				// current value.
 				attributes="";
 			}
-			// Only the exact strings "X" and "-" change the state. Any other string leaves enable
+			// Only the exact strings "X" or "1" and "-" or "0" change the state. Any other string leaves enable
 			// as it was.
-			if (attributes.Equals("X"))
+			if (attributes.Equals("X") || attributes.Equals("1"))
 				this.enable=true;
-			else if (attributes.Equals("-"))
+			else if (attributes.Equals("-") || attributes.Equals("0"))
 				enable=false;
 		}
 
