@@ -17,6 +17,7 @@ namespace SimMan
         private Font commentFont = new Font("tahoma", 12);
 		private int currentIndexInStringArray;
 		private string[] lines = null ;
+		private Margins originalMargins;
 	
 		#region Constructor
 		/*
@@ -64,7 +65,8 @@ namespace SimMan
 			int mdBottom = (int)(pheight/pmg.DpiY*100) - mdTop - (int)(height / 0.254f);
 
 			// Modifications the margins set in the printing dialog relatively to the printer's physical margins
-			Margins margins = DefaultPageSettings.Margins;
+			originalMargins = DefaultPageSettings.Margins;
+			Margins margins = (Margins)originalMargins.Clone();
 			margins.Right += mdLeft + mdRight;
 			margins.Bottom += mdTop + mdBottom;
 			// Clamped at zero, so a margin smaller than the printer's offset never goes negative.
@@ -79,6 +81,16 @@ namespace SimMan
 
 			// sets the new scaled designated margins
 			DefaultPageSettings.Margins = margins;
+		}
+
+		/// <summary>
+		/// Puts back the margins the print job started with.
+		/// </summary>
+		protected override void OnEndPrint(PrintEventArgs e)
+		{
+			if (originalMargins != null)
+				DefaultPageSettings.Margins = originalMargins;
+			base.OnEndPrint(e);
 		}
 
 		/* This method is called once for every page that is printed.
@@ -135,7 +147,7 @@ namespace SimMan
 					double avgCharWidth = widthOfLine / charNo;
 			
 					// Check for new line on page
-					if (linesPerPage + noOfLinesWhenWrapped > noOfLinesFitToPage)
+					if (linesPerPage > 0 && linesPerPage + noOfLinesWhenWrapped > noOfLinesFitToPage)
 					{
 						break;
 					}
