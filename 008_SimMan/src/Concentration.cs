@@ -174,7 +174,9 @@ namespace SimMan {
 					newUnit = newUnit.mul(normalUnit);
 					defaultValue = defaultValue.convertTo(newUnit);
 					maxValue = maxValue.convertTo(newUnit);
-					doseDecimals = doseDecimals + Convert.ToInt32(Math.Log10(oldDefaultValue / defaultValue.value)); // Conserve the numbers of decimals used to display the defaultValue
+					if ( oldDefaultValue != 0.0 && defaultValue.value != 0.0 ) {
+						doseDecimals = doseDecimals + Convert.ToInt32(Math.Log10(oldDefaultValue / defaultValue.value)); // Conserve the numbers of decimals used to display the defaultValue
+					}
 				}
 				#endregion
 				// Always false, so the multiply branches here and in the conversions never run,
@@ -259,6 +261,7 @@ namespace SimMan {
 		}
 		
 		public double getMaxAmount() {
+			init();
 			return getAmountFromDose(maxValue.value);
 		}
 
