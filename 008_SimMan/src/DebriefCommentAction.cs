@@ -932,20 +932,34 @@ namespace SimMan
 
         private void updateListViews()
         {
-            // Both selections are saved because the lists are rebuilt. Restoring an index that no
-            // longer exists throws, and that is ignored.
+            // Both selections are saved because the lists are rebuilt. The chosen grade is found
+            // again by name; restoring a list index that no longer exists throws, and that is ignored.
             int listIndex = scaleListBox.SelectedIndex;
             int comboIndex = scaleComboBox.SelectedIndex;
+            int comboCount = scaleComboBox.Items.Count;
+            string comboGrade = comboIndex > 0 ? ((StringPair)scaleComboBox.SelectedItem).First : null;
             scaleListBox.Items.Clear();
             foreach (StringPair g in DebriefCommentAction.gradeScale)
             {
                 scaleListBox.Items.Add(new StringPair(g.First, g.Second));
             }
             loadGrades();
+            if (comboGrade != null)
+            {
+                int newComboIndex = findComboIndex(comboGrade);
+                // A grade edited in place keeps its position.
+                if (newComboIndex < 0 && scaleComboBox.Items.Count == comboCount)
+                {
+                    newComboIndex = comboIndex;
+                }
+                if (newComboIndex >= 0)
+                {
+                    scaleComboBox.SelectedIndex = newComboIndex;
+                }
+            }
             try
             {
                 scaleListBox.SelectedIndex = listIndex;
-                scaleComboBox.SelectedIndex = comboIndex;
             }
             catch (Exception)
             {
@@ -954,8 +968,29 @@ namespace SimMan
 
         private void updateComboView()
         {
+            string comboGrade = scaleComboBox.SelectedIndex > 0 ? ((StringPair)scaleComboBox.SelectedItem).First : null;
             scaleComboBox.Items.Clear();
             loadGrades();
+            if (comboGrade != null)
+            {
+                int newComboIndex = findComboIndex(comboGrade);
+                if (newComboIndex >= 0)
+                {
+                    scaleComboBox.SelectedIndex = newComboIndex;
+                }
+            }
+        }
+
+        private int findComboIndex(string grade)
+        {
+            for (int i = 1; i < scaleComboBox.Items.Count; i++)
+            {
+                if (((StringPair)scaleComboBox.Items[i]).First.Equals(grade))
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
 
         /// <summary>
