@@ -644,6 +644,8 @@ namespace SimMan
 			
             foreach (FocusPictureType index in buttonOrder)
             {
+                if (routeButtonIndex >= maxRoutes)
+                    break;
                 foreach (FocusPictureType element in pictures)
                 {
                     if (element == index)
@@ -1112,7 +1114,7 @@ namespace SimMan
 				return true;
 			
 			// any route
-			if((!(anyRouteCheckbox.Checked && drugInputToCompare.anyRoute())))
+			if((!(anyRouteCheckbox.Checked || drugInputToCompare.anyRoute())))
 			{
 
 				// if routes
