@@ -145,10 +145,16 @@ namespace SimMan {
 					heartRates = new ArrayList();
 					ReadHeartRates(ref heartRates, ref line);
 				
-					// A non-integer or missing line throws a FormatException or
-					// ArgumentNullException here, not ECGParseException, so it is not caught by
-					// Parse.
-					hr = int.Parse(reader.ReadLine());
+					// A non-integer or missing line is reported as an ECGParseException.
+					try {
+						hr = int.Parse(reader.ReadLine());
+					}
+					catch (FormatException) {
+						throw new ECGParseException(Params.resTranslate("NonIntHeartRateText"));
+					}
+					catch (ArgumentNullException) {
+						throw new ECGParseException(Params.resTranslate("NonIntHeartRateText"));
+					}
 					LINE++;
 
 					// The first inconsistent block returns false. Rhythms set by earlier blocks
