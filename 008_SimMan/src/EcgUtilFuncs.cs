@@ -247,7 +247,7 @@ namespace SimMan
             new SimManToMoldEcg("3o AVB", " ", -1,  "avBlock3",     "avBlock3",            -1),
             new SimManToMoldEcg("Pacemaker Atr.", " ", -1,  "pacerDDD",    "pacerDDD",       -1),
             new SimManToMoldEcg("Pacemaker A-V seq.", " ", -1,  "pacerDDD",    "pacerDDD",       -1),
-            new SimManToMoldEcg("Pacemaker LOC ", " ", -1,  "pacerVVIMaleFunction","pacerVVIMaleFunction",-1),
+            new SimManToMoldEcg("Pacemaker LOC ", " ", -1,  "pacerVVIMalefunction","pacerVVIMaleFunction",-1),
             new SimManToMoldEcg("Pacemaker No Ps", " ", -1,  "pacerVVI",   "pacerVVI",       -1),
             new SimManToMoldEcg("Pacemaker P=90 Q=80", " ", -1,  "pacerVVI",   "pacerVVI",   -1),
             new SimManToMoldEcg("Pacemaker P=90 Q=100", " ", -1,  "pacerVVI",   "pacerVVI",  -1),
