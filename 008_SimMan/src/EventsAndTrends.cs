@@ -300,7 +300,7 @@ namespace SimMan
         private void OnClose(object sender, CancelEventArgs e)
         {
             this.Visible = false;
-            base.Dispose(true);
+            Dispose(true);
         }
 
         /// <summary>
