@@ -183,9 +183,9 @@ namespace SimMan
                              "( ($SigNo == $S_HEADTILTPOS) && (${HeadTiltPos.HeadTiltPos} == $T_Down) )";
 
             }
-            // Released joins its two terms with && while each term tests a different $SigNo, so it
-            // can be true only if both signal names give the same value.
-            return   "( ($SigNo == $S_JAWTHRUSTPOS) && (${JawThrustPos.JawThrustPos} == $OFF) ) && "+
+            // Released fires when either signal reports its released position: jaw thrust OFF or
+            // head tilt T_Up.
+            return   "( ($SigNo == $S_JAWTHRUSTPOS) && (${JawThrustPos.JawThrustPos} == $OFF) ) || "+
                             "( ($SigNo == $S_HEADTILTPOS) && (${HeadTiltPos.HeadTiltPos} == $T_Up) )";
         }
 
