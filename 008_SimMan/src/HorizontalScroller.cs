@@ -214,6 +214,8 @@ namespace SimMan
 
             lock (this)
             {
+                if (g == null)
+                    return;
                 Bitmap bitmap = new Bitmap(this.Width, this.Height);
                 Graphics graphics = Graphics.FromImage(bitmap);
                 graphics.Clear(_scrollBackgroundColor);
@@ -248,6 +250,22 @@ namespace SimMan
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                System.Timers.Timer timer = t;
+                stop();
+                if (timer != null)
+                    timer.Dispose();
+                lock (this)
+                {
+                    if (g != null)
+                        g.Dispose();
+                    g = null;
+                    if (scrollBrush != null)
+                        scrollBrush.Dispose();
+                    scrollBrush = null;
+                }
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
