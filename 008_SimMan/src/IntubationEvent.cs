@@ -310,6 +310,7 @@ namespace SimMan
             if (clickDiff.TotalMilliseconds < 500 && (lastClickedName == senderRadiobutton.Name) )
             {
                 DialogResult = System.Windows.Forms.DialogResult.OK;
+                updateStatus();
                 this.fireOK();
                 // The form is disposed directly instead of through Close, so FormClosing and its
                 // updateStatus call are skipped; the selection is already current only if
@@ -324,8 +325,8 @@ namespace SimMan
         }
         private void IntubationDialog_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
-            // The selection is copied into intubation and logString only here and in initDialog,
-            // so getIntubation can be stale while the dialog is open.
+            // The selection is copied into intubation and logString only here, in initDialog and
+            // before a double-click OK, so getIntubation can be stale while the dialog is open.
             updateStatus();
         }
         public string getLogString()
