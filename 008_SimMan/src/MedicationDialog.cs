@@ -1448,9 +1448,9 @@ namespace SimMan
             Point p1 = this.PointToClient(p);
             // These rectangles are in form client coordinates: the group box offset plus the tree
             // offset. Only the tree containing the pointer paints the insertion line.
-            Rectangle r1 = new Rectangle(ABCTree.Parent.Bounds.X + ABCTree.Bounds.X, ABCTree.Parent.Bounds.Y + ABCTree.Bounds.Y, ABCTree.Height, ABCTree.Width);
-            Rectangle r2 = new Rectangle(MiscTree.Parent.Bounds.X + MiscTree.Bounds.X, MiscTree.Parent.Bounds.Y + MiscTree.Bounds.Y, MiscTree.Height, MiscTree.Width);
-            Rectangle r3 = new Rectangle(MedicTree.Parent.Bounds.X + MedicTree.Bounds.X, MedicTree.Parent.Bounds.Y + MedicTree.Bounds.Y, MedicTree.Height, MedicTree.Width);
+            Rectangle r1 = new Rectangle(ABCTree.Parent.Bounds.X + ABCTree.Bounds.X, ABCTree.Parent.Bounds.Y + ABCTree.Bounds.Y, ABCTree.Width, ABCTree.Height);
+            Rectangle r2 = new Rectangle(MiscTree.Parent.Bounds.X + MiscTree.Bounds.X, MiscTree.Parent.Bounds.Y + MiscTree.Bounds.Y, MiscTree.Width, MiscTree.Height);
+            Rectangle r3 = new Rectangle(MedicTree.Parent.Bounds.X + MedicTree.Bounds.X, MedicTree.Parent.Bounds.Y + MedicTree.Bounds.Y, MedicTree.Width, MedicTree.Height);
 
 			ABCTree.PaintLines = r1.Contains(p1);
             MiscTree.PaintLines = r2.Contains(p1);
