@@ -332,9 +332,9 @@ namespace SimMan
             {
                 if (sendingLabel.FieldType == FieldTypes.NUMERIC)
                 {
-                    // For numeric fields, IDLE is offered only while Pleth(SpO2) is shown. Content
-                    // must not be null here, because it is dereferenced.
-                    selectionWindow.enableIdleButton(sendingLabel.Content.name.Equals("Pleth(SpO2)"));
+                    // For numeric fields, IDLE is offered only while Pleth(SpO2) is shown. A field
+                    // with no content does not offer IDLE.
+                    selectionWindow.enableIdleButton(sendingLabel.Content != null && sendingLabel.Content.name.Equals("Pleth(SpO2)"));
                 }
                 else if (sendingLabel.FieldType == FieldTypes.WAVEFORM)
                 {
@@ -345,7 +345,7 @@ namespace SimMan
                         selectionWindow.disableOffButton();
                     }
                 }
-                else if (sendingLabel.FieldType == FieldTypes.NUMERIC_WAVEFORM)
+                else if (sendingLabel.FieldType == FieldTypes.NUMERIC_WAVEFORM && sendingLabel.Content != null)
                 {
                     if (sendingLabel.Content.fieldType == FieldTypes.NUMERIC)
                     {
@@ -363,7 +363,7 @@ namespace SimMan
             }
 
             // Initial state is disabled for empty fields and the secondary ECG lead
-            if ((sendingLabel.Content.name == NONUM_MonitorItem.name) || (sendingLabel.Content.name == ECGSecondary_MonitorItem.name))
+            if ((sendingLabel.Content == null) || (sendingLabel.Content.name == NONUM_MonitorItem.name) || (sendingLabel.Content.name == ECGSecondary_MonitorItem.name))
             {
                 selectionWindow.enableRadioButtons(false);
             }
@@ -608,7 +608,7 @@ namespace SimMan
                     MonitorLabel ml = (MonitorLabel)c;
                     // The first field whose content name matches is reset to the NONE item of the
                     // same field type and returned; null is returned when none match.
-                    if (ml.Content.name == s)
+                    if (ml.Content != null && ml.Content.name == s)
                     {
                         if (ml.Content.fieldType == FieldTypes.NUMERIC)
                         {
@@ -631,8 +631,8 @@ namespace SimMan
         }
 
         /// <summary>
-        /// Counts the fields that show a user-defined variable. Every MonitorLabel must have
-        /// content, because Content.name is read without a null check.
+        /// Counts the fields that show a user-defined variable. Fields without content are not
+        /// counted.
         /// </summary>
         public int GetNumberUsedUserDefs()
         {
@@ -642,7 +642,7 @@ namespace SimMan
                 if (c is MonitorLabel)
                 {
                     MonitorLabel ml = (MonitorLabel)c;
-                    if (ml.Content.name.StartsWith("USERDEF"))
+                    if (ml.Content != null && ml.Content.name.StartsWith("USERDEF"))
                     {
                         cnt++;
                     }
@@ -676,9 +676,13 @@ namespace SimMan
                     if (c is MonitorLabel)
                     {
                         MonitorLabel mlc = (MonitorLabel)c;                        
-                        if (mlc.Content.name.StartsWith("USERDEF"))
+                        if (mlc.Content != null && mlc.Content.name.StartsWith("USERDEF"))
                         {
                             int i = Int32.Parse(mlc.Content.name.Substring(7, 1));
+                            if (i > nUdvs)
+                            {
+                                continue;
+                            }
                             ml[i - 1] = mlc;    
                             // Sorting is needed only when some index is larger than the count in
                             // use, which means there is a gap below it.
