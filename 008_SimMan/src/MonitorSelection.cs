@@ -1163,7 +1163,8 @@ namespace SimMan
 			// never shows an unavailable parameter; note this happens even for NONE, which returns
 			// just below.
 			SelectedLayout.FindAndClearFieldByContentName((itemListBox.Items[itemListBox.SelectedIndex] as MonitorItem).name);
-			this.SelectedLayout.LastClickedLabel.Invalidate(); 
+			if (this.SelectedLayout.LastClickedLabel != null)
+				this.SelectedLayout.LastClickedLabel.Invalidate(); 
 
 			MonitorItem o = (itemListBox.Items[itemListBox.SelectedIndex] as MonitorItem);
 			if (o.displayName.Equals("NONE"))
@@ -1366,17 +1367,19 @@ namespace SimMan
 			unavailableWaveformItems.Clear();
 			unavailableNumericWaveformItems.Clear();
 
-			while(t.HasMoreTokens()) 
+			String pending = null;
+			while(pending != null || t.HasMoreTokens()) 
 			{
-				String custName = t.NextToken();
+				String custName = (pending != null) ? pending : t.NextToken();
+				pending = null;
 				if(custName.StartsWith("UNAVAILABLE")) {
-					// This inner loop shares tokenizer t with the outer loop, so lines it consumes
-					// are never seen as tags by the outer loop.
+					// This inner loop shares tokenizer t with the outer loop; a line that is not an
+					// entry is handed back to the outer loop through pending and read as a tag.
 					while(t.HasMoreTokens()) {
-						SupportClass.Tokenizer unavailableThing = new SupportClass.Tokenizer(t.NextToken(), "\t\r\n");
+						String line = t.NextToken();
+						SupportClass.Tokenizer unavailableThing = new SupportClass.Tokenizer(line, "\t\r\n");
 						// A blank line or a line holding only a NUL character ends the UNAVAILABLE
-						// block, so tags after it are still read by the outer loop; without this
-						// check the block would consume every remaining line.
+						// block, so tags after it are still read by the outer loop.
 						if (unavailableThing.getUnparsedSource() == "\x0" || unavailableThing.getUnparsedSource() == "")
 						{
 							break;
@@ -1385,11 +1388,10 @@ namespace SimMan
 						string lay = unavailableThing.NextToken();
 						// Each entry line is "name<TAB>type"; the layout name token comes first,
 						// matching what Store writes.
-						string type = unavailableThing.NextToken();
+						string type = unavailableThing.HasMoreTokens() ? unavailableThing.NextToken() : "";
 						MonitorItem m;
-						// An entry whose type is neither WAVE nor NUMERIC, such as NUMERICWAVE
-						// written by Store, matches no branch here and is skipped, so it is not
-						// restored into unavailableNumericWaveformItems by this loop.
+						// A line whose type is not WAVE, NUMERIC or NUMERICWAVE ends the block and
+						// is read by the outer loop as a tag.
 						if (type.Equals("WAVE"))
 						{
 							m = SelectedLayout.FindWaveformItemByName(lay); 
@@ -1405,6 +1407,16 @@ namespace SimMan
 								m = SelectedLayout.FindNumericWaveformItemByName(lay);
 								if (m != null) this.unavailableNumericWaveformItems.Add(m);
 							}
+						}
+						else if (type.Equals("NUMERICWAVE"))
+						{
+							m = SelectedLayout.FindNumericWaveformItemByName(lay);
+							if (m != null) this.unavailableNumericWaveformItems.Add(m);
+						}
+						else
+						{
+							pending = line;
+							break;
 						}
 					}
 				}  else if(custName.StartsWith("LAYOUT_NAME")) {
@@ -1450,9 +1462,7 @@ namespace SimMan
 						this.defibModeCombo.SelectedIndex = 2;
 				}
 			}
-			moveUnavailableNumericItems(); 
-			moveUnavailableWaveformItems();
-			moveUnavailableNumericWaveformItems();
+			moveUnavailableNumericAndWaveformItems();
 		}
 
 		public string Store()
@@ -1502,13 +1512,13 @@ namespace SimMan
 				else
 					myString += "0";
 				// SHOW_FHR starts with a newline because CONNECT_CTG is written without a trailing
-				// one; the last value written here also has no trailing newline, so anything
-				// appended after it lands on the same line unless it starts with "\n".
+				// one; a newline follows the last value so later tags start on their own line.
 				myString += "\nSHOW_FHR\t";
 				if(this.ctgShowFhrNumeric.Checked)
 					myString += "1";
 				else
 					myString += "0";
+				myString += "\n";
 			}
 
 			// This tag is appended straight after the previous text; when the EFM block is absent,

@@ -36,6 +36,17 @@ public class MonitorLayoutTextTests
     }
 
     [Fact]
+    public void StoredLayoutTextLoadsBackUnchanged()
+    {
+        // The text Store writes reads back as it was: an unavailable NUMERICWAVE item stays unavailable, and the
+        // power and mode lines that follow the UNAVAILABLE block are still read.
+        string stored = "WaveformAEDLayout\n" +
+            "waveForm1\tPads ECG Lead\tPads ECG Lead\tWAVE\tOff\tMEASURE:Manual\tINTERVAL:0\n" +
+            "LAYOUT_NAME\tCart\nUNAVAILABLE\nCO2\tWAVE\nNBP\tNUMERICWAVE\nPOWER_AT_START\tON\nDEFIB_MODE\tADVANCED";
+        Assert.Equal(stored, LoadAndStore(stored));
+    }
+
+    [Fact]
     public void UserDefinedNumericsTakeTheNamesGivenByUdvs()
     {
         // Empty entries are skipped: Lactate is USERDEF1_NUM, Glucose USERDEF2_NUM; an index past them keeps its line's text.
