@@ -169,6 +169,7 @@ namespace SimMan
             // opens now instead of being lost when the tick comes later.
             if (doubleClickTimer.Enabled && !doubleClick)
             {
+                doubleClickTimer.Enabled = false;
                 inputHelperOn();
             }
             // Leaving only undoes the mouse-over helper; once a click has put the helper in
