@@ -158,7 +158,7 @@ namespace SimMan
 							// If a file node with the same raw name already exists, it is marked
 							// encrypted instead of a second node being added. A plain file and its
 							// ".cy8" twin therefore yield one encrypted node, in either order.
-							foreach (MyTreeNode2 node in this.Nodes)
+							foreach (MyTreeNode2 node in (append ? myFather.Nodes : this.Nodes))
 							{
 								if (!node.IsFolder && node.Tag as string == filename)
 								{
