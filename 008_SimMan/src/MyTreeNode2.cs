@@ -181,6 +181,9 @@ namespace SimMan
 			deepCopiedNode.IsSystemEvent = this.IsSystemEvent;
 			deepCopiedNode.setImageIndexFromBools();
 			deepCopiedNode.Barcode = this.Barcode;
+			deepCopiedNode.senderID = this.senderID;
+			deepCopiedNode.IsHandler = this.IsHandler;
+			deepCopiedNode.IsEncrypted = this.IsEncrypted;
 			return deepCopiedNode;
 		}
 
