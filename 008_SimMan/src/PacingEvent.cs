@@ -410,7 +410,7 @@ namespace SimMan
 				Attributes = "S";
 			else
 				if (PacingAccumulatedButton.Checked)
-				Attributes = "A" + numericUpDown1.Value.ToString();
+				Attributes = "A" + ((int)numericUpDown1.Value).ToString();
 			else
 				if (PacingCaptureButton.Checked)
 				Attributes = "C";
