@@ -723,7 +723,8 @@ namespace SimMan
 		/// <summary>
 		/// This turns stored values into display values. FIO2, FIN2O, ETO2 and ETN2O are stored as
 		/// fractions and shown as percent, e.g. 0.21 becomes 21. ICP is divided by
-		/// Params.ICPConversionFactor. Other parameters pass through as they are.
+		/// Params.ICPConversionFactor. TEMP and PTEMP become Fahrenheit when Params.TempInFahrenheit
+		/// is set. Other parameters pass through as they are.
 		/// </summary>
 		private string convertToGUIValues(string param, string val)
 		{
@@ -735,6 +736,10 @@ namespace SimMan
 			else if (param.Equals("ICP"))
 			{
 				return ((decimal)((((double)ret) / Params.ICPConversionFactor))).ToString();
+			}
+			else if ((param.Equals("TEMP") || param.Equals("PTEMP")) && Params.TempInFahrenheit)
+			{
+				return (ret * 9 / 5 + 32).ToString();
 			}
 			else
 				return val;
