@@ -854,7 +854,7 @@ namespace SimMan
 			ascii.GetChars(asciiBytes, 0, asciiBytes.Length, asciiChars, 0);
 			string asciiString = new string(asciiChars);
 
-			return true;
+			return asciiString.Equals(testString);
 		}
         #endregion
 	}
