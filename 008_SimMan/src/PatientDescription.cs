@@ -515,6 +515,7 @@ using OpenSaveLibrary;
             nameField.Text  = pdStruct.name;
             ageField.Text   = pdStruct.age;
             weightField_dummy.Text  = pdStruct.weight;
+            ageUnitComboBox.Text    = (pdStruct.ageInMonths == true)? ageUnitPresentedMonths : ageUnitPresentedYears;
 
             //
             // Gewicht in LBS
@@ -1122,7 +1123,10 @@ using OpenSaveLibrary;
 
             // The old image is released before SetNewImage may overwrite its temp copy.
             if(patientPictureBox.Image != null)
+            {
                 patientPictureBox.Image.Dispose();
+                patientPictureBox.Image = null;
+            }
             SetNewImage((string)row["picturefile"]);
             return this.GenerateReturn();
         }
@@ -1137,16 +1141,21 @@ using OpenSaveLibrary;
             // The pending image choice is copied into the temp folder first, so fullpath points at
             // the copy stored below.
             SetNewImage(tmpLoadedPatientImageFile);
+            tmpLoadedPatientImageFile = null;
 
 
+            if (myDataSet == null)
+            {
+                myDataSet = new ScenarioPersonalia();
+            }
             DataTable Tabell = myDataSet.Tables["ScenarioPatient"];
 
             // The table is emptied so that only one patient row is ever written.
-            Tabell.Clear();            
             if (Tabell == null)
             {
                 return null;
             }
+            Tabell.Clear();
 
             DataRow row = Tabell.NewRow();
             
@@ -1155,6 +1164,12 @@ using OpenSaveLibrary;
             row["age"]         = ageField.Text;
             if(ageUnitComboBox.Text == ageUnitPresentedMonths) 
                 row["ageunit"] = ageUnitStoredMonths;
+            else if(ageUnitComboBox.Text == ageUnitPresentedMinutes) 
+                row["ageunit"] = ageUnitStoredMinutes;
+            else if(ageUnitComboBox.Text == ageUnitPresentedHours) 
+                row["ageunit"] = ageUnitStoredHours;
+            else if(ageUnitComboBox.Text == ageUnitPresentedDays) 
+                row["ageunit"] = ageUnitStoredDays;
             else if(ageUnitComboBox.Text == ageUnitStoredWeeks) 
                 row["ageunit"] = ageUnitStoredWeeks;
             else
@@ -1262,8 +1277,9 @@ using OpenSaveLibrary;
 			    else if(ageUnitComboBox.Text == ageUnitStoredWeeks) pds.ageInWeeks = true;
 
                 pds.weight = weightField_dummy.Text;
-                // Any weight unit other than the first is reported as pounds in this struct.
-                pds.weightInPounds = (weightUnitComboBox.SelectedIndex==0)? false : true;
+                // The second weight unit is reported as pounds and the third as grams in this struct.
+                pds.weightInPounds = (weightUnitComboBox.SelectedIndex==1)? true : false;
+                pds.weightInGrams = (weightUnitComboBox.SelectedIndex==2)? true : false;
                 pds.heightInInches = (heightUnitComboBox.SelectedIndex==0)? false : true;
                 pds.height = this.GetHeightFromTwoParts();
                 pds.isWoman = (genderComboBox.SelectedIndex==0)? false : true;
@@ -1350,6 +1366,9 @@ using OpenSaveLibrary;
             ageUnitPresentedWeeks = Params.resTranslate("WeeksText");
             ageUnitPresentedMonths = Params.resTranslate("MonthsText");
             ageUnitPresentedYears = Params.resTranslate("YearsText");
+            ageUnitPresentedMinutes = Params.resTranslate("MinutesText");
+            ageUnitPresentedHours = Params.resTranslate("HoursText");
+            ageUnitPresentedDays = Params.resTranslate("DaysText");
             // The age units offered depend on the runtime mode. In the default mode, only years is
             // available.
             if (RuntimeModeController.IsSimBabyMode())
