@@ -40,8 +40,8 @@ namespace SimMan
 		ArrayList Obstructions;
 		/// <summary>
 		/// Starts at 3 (no change), so no carotid response is written unless unpacked attributes
-		/// set it. Only the ALS, SIMJUNIOR and SIMMOM modes read it, and getAttributes never saves
-		/// it.
+		/// set it. Only the ALS, SIMJUNIOR and SIMMOM modes read it, and getAttributes saves it in
+		/// those modes.
 		/// </summary>
 		int carotid = 3;
 
@@ -385,13 +385,13 @@ namespace SimMan
 
 			if (tok.HasMoreTokens()) {
 				val = tok.NextToken();
-				// In VITALSIM the first token is a plain state number, not a pulse word. A token
-				// that does not parse leaves CentralPulse unchanged. The early return skips all
+				// In VITALSIM the first token may be a plain state number or a pulse word. A token
+				// that is not a number is read as a pulse word. The early return skips all
 				// later tokens, so the other sites keep their current states.
 				if (RuntimeModeController.GetRunningMode() == RuntimeModeController.RuntimeMode.VITALSIM) { // vitals sim
 					try {
 						CentralPulse.State = int.Parse(val);
-					} catch (Exception) {}
+					} catch (Exception) { CentralPulse.State = PulseToNumeric(val); }
 					return;
 				}else {
 					CentralPulse.State = PulseToNumeric(val);
@@ -502,6 +502,9 @@ namespace SimMan
 			retVal += NumericToPulse(leftPedal) + ";";
 			retVal += NumericToPulse(rightPedal) + ";";
 			retVal += NumericToPulse(RightRadBraPulse.State);
+			if (RuntimeModeController.GetRunningMode() == RuntimeModeController.RuntimeMode.ALS || RuntimeModeController.GetRunningMode() == RuntimeModeController.RuntimeMode.SIMJUNIOR ||
+				RuntimeModeController.GetRunningMode() == RuntimeModeController.RuntimeMode.SIMMOM)
+				retVal += ";" + NumericToPulse(carotid);
 			return retVal;
 		}
 
@@ -525,9 +528,8 @@ namespace SimMan
 		public override void writeToUnifiedFormat(Zalrevel.ScenarioFileLib.ResponseGroupType responseGroup)
 		{
 			
-			// In SimBaby mode exactly one response is written, and the method returns before any
-			// per-site output. If the state is "no change", control falls through to the site
-			// checks instead.
+			// In SimBaby mode at most one response is written, and the method returns before any
+			// per-site output. If the state is "no change", nothing is written.
 			if (RuntimeModeController.IsSimBabyMode() && PulStrength.State != 3) //Different than DONT CHANGE
 			{
 				Zalrevel.ScenarioFileLib.SingleValueResponseType singleResponse = Unified.getSingleValueResponse(responseGroup);
@@ -571,6 +573,7 @@ namespace SimMan
 				singleResponse.NewValue = PulseString;
 				return;
 			}
+			if (RuntimeModeController.IsSimBabyMode()) return;
 
 			if (CentralPulse.State != 3)
 			{

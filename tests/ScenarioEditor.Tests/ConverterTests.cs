@@ -156,6 +156,21 @@ public class ConverterTests : IDisposable
     }
 
     [Fact]
+    public void ASimBabyPulseLeftUnchangedWritesNoPulseResponse()
+    {
+        // A .scb converts in SimBaby mode; its pulse action (Data/Baby) leaves the pulse unchanged, so only the
+        // vital signs of the frame are written.
+        MakeLegacyScenario(Path.Combine(dir, "Baby.scb"), "Baby", "scenario.tcl");
+        Assert.Equal(1, Convert(Path.Combine(dir, "Baby.scb")));
+
+        var scenario = new ScenarioFile();
+        scenario.FromXml(ReadEntry(Path.Combine(dir, "Baby.scx"), "Scenario.xml"));
+        var frame = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol.Single();
+        Assert.Equal(new[] { "SpO2InPercent", "BloodTemperatureInDegreeCelcius" },
+            frame.EntryResponse.Responses.SingleValueResponses.SingleValueResponseCol.Select(r => r.Id));
+    }
+
+    [Fact]
     public void RefusesAFileItCannotOpenAndAnEncryptedScenarioWithoutLicence()
     {
         File.WriteAllText(Path.Combine(dir, "NotAZip.sce"), "not a scenario");
