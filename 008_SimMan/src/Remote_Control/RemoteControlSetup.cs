@@ -430,13 +430,13 @@ namespace SimMan.Remote_Control
 			if(e.Button == MouseButtons.Left)
 			{
 				MyTreeNode2 draggedNode;
-				if (null == contextNode)
+				if (null != contextNode)
 				{
 					draggedNode = contextNode;   
 				}
 				else
 				{
-					draggedNode = (MyTreeNode2)contextTree.SelectedNode;
+					draggedNode = (MyTreeNode2)e.Item;
 				}
 				DataObject data = new DataObject();
 				// Folders cannot be dragged; only leaf events can.
