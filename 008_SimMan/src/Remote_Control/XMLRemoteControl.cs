@@ -18,14 +18,14 @@ namespace SimMan.Remote_Control
 			doc.XmlResolver = null;
 			doc.LoadXml(xmlDoc);
 
-			IEnumerator child = doc.GetEnumerator();
+			IEnumerator child = doc.DocumentElement.GetEnumerator();
 			while (child.MoveNext()) {
 				XmlNode childtree = (XmlNode)child.Current;
-				// Here the direct children of the document are read and their Value taken, unlike
-				// the file loader, which goes one level deeper.
+				// Here the children of the root element are read and the text of their two
+				// children taken, as in the file loader.
 				if (childtree.ChildNodes.Count==2) {
-					string buttonName = childtree.ChildNodes[0].Value;
-					string buttonEvent = childtree.ChildNodes[1].Value;
+					string buttonName = childtree.ChildNodes[0].InnerText;
+					string buttonEvent = childtree.ChildNodes[1].InnerText;
 					ht.Add(buttonName, buttonEvent);
 				}
 			}
@@ -135,10 +135,13 @@ namespace SimMan.Remote_Control
 				XmlNode tmpnode = doc.CreateNode(XmlNodeType.Element, "Button", "RemoteControl");
 				XmlNode tmpnode2 = doc.CreateNode(XmlNodeType.Element, "ButtonName", "RemoteControl");
 				XmlNode tmpnode3 = doc.CreateNode(XmlNodeType.Element, "EventName", "RemoteControl");
-				doc.AppendChild(tmpnode);
-				tmpnode2.Value=buttonName;
+				if (doc.DocumentElement == null) {
+					doc.AppendChild(doc.CreateNode(XmlNodeType.Element, "RemoteControl", "RemoteControl"));
+				}
+				doc.DocumentElement.AppendChild(tmpnode);
+				tmpnode2.InnerText=buttonName;
 				tmpnode.AppendChild(tmpnode2);
-				tmpnode3.Value=buttonEvent;
+				tmpnode3.InnerText=buttonEvent;
 				tmpnode.AppendChild(tmpnode3);
 			}
 			return doc.OuterXml;
