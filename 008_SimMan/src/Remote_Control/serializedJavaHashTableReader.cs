@@ -146,9 +146,8 @@ namespace SimMan.Remote_Control {
 			write.Add(x);
 			byte[] towrite = (byte[])write.ToArray(typeof(byte));
 
-			// OpenWrite does not truncate, so a shorter file written over a longer one keeps the
-			// old trailing bytes.
-			FileStream fs = File.OpenWrite(_path);
+			// File.Create truncates an existing file, so no old trailing bytes remain.
+			FileStream fs = File.Create(_path);
 			fs.Write(towrite, 0, towrite.Length);
 			fs.Flush();
 			fs.Close();
