@@ -113,11 +113,10 @@ namespace SimMan
             RunningMode = _mode;
             if (_mode == RuntimeMode.SIMBABY)
             {
-                // The trend path is rewritten from its current value rather than rebuilt, so the
-                // result depends on which mode ran before. For example, "SimMan" becomes "SimBaby"
-                // here, and switching to SIMMAN turns it back. Only the substring named in each
-                // branch is touched.
-                Params.TrendParamXmlPath = Params.TrendParamXmlPath.Replace("SimMan", "SimBaby");
+                // The trend path is rewritten from its current value rather than rebuilt. Here
+                // "SimMan", "SimJunior" and "SimMom" become "SimBaby", and switching to SIMMAN
+                // turns it back.
+                Params.TrendParamXmlPath = Params.TrendParamXmlPath.Replace("SimMan", "SimBaby").Replace("SimJunior", "SimBaby").Replace("SimMom", "SimBaby");
                 Params.SCENARIO_TYPE = Params.SCENARIO_TYPE_SIMBABY;
                 Params.HOST_EXECUTABLE_FILENAME = Params.HOST_EXECUTABLE_FILENAME_SIMBABY;
                 Params.SCENARIO_EXTENSION = Params.SCENARIO_EXTENSION_SIMBABY;
@@ -133,7 +132,7 @@ namespace SimMan
             }
             else if (_mode == RuntimeMode.SIMMAN)
             {
-                Params.TrendParamXmlPath = Params.TrendParamXmlPath.Replace("SimBaby", "SimMan");
+                Params.TrendParamXmlPath = Params.TrendParamXmlPath.Replace("SimBaby", "SimMan").Replace("SimJunior", "SimMan").Replace("SimMom", "SimMan");
                 Params.SCENARIO_TYPE = Params.SCENARIO_TYPE_SIMMAN;
                 Params.HOST_EXECUTABLE_FILENAME = Params.HOST_EXECUTABLE_FILENAME_SIMMAN;
                 // The encrypted flag is read only in this branch. Every other model ignores it.
@@ -196,9 +195,9 @@ namespace SimMan
             }
             else if (_mode == RuntimeMode.SIMJUNIOR)
             {
-                // This replaces "SimMan", not "SimBaby", so the path changes only if the previous
-                // mode left "SimMan" in it.
-                Params.TrendParamXmlPath = Params.TrendParamXmlPath.Replace("SimMan", "SimJunior");
+                // This replaces "SimMan" and "SimBaby", so the path changes if the previous
+                // mode left either of them in it.
+                Params.TrendParamXmlPath = Params.TrendParamXmlPath.Replace("SimMan", "SimJunior").Replace("SimBaby", "SimJunior");
                 Params.SCENARIO_TYPE = Params.SCENARIO_TYPE_SIMMAN;
                 Params.HOST_EXECUTABLE_FILENAME = Params.HOST_EXECUTABLE_FILENAME_SIMMAN;
                 Params.SCENARIO_EXTENSION = Params.SCENARIO_EXTENSION_SIMJUNIOR;
@@ -214,9 +213,9 @@ namespace SimMan
             }
             else if (_mode == RuntimeMode.SIMMOM)
             {
-                // As with SimJunior, this replaces only "SimMan". A path left with "SimBaby" stays
-                // as it is.
-                Params.TrendParamXmlPath = Params.TrendParamXmlPath.Replace("SimMan", "SimMom");
+                // As with SimJunior, this replaces "SimMan" and "SimBaby". Other names in the path
+                // stay as they are.
+                Params.TrendParamXmlPath = Params.TrendParamXmlPath.Replace("SimMan", "SimMom").Replace("SimBaby", "SimMom");
                 Params.SCENARIO_TYPE = Params.SCENARIO_TYPE_SIMMAN;
                 Params.HOST_EXECUTABLE_FILENAME = Params.HOST_EXECUTABLE_FILENAME_SIMMAN;
                 Params.SCENARIO_EXTENSION = Params.SCENARIO_EXTENSION_SIMMOM;

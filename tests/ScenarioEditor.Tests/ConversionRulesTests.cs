@@ -26,4 +26,31 @@ public class ConversionRulesTests
         Assert.Equal(second, Unified.GetTrendName("b/Shock.tnd", "Trends"));
         Assert.EndsWith(".tnd", second);
     }
+
+    [Fact]
+    public void AScenarioOfABatchReadsTheTrendParametersOfItsOwnSimulatorWhateverTheOneBeforeIt()
+    {
+        // Each scenario of a batch starts in SimMan or SimBaby mode (runningmode) and then takes the mode of its file
+        // type, which names the trend parameter file that its trend limits are read from.
+        string before = Params.TrendParamXmlPath;
+        try
+        {
+            Params.TrendParamXmlPath = "TrendEditor/TrendParamSimMan.xml";
+            RuntimeModeController.setRunningMode(RuntimeModeController.RuntimeMode.SIMJUNIOR, false);
+            Assert.Equal("TrendEditor/TrendParamSimJunior.xml", Params.TrendParamXmlPath);
+            RuntimeModeController.setRunningMode(RuntimeModeController.RuntimeMode.SIMMAN, false);
+            Assert.Equal("TrendEditor/TrendParamSimMan.xml", Params.TrendParamXmlPath);
+
+            RuntimeModeController.setRunningMode(RuntimeModeController.RuntimeMode.SIMBABY, false);
+            RuntimeModeController.setRunningMode(RuntimeModeController.RuntimeMode.SIMJUNIOR, false);
+            Assert.Equal("TrendEditor/TrendParamSimJunior.xml", Params.TrendParamXmlPath);
+            RuntimeModeController.setRunningMode(RuntimeModeController.RuntimeMode.SIMBABY, false);
+            Assert.Equal("TrendEditor/TrendParamSimBaby.xml", Params.TrendParamXmlPath);
+        }
+        finally
+        {
+            RuntimeModeController.setRunningMode(RuntimeModeController.RuntimeMode.SIMMAN, false);
+            Params.TrendParamXmlPath = before;
+        }
+    }
 }
