@@ -186,7 +186,7 @@ namespace SimMan
                     foundModePath = true;
                 }
 
-                foundModePath = true;
+                foundModePath = Directory.Exists(s);
 
                 if (foundModePath)
                 {
@@ -258,7 +258,7 @@ namespace SimMan
 
                     // The default profile exists but the active one does not. The relative folders
                     // are cleared and the menu files are taken from Profiles\Default\menus.
-                    if (System.IO.Directory.Exists(s7 + @"default\"))
+                    if (System.IO.Directory.Exists(s7 + @"Profiles\Default\"))
                     {
                         Params.dbPriOut("   Using files from Default profile.", 2);
                         Params.TRENDS_DIR = @"";
