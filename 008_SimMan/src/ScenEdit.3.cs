@@ -28,6 +28,7 @@ namespace SimMan
             this.panel2.MouseMove += new System.Windows.Forms.MouseEventHandler(this.BigPanel_MouseMove);
             this.panel2.MouseLeave += new System.EventHandler(this.bigPanel_MouseLeave);
             this.KeyDown += new KeyEventHandler(OnPanelKeyPressed);
+            this.KeyUp += (s, ke) => this.lastKeyDown = string.Empty;
             this.KeyPreview = true;
         }
 
@@ -423,15 +424,13 @@ namespace SimMan
         }
 
         /// <summary>
-        /// lastKeyDown suppresses a second delete when the Delete key is already held. Recording
-        /// Delete here also means the next Delete keypress will not delete again until another key
-        /// is pressed.
+        /// lastKeyDown suppresses a second delete when the Delete key is already held. The guard
+        /// is cleared when the key is released.
         /// </summary>
         private void onDelete(object sender, System.EventArgs e)
         {
             if (!Keys.Delete.ToString().Equals(this.lastKeyDown))
                 this.deleteTool_actionPerformed();
-            this.lastKeyDown = Keys.Delete.ToString();
         }
 
         public void deleteTool_actionPerformed()
