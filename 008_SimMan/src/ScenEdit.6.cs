@@ -984,7 +984,12 @@ namespace SimMan
             // translated fallback text is used.
             string packageNameRegistryKey = "SOFTWARE\\Zalrevel Medical\\SimMan 3G";
             string packageNameLanguageKey = "PACKAGE_NAME_" + CurrentScenarioHeaderString;
-            string packageName = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(packageNameRegistryKey).GetValue(packageNameLanguageKey, null) as string;
+            string packageName = null;
+            using (Microsoft.Win32.RegistryKey packageKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(packageNameRegistryKey))
+            {
+                if (packageKey != null)
+                    packageName = packageKey.GetValue(packageNameLanguageKey, null) as string;
+            }
 
             if (packageName == null)
             {
@@ -1006,7 +1011,7 @@ namespace SimMan
 
             pendingCenterFrame = false;
             System.GC.Collect();
-            if (_filename.EndsWith(Params.SCENARIO_EXTENSION_SIMMAN_ENCRYPTED))
+            if (_filename.EndsWith(Params.SCENARIO_EXTENSION_SIMMAN_ENCRYPTED, StringComparison.InvariantCultureIgnoreCase))
             {
                 CryptoAdapter crypter = new CryptoAdapter();
 
