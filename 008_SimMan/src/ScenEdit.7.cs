@@ -422,13 +422,13 @@ namespace SimMan
 					if( IsCurrentScenarioEncrypted )
 					{
 						// The encrypted scenario is generated under a temp name and copied over
-						// the current filename with ".esce" replaced by ".scx"; filenameWithPath
-						// chosen in the dialog is not where it is written.
+						// the current filename with its extension changed to ".scx", the name the
+						// plain save below writes in a conversion.
 						string tempEncryptFile = Path.GetTempFileName() + Params.SCENARIO_FILE_EXTENSION_SIMMAN_ENCRYPTED;
 						TCLCodeGenerator tclCodeGenerator = new TCLCodeGenerator( this, generatedCode, Path.GetFileName( tempEncryptFile ), Path.GetDirectoryName( tempEncryptFile ), comment, ConvertToUnifiedFormat );
 
 						// Move to new place
-						File.Copy( tempEncryptFile, filename.Replace( ".esce", ".scx" ), true );
+						File.Copy( tempEncryptFile, Path.ChangeExtension( filename, ".scx" ), true );
 
 						// Remove temporary encrypted file
 						File.Delete( tempEncryptFile );
@@ -459,10 +459,11 @@ namespace SimMan
 					{
 						MessageBox.Show( "Unable to save file. The following error occurred:" + Environment.NewLine + e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error );
 					}
+					return false;
 				}
 
-				// These fields are updated and file_changed is cleared even when the write above
-				// failed and was caught.
+				// These fields are updated and file_changed is cleared only when the write above
+				// succeeded.
 				this.ScenarioName = filenamePureFile;
 				this.filename = filenameWithPath;
 				this.scenarioComment = comment;
@@ -803,12 +804,12 @@ namespace SimMan
 		internal void EditPatientDescription()
 		{
 			PatientDescription dlg = new PatientDescription();
-			// The patient data string is loaded only once and then cleared. A loaded descriptor
-			// file overrides it, and this replaces patientDescStruct before the dialog opens.
+			// The patient data string is loaded until the dialog is confirmed, then cleared. A
+			// loaded descriptor file overrides it, and this replaces patientDescStruct before the
+			// dialog opens.
 			if( !this.patientDescriptionData.Equals( string.Empty ) )
 			{
 				dlg.Load( this.patientDescriptionData );
-				this.patientDescriptionData = "";
 			}
 
 			if( Params.loadedPatientDescrFile != string.Empty )
@@ -820,6 +821,7 @@ namespace SimMan
 			if( dlg.ShowDialog() == DialogResult.OK )
 			{
 				PatientDescriptionStruct patientDescNew = dlg.StoreXml();
+				this.patientDescriptionData = "";
 
 				// The file is marked changed only if there was no description before or the new
 				// one is different.
