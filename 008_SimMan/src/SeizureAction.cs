@@ -86,11 +86,11 @@ namespace SimMan
 		public override string getAttributes()
 		{
 			
-			// Only the on/off flag is written, so bar is not kept by a save and reload through
-			// this string.
+			// The on/off flag is written, followed by bar when enabled, so a save and reload
+			// through this string keeps the level.
 			if (enable)
 			{
-				return "1";
+				return "1;" + bar.ToString();
 			}
 			else
 			{
