@@ -235,6 +235,11 @@ namespace SimMan
 			checkedHandler = new EventHandler(this.OnCheckStateChanged);
 			enableButton.CheckedChanged += checkedHandler;
 			ignoreButton.CheckedChanged += checkedHandler;
+			thresholdUpDown.ValueChanged += new EventHandler(this.OnThresholdValueChanged);
+		}
+
+		private void OnThresholdValueChanged( System.Object sender, System.EventArgs e) {
+			thresholdChanged = true;
 		}
 
 		/// <summary>
@@ -265,7 +270,9 @@ namespace SimMan
 			enableButton.Checked = true;
 			ignoreButton.Checked = false;
 			thresholdUpDown.Enabled = true;
+			thresholdUpDown.ValueChanged -= new EventHandler(this.OnThresholdValueChanged);
 			thresholdUpDown.Value = new Decimal(80);
+			thresholdUpDown.ValueChanged += new EventHandler(this.OnThresholdValueChanged);
 			if (attributes.Length >= 1 && attributes.Substring(0, 1).Equals("-")) {
 				enableButton.Checked = false;
 				ignoreButton.Checked = true;
@@ -294,8 +301,8 @@ namespace SimMan
 		}
 
 		/// <summary>
-		/// The limit response is written only after attributes were unpacked with "-" or "+N"; a
-		/// freshly created step writes only the enable flag.
+		/// The limit response is written only after attributes were unpacked with "-" or "+N" or
+		/// the spinner value was changed; otherwise only the enable flag is written.
 		/// </summary>
 		public override void writeToUnifiedFormat(ResponseGroupType responseGroup) {
 			if (enableButton.Checked) {
