@@ -29,8 +29,8 @@ namespace SimMan
 				{
 					// Header is "# Code generator:" plus one separator, so the version starts at
 					// index 18. Major and minor are read as single characters at 0 and 2, so "2.3"
-					// gives 2 and 3; a two-digit part or a "NoVersion" header makes
-					// Convert.ToInt32 throw.
+					// gives 2 and 3; a two-digit part makes Convert.ToInt32 throw, and a
+					// "NoVersion" header is read as 0.0.
 					string loadedVer = smallString.Substring(18);
 					mainApp.setLoadedScenarioCodeGenVersionString(loadedVer);
 					string loadedMajor = loadedVer.Substring(0, 1);
@@ -39,8 +39,9 @@ namespace SimMan
 					string currentMajor = TCLCodeGenerator.CurrentCodeGenVersion_SimBaby.Substring(0, 1);
 					string currentMinor = TCLCodeGenerator.CurrentCodeGenVersion_SimBaby.Substring(2, 1);
 
-					int numMajor1 = Convert.ToInt32(loadedMajor);
-					int numMinor1 = Convert.ToInt32(loadedMinor);
+					bool loadedNoVersion = mainApp.getLoadedScenarioCodeGenVersionString().Equals("NoVersion");
+					int numMajor1 = loadedNoVersion ? 0 : Convert.ToInt32(loadedMajor);
+					int numMinor1 = loadedNoVersion ? 0 : Convert.ToInt32(loadedMinor);
 					int numMajor2 = Convert.ToInt32(currentMajor);
 					int numMinor2 = Convert.ToInt32(currentMinor);
 
