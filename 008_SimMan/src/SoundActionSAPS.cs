@@ -249,7 +249,7 @@ namespace SimMan
             // Selections are read as positions before the preset editor runs, then written back
             // after the lists are rebuilt. This only keeps the same preset selected when the
             // editor did not reorder or remove presets. A saved position beyond the new list
-            // length throws.
+            // length falls back to "No change".
             int selectedIndex = this.heartComboBox.SelectedIndex;
             int selectedIndex2 = this.lungsComboBox.SelectedIndex;
             int selectedIndex3 = this.leftLungComboBox.SelectedIndex;
@@ -259,11 +259,11 @@ namespace SimMan
             soundPresetEditor soundPresetEditor = new soundPresetEditor(this.BackColor);
             soundPresetEditor.ShowDialog();
             this.populateComboBoxes();
-            this.heartComboBox.SelectedIndex = selectedIndex;
-            this.lungsComboBox.SelectedIndex = selectedIndex2;
-            this.leftLungComboBox.SelectedIndex = selectedIndex3;
-            this.rightLungComboBox.SelectedIndex = selectedIndex4;
-            this.bowelComboBox.SelectedIndex = selectedIndex5;
+            this.heartComboBox.SelectedIndex = (selectedIndex < this.heartComboBox.Items.Count) ? selectedIndex : 0;
+            this.lungsComboBox.SelectedIndex = (selectedIndex2 < this.lungsComboBox.Items.Count) ? selectedIndex2 : 0;
+            this.leftLungComboBox.SelectedIndex = (selectedIndex3 < this.leftLungComboBox.Items.Count) ? selectedIndex3 : 0;
+            this.rightLungComboBox.SelectedIndex = (selectedIndex4 < this.rightLungComboBox.Items.Count) ? selectedIndex4 : 0;
+            this.bowelComboBox.SelectedIndex = (selectedIndex5 < this.bowelComboBox.Items.Count) ? selectedIndex5 : 0;
         }
 
         public override void UnPackAttributes(string attributes)
