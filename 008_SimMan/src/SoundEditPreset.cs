@@ -303,7 +303,7 @@ namespace SimMan
 
             // Fills the volume list in step order, and remembers the position of the preset's
             // current volume so it can be selected below.
-            for (int i = soundPresetManager.@get().minVolume; index <= soundPresetManager.@get().maxVolume; i++)
+            for (int i = soundPresetManager.@get().minVolume; i <= soundPresetManager.@get().maxVolume; i++)
             {
                 component.VolumeComboBox.Items.Add(getVolumeString(i));
                 if (i == volume)
