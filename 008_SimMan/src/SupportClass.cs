@@ -52,9 +52,9 @@ namespace SimMan
             {
                 get
                 {
-                    // Subtracts every empty string, including ones already skipped, so after
-                    // reading past empty tokens the count can be too low.
-                    return this.elements.Count - this.currPos - this.nrEmptyStrings;
+                    // Adds back the empty strings already passed, so only the empty strings still
+                    // ahead are discounted.
+                    return this.elements.Count - this.currPos - this.nrEmptyStrings + this.nrEmptyStringsRead;
                 }
             }
 
@@ -121,7 +121,7 @@ namespace SimMan
 
             public string getUnparsedSource()
             {
-                return this.source.Substring(this.currSourcePos);
+                return this.source.Substring(Math.Min(this.currSourcePos, this.source.Length));
             }
         }
 
