@@ -123,6 +123,10 @@ namespace SimMan
         private void ConsiderExtract(ZIPWrapper _zipper, string _path, string _fileName, ZipEntry _entry)
         {
             string filePath = _path + _fileName;
+            if (!IsPathInsideFolder(_path, filePath))
+            {
+                return;
+            }
             if (File.Exists(filePath))
             {
                 if (!IsLocalFileAndZipFileEntryEqual(_zipper, filePath, _entry))
@@ -141,6 +145,16 @@ namespace SimMan
                 FileInfo fileInfo = new FileInfo(filePath);
                 fileInfo.LastWriteTime = _entry.DateTime;
             }
+        }
+
+        private static bool IsPathInsideFolder(string _folder, string _filePath)
+        {
+            string root = Path.GetFullPath(_folder);
+            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                root += Path.DirectorySeparatorChar;
+            }
+            return Path.GetFullPath(_filePath).StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
 
         private bool IsLocalFileAndZipFileEntryEqual(ZIPWrapper _zipper, string _filePath, ZipEntry _entry)
@@ -519,7 +533,10 @@ namespace SimMan
                                     //these sounds are not used in the scenario
                                     if (!slashesName.StartsWith(@"MediaFiles\"))
                                     {
-                                        zipper.extractEntry(zipentry, extractFolder + slashesName, false);
+                                        if (IsPathInsideFolder(extractFolder, extractFolder + slashesName))
+                                        {
+                                            zipper.extractEntry(zipentry, extractFolder + slashesName, false);
+                                        }
                                         continue;
 
                                     }
@@ -528,6 +545,10 @@ namespace SimMan
                                 if (slashesName.StartsWith(@"XRay\"))
                                 {
                                     slashesName = slashesName.Substring(5);
+                                    if (!IsPathInsideFolder(Params.GetTempXRayFolder(), Params.GetTempXRayFolder() + slashesName))
+                                    {
+                                        continue;
+                                    }
 
                                     //extract and update usedmediafiletable
                                     zipper.extractEntry(zipentry, Params.GetTempXRayFolder() + slashesName, false);
@@ -541,6 +562,10 @@ namespace SimMan
                                 else if (slashesName.StartsWith(@"MediaFiles\"))
                                 {
                                     slashesName = slashesName.Substring(11);
+                                    if (!IsPathInsideFolder(Params.GetTempMediaFolder(), Params.GetTempMediaFolder() + slashesName))
+                                    {
+                                        continue;
+                                    }
 
                                     //extract and update usedmediafiletable
                                     zipper.extractEntry(zipentry, Params.GetTempMediaFolder() + slashesName, false);
