@@ -87,7 +87,7 @@ namespace SimMan
             string retval = string.Empty;
 
             if (eventId != null)
-                retval = eventId.ToString();
+                retval = ScenEdit.Get().UsedTextEvents.IndexOf(eventId).ToString();
             return retval;
         }
 	}
