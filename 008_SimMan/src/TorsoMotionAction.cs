@@ -245,8 +245,20 @@ namespace SimMan
 
 		public override string getAttributes()
 		{
-			// Encoding matches UnPackAttributes: "-1" is off, "0" is slow, "1" is fast.
+			// Encoding matches UnPackAttributes: "-1" is off, "0" is slow, "1" is fast. In SIMNEWB
+			// mode it is the muscle tone level from "0" to "3".
 			string returnString = "-1";
+			if(RuntimeModeController.GetRunningMode() == RuntimeModeController.RuntimeMode.SIMNEWB){
+				if(muscleTone == MuscleToneTypeEnum.MuscleToneType_Off)
+					returnString = "0";
+				else if(muscleTone == MuscleToneTypeEnum.MuscleToneType_Low)
+					returnString = "1";
+				else if(muscleTone == MuscleToneTypeEnum.MuscleToneType_Medium)
+					returnString = "2";
+				else if(muscleTone == MuscleToneTypeEnum.MuscleToneType_High)
+					returnString = "3";
+				return returnString;
+			}
 			if(slowButton.Checked)
 				returnString = "0";
 			if(fastButton.Checked)
