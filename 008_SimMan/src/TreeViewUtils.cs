@@ -567,11 +567,11 @@ namespace SimMan
 		{
 			// First all Child-elements
 			System.Xml.XmlNodeList nl1 = _doc.SelectNodes("//Child-TreeNode");
-			// Every Child-TreeNode must already have the attribute. Parent nodes get it created
+			// Child and Parent nodes get the attribute created
 			// when it is missing.
 			for(int i = 0; i < nl1.Count; i++) 
 			{
-				nl1.Item(i).Attributes.GetNamedItem(attribute).Value = val;
+				((System.Xml.XmlElement)nl1.Item(i)).SetAttribute(attribute, val);
 			}
 			
 			// Then all Parent-elements
