@@ -31,8 +31,8 @@ namespace SimMan
             {
                 DialogResult result = MessageBox.Show(string.Format(Params.resTranslate("TryingLookFileNoFoundText"), Path.GetFileName(subTrendFileName),
                                                                         Path.GetDirectoryName(subTrendFileName)));
-                // The dataset is never created on this path, so later Read* calls fail on a null
-                // dataset, apart from ReadTrendRowFromUniqueCurveId, which checks for it.
+                // The dataset is never created on this path; the Read* calls check for it and
+                // return their default.
                 intTrends = 0;
                 return;
             }
@@ -90,6 +90,8 @@ namespace SimMan
 
         public string ReadTrendValue(string id, string parameter, string defaultVal)
         {
+            if (myDataSet == null)
+                return defaultVal;
             DataTable table = myDataSet.Tables["Trend"];
             string strExp = "TrendId = '" + EscapeFilterValue(id) + "'";
             // No match gives an empty array, so rows[0] throws inside the try and the default is
@@ -111,6 +113,8 @@ namespace SimMan
 
         public string ReadCurveValue(string trendId, string id, string parameter, string defaultVal)
         {
+            if (myDataSet == null)
+                return defaultVal;
             DataTable table = myDataSet.Tables["Curve"];
             // Curve ids repeat across trends, so the trend id is part of the filter; only the
             // first matching row is used.
@@ -130,6 +134,8 @@ namespace SimMan
         //get a single curve where absmaxminstringsequence is unique(unlike the regular curveid which is not unique)
         public string ReadUniqueCurve(string absmaxminstrseq, string parameter, string defaultVal)
         {
+            if (myDataSet == null)
+                return defaultVal;
             DataTable table = myDataSet.Tables["Curve"];
             // absmaxminstringsequence is expected to be unique, so only the first match is read.
             string strExp = "absmaxminstringsequence = '" + EscapeFilterValue(absmaxminstrseq) + "'";
@@ -147,6 +153,8 @@ namespace SimMan
 
         public DataRow ReadUniqueCurveDataRow(string absmaxminstrseq)
         {
+            if (myDataSet == null)
+                return null;
             DataTable table = myDataSet.Tables["Curve"];
             string strExp = "absmaxminstringsequence = '" + EscapeFilterValue(absmaxminstrseq) + "'";
             DataRow[] rows = table.Select(strExp);
