@@ -466,6 +466,9 @@ namespace SimMan
             if (!Directory.Exists(Path.GetDirectoryName(topath)))
                 Directory.CreateDirectory(Path.GetDirectoryName(topath));
             
+            bool written = false;
+            try
+            {
             using (ZIPWrapper r = new ZIPWrapper())
             {
                 using (ZIPWrapper w = new ZIPWrapper())
@@ -519,6 +522,7 @@ namespace SimMan
                                 w.addBytesToZipEntry("scenario.tcl", Params.ENCODING.GetBytes(scenarioCode));
                             }
                         }
+                        written = true;
                         return true;
 
                     }
@@ -532,6 +536,14 @@ namespace SimMan
                 }
             }
 
+            }
+            finally
+            {
+                if (!written && File.Exists(topath))
+                {
+                    File.Delete(topath);
+                }
+            }
         }
 
         /// <summary>
