@@ -668,6 +668,14 @@ namespace SimMan
 				fic.translate( p );
 				return;
 			}
+			else if( itemname.Equals("FrameLocationComposite") )
+			{
+				foreach( UndoItem ui in _undoitem.Composites )
+				{
+					undoChange( ui );
+				}
+				return;
+			}
 		}
 
 		/*
@@ -1286,6 +1294,13 @@ namespace SimMan
 				Point p = new Point( Convert.ToInt32( (string)args[1] ) , Convert.ToInt32((string)args[2]));
 				fic.translate( p );
 			}
+			else if( itemname.Equals("FrameLocationComposite") )
+			{
+				foreach( UndoItem ui in _undoitem.Composites )
+				{
+					redoChange( ui );
+				}
+			}
 		}
 
 		private void redoRemove( UndoItem _undoitem )
@@ -1392,10 +1407,9 @@ namespace SimMan
 			}
 			else if( itemname.Equals("Output") )
 			{
-				// An exact count is required here even though undo accepts an output entry that
-				// also carries comment fields; an entry saved with a comment fails this check and
-				// is logged by redo.
-				if (args.Count != this.REMOVEOUTPUTCOUNT)
+				// Only a minimum count is required here, as in undo, because an entry saved with a
+				// comment also carries the two comment fields.
+				if (args.Count < this.REMOVEOUTPUTCOUNT)
 					throw new UndoRedoException("");
 				FrameIconComponent fic = MainApp.stringToFrameIconComponent((string)args[0]);
 				int outputField = Convert.ToInt32( (string)args[1] );
