@@ -302,7 +302,7 @@ namespace SimMan
 			int num = this.ClientSize.Height;
 			// Scrolling depends on the height of the content against the window. The window height
 			// is then reduced to the content's minimum height, so no empty space is left below it.
-			if (0 < this.contentPanel.AutoScrollMinSize.Height && num > this.contentPanel.AutoScrollMinSize.Height)
+			if (0 < this.contentPanel.AutoScrollMinSize.Height && num < this.contentPanel.AutoScrollMinSize.Height)
 			{
 				contentPanel.AutoScroll = true;
 			}
@@ -1017,7 +1017,7 @@ namespace SimMan
 				//Target SimBaby
 				codeGenScenario = RuntimeModeController.IsSimBabyMode() ?
 					TCLCodeGenerator.CurrentCodeGenVersion_SimBaby :
-					TCLCodeGenerator.CurrentCodeGenVersion_SimBaby;
+					TCLCodeGenerator.CurrentCodeGenVersion_SimMan;
 			}
 
 			int codeGenMajorScenario = 0;
@@ -1769,7 +1769,7 @@ namespace SimMan
 			{
 				SingleValueResponseType svResp = Unified.getSingleValueResponse(responseGroup);
 				svResp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.AnestheticAgentConcentrationExpiredInPercent);
-				svResp.NewValue = Unified.toUnifiedString((double)(ETAnaest.CurrentValue * 100));
+				svResp.NewValue = Unified.toUnifiedString((double)ETAnaest.CurrentValue);
 			}
 
 			if (TOF.Change)
@@ -1924,7 +1924,7 @@ namespace SimMan
 			{
 				SingleValueResponseType svResp = Unified.getSingleValueResponse(responseGroup);
 				svResp.Id = Unified.toUnifiedResponseId(AllResponsesEnum.pHInHundreds);
-				svResp.NewValue = Unified.toUnifiedString((double)pH.CurrentValue);
+				svResp.NewValue = Unified.toUnifiedString((int)(pH.CurrentValue * 100));
 			}
 
 			if (PTC.Change)

@@ -171,6 +171,22 @@ public class ConverterTests : IDisposable
     }
 
     [Fact]
+    public void ConvertsTheAnaestheticAgentAndThePhOfVitalSignsInTheUnitsOfTheirResponses()
+    {
+        // The legacy action stores both agent concentrations and the pH times 100: 150 is 1.5 %, 735 is pH 7.35.
+        MakeLegacyScenario(Path.Combine(dir, "Agent.sce"), "Agent", "scenario.tcl");
+
+        Assert.Equal(1, Convert(Path.Combine(dir, "Agent.sce")));
+        var scenario = new ScenarioFile();
+        scenario.FromXml(ReadEntry(Path.Combine(dir, "Agent.scx"), "Scenario.xml"));
+        var frames = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol;
+        var values = frames[0].EntryResponse.Responses.SingleValueResponses.SingleValueResponseCol.ToDictionary(r => r.Id, r => r.NewValue);
+        Assert.Equal("1.5", values["AnestheticAgentConcentrationInspiredInPercent"]);
+        Assert.Equal("1.5", values["AnestheticAgentConcentrationExpiredInPercent"]);
+        Assert.Equal("735", values["pHInHundreds"]);
+    }
+
+    [Fact]
     public void RefusesAFileItCannotOpenAndAnEncryptedScenarioWithoutLicence()
     {
         File.WriteAllText(Path.Combine(dir, "NotAZip.sce"), "not a scenario");
