@@ -221,7 +221,7 @@ namespace SimMan
 		{
 			// Column 4 is the star column; this depends on the order columns are added in the Load
 			// handler.
-			if (e.ColumnIndex == 4) // Star column
+			if (e.ColumnIndex == 4 && e.RowIndex >= 0) // Star column
 			{
 				if (sounds[e.RowIndex].StarIcon == starredIcon)
 					sounds[e.RowIndex].StarIcon = unStarredIcon;
@@ -909,9 +909,10 @@ namespace SimMan
 			{
 				// The " (Continous)" suffix, spelled as in the source string, marks a looping
 				// VitalSim sound; it is removed before building the .wav file name.
-				if (soundVS.EndsWith(" (Continous)"))
+				string soundName = soundVS;
+				if (soundName.EndsWith(" (Continous)"))
 				{
-					soundVS = soundVS.Substring(0, soundVS.Length - " (Continous)".Length); // Remove suffix
+					soundName = soundName.Substring(0, soundName.Length - " (Continous)".Length); // Remove suffix
 					vsr.Repeat = -1; // -1 means repeat until stoped
 				}
 				else
@@ -919,7 +920,7 @@ namespace SimMan
 					vsr.Repeat = 1; // 1 repetition!
 				}
 
-				vsr.FileName = soundVS + ".wav";
+				vsr.FileName = soundName + ".wav";
 
 				// Copy source file from vital sim folder into tmp folder
 				string src = "";
@@ -1007,6 +1008,7 @@ namespace SimMan
 		{
 			// Cancel restores the state saved by setAttributes through the same parser used on
 			// load.
+			StopSoundCheckBox.Checked = false;
 			UnPackAttributes(this.theCancelAttributes);
 		}
 
@@ -1049,11 +1051,11 @@ namespace SimMan
 					{
 						try 
 						{
-							fail = true;
 							System.IO.File.Copy(Params.SOUNDS_DIR + selectedPath + ".wav" , Params.SOUNDS_DIR_TEMP + filename + ".wav");
 						}
 						catch(SystemException ioe)
 						{
+							fail = true;
 							msg = ioe.Message;
 						}
 
@@ -1062,15 +1064,15 @@ namespace SimMan
 					{
 						try
 						{
-							fail = true;
 							System.IO.File.Copy(Params.SOUNDS_DIR + selectedPath + ".voc" , Params.SOUNDS_DIR_TEMP + filename + ".voc");
 						}
 						catch(Exception ioe)
 						{
+							fail = true;
 							msg = ioe.Message;
 						}
 					}
-					if(!fail)
+					if(fail && !System.IO.File.Exists(Params.SOUNDS_DIR_TEMP+filename+".wav") && !System.IO.File.Exists(Params.SOUNDS_DIR_TEMP+filename+".voc"))
 					{
 						MessageBox.Show(Params.resTranslate("FilenotfoundText") + msg);
 						this.fireCancel();
