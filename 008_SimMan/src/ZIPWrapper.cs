@@ -60,6 +60,7 @@ namespace SimMan
 			{
                 // The archive stays open in zipFile after returning because the enumerator reads
                 // from it. Close it with CloseZipFileUsedForReading or Dispose.
+                this.isSimStoreScenario = false;
                 zipFile = new ZipFile(fullpath, null);
 
                 return zipFile.GetEnumerator();
