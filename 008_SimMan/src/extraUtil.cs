@@ -268,11 +268,11 @@ namespace SimMan
 
 
                 // Matches the second character of Environment.NewLine ("\r\n" on Windows). The
-                // "\n" is appended with a full newline, while the "\r" before it was already
+                // "\n" is appended alone, since the "\r" before it was already
                 // copied, so CRLF is not doubled.
                 if ((lastLetter.ToString() == System.Environment.NewLine.Substring(0, 1)) && (lastLetter.ToString() + c.ToString() == System.Environment.NewLine))
                 {
-                    ptext = ptext + System.Environment.NewLine;
+                    ptext = ptext + c.ToString();
                     lastWrap = letterCtr;
                 }
                 else
