@@ -109,6 +109,17 @@ namespace SimMan.midero_common_scenario_files
         }
 
         /// <summary>
+        /// True when the character at index i follows an odd run of backslashes.
+        /// </summary>
+        private bool isEscaped( char[] chars, int i )
+        {
+            int count = 0;
+            while ( i - count - 1 >= 0 && chars[i - count - 1] == '\\' )
+                count++;
+            return count % 2 == 1;
+        }
+
+        /// <summary>
         /// Returns the first string after the controlling character.
         /// Use to seperate groups of commands.
         /// </summary>
@@ -123,7 +134,7 @@ namespace SimMan.midero_common_scenario_files
             {
                 if ( isQuoted == true )
                 { //If we are within a quoted string we need to only look for the end of quotation
-                    if ( i > 0 && inChars[i] == '\"' && inChars[i - 1] != '\\' )
+                    if ( i > 0 && inChars[i] == '\"' && !isEscaped( inChars, i ) )
                     {
                         isQuoted = false;
                     }
@@ -160,7 +171,7 @@ namespace SimMan.midero_common_scenario_files
             {
                 if ( isQuoted == true )
                 {
-                    if ( i > 0 && inChars[i] == '\"' && inChars[i - 1] != '\\' )
+                    if ( i > 0 && inChars[i] == '\"' && !isEscaped( inChars, i ) )
                     {
                         isQuoted = false;
                     }
