@@ -82,8 +82,10 @@ public class previewMediaDocuments : System.Windows.Forms.Form {
                   fileLoaded = loadText(fileName);
                   break;
               case 3:
-                  currentMode = modes.image;
                   fileLoaded = loadImage(fileName);
+                  if (fileLoaded) {
+                      currentMode = modes.image;
+                  }
                   break;
               case 4:
                   currentMode = modes.www;
@@ -150,7 +152,14 @@ public class previewMediaDocuments : System.Windows.Forms.Form {
       webBrowser.Visible = false;
       textViewer.Visible = true;
       this.MinimumSize = new Size(controlPanel.Width / 2, controlPanel.Height + titleBarOffset);
-      textViewer.LoadFile(fileName, RichTextBoxStreamType.PlainText);
+      try {
+        textViewer.LoadFile(fileName, Path.GetExtension(fileName).ToLower() == ".rtf"
+                                      ? RichTextBoxStreamType.RichText
+                                      : RichTextBoxStreamType.PlainText);
+      } catch {
+        MessageBox.Show(this, errorMsg + ":\r\nLoading Text.", errorCaption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        return false;
+      }
       return true;
     }
     private bool loadWww(string fileName) {
