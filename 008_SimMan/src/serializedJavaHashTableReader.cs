@@ -168,9 +168,8 @@ namespace SimMan
             // second.
             byte[] mTemp_TableIntefraction = { 0x00, 0x00, 0x00, 0x3C };
 
-            // Only the low byte of the count is written, so a table with more than 255 entries
-            // wraps around.
-            byte[] mTable_Hashtable_Elements = { 0x00, 0x00, 0x00, (byte)hashTableCount };
+            // Big-endian 32-bit entry count.
+            byte[] mTable_Hashtable_Elements = { (byte)(hashTableCount >> 24), (byte)(hashTableCount >> 16), (byte)(hashTableCount >> 8), (byte)hashTableCount };
 
             byte mTC_STRING = 0x74;
             //remember 2 byte length of below string (inside the TC_STRING type)
