@@ -70,11 +70,10 @@ namespace SimMan
 					}
 				}
 			}
-			// Finds the position of the same default in defaultPresets and writes the clone at
-			// that position in presets. This relies on presets holding its entries in the same
-			// order as defaultPresets.
+			// Finds the position of the preset with the same type and typeIndex in presets and
+			// writes the clone at that position.
 			int i = 0;
-			foreach(soundPreset p in defaultPresets.Presets)
+			foreach(soundPreset p in presets.Presets)
 			{
 				if (p.myType == _type)
 				{
@@ -746,8 +745,7 @@ namespace SimMan
 				presets.removePreset(preset);
 			}
 
-			// Sorting restores the order after appending; setToDefault(index, type) depends on
-			// positions.
+			// Sorting restores the order after appending.
 			presets.Presets.Sort();
 		}
 		/// <summary>
