@@ -116,9 +116,9 @@ namespace Simbox.Client
                     using (ZipFile zf = new ZipFile(pc.scenarioFilenameOnDisk, null))
                     {
                         zf.Password = Util.GetZipPassword();
-                        // The file is opened by path, but the ZipFile is still told not to own the
-                        // stream, matching the other open in ValidateZipFormat.
-                        zf.IsStreamOwner = false;
+                        // The file is opened by path, so the ZipFile owns the stream and closes it
+                        // when disposed.
+                        zf.IsStreamOwner = true;
 
                         // Attempt to decrypt as the current file version
                         if (isZip)
