@@ -10,7 +10,7 @@ public class TelravioBaseSpecialIotUserControl : TelravioBaseUserControl
 	/// Attached, so a parent can set the service for its subtree and inherit none from the
 	/// singleton the base class uses.
 	/// </summary>
-	public static readonly DependencyProperty TelravioEventHubHandlerServiceProperty = DependencyProperty.RegisterAttached("TelravioEventHubHandlerService", typeof(TelravioEventHubHandlerService), typeof(TelravioBaseSpecialIotUserControl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.None));
+	public static readonly DependencyProperty TelravioEventHubHandlerServiceProperty = DependencyProperty.RegisterAttached("TelravioEventHubHandlerService", typeof(TelravioEventHubHandlerService), typeof(TelravioBaseSpecialIotUserControl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
 
 	/// <summary>
 	/// Hides the base singleton property; this class's click handler reports only to a service set
