@@ -64,8 +64,8 @@ namespace Telravio.Ui.Base.Presentation {
 
 		private static void fe_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e) {
 			FrameworkElement uie = (FrameworkElement)sender;
-			// This unboxes to bool, so a null IsFocused throws here.
-			if (uie.IsVisible && (bool)((FrameworkElement)sender).GetValue(IsFocusedProperty)) {
+			// This reads IsFocused as a nullable bool, so a null IsFocused does not focus.
+			if (uie.IsVisible && (bool?)((FrameworkElement)sender).GetValue(IsFocusedProperty) == true) {
 				uie.IsVisibleChanged -= fe_IsVisibleChanged;
 				uie.Focus();
 			}
