@@ -211,6 +211,7 @@ namespace Telravio.Ui.Base.Resources.Life.WPFComponents
 
     private Stopwatch animationStopWatch;
     private Timer animationTimer;
+    private AnimationStruct animationData;
     private const int ANIMATION_INTERVAL_MS = 10;
     private const int ANIMATION_LENGTH_MS = 75;
 
@@ -287,7 +288,8 @@ namespace Telravio.Ui.Base.Resources.Life.WPFComponents
         }
 
         // Restarting the stopwatch while a timer is running resets progress; the existing timer
-        // keeps the data it captured when it was created.
+        // reads the latest data stored here.
+        animationData = data;
         animationStopWatch.Reset();
         animationStopWatch.Start();
         if (animationTimer == null)
@@ -308,9 +310,10 @@ namespace Telravio.Ui.Base.Resources.Life.WPFComponents
             }
 
             // Unchecking plays the same timeline backwards, from 1 down to 0.
-            Double travelProgress = data.IsChecked ? progress : 1 - progress;
+            AnimationStruct current = animationData;
+            Double travelProgress = current.IsChecked ? progress : 1 - progress;
 
-            UpdateAnimatedValues(travelProgress, data);
+            UpdateAnimatedValues(travelProgress, current);
           }, null, ANIMATION_INTERVAL_MS, ANIMATION_INTERVAL_MS);
         }
       }
