@@ -330,7 +330,7 @@ namespace SimDesigner
             string contract = string.IsNullOrEmpty(key) ? AttributedModelServices.GetContractName(serviceType) : key;
 
             // Container exports win. The shell special case applies only when no export matches.
-            if (container.GetExportedValues<object>().Count() > 0)
+            if (container != null)
             {
                 var exports = container.GetExportedValues<object>(contract);
                 if (exports.Count() > 0)
