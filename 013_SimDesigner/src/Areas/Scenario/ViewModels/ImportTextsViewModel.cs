@@ -962,6 +962,11 @@ namespace SimDesigner.Areas.Scenario.ViewModels
             int autoframecount = 0;
             string frametype = "";
             string responseidstring = "";
+            // Handler frame lookups still need the element index that follows the handler index.
+            if (findFrameInsteadOfResponse && framecheck == "Auto")
+            {
+                autoframecount = int.Parse(s3.Substring(index + 1));
+            }
             // Frame-only lookups never parse the response part, so short State IDs are accepted.
             if (!findFrameInsteadOfResponse)
             {
