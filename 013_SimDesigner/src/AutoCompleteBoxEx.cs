@@ -33,7 +33,7 @@ namespace SimDesigner
 		static int SearchPriority(string inputtext, string listboxitem) {
 			// A null search text ranks everything 0, so nothing is suggested. An empty string is
 			// found at index 0, so every item gets 200000.
-			if (inputtext == null) return 0;
+			if (inputtext == null || listboxitem == null) return 0;
 
 			int index = listboxitem.IndexOf(inputtext, StringComparison.OrdinalIgnoreCase);
 			if (index < 0) return 0;
@@ -174,7 +174,9 @@ namespace SimDesigner
 			}
 			else if ((SelectedItem != null || this.AcceptAnyString) && e.Key == Key.Return)
 			{
-				SelectionComplete();
+				// With an item selected and the drop-down open, closing it completes the selection.
+				if (!(IsDropDownOpen && SelectedItem != null))
+					SelectionComplete();
 				IsDropDownOpen = false;
 				e.Handled = true;
 			}
@@ -207,7 +209,7 @@ namespace SimDesigner
 						}
 					}
 					else
-						inputString = SelectedItem as string;
+						inputString = SelectedItem.ToString();
 
 					if (inputString != this.Text)
 						return;
