@@ -38,8 +38,8 @@ namespace SimDesigner.BrowserTools
             Uri uri = null;
             if (e.NewValue is string newString)
             {
-                // new Uri throws for a string that is not an absolute URI.
-                uri = string.IsNullOrWhiteSpace(newString) ? null : new Uri(newString);
+                // A string that is not an absolute URI leaves uri null.
+                if (!string.IsNullOrWhiteSpace(newString)) Uri.TryCreate(newString, UriKind.Absolute, out uri);
             }
             else if (e.NewValue is Uri newUri)
             {
