@@ -280,7 +280,7 @@ namespace SimDesigner.Controls
         {
             // Without a frame there is nothing to save or select, and the drag state is left as
             // is.
-            if (conditionViewModel.Frame == null)
+            if (conditionViewModel?.Frame == null)
                 return;
 
             SaveLocationInDataModel();
