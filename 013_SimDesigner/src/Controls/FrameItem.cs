@@ -159,12 +159,14 @@ namespace SimDesigner.Controls
 
             locationAnimator = new Storyboard();
             locationAnimator.Children.Add( pointAnimation );
-            // On completion the final point is written to Location after isAnimating is cleared,
-            // so MoveItemBy takes its normal path and connectors are laid out without auto-layout.
+            // On completion the storyboard is stopped so it no longer holds Location, and the final
+            // point is written to Location after isAnimating is cleared, so MoveItemBy takes its
+            // normal path and connectors are laid out without auto-layout.
             locationAnimator.Completed += ( a, b ) =>
             {
                 isAnimating = false;
                 Point p = ( Point ) pointAnimation.To;
+                locationAnimator.Stop();
                 Location = p;
             };
         }
