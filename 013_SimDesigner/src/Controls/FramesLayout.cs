@@ -134,7 +134,7 @@ namespace SimDesigner.Controls
                 Process graphviz = new Process();
                 graphviz.StartInfo.FileName = Params.GraphvizPath + System.IO.Path.DirectorySeparatorChar + graphvizExe;
                 graphviz.StartInfo.Arguments = arguments;
-                graphviz.StartInfo.WorkingDirectory = tmpPlainPath;
+                graphviz.StartInfo.WorkingDirectory = dir;
                 if (graphviz.Start())
                 {
                     // Blocks the calling thread until the tool exits, and the output file is only
