@@ -20,6 +20,15 @@ namespace SimDesigner.Controls
             this.DataContextChanged += new DependencyPropertyChangedEventHandler(ScreenUserControl_DataContextChanged);
             this.LayoutUpdated += new EventHandler(ScreenUserControl_LayoutUpdated);
             this.Unloaded += new RoutedEventHandler(ScreenControl_Unloaded);
+            this.Loaded += new RoutedEventHandler(ScreenControl_Loaded);
+        }
+
+        private void ScreenControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            ScreenControl_Unloaded(sender, e);
+            this.DataContextChanged += new DependencyPropertyChangedEventHandler(ScreenUserControl_DataContextChanged);
+            this.LayoutUpdated += new EventHandler(ScreenUserControl_LayoutUpdated);
+            this.Unloaded += new RoutedEventHandler(ScreenControl_Unloaded);
         }
 
         private void ScreenUserControl_LayoutUpdated(object sender, EventArgs e)
@@ -66,8 +75,8 @@ namespace SimDesigner.Controls
         }
 
         /// <summary>
-        /// All handlers are detached on unload. A control that is loaded again will no longer
-        /// localise on data context changes.
+        /// All handlers are detached on unload. They are attached again when the control is
+        /// loaded again.
         /// </summary>
         void ScreenControl_Unloaded(object sender, RoutedEventArgs e)
         {
