@@ -13,7 +13,7 @@ using System.Windows.Data;
 namespace SimDesigner.Converters
 {
     /// <summary>
-    /// Caches one translated name per view item instance. The cache lives as long as this converter
+    /// Caches one translated name per view item instance and parameter. The cache lives as long as this converter
     /// and holds its items through the event handler and dictionary.
     /// </summary>
     public class AnyViewItemConverter : IValueConverter
@@ -32,15 +32,16 @@ namespace SimDesigner.Converters
                 AnyViewItemType orgViewItem = value as AnyViewItemType;
       
                 string cached = null;
-                // A cached hit ignores the parameter, so one instance serving both "Name" and
-                // "FullName" bindings returns whichever value was stored first.
-                if (map.TryGetValue(orgViewItem, out cached))
+                var paramStr = parameter as string;
+                // Entries are keyed by item and parameter, so "Name" and "FullName" bindings
+                // served by one instance keep separate values.
+                var key = Tuple.Create<object, string>(orgViewItem, (paramStr ?? "").ToLowerInvariant());
+                if (map.TryGetValue(key, out cached))
                 {
                     return cached;
                 }
 
                 string res = null;
-                var paramStr = parameter as string;
                 if (!string.IsNullOrEmpty(paramStr))
                 {
                     if (paramStr.Equals("Name", StringComparison.OrdinalIgnoreCase))
@@ -58,8 +59,9 @@ namespace SimDesigner.Converters
                     // Custom events are never cached, so their names are recomputed on every call.
                     if (!IdPrefix.IsCustomEvent(orgViewItem.EventId()))
                     {
+                        orgViewItem.PropertyChanged -= orgViewItem_PropertyChanged;
                         orgViewItem.PropertyChanged += orgViewItem_PropertyChanged;
-                        map.Add(orgViewItem, res);
+                        map.Add(key, res);
                     }
                     return res;
                 }
@@ -74,16 +76,17 @@ namespace SimDesigner.Converters
             if(orgViewItem != null && e != null)
             {
                 string existingValue = null;
-                // On any property change the entry is rebuilt as the full name, or an empty string
-                // when no choice is selected. This happens even when the cache first held the
-                // "Name" translation.
+                // On any property change the "FullName" entry is rebuilt as the full name, or an empty string
+                // when no choice is selected. The "Name" entry is dropped and recomputed on the next call.
+                var fullNameKey = Tuple.Create<object, string>(orgViewItem, "fullname");
                 var expectedStr = !string.IsNullOrEmpty(orgViewItem.ChoiceSelectedElement) ? Tools.FullName(orgViewItem) : "";
-                map.TryGetValue(orgViewItem, out existingValue);
+                map.TryGetValue(fullNameKey, out existingValue);
                 if(existingValue != expectedStr)
                 {
-                    map.Remove(sender);
-                    map.Add(orgViewItem, expectedStr);
+                    map.Remove(fullNameKey);
+                    map.Add(fullNameKey, expectedStr);
                 }
+                map.Remove(Tuple.Create<object, string>(orgViewItem, "name"));
             }
         }
 
