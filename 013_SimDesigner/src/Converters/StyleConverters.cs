@@ -424,10 +424,9 @@ namespace SimDesigner.Converters
             if (value == null)
                 return 0;
             DateTime time = (DateTime)value;
-            // Only the minute and second parts are read back and hours are dropped, so a picker
-            // showing 01:02:05 (3725 seconds) returns 125. The result is always uint, while a null
-            // input returns a boxed int 0.
-            return (uint)(time.Minute * 60 + time.Second);
+            // The hour, minute and second parts are read back, so a picker showing 01:02:05
+            // returns 3725. The result is always uint, while a null input returns a boxed int 0.
+            return (uint)(time.Hour * 3600 + time.Minute * 60 + time.Second);
 
         }
     }
