@@ -104,6 +104,7 @@ namespace SimDesigner
 		/// window forward. Foreground failures are ignored.
 		/// </summary>
 		void CustomChildWindow_Closed(object sender, EventArgs e) {
+			delayedResizetimer.Stop();
 			if (Owner != null) {
 				Owner.SizeChanged -= Owner_SizeChanged;
 				Owner.LocationChanged -= Owner_LocationChanged;
@@ -114,6 +115,8 @@ namespace SimDesigner
 				}
 			}
 			try {
+				Application.Current.MainWindow.LocationChanged -= MainWindow_LocationChanged;
+				Application.Current.MainWindow.SizeChanged -= MainWindow_SizeChanged;
 				var x = new WindowInteropHelper(Application.Current.MainWindow);
 				WindowHelper.ForceAppForeground(x.Handle);
 			} catch { }
@@ -249,7 +252,7 @@ namespace SimDesigner
 				Point ownerPos = Owner.GetAbsolutePosition();
 
 				double centeredTop = ownerPos.Y + Owner.ActualHeight / 2 - this.Height / 2;
-				if (centeredTop < mainWindowScreenInfo.Y || (centeredTop + this.Height) > mainWindowScreenInfo.Height) {
+				if (centeredTop < mainWindowScreenInfo.Y || (centeredTop + this.Height) > mainWindowScreenInfo.Y + mainWindowScreenInfo.Height) {
 					// if the child window would be off screen, center it manually by using the main window as it's dimension
 					centeredTop = mainWindowScreenInfo.Y + Owner.ActualHeight / 2 - this.Height / 2;
 				}
@@ -257,7 +260,7 @@ namespace SimDesigner
 				this.Top = centeredTop;
 
 				double centeredLeft = ownerPos.X + Owner.ActualWidth / 2 - this.Width / 2;
-				if (centeredLeft < mainWindowScreenInfo.X || (centeredLeft + this.Width) > mainWindowScreenInfo.Width) {
+				if (centeredLeft < mainWindowScreenInfo.X || (centeredLeft + this.Width) > mainWindowScreenInfo.X + mainWindowScreenInfo.Width) {
 					// if the child window would be off screen, center it manually by using the main window as it's dimension
 					centeredLeft = mainWindowScreenInfo.X + Owner.ActualWidth / 2 - this.Width / 2;
 				}
