@@ -345,8 +345,9 @@ namespace SimDesigner
                 if (e.Handled)
                     this.Focus();
             }
-            // Base processing still runs for keys the commands already handled.
-            base.OnKeyDown(e);
+            // Base processing runs only for keys the commands did not handle.
+            if (!e.Handled)
+                base.OnKeyDown(e);
         }
         #endregion
 
