@@ -532,7 +532,7 @@ namespace SimDesigner.DataModels
                     {
                         foreach (var response in element.Responses.ResponseCol)
                         {
-                            var vitalSigns = response.SingleValueResponsesCol.SingleValueResponseCol;
+                            var vitalSigns = response?.SingleValueResponsesCol?.SingleValueResponseCol;
                             if (vitalSigns != null)
                             {
                                 for (int i = 0; i < vitalSigns.Count; i++)
@@ -564,7 +564,7 @@ namespace SimDesigner.DataModels
 
                 if (element.IdEnum() == AllResponsesEnum.PAUSE)
                 {
-                    if (element.Execute.Timer != null)
+                    if (element.Execute != null && element.Execute.Timer != null)
                     {
                         if (element.Execute.Timer.TimerBehaviorStr == "stop_interrupt")
                         {
