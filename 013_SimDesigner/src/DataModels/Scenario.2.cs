@@ -753,7 +753,7 @@ namespace SimDesigner.DataModels
         public void AdjustHiddenDefaultXMLEntries()
         {
             UndoManager.PushIgnore();
-            if (this.scenarioFile != null && this.scenarioFile.EventViews != null && this.scenarioFile.EventViews.EventViewCol[0] != null)
+            if (this.scenarioFile != null && this.scenarioFile.EventViews != null && this.scenarioFile.EventViews.EventViewCol.Count > 0 && this.scenarioFile.EventViews.EventViewCol[0] != null)
             {
                 foreach (var eventView in this.scenarioFile.EventViews.EventViewCol)
                 {

@@ -778,6 +778,7 @@ namespace SimDesigner.DataModels
             UndoManager.PushIgnore();
 
             if (this.scenarioFile != null && this.scenarioFile.EventViews != null &&
+                this.scenarioFile.EventViews.EventViewCol.Count > 0 &&
                 this.scenarioFile.EventViews.EventViewCol[0] != null)
             {
                 foreach (EventViewType eventView in this.scenarioFile.EventViews.EventViewCol)
@@ -837,6 +838,7 @@ namespace SimDesigner.DataModels
             UndoManager.PushIgnore();
 
             if (this.scenarioFile != null && this.scenarioFile.EventViews != null &&
+                this.scenarioFile.EventViews.EventViewCol.Count > 0 &&
                 this.scenarioFile.EventViews.EventViewCol[0] != null)
             {
                 foreach (EventViewType eventView in this.scenarioFile.EventViews.EventViewCol)
