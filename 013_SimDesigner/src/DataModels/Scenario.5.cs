@@ -534,7 +534,7 @@ namespace SimDesigner.DataModels
                 assessmentDirty = false;
             }
 
-            // copy the files of the AssessmentTemplate folder to the Scenario folder
+            // copy the files of the AssessmentTemplate folder to the destination folder
             string relativePath = Storage.GetRelativePath(RootFolder.AssessmentTemplate);
             string fileLocation = Storage.GetFolderPath("", RootFolder.AssessmentTemplate);
             string[] filenames = Storage.GetFileNamesRecursive("*", fileLocation);
@@ -544,7 +544,7 @@ namespace SimDesigner.DataModels
             {
                 // Only the file name is kept, so files in subfolders of the template folder are
                 // copied flat under its relative path.
-                Storage.CopyToFolder(Path.GetFileName(filename), RootFolder.AssessmentTemplate, RootFolder.Scenario, "", relativePath);
+                Storage.CopyToFolder(Path.GetFileName(filename), RootFolder.AssessmentTemplate, destinationFolder, "", relativePath);
             }
         }
 
