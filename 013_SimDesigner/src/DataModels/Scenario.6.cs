@@ -31,11 +31,14 @@ namespace SimDesigner.DataModels
             {
                 IEnumerable<string> lhs = Enumerable.Empty<string>();
 
-                // Unlike the UDV and dialog lookups, EventViews is not checked for null here.
+                // Like the UDV and dialog lookups, EventViews is checked for null here.
+                if (scenarioFile.EventViews != null)
+                {
                 scenarioFile.EventViews.ForEach(ev => {
 						lhs = lhs.Union(Tools.FindResponsesInUse<TimerVariableResponseType>(ev, Tools.ResponseSelectTimerVariable).Select(r => r.Id));
 						lhs = lhs.Union(Tools.FindConditionsInUse<TimeoutConditionType>(ev, Tools.ConditionSelectTimeout).Select(c => c.TimerId));
 				});
+                }
 
                 return lhs;
             }
@@ -102,11 +105,22 @@ namespace SimDesigner.DataModels
         {
             get
             {
-                // The sorted cache is rebuilt only when the count changes. An edit that swaps one
-                // variable for another, or renames one, while keeping the count the same returns
-                // the old sorted list.
+                // The sorted cache is rebuilt when the count changes or when a variable is not in
+                // the cache. A rename that keeps the count the same returns the old sort order.
                 int nr = scenarioFile.UserDefinedVariables == null ? 0 : scenarioFile.UserDefinedVariables.VariableDefinitionCol.Count;
-                if (lastNrUdvs != nr)
+                bool stale = lastNrUdvs != nr;
+                if (!stale && scenarioFile.UserDefinedVariables != null)
+                {
+                    foreach (VariableDefinitionType t in scenarioFile.UserDefinedVariables.VariableDefinitionCol)
+                    {
+                        if (!sortedUdvs.Contains(t))
+                        {
+                            stale = true;
+                            break;
+                        }
+                    }
+                }
+                if (stale)
                 {
                     lastNrUdvs = nr;
                     sortedUdvs.Clear();
@@ -625,11 +639,11 @@ namespace SimDesigner.DataModels
                                             destinationFolder, "", "");
                                         }
 
-                                        // The name is recorded only when a copy was attempted. A
-                                        // file that already existed and was not overwritten is not
-                                        // added, so it can come up again below as "non-used".
-                                        copiedFiles.Add(fileName);
                                     }
+
+                                    // The name is recorded whether or not a copy was attempted,
+                                    // so it does not come up again below as "non-used".
+                                    copiedFiles.Add(fileName);
 
                                     if (foreachAction != null)
                                     {
@@ -750,8 +764,8 @@ namespace SimDesigner.DataModels
                                 destinationFolder,
                                 "", "");
                             }
-                            copiedFiles.Add(fileName);
                         }
+                        copiedFiles.Add(fileName);
 
                         if (foreachAction != null)
                         {
