@@ -70,7 +70,7 @@ namespace SimDesigner.DataModels
                         // The id is rewritten before ConvertStomachDistention sees the response,
                         // so that check works on current ids.
                         responseConversion(sv);
-                        addResponseStuff = ConvertStomachDistention(sv);
+                        addResponseStuff |= ConvertStomachDistention(sv);
                     }
 
                     // The gas-volume response is added after the loop ends. Adding it inside the
@@ -95,7 +95,7 @@ namespace SimDesigner.DataModels
                     foreach (SingleValueResponseType sv in ee.ExitResponse.Responses.SingleValueResponses.SingleValueResponseCol)
                     {
                         responseConversion(sv);
-                        addResponseStuff = ConvertStomachDistention(sv);
+                        addResponseStuff |= ConvertStomachDistention(sv);
                     }
 
                     if (addResponseStuff)
@@ -142,7 +142,7 @@ namespace SimDesigner.DataModels
                                     foreach (SingleValueResponseType sv in condition.Response.Responses.SingleValueResponses.SingleValueResponseCol)
                                     {
                                         responseConversion(sv);
-                                        addResponseStuff = ConvertStomachDistention(sv);
+                                        addResponseStuff |= ConvertStomachDistention(sv);
                                     }
 
                                     if (addResponseStuff)
