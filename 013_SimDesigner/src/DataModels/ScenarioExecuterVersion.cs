@@ -239,7 +239,7 @@ namespace SimDesigner.DataModels
             if (rootNode.XPathSelectElements("//SingleValueResponse[@AA:Id='Zalrevel.Response.Pulses.Femoral']", namespaceManager).Any())
             {
                 usedFeatures.Add(new KeyValuePair<uint, string>(1, Resources.Application.ScenarioExecuterVersion_FemoralPulse));
-                UsingDeprecatedFeatures = false;
+                UsingDeprecatedFeatures = true;
             }
 
             // Deprecated expressions
