@@ -47,7 +47,10 @@ namespace SimDesigner.DataModels
             col.Add(new SingleValueResponseType { Id = Enumerations.AllResponsesEnumToString(Enumerations.AllResponsesEnum.BRAIN_RESPONSE), NewValue = "18" });
 
             if (scenario.ScenarioFile.EventViews == null)
+            {
                 scenario.ScenarioFile.EventViews = new EventViewsType();
+                scenario.ScenarioFile.EventViews.EventViewCol.Add(new EventViewType());
+            }
 
             // Only the first lifecycle's frame list is created or appended to here.
             if (scenario.ScenarioFile.EventViews.EventViewCol[0].Frames == null)
