@@ -790,7 +790,7 @@ namespace SimDesigner.DataModels
 			{
 				// For handlers from files older than version 2, a next-element id of 1 is reset to
 				// 0, because the player cannot jump there from a handler.
-				if (condition.NextExecutionElementStorageId == 1)
+				if (condition != null && condition.NextExecutionElementStorageId == 1)
 				{
 					condition.NextExecutionElementStorageId = 0;
 				}
