@@ -501,7 +501,7 @@ namespace SimDesigner.DataModels
             set
             {
                 language = value;
-                if ( !languages.ContainsKey( value ) )
+                if ( value != null && !languages.ContainsKey( value ) )
                 {
                     languages.Add( value, value );
                 }
