@@ -264,7 +264,7 @@ namespace SimDesigner
 					if (zipEntry == null || zipEntry.IsDirectory)
 						continue;				
 					string nameExtracted = extractFilename(zipEntry.Name);
-					var ext = nameExtracted.Substring(nameExtracted.IndexOf('.'));
+					var ext = nameExtracted.IndexOf('.') < 0 ? string.Empty : nameExtracted.Substring(nameExtracted.IndexOf('.'));
 					string folderName = extractFoldername(zipEntry.Name);
 					// File names match case-insensitively and only on the name, not the folder.
 					// The first matching entry is returned.
@@ -827,7 +827,6 @@ namespace SimDesigner
                         continue;
 
                     string nameExtracted = extractFilename(zipEntry.Name);
-                    nameExtracted.Substring(nameExtracted.IndexOf('.'));
                     string folderName = extractFoldername(zipEntry.Name);
 
                     try

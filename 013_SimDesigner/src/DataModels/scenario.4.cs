@@ -105,8 +105,8 @@ namespace SimDesigner.DataModels
                     {
                         var fileName = Path.GetFileName(zipEntry.Name);
                         // The suffix starts at the first dot, so "a.b.csv" gives ".b.csv"; a name
-                        // with no dot makes IndexOf return -1 and Substring throw.
-                        var suffix = fileName.Substring(fileName.IndexOf('.'));
+                        // with no dot gives an empty suffix.
+                        var suffix = fileName.IndexOf('.') < 0 ? string.Empty : fileName.Substring(fileName.IndexOf('.'));
                         var fileFolder = Path.GetDirectoryName(zipEntry.Name);
 
                         Stream memoryStream = new MemoryStream();
