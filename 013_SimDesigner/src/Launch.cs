@@ -250,8 +250,8 @@ namespace SimDesigner
         }
 
         /// <summary>
-        /// There is no await here, so the whole method, including waiting for the editor to exit,
-        /// runs synchronously on the caller's thread. That thread must be the UI thread, since
+        /// The arguments are built on the caller's thread, and the wait for the editor to exit
+        /// runs in a background task. The caller's thread must be the UI thread, since
         /// MainWindow is read below.
         /// </summary>
         public static async System.Threading.Tasks.Task LaunchCtgPresetEditorAsync(String localPresetFile = null, String simulationPresetFile = null, bool showManagePresetDialog = false, String tmpFilename = null, String basFilename = null)
@@ -301,7 +301,7 @@ namespace SimDesigner
             try
             {
                 // Run CtgPresetEditor and wait for it completion
-                runApplicationAndWait(Path.GetFileName(runningApplicationPath), arguments, Path.GetDirectoryName(runningApplicationPath));
+                await Task.Run(() => runApplicationAndWait(Path.GetFileName(runningApplicationPath), arguments, Path.GetDirectoryName(runningApplicationPath)));
             }
             catch (Exception ex)
             {
