@@ -152,7 +152,7 @@ namespace SimDesigner
             {
                 (control as Button).Content = TranslateGUI((control as Button).Content as string);
             }
-            else if (control is TabItem && (control as TabItem).GetBindingExpression(HeaderedContentControl.HeaderProperty) == null)
+            else if (control is TabItem && (control as TabItem).Header is string && (control as TabItem).GetBindingExpression(HeaderedContentControl.HeaderProperty) == null)
             {
                 (control as TabItem).Header = TranslateGUI((control as TabItem).Header.ToString());
             }
