@@ -70,7 +70,8 @@ namespace SimDesigner
             OnPropertyChanged(new PropertyChangedEventArgs("Count"));
             // "Item[]" is the indexer name that WPF bindings listen to for element changes.
             OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, list, index));
+            // WPF collection views refuse an Add of several items, so listeners re-read the whole list.
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
         /// <summary>
