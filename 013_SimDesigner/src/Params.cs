@@ -28,11 +28,14 @@ namespace SimDesigner
             {
                 try
                 {
-                    // The fallback runs only when the first read throws; a missing key returns
-                    // null instead. If both reads fail, the outer catch makes the result "".
+                    // The fallback runs when the first read throws or finds no value.
+                    // If both reads fail, the outer catch makes the result "".
                     try
                     {
-                        return GetRegValue("HKEY_LOCAL_MACHINE\\Software\\Zalrevel Medical\\Zalrevel Documentation Viewer\\LaunchPath");
+                        string launchPath = GetRegValue("HKEY_LOCAL_MACHINE\\Software\\Zalrevel Medical\\Zalrevel Documentation Viewer\\LaunchPath");
+                        if (String.IsNullOrEmpty(launchPath))
+                            throw new FileNotFoundException();
+                        return launchPath;
                     }
                     catch //if installed in another version of the documentationviewer then the newer windows installer will still only have the extracted version. as such it will not leverage the auto-update functionality but rely on the windows installer of the SimDesigner who has the href.
                     {
@@ -136,7 +139,7 @@ namespace SimDesigner
                     string find = "simdesigner";
                     path = start.Substring(0, start.ToLowerInvariant().LastIndexOf(find)) + path;
 
-                    if (!File.Exists(path))
+                    if (!Directory.Exists(path))
                         path = GetRegValue("HKEY_LOCAL_MACHINE\\Software\\Zalrevel Medical\\SimDesigner\\Path") + Path.DirectorySeparatorChar + "Graphviz";
                 }
                 catch (Exception)
@@ -199,7 +202,7 @@ namespace SimDesigner
 
         internal static string ScenarioFolder
         {
-            get { return Path.Combine(TempScenarios, ScenarioFilesFolder); }
+            get { return TempScenarios + ScenarioFilesFolder; }
         }
         private static string scenariofilesFolder = "";
         internal static string ScenarioFilesFolder
