@@ -326,7 +326,7 @@ namespace System.DataModels.ThemeConversion
                         break;
                     case "StartState":
                         if (!prm.value.Equals("true", StringComparison.InvariantCultureIgnoreCase)) break;
-                        doc.StartExecutionElementStorageId = frame.StorageId;
+                        doc.StartExecutionElementStorageId = (UInt32)eventView.Frames.ExecutionElementCol.Count;
                         break;
                     case "VocalSound":
                         if (frame.EntryResponse.Responses.VocalSoundResponses == null)
@@ -764,16 +764,16 @@ namespace System.DataModels.ThemeConversion
                 case "EyeSeizure":
                     {
                         responseName = AllResponsesEnum.EyesBlinkRate_Id;
-                        // The seizure flag is replaced with the integer of a blink-rate enum
+                        // The seizure flag is replaced with the one-based integer of a blink-rate enum
                         // member. It then goes through the EyesBlinkRate_Id value conversion
                         // below.
                         if(p.value.ToLower() == "true")
                         {
-                            p.value = ((int)EyeBlinkRateEnum.Rapid).ToString();
+                            p.value = ((int)EyeBlinkRateEnum.Rapid + 1).ToString();
                         }
                         else
                         {
-                            p.value = ((int)EyeBlinkRateEnum.Normal).ToString();
+                            p.value = ((int)EyeBlinkRateEnum.Normal + 1).ToString();
                         }
                     }
                     break;
