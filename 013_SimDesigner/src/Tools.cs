@@ -1242,7 +1242,7 @@ namespace SimDesigner
                                     // Update all exit responses for this element
                                     if (conflictingVar.IsTimer() && xElement.ExitResponse != null)
                                     {
-                                        foreach (var timer in xElement.ExitResponse.Responses.TimerVariableResponses.TimerVariableResponseCol)
+                                        foreach (var timer in ResponseSelectTimerVariable(xElement.ExitResponse.Responses))
                                         {
                                             if (timer.Id == conflictingVar.Name.PrimitiveValue)
                                             {
