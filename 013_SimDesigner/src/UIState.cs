@@ -11,6 +11,8 @@ namespace SimDesigner
     public Dispatcher Dispatcher { get { return Application.Current.MainWindow.Dispatcher; } }
     //============
     // Cursor/Waiting
+    int _waitCount;
+    Cursor _waitPreviousCursor;
      public void SetWaitState()
      {
       if (Application.Current.MainWindow == null)
@@ -18,7 +20,8 @@ namespace SimDesigner
 
       // Keeps whatever override was active so that it is restored after 200 ms rather than
       // cleared.
-      Cursor _previousCursor = Mouse.OverrideCursor;
+      if (_waitCount++ == 0)
+        _waitPreviousCursor = Mouse.OverrideCursor;
 
       Mouse.OverrideCursor = Cursors.Wait;
       DispatcherTimer timer = new DispatcherTimer();
@@ -26,7 +29,8 @@ namespace SimDesigner
       timer.Tick += new EventHandler(delegate (object sender, EventArgs args)
       {
         timer.Stop();
-        Mouse.OverrideCursor = _previousCursor;
+        if (--_waitCount == 0)
+          Mouse.OverrideCursor = _waitPreviousCursor;
       });
       timer.Start();
     }
