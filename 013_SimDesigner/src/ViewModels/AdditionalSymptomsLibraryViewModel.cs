@@ -62,7 +62,7 @@ namespace SimDesigner.ViewModels
                     if (Globals.ManikinCapabilities.HasFeature(response, scenario.Platform, scenario.ManikinName))
                     {
                         //the stage response should only be allowed in the theme
-                        if (!Globals.HasShell || !Globals.Shell.IsTheme || response != AllResponsesEnum.ZalrevelResponse_Stage1Time)
+                        if (response != AllResponsesEnum.ZalrevelResponse_Stage1Time || (Globals.HasShell && Globals.Shell.IsTheme))
                             availableResponseItems.Add(response);
                     }
                 }
