@@ -137,7 +137,7 @@ namespace SimDesigner.ViewModels {
 
     public override IEditViewable Clone() {
       // Edits are committed before cloning so the copy keeps the latest condition.
-      EmbeddedCondition.CopyFromWrapper();
+      CopyFromWrapper();
       ExecutionElementType element = (ExecutionElementType)Frame.Clone();
       LifeCycleViewModel lc = null;
       // A collected life cycle passes null to the constructor, which then throws when it reads the
