@@ -445,7 +445,7 @@ namespace SimDesigner.ViewModels
         /// Opens the editor for general preset management and reloads the cache afterwards. The
         /// flag is a plain bool, so it guards against re-entry on one thread only.
         /// </summary>
-        public static void Manage()
+        public static async void Manage()
         {
             if (!OnlyOneCTGEditor)
             {
@@ -471,9 +471,9 @@ namespace SimDesigner.ViewModels
                             Directory.CreateDirectory(Path.GetDirectoryName(themePath));
                         }
 
-                        // The task is not awaited, so the finally block reloads and clears the
-                        // flag right after launch, while the editor may still be running.
-                        Launch.LaunchCtgPresetEditorAsync(scenarioPath, themePath, true);
+                        // The task is awaited, so the finally block reloads and clears the
+                        // flag only after the editor has exited.
+                        await Launch.LaunchCtgPresetEditorAsync(scenarioPath, themePath, true);
                     }
                 }
                 finally
