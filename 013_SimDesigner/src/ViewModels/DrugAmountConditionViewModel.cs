@@ -205,9 +205,9 @@ namespace SimDesigner.ViewModels
                     defaultAmountMin = 0;
                 }
 
-                // && binds tighter than ||, so the defaults are applied either on a route change,
-                // or when the stored value is NaN or zero and an amount object exists.
-                if ((forceDefaultValues && forceDefaultConcentration) || (double.IsNaN(DoubleValue) || DoubleValue == 0) && (DrugAmountCondition != null && DrugAmountCondition.Amount != null))
+                // The defaults are applied only when an amount object exists, and then either on a
+                // route change or when the stored value is NaN or zero.
+                if (((forceDefaultValues && forceDefaultConcentration) || double.IsNaN(DoubleValue) || DoubleValue == 0) && (DrugAmountCondition != null && DrugAmountCondition.Amount != null))
                 {
                     setDefaultAmount();
                 }
