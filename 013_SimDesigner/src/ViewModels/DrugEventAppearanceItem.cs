@@ -306,6 +306,13 @@ namespace SimDesigner.ViewModels
             //Special case MaxCount == 1
             if (this.maxEnabledCount == 1 && caller.IsEnabled)
             {
+                foreach (DrugEventSliderApperanceItem s in this.Sliders)
+                {
+                    if (s != caller && s.IsEnabled)
+                    {
+                        s.IsEnabled = false;
+                    }
+                }
                 caller.IsDefault = true;
                 return;
             }
