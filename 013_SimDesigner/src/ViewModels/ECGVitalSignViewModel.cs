@@ -888,6 +888,7 @@ namespace SimDesigner.ViewModels
 				// Keeps the seconds part and replaces the minutes; for example, 135 s with minutes
 				// set to 4 gives 255 s.
 				rhythm.Delay_Seconds = (rhythm.Delay_Seconds % 60) + 60 * value;
+				updateDelay_Seconds();
 			}
 		}
 
