@@ -93,7 +93,7 @@ namespace SimDesigner.ViewModels
       {
         // Rebuild the list whenever the scenario's media files change, so that index positions
         // stay in step with that collection.
-        Globals.Shell.GetScenario().MediaFiles.CollectionChanged += (s, e) => BuildMediaList();
+        System.Collections.Specialized.CollectionChangedEventManager.AddHandler(Globals.Shell.GetScenario().MediaFiles, (s, e) => BuildMediaList());
       }
       // Always called, even without media, so the list holds at least the "no file" entry at index
       // 0.

@@ -57,7 +57,7 @@ namespace SimDesigner.ViewModels
             }
             Wrap();
             BuildMediaList();
-            scenario.MediaFiles.CollectionChanged += (s, e) => { BuildMediaList(); };
+            System.Collections.Specialized.CollectionChangedEventManager.AddHandler(scenario.MediaFiles, (s, e) => { BuildMediaList(); });
         }
 
         public InputDialogDialogViewModel(SimDesigner.DataModels.Scenario _scenario, InputDialogType _dialog, bool editing = false)
@@ -74,7 +74,7 @@ namespace SimDesigner.ViewModels
             }
             Wrap();
             BuildMediaList();
-            scenario.MediaFiles.CollectionChanged += (s, e) => { BuildMediaList(); };
+            System.Collections.Specialized.CollectionChangedEventManager.AddHandler(scenario.MediaFiles, (s, e) => { BuildMediaList(); });
 
             if (dialog.IsValidMediaFileName)
             {
