@@ -1419,7 +1419,9 @@ namespace SimDesigner.ViewModels
                 // When the only error is the event name, the author may replace the event with the
                 // existing one of that name instead of renaming; any other error, or more than
                 // one, stops the save.
-                if( propertiesWithErrors.Count == 1 && propertiesWithErrors.Contains(Tools.PropertyName(() => EventName))) 
+                if( propertiesWithErrors.Count == 1 && propertiesWithErrors.Contains(Tools.PropertyName(() => EventName))
+                    && (ValidateEventName() == Resources.Application.EventLibraryCreateNewEventViewModel_TheNameAlreadyExistPleaseChooseAnotherName
+                        || ValidateEventName() == Resources.Application.EventLibraryCreateNewEventViewModel_TheNameAlreadyExistPleaseChooseAnotherNameOrReplaceWithExisting)) 
                 {
                     if (Globals.MessageBox(Resources.Application.EventLibraryCreateNewEventViewModel_ReplaceWithExitingEvent, "Replace event", MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                     {
@@ -1450,7 +1452,10 @@ namespace SimDesigner.ViewModels
                 // A missing existing event returns null, and OKEvent then treats the save as
                 // failed.
                 if (r2.NewAnyViewItemType == null) // can not happen
+                {
+                    ReplaceWithExistingEvent = false;
                     return null;
+                }
             }
             else if (EventChoice == EventChoiceEnum.NormalEvent)
             {
@@ -2042,6 +2047,7 @@ namespace SimDesigner.ViewModels
                 Unit = intEvent.Unit;
                 ValueEventIntegerRangeFromValue = intEvent.MinValue;
                 ValueEventIntegerRangeToValue = intEvent.MaxValue;
+                ValueEventIntegerStepSizeValue = intEvent.StepSize;
 
                 if (intEvent.Explanation != null)
                     Explanation = intEvent.Explanation.PrimitiveValue;
