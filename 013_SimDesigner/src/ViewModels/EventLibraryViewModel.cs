@@ -1326,9 +1326,8 @@ namespace SimDesigner.ViewModels
                 else if (customEventSelectedItem != null)
                     EventLibraryCreateNewEventViewModel.PrepareEditEvent(customEventSelectedItem as CategoryItem);
             }
-            // The editor opens read-only only when the selected event id appears both in the full
-            // scenario list and in the filtered handler list; a match in just one of them leaves
-            // it editable.
+            // The editor opens read-only when the selected event id appears in the full scenario
+            // list or in the filtered handler list.
             EventLibraryCreateNewEventViewModel.IsReadOnly =
                 edit &&
                 (
@@ -1336,7 +1335,7 @@ namespace SimDesigner.ViewModels
                         (allEventSelectedItem != null && ci.EventId == (allEventSelectedItem as CategoryItem).EventId)
                         ||
                         (customEventSelectedItem != null && ci.EventId == (customEventSelectedItem as CategoryItem).EventId)
-                        ) &&
+                        ) ||
                     handlerEvents.Any(ci =>
                         (allEventSelectedItem != null && ci.EventId == (allEventSelectedItem as CategoryItem).EventId)
                         ||
