@@ -33,9 +33,8 @@ namespace SimDesigner.ViewModels
 		public EventListViewModel(WrapperHandler wrapperHandler, ViewItemsCollectionWrapperBase.ViewItemsCollectionType eventItemsType)
 		{
 			this.wrapperHandler = wrapperHandler;
-            // The lambda registered here is a new delegate instance, so the one passed in Detach
-            // is not the same object as this one.
-            wrapperHandler.RegisterEventViewChanged(ev => this.NotifyEventChanged());
+            // A method group is registered so the delegate passed in Detach compares equal to this one.
+            wrapperHandler.RegisterEventViewChanged(OnEventViewChanged);
             ItemsType = eventItemsType;
 			// Any type other than CorrectTreatment gets the related-events title, so only
 			// CorrectTreatment counts as correct treatment.
@@ -93,7 +92,12 @@ namespace SimDesigner.ViewModels
 		{
 			base.Detach();
             Globals.EventAggregator.Unsubscribe(this);
-            wrapperHandler.UnregisterEventViewChanged(ev => this.NotifyEventChanged());
+            wrapperHandler.UnregisterEventViewChanged(OnEventViewChanged);
+        }
+
+        private void OnEventViewChanged(bool detach)
+        {
+            this.NotifyEventChanged();
         }
         #endregion
         #region Zalrevel.Events.Models.Events
