@@ -437,9 +437,13 @@ namespace SimDesigner.ViewModels
 					stringValue = value;
 				}
 
-				// Keeps IsEvalLater in step with the marker. That setter's early return on an
-				// unchanged value stops the two setters from recursing.
-				IsEvalLater = stringValue == EvalLaterMark;
+				// Keeps IsEvalLater in step with the marker. The field is set directly so that
+				// the saved value is not written back over the new one.
+				if (isEvalLater != (stringValue == EvalLaterMark))
+				{
+					isEvalLater = stringValue == EvalLaterMark;
+					NotifyOfPropertyChange(() => IsEvalLater);
+				}
 
 				NotifyOfPropertyChange(() => StringValue);
 			}
