@@ -275,6 +275,20 @@ namespace SimDesigner.ViewModels
         {
             using (UndoManager.CreateBatch($"RemoveFrame {id}"))
             {
+                // Removing the last state of a phase also deletes the phase, so the user is asked
+                // first. Cancel returns before anything in the scenario changes.
+                var ownerView = scenario.ScenarioFile.EventViews.EventViewCol
+                    .FirstOrDefault(ev => ev.Frames != null && ev.Frames.ExecutionElementCol.Any(xe => xe.StorageId == id));
+                if (ownerView != null && ownerView.Frames.ExecutionElementCol.Count == 1)
+                {
+                    var res = Globals.MessageBox(Resources.Application.FramesViewModel_PressOkToRemoveLifecycle,
+                        DisplayName, MessageBoxButton.OKCancel);
+                    if (res == MessageBoxResult.Cancel)
+                    {
+                        return;
+                    }
+                }
+
                 FrameViewModel frameToRemove = null;
                 // Connections to the removed id are dropped from every other state before the
                 // state itself is removed.
@@ -314,19 +328,10 @@ namespace SimDesigner.ViewModels
 
                         if (facToRemove >= 0)
                         {
-                            // Removing the last state of a phase also deletes the phase, so the
-                            // user is asked first. Cancel returns before the file's state list and
-                            // this view's list change, but after the connections above were
-                            // already cut and RemoveFrame had already run.
+                            // Removing the last state of a phase also deletes the phase; the user
+                            // confirmed this before any change was made.
                             if (eventView.Frames.ExecutionElementCol.Count == 1)
                             {
-                                var res = Globals.MessageBox(Resources.Application.FramesViewModel_PressOkToRemoveLifecycle,
-                                    DisplayName, MessageBoxButton.OKCancel);
-                                if (res == MessageBoxResult.Cancel)
-                                {
-                                    return;
-                                }
-
                                 // Only the index is recorded here. The phase is deleted after the
                                 // loop, because removing it from the collection while enumerating
                                 // it would break the enumeration.
