@@ -101,9 +101,9 @@ namespace SimDesigner.ViewModels
         {
             try
             {
-                // Removes the first layout of the shell's current scenario, not the passed item.
-                // An empty list throws, which is reported by the message box.
-                scenario.RemoveGUILayoutResource(Globals.Shell.GetScenario().GUILayouts[0]);
+                // Removes the passed layout from the scenario.
+                // A failure is reported by the message box.
+                scenario.RemoveGUILayoutResource((string)o);
             }
             catch
             {
