@@ -107,6 +107,7 @@ namespace SimDesigner.ViewModels {
       // loading anything.
       if (fileName != string.Empty && fileStream != null) {
         var res = LoadHandler(ref scenario, fileName, fileStream, mergeResources);
+        if (res == Result.IOError) return res;
         // Published after loading so listeners see the handler's scenario, before the life cycle
         // view wraps its event view.
         Globals.EventAggregator.PublishAsync(new ScenarioLoaded(), async task => await task());
@@ -269,12 +270,14 @@ namespace SimDesigner.ViewModels {
             fileStream.Close();
           }
           var saveDlg = new CustomSaveFileDialog(handlerName, FileLocationEnum.Handler);
-          // Cancelling the dialog leaves the stream null, so nothing is written and the method
-          // still returns true.
+          // Cancelling the dialog with no supplied stream writes nothing and the method returns
+          // false; with a supplied stream the save goes on under the given file name.
           if (saveDlg.ShowDialog().GetValueOrDefault()) {
             fileInfo = new FileInfo(saveDlg.SafeFileName);
             fileStream = saveDlg.OpenFile();
             custom = true;
+          } else if (fileStream == null) {
+            return false;
           }
         }
 
