@@ -174,10 +174,10 @@ namespace SimDesigner.ViewModels
                     }
                     else if (PrimaryResponse.SetType == SetTypeEnum.SET_ADD)
                     {
-                        // Add is shown with the opposite sign, so a stored 5 reads "-5" and a
-                        // stored -5 reads "+5".
-                        if (value >= 0) { return string.Format("-{0}", value); }
-                        else { return string.Format("+{0}", -value); }
+                        // Add keeps the sign, so a stored 5 reads "+5" and a stored -5 reads
+                        // "-5".
+                        if (value >= 0) { return string.Format("+{0}", value); }
+                        else { return string.Format("-{0}", -value); }
                     }
                     else if (PrimaryResponse.SetType == SetTypeEnum.Remove)
                     {

@@ -44,9 +44,9 @@ namespace SimDesigner.ViewModels
                     }
                     else if (PrimaryResponse.SetType == SetTypeEnum.SET_ADD)
                     {
-                        // Add is shown with the opposite sign: a stored 3 reads "-3".
-                        if (value >= 0) { return string.Format("-{0}", value); }
-                        else { return string.Format("+{0}", -value); }
+                        // Add keeps the sign of the stored value: a stored 3 reads "+3".
+                        if (value >= 0) { return string.Format("+{0}", value); }
+                        else { return string.Format("-{0}", -value); }
                     }
                     else if (PrimaryResponse.SetType == SetTypeEnum.Remove)
                     {
