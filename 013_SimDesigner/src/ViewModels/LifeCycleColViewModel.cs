@@ -247,7 +247,7 @@ namespace SimDesigner.ViewModels
 
         /// <summary>
         /// steps is -1 or +1. The commands check only for a selection, so moving the first phase up
-        /// or the last phase down gives an index outside EventViewCol on Insert.
+        /// or the last phase down does nothing.
         /// </summary>
         private void MovePhase( LifeCycleViewModel lifeCycle, int steps )
         {
@@ -264,6 +264,8 @@ namespace SimDesigner.ViewModels
             {
                 if( lifecycles[ i ] == lifeCycle )
                 {
+                    if( i + steps < 0 || i + steps >= scenario.ScenarioFile.EventViews.EventViewCol.Count )
+                        return;
                     var ev = scenario.ScenarioFile.EventViews.EventViewCol[ i ];
                     scenario.ScenarioFile.EventViews.EventViewCol.RemoveAt( i );
                     scenario.ScenarioFile.EventViews.EventViewCol.Insert( i + steps, ev );
@@ -283,7 +285,7 @@ namespace SimDesigner.ViewModels
                 Globals.Shell.Frames.AddFrameToFirstLifeCycle();
             // Whichever phase ends up first provides the scenario's start element: its first
             // frame.
-            if (newStartFrameId == 0)
+            if (newStartFrameId == 0 || (newStartFrameId == 1 && steps == 1))
             {
                 scenario.ScenarioFile.StartExecutionElementStorageId = scenario.ScenarioFile.EventViews.EventViewCol[ 0 ].Frames.ExecutionElementCol[ 0 ].StorageId;
             }
