@@ -127,6 +127,27 @@ public class SimDesignerTests
     }
 
     [Fact]
+    public void TheNewbornVocalSoundsPassTheCompatibilityCheck()
+    {
+        var scenario = new Scenario();
+        scenario.ScenarioFile.FromXml(@"<s:ScenarioFile xmlns:s=""http://www.zalrevel.com/Scenario"" Version=""8""><StartExecutionElementStorageId>1</StartExecutionElementStorageId>
+<EventViews><EventView><DisplayName Lang="""">Phase 1</DisplayName><Frames>
+<ExecutionElement s:StorageId=""1""><DisplayName Lang="""">Start</DisplayName></ExecutionElement>
+</Frames></EventView></EventViews></s:ScenarioFile>");
+        var sounds = new VocalSoundResponsesType();
+        scenario.ScenarioFile.EventViews.EventViewCol[0].Frames.ExecutionElementCol[0].EntryResponse = new ResponseGroupType { Responses = new ResponsesType { VocalSoundResponses = sounds } };
+        var converter = new ManikinConverter(scenario);
+
+        // The three sounds every scenario carries are the ones the newborn simulator plays.
+        foreach (var name in new[] { "Content.wav", "Grunt.wav", "Weakcry.wav" })
+            sounds.VocalSoundResponseCol.Add(new VocalSoundResponseType { FileName = name });
+        Assert.True(converter.IsCompatibleWith(PlatformNameEnum.PlatformNameEnum_NotSet, ManikinNameEnum.NewbornWS), converter.Evaluation.GetMessages());
+
+        sounds.VocalSoundResponseCol.Add(new VocalSoundResponseType { FileName = "Scream.wav" });
+        Assert.False(converter.IsCompatibleWith(PlatformNameEnum.PlatformNameEnum_NotSet, ManikinNameEnum.NewbornWS));
+    }
+
+    [Fact]
     public void OpenedScenarioTellsTheEditorVersionThatSavedIt()
     {
         Assert.Equal(new Version(7, 2, 1), Scenario.ExtractScenarioEditorVersion(@"<ScenarioInfo Version=""3"" EditorVersion=""7.2.1"" />"));

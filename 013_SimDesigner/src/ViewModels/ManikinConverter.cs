@@ -312,12 +312,11 @@ namespace SimDesigner.ViewModels
                     // other manikin no vocal sound message is produced.
                     if (newManikinName == ManikinNameEnum.NewbornWS) // Only the NewbornWS supports it (SIM-459)
                     {
-                        // The message is added for every file name except "content.wav". The two
-                        // equality tests add nothing, because any name they match already differs
-                        // from "content.wav".
-                        if (resp.FileName.ToLowerInvariant() != "content.wav" ||
-                            resp.FileName.ToLowerInvariant() == "grunt.wav" ||
-                            resp.FileName.ToLowerInvariant() == "weakcry.wav")
+                        // The message is added for every file name except "content.wav",
+                        // "grunt.wav" and "weakcry.wav".
+                        if (resp.FileName.ToLowerInvariant() != "content.wav" &&
+                            resp.FileName.ToLowerInvariant() != "grunt.wav" &&
+                            resp.FileName.ToLowerInvariant() != "weakcry.wav")
                         {
                             evaluation.AddMessage(string.Format(Application.ManikinConverter_VocalSound_Not_Supported, resp.FileName));
                         }
