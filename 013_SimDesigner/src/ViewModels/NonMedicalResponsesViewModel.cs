@@ -900,9 +900,10 @@ namespace SimDesigner.ViewModels
                 NotifyOfPropertyChange(() => ResponseIdList);
             }
             // A change state is not stored in allResponses, so there is nothing to remove from the
-            // model here, and embeddedCondition.NextId is not reset.
+            // model here. Instead, embeddedCondition.NextId is reset to 0.
             if (!found && response is ChangeStateResponse)
             {
+                embeddedCondition.NextId = 0;
                 found = true;
                 responseListHasChanged = true;
                 NotifyOfPropertyChange(() => ResponseIdList);
