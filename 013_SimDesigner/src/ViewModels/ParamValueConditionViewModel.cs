@@ -366,6 +366,7 @@ namespace SimDesigner.ViewModels
                 {
                     // The selection is replaced by the matching instance from the list, so the
                     // list control can find it by reference.
+                    if (exam != paramValue) exam.StringValue = paramValue.StringValue;
                     paramValue = exam;  // this because comparison is reference based and not equality based
                 }
 
