@@ -70,7 +70,8 @@ namespace SimDesigner.ViewModels
                         if (result == DetailedMessageResult.Yes)
                             SaveScenario.SaveAs(scenario, delegate(bool success)
                             {
-                                accept.Invoke();
+                                if (success)
+                                    accept.Invoke();
                             });
                         else if (result == DetailedMessageResult.No)
                             Globals.UIState.Dispatcher.BeginInvoke(new Action(delegate()
