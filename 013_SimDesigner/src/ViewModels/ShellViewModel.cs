@@ -653,7 +653,10 @@ namespace SimDesigner.ViewModels
 					}
 				}
 				if (AutoConversion)
+				{
 					System.Windows.Application.Current.MainWindow.Close();
+					return;
+				}
 			}
 			if (!AutoConversion)
 			{
