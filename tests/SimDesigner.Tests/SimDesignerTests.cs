@@ -46,6 +46,8 @@ public class SimDesignerTests
         // A file with volumes above 10 is scaled from 0..100 to 0..9, rounded.
         Assert.Equal(5, SoundOf(heart, Legacy.SoundAreaEnum.HeartAortic).Volume);
         Assert.Equal(9, SoundOf(heart, Legacy.SoundAreaEnum.HeartPulmonary).Volume);
+        // An unset volume (-1) is not scaled: it stays unset.
+        Assert.Equal(-1, SoundOf(heart, Legacy.SoundAreaEnum.HeartWhole).Volume);
 
         var lung = presets.Single(p => p.Part == Legacy.SoundPresetEnum.LungLeft);
         Assert.Equal(4, lung.Sounds.Count);

@@ -370,7 +370,7 @@ namespace SimDesigner.ViewModels
                     preset.Sounds.ToList().ForEach(sound =>
                     {
                         // Range is -1..9 currently, not 0..100. +0.5 is just here for rounding
-                        sound.Volume = (int)(sound.Volume * 9d / 100d + 0.5);
+                        sound.Volume = sound.Volume < 0 ? sound.Volume : (int)(sound.Volume * 9d / 100d + 0.5);
                     });
                 });
             }
