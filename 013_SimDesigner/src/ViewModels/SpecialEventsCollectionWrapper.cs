@@ -130,9 +130,9 @@ namespace SimDesigner.ViewModels
                 // event.
                 IEnumerable<string> styledUserDefinedVariables = Globals.Shell.GetScenario().UserDefinedVariables.Where(t => !t.IsTimer()).Select(x => x.Name.PrimitiveValue);
 
-                // When the list is empty, none of the checks below run and the reference stays
-                // empty. AddResponse then does nothing for that entry.
-                if (parent.CurrentCollection != null && parent.CurrentCollection.ItemsList != null && parent.CurrentCollection.ItemsList.Count() > 0)
+                // The checks below also run when the list is empty, so a free variable is always
+                // chosen as the reference.
+                if (parent.CurrentCollection != null && parent.CurrentCollection.ItemsList != null)
                 {
                     IEnumerable<string> styledUserdefinedVariablesAlreadyUserDefinedInSpecialEvents = parent.CurrentCollection.ItemsList.Where(
                          i => ((SpecialEventPresentationWrapper)i).Id == IdPrefix.ZalrevelEventSpecial + SpecialEventId.TestUserDefinedVariable).Select(
