@@ -1268,9 +1268,13 @@ namespace SimDesigner.ViewModels
                     this.usedRefCount[this.id] = --count;
                 }
 
-                // The new id is added with a count of 1 only when it is not yet in the dictionary.
-                // An id that is already present keeps its current count.
-                if (!this.usedRefCount.TryGetValue(anyViewItemType.EventId(), out count))
+                // The new id is added with a count of 1 when it is not yet in the dictionary.
+                // An id that is already present gains one more reference.
+                if (this.usedRefCount.TryGetValue(anyViewItemType.EventId(), out count))
+                {
+                    this.usedRefCount[anyViewItemType.EventId()] = ++count;
+                }
+                else
                 {
                     this.usedRefCount.Add(anyViewItemType.EventId(), ++count);
                 }
