@@ -69,6 +69,11 @@ namespace SimDesigner.ViewModels
 		public Range MaxRange { get; private set; }
 		public string DisplayName { get { return Localization.Translate("TrendMaxMin_" + id) + (unitName != null ? " [" + unitName + "]" : ""); } }
 
+		double ToStorage(double value)
+		{
+			return unitToStorage != null ? unitToStorage(value, true) : value;
+		}
+
 		#endregion // Properties
 
 		#region Commands
@@ -128,16 +133,21 @@ namespace SimDesigner.ViewModels
 				if ( minResponse == null )
 				{
 					minResponse = responses.CreateResponse( minEnum );
-					minResponse.NewValue = Tools.ToUnifiedFormat( MinRange.Default );
+					minResponse.NewValue = Tools.ToUnifiedFormat( ToStorage(MinRange.Default) );
 					if (maxResponse == null)
 					{
 						maxResponse = responses.CreateResponse(maxEnum);
-						maxResponse.NewValue = Tools.ToUnifiedFormat(MaxRange.Default);
+						maxResponse.NewValue = Tools.ToUnifiedFormat(ToStorage(MaxRange.Default));
 					}
 				}
 				else if (minResponse.NewValue == Tools.ToUnifiedFormat(setValue))
 				{
 					return;
+				}
+				if (maxResponse == null)
+				{
+					maxResponse = responses.CreateResponse(maxEnum);
+					maxResponse.NewValue = Tools.ToUnifiedFormat(ToStorage(MaxRange.Default));
 				}
 
 				// Min is kept not above max: a value at or over max is clamped to max. Example:
@@ -180,16 +190,21 @@ namespace SimDesigner.ViewModels
 				if( maxResponse == null )
 				{
 					maxResponse = responses.CreateResponse( maxEnum );
-					maxResponse.NewValue = Tools.ToUnifiedFormat( MaxRange.Default );
+					maxResponse.NewValue = Tools.ToUnifiedFormat( ToStorage(MaxRange.Default) );
 					if (minResponse == null)
 					{
 						minResponse = responses.CreateResponse(minEnum);
-						minResponse.NewValue = Tools.ToUnifiedFormat(MinRange.Default);
+						minResponse.NewValue = Tools.ToUnifiedFormat(ToStorage(MinRange.Default));
 					}
 				}
 				else if (maxResponse.NewValue == Tools.ToUnifiedFormat(setValue))
 				{
 					return;
+				}
+				if (minResponse == null)
+				{
+					minResponse = responses.CreateResponse(minEnum);
+					minResponse.NewValue = Tools.ToUnifiedFormat(ToStorage(MinRange.Default));
 				}
 
 				// Max is kept not below min: a value at or under min is clamped to min.
