@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using LiquidTechnologies.Runtime;
 using UnifiedTranslation;
@@ -555,13 +556,13 @@ namespace SimDesigner.DataModels
             return assessmentAsXML.IndexOf(searchStr) > 0;
         }
 
-        public void ReplaceStringInAssessment(string from, string to)
+        public void ReplaceStringInAssessment(string from, string to, string endPattern = "")
         {
             // The same index rule applies here, and the dirty flag is set only when a replacement
-            // was made.
+            // was made. A match must also be followed by endPattern.
             if (assessmentAsXML.IndexOf(from) > 0)
             {
-                assessmentAsXML = assessmentAsXML.Replace(from, to);
+                assessmentAsXML = Regex.Replace(assessmentAsXML, Regex.Escape(from) + endPattern, to.Replace("$", "$$"));
                 assessmentDirty = true;
             }
         }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Threading;
 using UnifiedTools;
@@ -728,7 +729,8 @@ namespace SimDesigner.ViewModels
                 IsNotWorking = true;
 
                 // Renaming works on the whole serialized scenario as text, which is then parsed
-                // again; every replace below is a plain substring replace.
+                // again; an event id is replaced only where no id character follows it, every
+                // other replace below is a plain substring replace.
                 String xml = scenario.ScenarioFile.ToXml();
                 string from = searchString;
                 string to = replaceString;
@@ -761,10 +763,10 @@ namespace SimDesigner.ViewModels
                                 to = "Custom.Event." + replaceString;
                             }
 
-                            xml = xml.Replace(from, to);
+                            xml = Regex.Replace(xml, Regex.Escape(from) + @"(?![\w.\-])", to.Replace("$", "$$"));
                             // Assessment text is updated separately and with the same pairs as the
                             // XML, so both stay in step.
-                            scenario.ReplaceStringInAssessment(from, to);
+                            scenario.ReplaceStringInAssessment(from, to, @"(?![\w.\-])");
                         }
 
                         break;
