@@ -635,6 +635,7 @@ namespace SimDesigner.ViewModels
         public void CreateNewVariable()
         {
             this.Name = "";
+            this.orgName = null;
             this.Editing = false;
         }
 
