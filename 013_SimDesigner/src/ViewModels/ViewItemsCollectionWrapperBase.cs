@@ -80,9 +80,9 @@ namespace SimDesigner.ViewModels
         /// </summary>
         public virtual void Detach()
         {
-            // Goes through the property, so if EnableCurrentItems has been turned off,
-            // CurrentItems is null and this foreach throws.
-            foreach (EventPresentationWrapperBase epw in CurrentItems)
+            // Uses the backing field, so rows are detached even if EnableCurrentItems has been
+            // turned off.
+            foreach (EventPresentationWrapperBase epw in currentItems)
             {
                 epw?.Detach();
             }
@@ -210,9 +210,7 @@ namespace SimDesigner.ViewModels
                         {
                             hees.ExecutionElementCol.Remove(ee);
                         }
-                        // Once a handler loses empty elements, the remaining handlers are neither
-                        // searched nor pruned in this call.
-                        break;
+                        // Searching and pruning continue with the remaining handlers.
                     }
                 }
 
