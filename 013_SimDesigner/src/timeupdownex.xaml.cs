@@ -269,7 +269,7 @@ namespace SimDesigner
     public Int32 Minimum
     {
       get { return (Int32)GetValue(MinimumProperty); }
-      set { SetValue(MinimumProperty, Minimum); }
+      set { SetValue(MinimumProperty, value); }
     }
 
     // Increment Seconds for "Value"
