@@ -122,9 +122,9 @@ namespace CtgGUI.Ctg
             get { return _value; }
             set
             {
-                // The equality check runs before clamping, so an out-of-range value is clamped and
+                // The equality check only skips in-range values, so an out-of-range value is clamped and
                 // stored. Changing Min or Max later does not re-clamp the current value.
-                if (_value == value) return;
+                if (_value == value && value <= Max && value >= Min) return;
                 _value = value;
                 if (_value > Max)
                     _value = Max;

@@ -91,7 +91,7 @@ namespace CtgGUI.Ctg
             {
                 // The value is clamped to Min and Max on set only. Later bound changes leave the
                 // current value as it is.
-                if (_value == value) return;
+                if (_value == value && value <= Max && value >= Min) return;
                 _value = value;
                 if (_value > Max)
                     _value = Max;

@@ -57,6 +57,13 @@ namespace CtgGUICtg.Tests
         }
 
         [Fact]
+        public void ZeroStartValueIsClampedIntoBoundsAboveZero()
+        {
+            Assert.Equal(5, new CtgDouble_VM("UaTonus", 0, 5, 10).Value);
+            Assert.Equal(60, new CtgInt_VM("FhrBaseline", 0, 60, 200).Value);
+        }
+
+        [Fact]
         public void HistoryIsRegeneratedOnlyWhileTheClockIsAtZero()
         {
             var server = ParameterMaker.sGet();
