@@ -46,6 +46,8 @@ public class SimDesignerTests
         // A file with volumes above 10 is scaled from 0..100 to 0..9, rounded.
         Assert.Equal(5, SoundOf(heart, Legacy.SoundAreaEnum.HeartAortic).Volume);
         Assert.Equal(9, SoundOf(heart, Legacy.SoundAreaEnum.HeartPulmonary).Volume);
+        // An unset volume (-1) is not scaled: it stays unset.
+        Assert.Equal(-1, SoundOf(heart, Legacy.SoundAreaEnum.HeartWhole).Volume);
 
         var lung = presets.Single(p => p.Part == Legacy.SoundPresetEnum.LungLeft);
         Assert.Equal(4, lung.Sounds.Count);
@@ -124,6 +126,27 @@ public class SimDesignerTests
         Assert.True(layout.HasDuplicateItems);
         Assert.Equal("The Id 1 is detected in ('Phase 1' - , 'Start'; 'Next')", Assert.Single(layout.DuplicateItemsDetails));
         Assert.Equal(new Point(10, 20), frames[1].Location);
+    }
+
+    [Fact]
+    public void TheNewbornVocalSoundsPassTheCompatibilityCheck()
+    {
+        var scenario = new Scenario();
+        scenario.ScenarioFile.FromXml(@"<s:ScenarioFile xmlns:s=""http://www.zalrevel.com/Scenario"" Version=""8""><StartExecutionElementStorageId>1</StartExecutionElementStorageId>
+<EventViews><EventView><DisplayName Lang="""">Phase 1</DisplayName><Frames>
+<ExecutionElement s:StorageId=""1""><DisplayName Lang="""">Start</DisplayName></ExecutionElement>
+</Frames></EventView></EventViews></s:ScenarioFile>");
+        var sounds = new VocalSoundResponsesType();
+        scenario.ScenarioFile.EventViews.EventViewCol[0].Frames.ExecutionElementCol[0].EntryResponse = new ResponseGroupType { Responses = new ResponsesType { VocalSoundResponses = sounds } };
+        var converter = new ManikinConverter(scenario);
+
+        // The three sounds every scenario carries are the ones the newborn simulator plays.
+        foreach (var name in new[] { "Content.wav", "Grunt.wav", "Weakcry.wav" })
+            sounds.VocalSoundResponseCol.Add(new VocalSoundResponseType { FileName = name });
+        Assert.True(converter.IsCompatibleWith(PlatformNameEnum.PlatformNameEnum_NotSet, ManikinNameEnum.NewbornWS), converter.Evaluation.GetMessages());
+
+        sounds.VocalSoundResponseCol.Add(new VocalSoundResponseType { FileName = "Scream.wav" });
+        Assert.False(converter.IsCompatibleWith(PlatformNameEnum.PlatformNameEnum_NotSet, ManikinNameEnum.NewbornWS));
     }
 
     [Fact]

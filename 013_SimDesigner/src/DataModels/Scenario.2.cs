@@ -532,7 +532,7 @@ namespace SimDesigner.DataModels
                     {
                         foreach (var response in element.Responses.ResponseCol)
                         {
-                            var vitalSigns = response.SingleValueResponsesCol.SingleValueResponseCol;
+                            var vitalSigns = response?.SingleValueResponsesCol?.SingleValueResponseCol;
                             if (vitalSigns != null)
                             {
                                 for (int i = 0; i < vitalSigns.Count; i++)
@@ -564,7 +564,7 @@ namespace SimDesigner.DataModels
 
                 if (element.IdEnum() == AllResponsesEnum.PAUSE)
                 {
-                    if (element.Execute.Timer != null)
+                    if (element.Execute != null && element.Execute.Timer != null)
                     {
                         if (element.Execute.Timer.TimerBehaviorStr == "stop_interrupt")
                         {
@@ -753,7 +753,7 @@ namespace SimDesigner.DataModels
         public void AdjustHiddenDefaultXMLEntries()
         {
             UndoManager.PushIgnore();
-            if (this.scenarioFile != null && this.scenarioFile.EventViews != null && this.scenarioFile.EventViews.EventViewCol[0] != null)
+            if (this.scenarioFile != null && this.scenarioFile.EventViews != null && this.scenarioFile.EventViews.EventViewCol.Count > 0 && this.scenarioFile.EventViews.EventViewCol[0] != null)
             {
                 foreach (var eventView in this.scenarioFile.EventViews.EventViewCol)
                 {

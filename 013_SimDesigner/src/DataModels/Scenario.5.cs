@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using LiquidTechnologies.Runtime;
 using UnifiedTranslation;
@@ -534,7 +535,7 @@ namespace SimDesigner.DataModels
                 assessmentDirty = false;
             }
 
-            // copy the files of the AssessmentTemplate folder to the Scenario folder
+            // copy the files of the AssessmentTemplate folder to the destination folder
             string relativePath = Storage.GetRelativePath(RootFolder.AssessmentTemplate);
             string fileLocation = Storage.GetFolderPath("", RootFolder.AssessmentTemplate);
             string[] filenames = Storage.GetFileNamesRecursive("*", fileLocation);
@@ -544,7 +545,7 @@ namespace SimDesigner.DataModels
             {
                 // Only the file name is kept, so files in subfolders of the template folder are
                 // copied flat under its relative path.
-                Storage.CopyToFolder(Path.GetFileName(filename), RootFolder.AssessmentTemplate, RootFolder.Scenario, "", relativePath);
+                Storage.CopyToFolder(Path.GetFileName(filename), RootFolder.AssessmentTemplate, destinationFolder, "", relativePath);
             }
         }
 
@@ -555,13 +556,13 @@ namespace SimDesigner.DataModels
             return assessmentAsXML.IndexOf(searchStr) > 0;
         }
 
-        public void ReplaceStringInAssessment(string from, string to)
+        public void ReplaceStringInAssessment(string from, string to, string endPattern = "")
         {
             // The same index rule applies here, and the dirty flag is set only when a replacement
-            // was made.
+            // was made. A match must also be followed by endPattern.
             if (assessmentAsXML.IndexOf(from) > 0)
             {
-                assessmentAsXML = assessmentAsXML.Replace(from, to);
+                assessmentAsXML = Regex.Replace(assessmentAsXML, Regex.Escape(from) + endPattern, to.Replace("$", "$$"));
                 assessmentDirty = true;
             }
         }
