@@ -157,7 +157,8 @@ namespace Telravio.Mdns
                 var endpoint = _endpoints[i];
                 var match = candidates.FirstOrDefault(c => c.Id == endpoint.InterfaceId);
 
-                if (match != null && match.AddressSignature == endpoint.AddressSignature)
+                if (endpoint.InterfaceId == null ||
+                    (match != null && match.AddressSignature == endpoint.AddressSignature))
                     continue;
 
                 Log($"Withdrawing endpoint on {endpoint.InterfaceName} " +
@@ -182,14 +183,22 @@ namespace Telravio.Mdns
                 changed = true;
             }
 
+            var unfiltered = _endpoints.FirstOrDefault(e => e.InterfaceId == null);
+            if (unfiltered != null && _endpoints.Count > 1)
+            {
+                Log("Withdrawing the unfiltered fallback endpoint");
+                DisposeEndpoint(unfiltered, sayGoodbye: false);
+                _endpoints.Remove(unfiltered);
+                changed = true;
+            }
+
             if (_endpoints.Count == 0)
             {
                 // Every candidate failed to publish. An unfiltered endpoint is better than
                 // no service at all.
                 Log("No interface yielded a publishable address; falling back to an unfiltered endpoint");
                 // A null target publishes on every interface with all host addresses. Its
-                // InterfaceId is null, so it never matches a candidate and is withdrawn on the
-                // next sync.
+                // InterfaceId is null, so it is kept until an interface endpoint is published.
                 var fallback = CreateEndpoint(null);
                 if (fallback != null)
                 {
@@ -206,12 +215,13 @@ namespace Telravio.Mdns
         }
 
         /// <summary>
-        /// Returns null instead of throwing, so one bad interface never blocks the others. An
-        /// exception after Start leaves that multicast service running.
+        /// Returns null instead of throwing, so one bad interface never blocks the others. On an
+        /// exception the multicast service is stopped and disposed.
         /// </summary>
         private Endpoint CreateEndpoint(PublishableInterface target)
         {
             var name = target == null ? "<all interfaces>" : target.NetworkInterface.Name;
+            MulticastService mdns = null;
             try
             {
                 var addresses = target == null
@@ -219,7 +229,7 @@ namespace Telravio.Mdns
                     : target.Addresses;
 
                 var id = target?.Id;
-                var mdns = id == null
+                mdns = id == null
                     ? new MulticastService()
                     : new MulticastService(nics => nics.Where(n => n.Id == id));
 
@@ -249,6 +259,16 @@ namespace Telravio.Mdns
             catch (Exception ex)
             {
                 Log($"Could not publish on {name}: {ex.Message}");
+                if (mdns != null)
+                {
+                    try { mdns.NetworkInterfaceDiscovered -= OnNetworkInterfaceDiscovered; } catch { }
+                    try
+                    {
+                        mdns.Stop();
+                        mdns.Dispose();
+                    }
+                    catch { }
+                }
                 return null;
             }
         }

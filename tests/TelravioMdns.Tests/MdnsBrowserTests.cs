@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
 using Examples;
 using Xunit;
@@ -13,6 +15,33 @@ namespace TelravioMdns.Tests
         {
             var line = process.StandardOutput.ReadLineAsync();
             return line.Wait(TimeSpan.FromSeconds(seconds)) ? line.Result : null;
+        }
+
+        [Fact]
+        public void FallbackEndpointIsCreatedOnceWhenNoInterfaceHasAnAddress()
+        {
+            var peer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MdnsPeer.exe");
+            using (var pair = new NetworkNamespacePair("tmdnf"))
+            {
+                Process.Start("ip", $"-n {pair.First} addr flush dev tmdnfa").WaitForExit();
+                Process.Start("ip", $"netns exec {pair.First} sysctl -qw net.ipv6.conf.tmdnfa.disable_ipv6=1").WaitForExit();
+                var info = new ProcessStartInfo("ip", $"netns exec {pair.First} mono \"{peer}\" publish _ctgserver._tcp inst1 5021")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardInput = true,
+                    RedirectStandardOutput = true,
+                    RedirectStandardError = true,
+                };
+                using (var publisher = Process.Start(info))
+                {
+                    var log = publisher.StandardError.ReadToEndAsync();
+                    Assert.Equal("published", ReadLineWithin(publisher, 30));
+                    Thread.Sleep(5000);
+                    publisher.StandardInput.WriteLine();
+                    if (!publisher.WaitForExit(20000)) publisher.Kill();
+                    Assert.Single(Regex.Matches(log.Result, "falling back to an unfiltered endpoint"));
+                }
+            }
         }
 
         [Fact]
