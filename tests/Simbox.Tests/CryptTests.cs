@@ -70,6 +70,13 @@ public class CryptTests
     }
 
     [Fact]
+    public void SimcodeThatIsNotXmlIsReported()
+    {
+        byte[] pkg = Zip(("simcode.txt", Encoding.ASCII.GetBytes("Lannoro 5.0 - SimMan\n")));
+        Assert.False(Error.ok(Scenario.getInfo(new MemoryStream(pkg), out _)));
+    }
+
+    [Fact]
     public void PlainArchiveBecomesEncryptedPackage()
     {
         var header = new ScenarioHeader { guid = Guid.NewGuid(), revision = 4, practice = true };
@@ -92,5 +99,13 @@ public class CryptTests
                 Assert.Equal(4, read.revision);
             }
         }
+    }
+
+    [Fact]
+    public void NestedContentThatCannotBeEncryptedIsReported()
+    {
+        byte[] plain = Zip(("content.seax", Encoding.ASCII.GetBytes("not an archive")));
+        Error e = Scenario.encryptScenario(new ScenarioHeader { guid = Guid.NewGuid() }, new MemoryStream(plain), new MemoryStream());
+        Assert.False(Error.ok(e));
     }
 }

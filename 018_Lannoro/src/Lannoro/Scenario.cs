@@ -246,6 +246,14 @@ namespace Simbox.Scenario
 					}
 				}
 			}
+			catch (XmlException xe)
+			{
+				Error.append(ref error, xe);
+			}
+			catch (OverflowException oe)
+			{
+				Error.append(ref error, oe);
+			}
 			catch (ZipException ze)
 			{
 				Error.append(ref error, ze);
@@ -332,7 +340,7 @@ namespace Simbox.Scenario
 											using (Stream contentInputStream = new MemoryStream()) {
 												ICSharpCode.SharpZipLib.Core.StreamUtils.Copy(zin.GetInputStream(entry), contentInputStream, copyBuffer);
 												contentInputStream.Seek(0, SeekOrigin.Begin);
-												encryptScenario(scenarioHeader, contentInputStream, encMemoryStream);
+												Error.append(ref error, encryptScenario(scenarioHeader, contentInputStream, encMemoryStream));
 											}
 											encMemoryStream.Seek(0, SeekOrigin.Begin);
 
