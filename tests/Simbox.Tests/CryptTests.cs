@@ -48,6 +48,18 @@ public class CryptTests
         Assert.False(Error.ok(new Device().fromString("")));
     }
 
+    [Fact]
+    public void DeviceCodeEndingInsideHardwareIdIsReported()
+    {
+        var ms = new MemoryStream();
+        using (var c = new Crypt(ms, Crypt.Direction.Encrypt, 2, null))
+        {
+            using (var w = new BinaryWriter(c)) { w.Write(8.0); w.Write((short)20); w.Write(new byte[8]); }
+            c.FlushFinal();
+        }
+        Assert.False(Error.ok(new Device().fromString(Crypt.toBase32(ms.ToArray()))));
+    }
+
     static byte[] Zip(params (string name, byte[] data)[] entries)
     {
         var ms = new MemoryStream();

@@ -55,6 +55,8 @@ namespace Simbox
 									Error.append(ref error, ex);
 								} catch (InvalidOperationException ex) {
 									Error.append(ref error, ex);
+								} catch (ArgumentException ex) {
+									Error.append(ref error, ex);
 								}
 							}
 							if (crypt.FlushFinal() == false) {
