@@ -181,13 +181,19 @@ namespace Telravio.Common.Logger.LogCollector
                 var logCollectorFolder = Path.Combine(Constants.TEMP_DIRECTORY_FOR_GATHERING_LOGS, logType.ToString());
                 Utils.SystemUtils.CreateDirectory(logCollectorFolder, false);
 
-                // An exception inside a task surfaces from WaitAll as an AggregateException;
-                // unlike the sync path, it is not caught per type.
+                // An exception inside a task is caught and logged per type, as in the sync path.
                 var logCollectorTask = Task.Run(() =>
                 {
-                    // Throws KeyNotFoundException for a type that GetLogCollectors left out
-                    // because it has no collector.
-                    logCollectors[logType].CollectLogs(logCollectorFolder);
+                    try
+                    {
+                        // Throws KeyNotFoundException for a type that GetLogCollectors left out
+                        // because it has no collector.
+                        logCollectors[logType].CollectLogs(logCollectorFolder);
+                    }
+                    catch (Exception exception)
+                    {
+                        Logger.Error($"Error Generating Logs for {logType}: {exception}");
+                    }
                 });
                 logCollectorTasks.Add(logCollectorTask);
             }
