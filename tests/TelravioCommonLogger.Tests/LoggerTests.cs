@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -55,5 +56,14 @@ public class LoggerTests
             LogCollectorService.Logger.Dispose();
             Directory.Delete(dir, true);
         }
+    }
+
+    [Fact]
+    public void LevelNameFromAppSettingsIsUsedAndAnUnknownOneFallsBack()
+    {
+        var settings = new NameValueCollection { { "Logger:Level", "Error" } };
+        Assert.Equal(LoggingLevel.Error, new Configuration(settings).Level);
+        settings["Logger:Level"] = "7";
+        Assert.Equal(LoggingLevel.Information, new Configuration(settings).Level);
     }
 }

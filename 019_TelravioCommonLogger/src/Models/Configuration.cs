@@ -116,7 +116,7 @@ namespace Telravio.Common.Logger.Models
 
             try
             {
-                return (T)Convert.ChangeType(value, typeof(T));
+                return typeof(T).IsEnum && Enum.IsDefined(typeof(T), value) ? (T)Enum.Parse(typeof(T), value) : (T)Convert.ChangeType(value, typeof(T));
             }
             catch
             {
