@@ -89,27 +89,28 @@ namespace Telravio.Common.Logger.Utils
             }
             else
             {
-                // The local buffer is sized like the caller's buffer, so offset + count must fit
-                // within it.
+                // The local buffer is sized like the caller's buffer and is filled from index zero,
+                // so count always fits within it.
                 var localBuffer = new byte[buffer.Length]; // Do to an inability to modify the internal buffer, using a local buffer here
-                readBytes = UnderlyingStream.Read(localBuffer, offset, count); // Reads data from the underlying stream
+                readBytes = UnderlyingStream.Read(localBuffer, 0, count); // Reads data from the underlying stream
+                int start = 0;
 
                 if (!IsIvRead) // Read the IV
                 {
-                    ReadIVFromBufferAndInitCipher(localBuffer, out offset, ref readBytes);
+                    ReadIVFromBufferAndInitCipher(localBuffer, out start, ref readBytes);
 
                     // If there was no IV, the log most likely wasn't written with encryption; we won't decrypt it at all
-                    if (!IsIvRead && buffer.Length + offset <= localBuffer.Length)
+                    if (!IsIvRead && buffer.Length + start <= localBuffer.Length)
                     {
                         IsUnDecryptable = true;
-                        localBuffer.CopyTo(buffer, offset); // Copy the local buffer to the buffer & return
+                        Array.Copy(localBuffer, 0, buffer, offset, readBytes); // Copy the local buffer to the buffer & return
                         return readBytes;
                     }
                 }
 
-                // Decrypts starting just after the header on the first read, and always writes to
-                // the start of the caller's buffer.
-                Cipher.ProcessBytes(localBuffer, offset, readBytes, buffer, 0); // Decrypt the read data
+                // Decrypts starting just after the header on the first read, and writes at the
+                // caller's offset.
+                Cipher.ProcessBytes(localBuffer, start, readBytes, buffer, offset); // Decrypt the read data
             }
 
             return readBytes;
