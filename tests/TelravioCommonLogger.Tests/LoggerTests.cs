@@ -66,4 +66,45 @@ public class LoggerTests
         settings["Logger:Level"] = "7";
         Assert.Equal(LoggingLevel.Information, new Configuration(settings).Level);
     }
+
+    [Fact]
+    public void CopyWithoutOverwriteNumbersTheCopyInItsSubFolder()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "CopyTests" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(dir, "src", "sub"));
+        Directory.CreateDirectory(Path.Combine(dir, "out", "sub"));
+        File.WriteAllText(Path.Combine(dir, "src", "sub", "a.log"), "new");
+        File.WriteAllText(Path.Combine(dir, "out", "sub", "a.log"), "old");
+        try
+        {
+            SystemUtils.CopyFiles(Path.Combine(dir, "out"), Path.Combine(dir, "src"), "", "*", false);
+
+            Assert.Equal("new", File.ReadAllText(Path.Combine(dir, "out", "sub", "a (1).log")));
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
+    public void SiblingTargetSharingTheSourcePrefixGetsTheSubFolders()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "CopyTests" + Guid.NewGuid().ToString("N"));
+        string logs = Path.Combine(dir, "logs");
+        Directory.CreateDirectory(Path.Combine(logs, "sub"));
+        File.WriteAllText(Path.Combine(logs, "sub", "a.log"), "x");
+        try
+        {
+            SystemUtils.CopyFiles(logs + "2", logs);
+            SystemUtils.CopyDirectory(logs + "3", logs);
+
+            Assert.True(File.Exists(Path.Combine(logs + "2", "sub", "a.log")));
+            Assert.True(File.Exists(Path.Combine(logs + "3", "sub", "a.log")));
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
 }

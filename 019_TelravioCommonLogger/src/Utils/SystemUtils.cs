@@ -101,9 +101,8 @@ namespace Telravio.Common.Logger.Utils
                 targetDir = targetDir.TrimEnd(Path.DirectorySeparatorChar);
 
                 // When the target lies under the source, only the top level is searched, so copies
-                // already written are not picked up again. The test is a plain substring match on
-                // the trimmed paths.
-                SearchOption searchOption = (recursivelyCopy && !targetDir.Contains(sourceDir)) ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+                // already written are not picked up again.
+                SearchOption searchOption = (recursivelyCopy && !(targetDir + Path.DirectorySeparatorChar).StartsWith(sourceDir + Path.DirectorySeparatorChar, StringComparison.Ordinal)) ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
 
                 try
                 {
@@ -126,7 +125,7 @@ namespace Telravio.Common.Logger.Utils
                                 // The new name gets a " (n)" suffix, where n counts the files
                                 // matching name*ext. For example, with app.log and app (1).log
                                 // present, n is 2 and the name is "app (2).log".
-                                fileName = GetFileName(sourcePath, targetDir, prependWith, overwrite);
+                                fileName = GetFileName(sourcePath, dir, prependWith, overwrite);
                                 destPath = Path.Combine(dir, fileName); // Update destination path
 
                                 SystemUtils.DecryptAndCopy(sourcePath, destPath, decryptBeforeCopying, overwrite);
@@ -161,7 +160,7 @@ namespace Telravio.Common.Logger.Utils
             try
             {
                 // Make sure the directory exists and we don't need to copy target (will cause recursion overflow) before copying
-                if (!String.IsNullOrEmpty(sourceDir) && !targetDir.Contains(sourceDir) && Directory.Exists(sourceDir))
+                if (!String.IsNullOrEmpty(sourceDir) && !(targetDir.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar).StartsWith(sourceDir.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.Ordinal) && Directory.Exists(sourceDir))
                 {
                     foreach (string dir in Directory.GetDirectories(sourceDir, "*", SearchOption.TopDirectoryOnly))
                     {
