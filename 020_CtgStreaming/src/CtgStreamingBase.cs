@@ -36,6 +36,7 @@ namespace CtgStreaming
         private int _tcpPort;
         private string _tcpIP = "";
         private byte[] _tcpReveiveBuf = new byte[65535];
+        private NetworkAddressChangedEventHandler _networkChangeHandler;
 
         public CtgStreamingBase(string ip, int port, bool receiver, string tcpHost)
         {
@@ -59,7 +60,7 @@ namespace CtgStreaming
                 // If the local IP moves to a different subnet (DHCP lease renewed with a
                 // new address), the existing TCP socket fails because its OS-level local
                 // endpoint is gone. Reconnect when the network address changes.
-                NetworkChange.NetworkAddressChanged += (sender, e) =>
+                NetworkChange.NetworkAddressChanged += _networkChangeHandler = (sender, e) =>
                 {
                     Log.Info("Network change detected (TCP receiver), attempting TCP reconnect");
                     ReconnectTcp();
@@ -70,7 +71,7 @@ namespace CtgStreaming
 
                 InitTCPListener();
 
-                NetworkChange.NetworkAddressChanged += (sender, e) =>
+                NetworkChange.NetworkAddressChanged += _networkChangeHandler = (sender, e) =>
                 {
                     InitUDP();
                 };
@@ -78,7 +79,7 @@ namespace CtgStreaming
             }
             else
             {
-                NetworkChange.NetworkAddressChanged += (sender, e) =>
+                NetworkChange.NetworkAddressChanged += _networkChangeHandler = (sender, e) =>
                 {
                     InitUDP();
                 };
@@ -267,16 +268,16 @@ namespace CtgStreaming
                 _udp = null;
             }
 
-            // The list is cleared outside the lock, so a Send running concurrently can see closed
-            // clients until the clear.
+            // The list is closed and cleared under the lock, so a concurrent Send never sees
+            // closed clients.
             lock (_udpSenders)
             {
                 foreach (UdpClient udpClient in _udpSenders)
                 {
                     udpClient.Close();
                 }
+                _udpSenders.Clear();
             }
-            _udpSenders.Clear();
 
             if (_receiver)
             {
@@ -311,6 +312,7 @@ namespace CtgStreaming
 
         public void Dispose()
         {
+            NetworkChange.NetworkAddressChanged -= _networkChangeHandler;
             if (_udp != null)
             {
                 _udp.Close();

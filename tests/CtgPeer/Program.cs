@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -6,6 +7,8 @@ using CtgStreaming;
 
 // Test peer run inside a network namespace. "send <group> <port>" streams "ctg N" messages until
 // stdin closes; "receive <group> <port> <count>" prints the first count messages it gets.
+// "dispose <group> <port>" disposes a sender, waits for stdin to close, then says whether a UDP
+// socket of this namespace is still bound to the port.
 // "--config FILE ..." runs the rest in an application domain whose app settings come from FILE
 // (e.g. useTcpForEFM).
 internal static class Program
@@ -19,6 +22,15 @@ internal static class Program
         }
 
         int port = int.Parse(args[2]);
+        if (args[0] == "dispose")
+        {
+            new CtgStreamingBase(args[1], port, false, null).Dispose();
+            Console.WriteLine("disposed");
+            Console.In.ReadToEnd();
+            Thread.Sleep(2000);
+            Console.WriteLine(File.ReadAllText("/proc/net/udp").Contains($":{port:X4} ") ? "port in use" : "port free");
+            return 0;
+        }
         if (args[0] == "send")
         {
             using (var sender = new CtgStreamingBase(args[1], port, false, null))

@@ -106,6 +106,21 @@ namespace CtgStreaming.Tests
         }
 
         [Fact]
+        public void DisposedSenderOpensNoSocketsWhenTheAddressChanges()
+        {
+            using (var pair = new NetworkNamespacePair("tctgd"))
+            {
+                var peer = pair.StartMono(pair.First, Peer, "dispose 239.255.10.10 5600");
+                Assert.Equal("disposed", peer.StandardOutput.ReadLine());
+                // An address in a new subnet, as after a DHCP renewal, raises NetworkAddressChanged.
+                Process.Start("ip", $"-n {pair.First} addr add 10.77.0.1/24 dev tctgda").WaitForExit();
+                peer.StandardInput.Close();
+                Assert.True(peer.WaitForExit(30000));
+                Assert.Equal("port free", peer.StandardOutput.ReadLine());
+            }
+        }
+
+        [Fact]
         public void TcpReceiverConnectsToTheConfiguredServerAddress()
         {
             var config = Path.GetTempFileName();
