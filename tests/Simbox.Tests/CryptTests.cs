@@ -48,6 +48,18 @@ public class CryptTests
         Assert.False(Error.ok(new Device().fromString("")));
     }
 
+    [Fact]
+    public void DeviceCodeEndingInsideHardwareIdIsReported()
+    {
+        var ms = new MemoryStream();
+        using (var c = new Crypt(ms, Crypt.Direction.Encrypt, 2, null))
+        {
+            using (var w = new BinaryWriter(c)) { w.Write(8.0); w.Write((short)20); w.Write(new byte[8]); }
+            c.FlushFinal();
+        }
+        Assert.False(Error.ok(new Device().fromString(Crypt.toBase32(ms.ToArray()))));
+    }
+
     static byte[] Zip(params (string name, byte[] data)[] entries)
     {
         var ms = new MemoryStream();
@@ -67,6 +79,13 @@ public class CryptTests
 
         e = Scenario.getInfo(new MemoryStream(Zip(("other.txt", new byte[1]))), out info);
         Assert.Equal("No simulation file found", Error.message(e));
+    }
+
+    [Fact]
+    public void SimcodeThatIsNotXmlIsReported()
+    {
+        byte[] pkg = Zip(("simcode.txt", Encoding.ASCII.GetBytes("Lannoro 5.0 - SimMan\n")));
+        Assert.False(Error.ok(Scenario.getInfo(new MemoryStream(pkg), out _)));
     }
 
     [Fact]
@@ -92,5 +111,13 @@ public class CryptTests
                 Assert.Equal(4, read.revision);
             }
         }
+    }
+
+    [Fact]
+    public void NestedContentThatCannotBeEncryptedIsReported()
+    {
+        byte[] plain = Zip(("content.seax", Encoding.ASCII.GetBytes("not an archive")));
+        Error e = Scenario.encryptScenario(new ScenarioHeader { guid = Guid.NewGuid() }, new MemoryStream(plain), new MemoryStream());
+        Assert.False(Error.ok(e));
     }
 }
