@@ -118,7 +118,7 @@ namespace SimDesigner.DataModels
 			{
 				if (scenarioFile.IsValidUseNewPulseLogic)
 				{
-					return (bool)scenarioFile.UseNewPulseLogic;
+					return scenarioFile.UseNewPulseLogic;
 				}
 				return false;
 			}
@@ -141,7 +141,7 @@ namespace SimDesigner.DataModels
 					// True is the oldest version of scenarios
 					return true;
 				}
-				return (bool)scenarioFile.AutoPerfusionHandling;
+				return scenarioFile.AutoPerfusionHandling;
 			}
 			set
 			{
@@ -160,7 +160,7 @@ namespace SimDesigner.DataModels
 			{
 				if (scenarioFile.IsValidUsingStrictLegacyConversion)
 				{
-					return (bool)scenarioFile.UsingStrictLegacyConversion;
+					return scenarioFile.UsingStrictLegacyConversion;
 				}
 				return false;
 			}
@@ -282,7 +282,7 @@ namespace SimDesigner.DataModels
 				{
 					return false;
 				}
-				return (bool)scenarioFile.AutoAirwayHandling;
+				return scenarioFile.AutoAirwayHandling;
 			}
 			set
 			{
@@ -597,7 +597,7 @@ namespace SimDesigner.DataModels
 							}
 							else
 							{
-								DrugConcentrationList[viewItem.DrugEvent.Id][drugAdmins.RouteEnumId] = (double)drugAdmins.Concentration.ConcentrationValue;
+								DrugConcentrationList[viewItem.DrugEvent.Id][drugAdmins.RouteEnumId] = drugAdmins.Concentration.ConcentrationValue;
 							}
 
 							//build another concentrations in use
@@ -605,7 +605,7 @@ namespace SimDesigner.DataModels
 							{
 								concentrationsInUse.Add(viewItem.DrugEvent.Id, new Dictionary<string, double>());
 							}
-							concentrationsInUse[viewItem.DrugEvent.Id][drugAdmins.RouteEnumId] = (double)drugAdmins.Concentration.ConcentrationValue;
+							concentrationsInUse[viewItem.DrugEvent.Id][drugAdmins.RouteEnumId] = drugAdmins.Concentration.ConcentrationValue;
 						}
 					}
 				}
@@ -632,7 +632,7 @@ namespace SimDesigner.DataModels
 							}
 							else
 							{
-								DrugConcentrationList[condition.DrugAmountCondition.IdToTest][condition.DrugAmountCondition.RouteEnumId] = (double)condition.DrugAmountCondition.Concentration.ConcentrationValue;
+								DrugConcentrationList[condition.DrugAmountCondition.IdToTest][condition.DrugAmountCondition.RouteEnumId] = condition.DrugAmountCondition.Concentration.ConcentrationValue;
 							}
 
 							//build another concentrations in use
@@ -640,7 +640,7 @@ namespace SimDesigner.DataModels
 							{
 								concentrationsInUse.Add(condition.DrugAmountCondition.IdToTest, new Dictionary<string, double>());
 							}
-							concentrationsInUse[condition.DrugAmountCondition.IdToTest][condition.DrugAmountCondition.RouteEnumId] = (double)condition.DrugAmountCondition.Concentration.ConcentrationValue;
+							concentrationsInUse[condition.DrugAmountCondition.IdToTest][condition.DrugAmountCondition.RouteEnumId] = condition.DrugAmountCondition.Concentration.ConcentrationValue;
 						}
 					}
 				});
@@ -654,7 +654,7 @@ namespace SimDesigner.DataModels
 		{
 			if (DrugConcentrationList.ContainsKey(id) && DrugConcentrationList[id].ContainsKey(route))
 			{
-				return (double)DrugConcentrationList[id][route];
+				return DrugConcentrationList[id][route];
 			}
 			return double.NaN;
 		}

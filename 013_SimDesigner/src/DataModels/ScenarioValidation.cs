@@ -150,7 +150,7 @@ namespace SimDesigner.DataModels
 									// and that enables the old-file NextExecutionElementStorageId
 									// fix in ValidateCondition. An invalid version counts as 0, so
 									// the fix is applied.
-									ValidateExecutionElement(ee, userDefinedVariableMap, ref lowerPortBleeding, ref upperPortBleeding, true, (uint)(scenarioFile.IsValidVersion ? scenarioFile.Version : 0));
+									ValidateExecutionElement(ee, userDefinedVariableMap, ref lowerPortBleeding, ref upperPortBleeding, true, scenarioFile.IsValidVersion ? scenarioFile.Version : 0);
 								}
 							}
 						}
