@@ -58,8 +58,7 @@ namespace SimDesigner
             // String.TrimEnd returns a new string, so this line leaves pre unchanged; pre is
             // already trimmed by the overload above.
             pre.TrimEnd(' ');
-            string result = pre + " " + i;
-            return result;
+            return pre + " " + i;
         }
 
         #endregion String

@@ -389,8 +389,7 @@ namespace SimDesigner
 
 				if (prop != null)
 				{
-					var func = prop.GetValue(root, null);
-					return func;
+					return prop.GetValue(root, null);
 				}
 			}
 

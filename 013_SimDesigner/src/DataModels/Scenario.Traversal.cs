@@ -473,8 +473,7 @@ namespace SimDesigner.DataModels
 				if (responseGroup == null) { continue; }
 				if (responseGroup.Responses == null) { continue; }
 
-				var responses = responseGroup.Responses;
-				updateResponses(responses);
+				updateResponses(responseGroup.Responses);
 			}
 		}
 		#endregion
