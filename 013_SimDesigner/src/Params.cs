@@ -194,8 +194,8 @@ namespace SimDesigner
             // DateTime ticks count from DateTime.MinValue, so this is milliseconds since then, as
             // a decimal string.
             TimeSpan span = new TimeSpan(DateTime.UtcNow.Ticks);
-            long timeUnix = (long)span.TotalMilliseconds;
-            return "" + timeUnix;
+            long milliseconds = (long)span.TotalMilliseconds;
+            return "" + milliseconds;
         }
 
         internal static string TempScenarios = "tempScenarios";
