@@ -144,7 +144,7 @@ public static class LatoWinFormsFont
 			return;
 		}
 		// Returning before recursion skips the children as well.
-		if (string.Equals(control.Tag as string, "NoLato", StringComparison.OrdinalIgnoreCase))
+		if (string.Equals(control.Tag as string, SkipTag, StringComparison.OrdinalIgnoreCase))
 		{
 			return;
 		}
