@@ -28,7 +28,7 @@ public class TelravioBaseResourceDictionary : ResourceDictionary
 		if (telravioEventHubHandlerService != null)
 		{
 			// A sender that is not a FrameworkElement goes through as null.
-			EventHandlerHelper.ClickEventHandler(telravioEventHubHandlerService, sender as FrameworkElement, ((object)this).GetType());
+			EventHandlerHelper.ClickEventHandler(telravioEventHubHandlerService, sender as FrameworkElement, GetType());
 		}
 	}
 }

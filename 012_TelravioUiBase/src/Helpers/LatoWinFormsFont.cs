@@ -153,7 +153,7 @@ public static class LatoWinFormsFont
 		{
 			System.Drawing.Font font = control.Font;
 			// Fonts with GDI charset 2 keep their face, as Lato would not show their glyphs.
-			if (font != null && (int)font.GdiCharSet != 2)
+			if (font != null && font.GdiCharSet != 2)
 			{
 				control.Font = Apply(font);
 			}

@@ -39,7 +39,7 @@ public class TelravioBaseForm : Form
 	{
 		if (_telravioEventHubHandlerService != null)
 		{
-			EventHandlerHelper.ClickEventHandler(_telravioEventHubHandlerService, sender as Control, ((object)this).GetType());
+			EventHandlerHelper.ClickEventHandler(_telravioEventHubHandlerService, sender as Control, GetType());
 		}
 	}
 

@@ -42,7 +42,7 @@ public class TelravioBaseSpecialIotUserControl : TelravioBaseUserControl
 	{
 		if (TelravioEventHubHandlerService != null)
 		{
-			EventHandlerHelper.ClickEventHandler(TelravioEventHubHandlerService, sender as FrameworkElement, ((object)this).GetType());
+			EventHandlerHelper.ClickEventHandler(TelravioEventHubHandlerService, sender as FrameworkElement, GetType());
 		}
 	}
 }

@@ -28,7 +28,7 @@ public class TelravioBaseUserControl : UserControl
 		TelravioEventHubHandlerService telravioEventHubHandlerService = TelravioEventHubHandlerService;
 		if (telravioEventHubHandlerService != null)
 		{
-			EventHandlerHelper.ClickEventHandler(telravioEventHubHandlerService, sender as FrameworkElement, ((object)this).GetType());
+			EventHandlerHelper.ClickEventHandler(telravioEventHubHandlerService, sender as FrameworkElement, GetType());
 		}
 	}
 }

@@ -38,7 +38,7 @@ public class TelravioBaseWinFormsUserControl : UserControl
 	{
 		if (_telravioEventHubHandlerService != null)
 		{
-			EventHandlerHelper.ClickEventHandler(_telravioEventHubHandlerService, sender as Control, ((object)this).GetType());
+			EventHandlerHelper.ClickEventHandler(_telravioEventHubHandlerService, sender as Control, GetType());
 		}
 	}
 

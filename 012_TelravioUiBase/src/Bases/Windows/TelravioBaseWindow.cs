@@ -24,7 +24,7 @@ public class TelravioBaseWindow : Window
 	{
 		if (TelravioEventHubHandlerService != null)
 		{
-			EventHandlerHelper.ClickEventHandler(TelravioEventHubHandlerService, sender, ((object)this).GetType());
+			EventHandlerHelper.ClickEventHandler(TelravioEventHubHandlerService, sender, GetType());
 		}
 	}
 }

@@ -27,7 +27,7 @@ public class TelravioSimpleBaseWindow : Window
 		TelravioEventHubHandlerService telravioEventHubHandlerService = TelravioEventHubHandlerService;
 		if (telravioEventHubHandlerService != null)
 		{
-			EventHandlerHelper.ClickEventHandler(telravioEventHubHandlerService, sender, ((object)this).GetType());
+			EventHandlerHelper.ClickEventHandler(telravioEventHubHandlerService, sender, GetType());
 		}
 	}
 }
