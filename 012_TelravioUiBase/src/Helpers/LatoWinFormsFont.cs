@@ -211,8 +211,7 @@ public static class LatoWinFormsFont
 			_initialised = true;
 			try
 			{
-				string[] fontFiles = FontFiles;
-				foreach (string fileName in fontFiles)
+				foreach (string fileName in FontFiles)
 				{
 					byte[] bytes = ReadFontBytes(fileName);
 					if (bytes == null || bytes.Length == 0)
@@ -227,8 +226,7 @@ public static class LatoWinFormsFont
 					// handle is not kept.
 					AddFontMemResourceEx(unmanaged, (uint)bytes.Length, IntPtr.Zero, out var _);
 				}
-				FontFamily?[] families = Collection.Families;
-				foreach (FontFamily f in families)
+				foreach (FontFamily f in Collection.Families)
 				{
 					if (f.Name.IndexOf("Lato", StringComparison.OrdinalIgnoreCase) >= 0)
 					{
