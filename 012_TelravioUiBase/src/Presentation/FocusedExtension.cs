@@ -65,7 +65,7 @@ namespace Telravio.Ui.Base.Presentation {
 		private static void fe_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e) {
 			FrameworkElement uie = (FrameworkElement)sender;
 			// This reads IsFocused as a nullable bool, so a null IsFocused does not focus.
-			if (uie.IsVisible && (bool?)((FrameworkElement)sender).GetValue(IsFocusedProperty) == true) {
+			if (uie.IsVisible && (bool?)uie.GetValue(IsFocusedProperty) == true) {
 				uie.IsVisibleChanged -= fe_IsVisibleChanged;
 				uie.Focus();
 			}

@@ -13,7 +13,7 @@ public class TelravioBaseForm : Form
 	/// Private, so derived forms must pass a service, which may be null.
 	/// </summary>
 	private TelravioBaseForm()
-		: this((TelravioEventHubHandlerService?)null)
+		: this(null)
 	{
 	}
 
