@@ -16,8 +16,7 @@ public class PropertyChangedBase : INotifyPropertyChanged
 
 	protected virtual void NotifyPropertyChanged<T>(Expression<Func<T>> property)
 	{
-		string propertyName = GetPropertyName(property);
-		NotifyPropertyChanged(propertyName);
+		NotifyPropertyChanged(GetPropertyName(property));
 	}
 
 	public static string GetPropertyName<T>(Expression<Func<T>> property)
