@@ -166,8 +166,7 @@ namespace CtgStreaming
             var stop = sampleData[bufInd + 1];
             // Linear interpolation between neighbours. For example, 10 and 20 with rem 100 of a
             // 250 period give 14.
-            double resampledData = start + (stop - start) * rem / samplePeriod;
-            return resampledData;
+            return start + (stop - start) * rem / samplePeriod;
         }
 
         public override List<double> GetSamplesArray(int from, int to, int dt)

@@ -95,8 +95,7 @@ namespace Caliburn.Micro
             var viewType = LocateTypeForModelType(modelType, context);
             if (viewType == null)
                 return new TextBlock { Text = "Cannot find view for " + modelType + "." };
-            var view = (UIElement)Activator.CreateInstance(viewType);
-            return view;
+            return (UIElement)Activator.CreateInstance(viewType);
         }
 
         public static UIElement LocateForModel(object model, DependencyObject displayLocation, object context)
