@@ -11,7 +11,7 @@ public class TelravioBaseWindow : Window
 	/// Without a service, clicks are not reported.
 	/// </summary>
 	public TelravioBaseWindow()
-		: this((TelravioEventHubHandlerService)null)
+		: this(null)
 	{
 	}
 
