@@ -152,7 +152,7 @@ namespace SimMan
 						string filename = System.IO.Path.GetFileName(temp);
 						if (!_extension) filename = Path.GetFileNameWithoutExtension(temp);
 						bool found = false;
-						// Check if the other datatype already exists (if so even have it twice for the encryption dialog). Bugfix #67123
+						// Check if the other datatype already exists (if so even have it twice for the encryption dialog).
 						if (Params.IS_SIMSTORE_SCENARIO)
 						{
 							// If a file node with the same raw name already exists, it is marked
@@ -241,7 +241,7 @@ namespace SimMan
 					string filename = System.IO.Path.GetFileName(temp);
 					if (!_extension) filename = Path.GetFileNameWithoutExtension(temp);
 					bool found = false;
-					// Check if the other datatype already exists (if so even have it twice for the encryption dialog). Bugfix #67123
+					// Check if the other datatype already exists (if so even have it twice for the encryption dialog).
 					if (Params.IS_SIMSTORE_SCENARIO)
 					{
 						foreach (MyTreeNode2 node in NodeToFillUnder.Nodes)

@@ -602,7 +602,7 @@ namespace SimMan
                 info.ShortDescription = Unified.getTranslatableString(scenarioComment.Replace("\t", "\r\n"));
             }
 
-            info.HasPatientDescription = (patientDescStruct != null);       // PDRQ-678:Hot fix to get the delete option correct
+            info.HasPatientDescription = (patientDescStruct != null);       // to get the delete option correct
 
             Unified.SCENARIO_INFO_FILE_PATH = Params.GetTempURL() + Params.GetTempNumber() + "_" + Unified.SCENARIO_INFO_FILE;
             // Exclude types and remove line separator

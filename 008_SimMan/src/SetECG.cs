@@ -1578,7 +1578,7 @@ namespace SimMan
                 HeartRateChoice.Value = -1 * defHr;
 			}
 			
-			// Catch if the defaultHR is out of bounds (need for ticket 89844 ... and for prodekiserum torsade).
+			// Catch if the defaultHR is out of bounds (needed for prodekiserum torsade).
 			if(HeartRateChoice.Value > HeartRateChoice.Maximum)
 				HeartRateChoice.Value = HeartRateChoice.Maximum;
 			else if(HeartRateChoice.Value < HeartRateChoice.Minimum)

@@ -215,10 +215,10 @@ namespace SimMan
             // endings.
             if (!ToUnifiedFormat) //HNZ (non-unified) format, CR needed for MS-Windows newline format
             {
-                addCarriageReturn(theScenario); //#0023384.
+                addCarriageReturn(theScenario);
             }
 
-            // --- TGA-308: Auto load of sound preset file ---
+            // --- Auto load of sound preset file ---
             if (ToUnifiedFormat)
             {
                 // A sound preset is only worth packaging if the scenario text refers to a preset;
@@ -232,7 +232,7 @@ namespace SimMan
             {
                 soundPresetManager.get().SavedPresetFileOnSave = true;
             }
-            // --- End TGA-308 ---
+            // --- End auto load of sound preset file ---
 
 
             String tcl = theScenario.ToString();
@@ -458,7 +458,7 @@ namespace SimMan
             }
 
 
-            // --- Fix for #0005185 ---
+            // --- Vocal sounds used on the remote control ---
             if (MainApp.SaveMenus && !Params.loadedRemoteIniFile.Equals(""))
             {
                 string[] soundsOnRemoteControlArray = (string[])XMLRemoteControl.GetUsedSoundsOnRemoteControl(Params.GetTempURL() + Params.loadedRemoteIniFile).ToArray(typeof(string));
@@ -479,7 +479,7 @@ namespace SimMan
                     }
                 }
             }
-            // --- Fix for #0005185 - END ---
+            // --- Vocal sounds used on the remote control - END ---
 
 
             // save used x-ray files to zip file
@@ -516,7 +516,7 @@ namespace SimMan
                 }
             }
 
-            //Save Sound Preset File if marked for save - TGA-308
+            //Save Sound Preset File if marked for save
             try
             {
                 // The flag is cleared before the add, so a failed preset is not retried on the
@@ -540,7 +540,7 @@ namespace SimMan
             
             MainApp.showLoadSaveStatus(80);
             
-            // fix for issue #0009309: Print only used events, or remove completely
+            // Print only used events, or remove completely
             ArrayList eventList = MainApp.UserEvents;
             // Sorting puts duplicates next to each other, so the backward pass removes all but one
             // of each. This sorts the editor's own list in place.
@@ -569,7 +569,7 @@ namespace SimMan
             //Used events not needed in unified format
             if (!ToUnifiedFormat)
             {
-            // Fix for issue #0009312: tcl runner can't handle empty UsedEvents
+            // The tcl runner can't handle empty UsedEvents
             if (usedEventsText != "") {
                 byte[] bytesOfUsedEvents = EncoderToUse.GetBytes(usedEventsText);
                 zipfile.addBytesToZipEntry("UsedEvents.txt", bytesOfUsedEvents);
