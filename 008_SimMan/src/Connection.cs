@@ -341,14 +341,14 @@ namespace SimMan
 
         public void DrawTheLine(Graphics g)
         {
-            FrameIconComponent destCompPar = (FrameIconComponent)destComponent;
-            Point sourcePanSource = ((FrameIconComponent)sourceComponent).Location;
-            Point destPanDest = ((FrameIconComponent)destCompPar).Location;
+            FrameIconComponent destCompPar = destComponent;
+            Point sourcePanSource = sourceComponent.Location;
+            Point destPanDest = destCompPar.Location;
             // The destination part position is moved into the source component's coordinate frame,
             // because the three-argument overload adds the source Location.
             int diffX = sourcePanSource.X - destPanDest.X;
             int diffY = sourcePanSource.Y - destPanDest.Y;
-            Point p11 = ((FrameIconComponent)destCompPar).getPartPosition(EndArea);
+            Point p11 = destCompPar.getPartPosition(EndArea);
             Point p21 = sourceComponent.getPartPosition(StartArea);
             p11.X -= diffX;
             p11.Y -= diffY;

@@ -441,7 +441,7 @@ namespace SimMan
 
         public int getMapIndex(string secg, string sqrsType, int srate)
         {
-            for (int i = 0; i < (int)ecgMap.Length; ++i)
+            for (int i = 0; i < ecgMap.Length; ++i)
                 if (secg == ecgMap[i].S_ecg)
                     if (sqrsType == ecgMap[i].S_qrsType || ecgMap[i].S_qrsType == " ")
                         if (ecgMap[i].S_rate == -1)

@@ -38,7 +38,7 @@ namespace SimMan
             InitializeComponent();
             TranslateGUIstrings();
             // Owned by the editor, so it stays above it and closes with it.
-            base.Owner = (Form)_ref;
+            base.Owner = _ref;
             ResourceManager rm = new ResourceManager(typeof(ScenEdit));
             this.Icon = (Icon)rm.GetObject("$this.Icon");
         }

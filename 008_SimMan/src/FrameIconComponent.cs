@@ -1444,7 +1444,7 @@ namespace SimMan
 											     this.Location.Y + Bounds.Y + me.Y);
 
 			//Find the builtin component ...
-            c = (Control) (this.containingPanel.GetChildAtPoint(pt));
+            c = this.containingPanel.GetChildAtPoint(pt);
 
 			if(c is FrameIconComponent )
 			{

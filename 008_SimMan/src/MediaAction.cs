@@ -738,7 +738,7 @@ public class MediaAction : ScenarioElement
 		SupportClass.Tokenizer tok = new SupportClass.Tokenizer(attributes,";");
 		while(tok.HasMoreTokens()) 
 		{
-			string token = (string)tok.NextToken();
+			string token = tok.NextToken();
 			if(!tok.HasMoreTokens() && fileExists)
 			{
 				SupportClass.Tokenizer secondlevel = new SupportClass.Tokenizer(token,"*");
@@ -808,7 +808,7 @@ public class MediaAction : ScenarioElement
 				string displayName = arrays.displayNames[i].ToString();
 				if (displayName == defaultTempName)
 				{
-					displayName = returnUniqueDisplayName((int)_RADIOLOGY);
+					displayName = returnUniqueDisplayName(_RADIOLOGY);
 				}
 				item.SubItems.Add(displayName);
 				// Convert.ToInt32 throws on a delay token that is not an integer.
@@ -1143,21 +1143,21 @@ public class MediaAction : ScenarioElement
 			case _RADIOLOGY:
 				// Turning the recorded immediate item back to pick-up clears the record, so
 				// another item may become immediate.
-				if ((currentTab == immediateAction[_TAB]) && ((int)radiologyListView.FocusedItem.Index == immediateAction[_ITEM]))
+				if ((currentTab == immediateAction[_TAB]) && (radiologyListView.FocusedItem.Index == immediateAction[_ITEM]))
 				{
 					immediateExist = false;
 					immediateAction[_TAB] = immediateAction[_ITEM] = immediateAction[_TIMEDELAYINDEX] = -1;
 				}
 				break;
 			case _OTHER:
-				if ((currentTab == immediateAction[_TAB]) && ((int)otherfilesListView.FocusedItem.Index == immediateAction[_ITEM]))
+				if ((currentTab == immediateAction[_TAB]) && (otherfilesListView.FocusedItem.Index == immediateAction[_ITEM]))
 				{
 					immediateExist = false;
 					immediateAction[_TAB] = immediateAction[_ITEM] = immediateAction[_TIMEDELAYINDEX] = -1;
 				}
 				break;
 			case _LABS:
-				if ((currentTab == immediateAction[_TAB]) && ((int)labsListView.FocusedItem.Index == immediateAction[_ITEM]))
+				if ((currentTab == immediateAction[_TAB]) && (labsListView.FocusedItem.Index == immediateAction[_ITEM]))
 				{
 					immediateExist = false;
 					immediateAction[_TAB] = immediateAction[_ITEM] = immediateAction[_TIMEDELAYINDEX] = -1;

@@ -262,10 +262,10 @@ public class PrintForm : System.Windows.Forms.Form
 			// current paper size stays.
 			foreach ( PaperSize p in docToPrint.DefaultPageSettings.PrinterSettings.PaperSizes )
 			{
-				if ( p.Kind == (PaperKind)docToPrint.PaperKind_WYSIWYG )
+				if ( p.Kind == docToPrint.PaperKind_WYSIWYG )
 					docToPrint.DefaultPageSettings.PaperSize = p;
 			}
-			docToPrint.DefaultPageSettings.Landscape = (bool)docToPrint.Landscape_WYSIWYG;
+			docToPrint.DefaultPageSettings.Landscape = docToPrint.Landscape_WYSIWYG;
 
             this.docToPrint.ShowPreview( this );
             

@@ -65,7 +65,7 @@ namespace SimMan
             }
             set
             {
-                myButtonMode = (buttonMode)value;
+                myButtonMode = value;
             }
         }
 
@@ -79,7 +79,7 @@ namespace SimMan
             }
             set
             {
-                myButtonType = (buttonType)value;
+                myButtonType = value;
             }
         }
 
@@ -93,7 +93,7 @@ namespace SimMan
             }
             set
             {
-                myButtonConvention = (buttonConvention)value;
+                myButtonConvention = value;
             }
         }
 

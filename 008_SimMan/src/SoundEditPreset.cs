@@ -435,7 +435,7 @@ namespace SimMan
                 if (p.myType == currentType)
                 {
                     soundPresetHeart myPreset = (soundPresetHeart)p;
-                    Panel myPanel = createGUIComponent((soundPresetHeart)myPreset);
+                    Panel myPanel = createGUIComponent(myPreset);
                     myPanel = addPresetInfo(myPreset, myPreset.AorticVolume, myPreset.AorticArea, aorticString, "AorticArea", "AorticVolume", soundPresetManager.@get().getHeartSounds(), myPanel);
                     myPanel = addPresetInfo(myPreset, myPreset.PulmonaryVolume, myPreset.PulmonaryArea, pulmonaryString, "PulmonaryArea", "PulmonaryVolume", soundPresetManager.@get().getHeartSounds(), myPanel);
                     myPanel = addPresetInfo(myPreset, myPreset.TricuspidVolume, myPreset.TricuspidArea, tricuspidString, "TricuspidArea", "TricuspidVolume", soundPresetManager.@get().getHeartSounds(), myPanel);
@@ -452,7 +452,7 @@ namespace SimMan
                 if (p.myType == currentType)
                 {
                     soundPresetLungs myPreset = (soundPresetLungs)p;
-                    Panel myPanel = createGUIComponent((soundPresetLungs)myPreset);
+                    Panel myPanel = createGUIComponent(myPreset);
 
 
                     // Section captions also advance currentHeight, so the rows added next start
@@ -505,7 +505,7 @@ namespace SimMan
                 if (p.myType == currentType)
                 {
                     soundPresetLeftLung myPreset = (soundPresetLeftLung)p;
-                    Panel myPanel = createGUIComponent((soundPresetLeftLung)myPreset);
+                    Panel myPanel = createGUIComponent(myPreset);
 
                     Label anteriorLabel = new Label();
                     anteriorLabel.AutoSize = true;
@@ -543,7 +543,7 @@ namespace SimMan
                 if (p.myType == currentType)
                 {
                     soundPresetRightLung myPreset = (soundPresetRightLung)p;
-                    Panel myPanel = createGUIComponent((soundPresetRightLung)myPreset);
+                    Panel myPanel = createGUIComponent(myPreset);
                     
                     Label anteriorLabel = new Label();
                     anteriorLabel.AutoSize = true;

@@ -1960,7 +1960,7 @@ namespace SimMan
 				decimal co2 = CO2Helper.presentationToStorage(CO2.CurrentValue);
 				// The graph value uses "." as the decimal mark whatever the culture.
 				string co2ForGraph = Decimal.Round(co2, 3).ToString().Replace(",", ".");
-				co2Storage = ((int)(Decimal.ToInt32(Decimal.Multiply(co2, 100)))).ToString();
+				co2Storage = Decimal.ToInt32(Decimal.Multiply(co2, 100)).ToString();
 
 				if (RuntimeModeController.IsSimManMode())
 					code += "; " + attributes + "$CO2 " + (co2Storage);
@@ -1984,7 +1984,7 @@ namespace SimMan
 				tempForGraph = Decimal.Round(temp, 3).ToString().Replace(",", ".");
 				temp = Decimal.Multiply(temp, 100);
 
-				tempStorage = ((int) Decimal.ToInt32(temp)).ToString();
+				tempStorage = Decimal.ToInt32(temp).ToString();
 
 				if (RuntimeModeController.IsSimManMode())
 					code += "; " + attributes + "$TEMP " + tempStorage;
@@ -2006,7 +2006,7 @@ namespace SimMan
 				tempForGraph = Decimal.Round(temp, 3).ToString().Replace(",", ".");
 				temp = Decimal.Multiply(temp, 100);
 
-				tempStorage = ((int) Decimal.ToInt32(temp)).ToString();
+				tempStorage = Decimal.ToInt32(temp).ToString();
 
 				if (RuntimeModeController.IsSimManMode())
 					code += "; " + attributes + "$PTEMP " + tempStorage;
@@ -2020,7 +2020,7 @@ namespace SimMan
 				String cO = "";
 				decimal itemp = CO.CurrentValue;
 				String cOForGraph = Decimal.Round(itemp, 3).ToString().Replace(",", ".");
-				cO = ((int) Decimal.ToInt32(Decimal.Multiply(itemp, 100))).ToString();
+				cO = Decimal.ToInt32(Decimal.Multiply(itemp, 100)).ToString();
 
 				if (RuntimeModeController.IsSimManMode())
 					code += "; " + attributes +  "$CO " + cO;
@@ -2033,7 +2033,7 @@ namespace SimMan
 				String cVP = "";
 				decimal itemp = CVP.CurrentValue;
 				String cVPForGraph = Decimal.Round(itemp, 3).ToString().Replace(",", ".");
-				cVP = ((int) Decimal.ToInt32(Decimal.Multiply(itemp, 100))).ToString();
+				cVP = Decimal.ToInt32(Decimal.Multiply(itemp, 100)).ToString();
 
 				if (RuntimeModeController.IsSimManMode())
 					code += "; " + attributes + "$CVP " + cVP;
@@ -2045,42 +2045,42 @@ namespace SimMan
 			{
 				String FIo2 = "";
 				// Gas concentrations are always sent times 100, e.g. FiO2 21 % becomes 2100.
-				FIo2 = ((int) Decimal.ToInt32(Decimal.Multiply(FIO2.CurrentValue, 100))).ToString();
+				FIo2 = Decimal.ToInt32(Decimal.Multiply(FIO2.CurrentValue, 100)).ToString();
 				code += "; "+attributes+"$FIO2 " + FIo2;
 			}
 
 			if(ETO2.Change)
 			{
 				String EtO2 = "";
-				EtO2 = ((int) Decimal.ToInt32(Decimal.Multiply(ETO2.CurrentValue, 100))).ToString();
+				EtO2 = Decimal.ToInt32(Decimal.Multiply(ETO2.CurrentValue, 100)).ToString();
 				code += "; "+attributes+"$ETO2 " + EtO2;
 			}
 
 			if(FIN2O.Change)
 			{
 				String FIn2O = "";
-				FIn2O = ((int) Decimal.ToInt32(Decimal.Multiply(FIN2O.CurrentValue, 100))).ToString();
+				FIn2O = Decimal.ToInt32(Decimal.Multiply(FIN2O.CurrentValue, 100)).ToString();
 				code += "; "+attributes+"$FIN2O " + FIn2O;
 			}
 
 			if(ETN2O.Change)
 			{
 				String EtN2O = "";
-				EtN2O = ((int) Decimal.ToInt32(Decimal.Multiply(ETN2O.CurrentValue, 100))).ToString();
+				EtN2O = Decimal.ToInt32(Decimal.Multiply(ETN2O.CurrentValue, 100)).ToString();
 				code += "; "+attributes+"$ETN2O " + EtN2O;
 			}
 
 			if(FIAnaest.Change)
 			{
 				String FIAnes = "";
-				FIAnes = ((int) Decimal.ToInt32(Decimal.Multiply(FIAnaest.CurrentValue, 100))).ToString();
+				FIAnes = Decimal.ToInt32(Decimal.Multiply(FIAnaest.CurrentValue, 100)).ToString();
 				code += "; "+attributes+"$FIANES " + FIAnes;
 			}
 
 			if(ETAnaest.Change)
 			{
 				String Etanes = "";
-				Etanes =((int)Decimal.ToInt32(Decimal.Multiply(ETAnaest.CurrentValue, 100))).ToString();
+				Etanes =Decimal.ToInt32(Decimal.Multiply(ETAnaest.CurrentValue, 100)).ToString();
 				code += "; "+attributes+"$ETANES " + Etanes;
 			}
 

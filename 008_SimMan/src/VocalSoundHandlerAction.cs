@@ -47,7 +47,7 @@ namespace SimMan
 			theTree = new MyFileTreeView();
 			try
 			{
-				theTree.fill((String)(Params.UserBase + Params.VOCAL_SOUND_HANDLERS_DIR),
+				theTree.fill(Params.UserBase + Params.VOCAL_SOUND_HANDLERS_DIR,
 					Params.VOCAL_SOUND_HANDLER_EXTENSION,false);
 				if(theTree.Nodes.Count==0) // Misc Handlers folder is empty
 				{

@@ -246,7 +246,7 @@ namespace SimMan
 			if(SoundsGridView.CurrentCell.OwningColumn == repeatColumn)
 			{
 				// Remove an existing event-handler (just to be sure'
-				Control vs = (Control)e.Control;
+				Control vs = e.Control;
 				// The editing control can be reused across edits, so the handler is removed before
 				// being added to avoid subscribing twice.
 				vs.TextChanged -= new EventHandler( EditingControl_TextChanged );

@@ -763,8 +763,8 @@ namespace SimMan
 				// trimmed to "Normal" and "Wheeze". If text comes before "Left:", it becomes
 				// parts[0].
 				string[] parts = oldPreset.Name.Split(splitName, 4, StringSplitOptions.RemoveEmptyEntries);
-				string l = (string)parts[0];
-				string r = (string)parts[1];
+				string l = parts[0];
+				string r = parts[1];
 				leftName = l.Trim();
 				rightName = r.Trim();
 			}
