@@ -619,11 +619,11 @@ namespace SimMan
 			{
                 // The number after SendAirwayControl is the control index, in the same order as
                 // the fields of the attribute string.
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (0).ToString() + @" $ON";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (TRISMUS_INDEX).ToString() + @" $ON";
 			} 
 			else if (Trismus.State == 1) // off
 			{
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (0).ToString() + @" $OFF";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (TRISMUS_INDEX).ToString() + @" $OFF";
 			}
 			else
 			{
@@ -632,11 +632,11 @@ namespace SimMan
 
             if (Tounge.State == 0) // max
 			{
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (1).ToString() + @" $MAX";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (TOUNGE_INDEX).ToString() + @" $MAX";
 			} 
 			else if (Tounge.State == 1) // min
 			{
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (1).ToString() + @" $MIN";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (TOUNGE_INDEX).ToString() + @" $MIN";
 			}
 			else
 			{
@@ -645,11 +645,11 @@ namespace SimMan
 
 			if (Pharyngeal.State == 0) // on
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (2).ToString() + @" $ON";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (PHARYNGEAL_INDEX).ToString() + @" $ON";
 			} 
 			else if (Pharyngeal.State == 1) // off
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (2).ToString() + @" $OFF";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (PHARYNGEAL_INDEX).ToString() + @" $OFF";
 			}
 			else
 			{
@@ -659,11 +659,11 @@ namespace SimMan
 
 			if (Larynges.State == 0) // on
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (3).ToString() + @" $ON";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LARYNGES_INDEX).ToString() + @" $ON";
 			} 
 			else if (Larynges.State == 1) // off
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (3).ToString() + @" $OFF";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LARYNGES_INDEX).ToString() + @" $OFF";
 			}
 			else
 			{
@@ -672,11 +672,11 @@ namespace SimMan
 
 			if (CRM.State == 0) // on
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (4).ToString() + @" $ON";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (CRM_INDEX).ToString() + @" $ON";
 			} 
 			else if (CRM.State == 1) // off
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (4).ToString() + @" $OFF";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (CRM_INDEX).ToString() + @" $OFF";
 			}
 			else
 			{
@@ -685,11 +685,11 @@ namespace SimMan
 
             if (RLung.State == 0) // max
 			{
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (5).ToString() + @" $MAX";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (RLUNG_INDEX).ToString() + @" $MAX";
 			} 
 			else if (RLung.State == 1) // min
 			{
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (5).ToString() + @" $MIN";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (RLUNG_INDEX).ToString() + @" $MIN";
 			}
 			else
 			{
@@ -698,11 +698,11 @@ namespace SimMan
 			
 			if (LLung.State == 0) // max
 			{
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (6).ToString() + @" $MAX";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LLUNG_INDEX).ToString() + @" $MAX";
 			} 
 			else if (LLung.State == 1) // min
 			{
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (6).ToString() + @" $MIN";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LLUNG_INDEX).ToString() + @" $MIN";
 			}
 			else
 			{
@@ -710,11 +710,11 @@ namespace SimMan
 			}
 			if (Stomach.State == 0) // on
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (7).ToString() + @" $ON";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (STOMACH_INDEX).ToString() + @" $ON";
 			} 
 			else if (Stomach.State == 1) // off
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (7).ToString() + @" $OFF";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (STOMACH_INDEX).ToString() + @" $OFF";
 			}
 			else
 			{
@@ -722,11 +722,11 @@ namespace SimMan
 			}
 			if (RPNeumo.State == 0) // on
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (8).ToString() + @" $ON";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (RPNeumo_INDEX).ToString() + @" $ON";
 			} 
 			else if (RPNeumo.State == 1) // off
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (8).ToString() + @" $OFF";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (RPNeumo_INDEX).ToString() + @" $OFF";
 			}
 			else
 			{
@@ -735,11 +735,11 @@ namespace SimMan
 
 			if (LPNeumo.State == 0) // on
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (9).ToString() + @" $ON";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LPNeumo_INDEX).ToString() + @" $ON";
 			} 
 			else if (LPNeumo.State == 1) // off
 			{
-				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (9).ToString() + @" $OFF";
+				associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LPNeumo_INDEX).ToString() + @" $OFF";
 			}
 			else
 			{
@@ -763,24 +763,24 @@ namespace SimMan
             // $MAX; state 3 sends nothing.
             if (Tounge.State == 0) // min
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (1).ToString() + @" $MIN";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (TOUNGE_INDEX).ToString() + @" $MIN";
             } 
             else if (Tounge.State == 1) // med
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (1).ToString() + @" $MED";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (TOUNGE_INDEX).ToString() + @" $MED";
             } 
             else if (Tounge.State == 2) // max
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (1).ToString() + @" $MAX";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (TOUNGE_INDEX).ToString() + @" $MAX";
             } 
 
             if (Pharyngeal.State == 0) // on
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (2).ToString() + @" $ON";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (PHARYNGEAL_INDEX).ToString() + @" $ON";
             } 
             else if (Pharyngeal.State == 1) // off
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (2).ToString() + @" $OFF";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (PHARYNGEAL_INDEX).ToString() + @" $OFF";
             }
             else
             {
@@ -790,11 +790,11 @@ namespace SimMan
 
             if (Larynges.State == 0) // on
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (3).ToString() + @" $ON";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LARYNGES_INDEX).ToString() + @" $ON";
             } 
             else if (Larynges.State == 1) // off
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (3).ToString() + @" $OFF";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LARYNGES_INDEX).ToString() + @" $OFF";
             }
             else
             {
@@ -803,15 +803,15 @@ namespace SimMan
 
             if (RLung.State == 0) // min
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (5).ToString() + @" $MIN";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (RLUNG_INDEX).ToString() + @" $MIN";
             } 
             else if (RLung.State == 1) // med
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (5).ToString() + @" $MED";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (RLUNG_INDEX).ToString() + @" $MED";
             } 
             else if (RLung.State == 2) // max
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (5).ToString() + @" $MAX";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (RLUNG_INDEX).ToString() + @" $MAX";
             }
             else if (RLung.State == 3)
             {
@@ -820,15 +820,15 @@ namespace SimMan
 			
             if (LLung.State == 0) // min
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (6).ToString() + @" $MIN";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LLUNG_INDEX).ToString() + @" $MIN";
             } 
             else if (LLung.State == 1) // med
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (6).ToString() + @" $MED";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LLUNG_INDEX).ToString() + @" $MED";
             } 
             else if (LLung.State == 2) // max
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (6).ToString() + @" $MAX";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LLUNG_INDEX).ToString() + @" $MAX";
             }
             else if (LLung.State == 3)
             {
@@ -837,11 +837,11 @@ namespace SimMan
 
             if (Stomach.State == 0) // on
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (7).ToString() + @" $ON";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (STOMACH_INDEX).ToString() + @" $ON";
             } 
             else if (Stomach.State == 1) // off
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (7).ToString() + @" $OFF";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (STOMACH_INDEX).ToString() + @" $OFF";
             }
             else
             {
@@ -851,11 +851,11 @@ namespace SimMan
 
             if (LPNeumo.State == 0) // on
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (9).ToString() + @" $ON";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LPNeumo_INDEX).ToString() + @" $ON";
             } 
             else if (LPNeumo.State == 1) // off
             {
-                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (9).ToString() + @" $OFF";
+                associatedCode += @"; " + delayTime + @"SendAirwayControl " + (LPNeumo_INDEX).ToString() + @" $OFF";
             }
             else
             {

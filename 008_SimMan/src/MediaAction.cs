@@ -1332,9 +1332,9 @@ public class MediaAction : ScenarioElement
 					returnText = radiologyDisplayNameDefault + " " + i.ToString();
 					for (int j = 0; j < radiologyListView.Items.Count; j++)
 					{
-						if ( radiologyListView.Items[j].SubItems[1].Text.ToLower() == returnText.ToLower() 
-							|| radiologyListView.Items[j].SubItems[1].Text.ToLower() == returnText.ToLower() + " "
-							|| radiologyListView.Items[j].SubItems[1].Text.ToLower() == " " + returnText.ToLower()
+						if ( radiologyListView.Items[j].SubItems[_DISPLAYNAME].Text.ToLower() == returnText.ToLower() 
+							|| radiologyListView.Items[j].SubItems[_DISPLAYNAME].Text.ToLower() == returnText.ToLower() + " "
+							|| radiologyListView.Items[j].SubItems[_DISPLAYNAME].Text.ToLower() == " " + returnText.ToLower()
 							)
 						{
 							indexRecalled = false;
@@ -1352,9 +1352,9 @@ public class MediaAction : ScenarioElement
 					returnText = mediaDisplayNameDefault + " " + i.ToString();
 					for (int j = 0; j < otherfilesListView.Items.Count; j++)
 					{
-						if ( otherfilesListView.Items[j].SubItems[1].Text.ToLower() == returnText.ToLower() 
-							|| otherfilesListView.Items[j].SubItems[1].Text.ToLower() == returnText.ToLower() + " "
-							|| otherfilesListView.Items[j].SubItems[1].Text.ToLower() == " " + returnText.ToLower()
+						if ( otherfilesListView.Items[j].SubItems[_DISPLAYNAME].Text.ToLower() == returnText.ToLower() 
+							|| otherfilesListView.Items[j].SubItems[_DISPLAYNAME].Text.ToLower() == returnText.ToLower() + " "
+							|| otherfilesListView.Items[j].SubItems[_DISPLAYNAME].Text.ToLower() == " " + returnText.ToLower()
 							)
 						{
 							indexRecalled = false;
@@ -1373,9 +1373,9 @@ public class MediaAction : ScenarioElement
 					returnText = labsDisplayNameDefault + " " + i.ToString();
 					for (int j = 0; j < labsListView.Items.Count; j++)
 					{
-						if ( labsListView.Items[j].SubItems[1].Text.ToLower() == returnText.ToLower() 
-							|| labsListView.Items[j].SubItems[1].Text.ToLower() == returnText.ToLower() + " "
-							|| labsListView.Items[j].SubItems[1].Text.ToLower() == " " + returnText.ToLower()
+						if ( labsListView.Items[j].SubItems[_DISPLAYNAME].Text.ToLower() == returnText.ToLower() 
+							|| labsListView.Items[j].SubItems[_DISPLAYNAME].Text.ToLower() == returnText.ToLower() + " "
+							|| labsListView.Items[j].SubItems[_DISPLAYNAME].Text.ToLower() == " " + returnText.ToLower()
 						)
 						{
 							indexRecalled = false;

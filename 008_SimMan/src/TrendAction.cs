@@ -378,10 +378,10 @@ namespace SimMan
 			IntPtr iptrFileName = System.Runtime.InteropServices.Marshal.StringToCoTaskMemAuto(sendFileName);
 			cds.lpData = iptrFileName;
 			Win32.SetForegroundWindow(trendEditorWindowHandle);
-			// 0x4A is WM_COPYDATA. SendMessage blocks until the editor has handled it, which is
+			// SendMessage blocks until the editor has handled WM_COPYDATA, which is
 			// why the buffer can be freed right after it returns.
 			uint returnback1 = (uint)Win32.SendMessage(trendEditorWindowHandle, 
-				0x4A, 
+				Win32.WM_COPYDATA, 
 				Convert.ToInt32(this.Handle.ToInt32()), 
 				ref cds);
 			// if return value is number then it ware OK
