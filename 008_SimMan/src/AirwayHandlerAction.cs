@@ -362,8 +362,7 @@ namespace SimMan
 				action = ";0";
 			}
 
-			string retVal = ret + action + ";";
-			return retVal;
+			return ret + action + ";";
 		}
 			
 		public override void  writeToUnifiedFormat(Zalrevel.ScenarioFileLib.ResponseGroupType responseGroup)

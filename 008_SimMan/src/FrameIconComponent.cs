@@ -1396,8 +1396,7 @@ namespace SimMan
                 }
                 else if (c is MyCanvas)
                 {
-                    int i = ((MyCanvas)c).outputField;
-                    return i;
+                    return ((MyCanvas)c).outputField;
                 }
                 else
                     return UNDEFINED;

@@ -135,8 +135,7 @@ namespace SimMan
             string intubationName = intubationParameters.getParameterName(getIntubation());
 			// The condition tag is "IntubationVentilation." plus the parameter name, for example
 			// "IntubationVentilation.Combitube/main".
-			IConditionType intubationCondition = Unified.getConditionFromTag(conditions, "IntubationVentilation." + intubationName, false, null, uint.MaxValue);
-			return intubationCondition;
+			return Unified.getConditionFromTag(conditions, "IntubationVentilation." + intubationName, false, null, uint.MaxValue);
         }
         public override string getIdentification()
         {

@@ -901,8 +901,7 @@ using OpenSaveLibrary;
             
             if( ext != -1 ) 
             {
-                String    extension  = fileName.Substring( ext );
-                return extension;
+                return fileName.Substring( ext );
             }
             else 
             {

@@ -480,8 +480,7 @@ namespace SimMan
 		{
 			// Returns an empty summary when the setting is "no change".
 			if (PulStrength.State == 3) return "";
-			String retVal = Params.resTranslate("PulseStrengthActionText")  + getPulseValueName("", PulStrength.State);
-			return retVal;
+			return Params.resTranslate("PulseStrengthActionText")  + getPulseValueName("", PulStrength.State);
 		}
 		
 		public override String	getIdentification()	

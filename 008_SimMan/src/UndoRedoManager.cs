@@ -141,8 +141,7 @@ namespace SimMan
 
 		private UndoItem ChangedFrameLocation( String _frameName , Point _offset )
 		{
-			UndoItem item = new UndoItem( "Change\nFrameLocation\n" + _frameName + "\n" + _offset.X + "\n" + _offset.Y , "\"" + Params.resTranslate("Move Frame") + "\"");
-			return item;
+			return new UndoItem( "Change\nFrameLocation\n" + _frameName + "\n" + _offset.X + "\n" + _offset.Y , "\"" + Params.resTranslate("Move Frame") + "\"");
 		}
 
 		public void ChangedAction( String _objectType , String _frameName , String _oldattribs , String _oldCode , String _oldID , String _newAttribs , String _newCode , String _newID )

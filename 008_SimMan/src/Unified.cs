@@ -319,8 +319,7 @@ namespace SimMan
         {
             String versionString = System.Reflection.Assembly.GetExecutingAssembly().FullName;
             AssemblyName objAssemblyName = new AssemblyName(versionString);
-            System.Version version = objAssemblyName.Version;
-            return version;
+            return objAssemblyName.Version;
         }
 
         /// <summary>

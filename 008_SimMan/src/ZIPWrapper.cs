@@ -103,8 +103,7 @@ namespace SimMan
                                                                 out cookie, out this.script, out this.zipFile, true, out guid);
 				if (res == Simbox.Client.Result.Ok)
 				{
-					IEnumerator enumerator = zipFile.GetEnumerator();
-					return enumerator;				
+					return zipFile.GetEnumerator();
 				} else if (Simbox.Client.Result.SyncRequired == res)
 				{
 					// The user sees the dialog here, and the caller still receives the exception.
@@ -330,8 +329,7 @@ namespace SimMan
 			int index = zipFile.FindEntry(_entryName, false);
 			if (index >= 0)
 			{
-				ZipEntry entry = zipFile[ index ];
-				return entry;
+				return zipFile[ index ];
 			}
 
 			throw new IOException(Params.resTranslate("FileSpecifiedText") + " " + zipFile.Name + " " +
