@@ -1085,7 +1085,7 @@ namespace SimMan
 		private void sortTheArray( int[] array )
 		{
 			int i, j;
-			int xait;
+			int swap;
 
 			// function for sorting an array
 
@@ -1097,9 +1097,9 @@ namespace SimMan
 				{
 					if( array[i] > array[j] )
 					{
-						xait = array[i];
+						swap = array[i];
 						array[i] = array[j];
-						array[j] = xait;
+						array[j] = swap;
 					}
 				}
 			}
