@@ -30,12 +30,12 @@ namespace Licensing
 {
 	internal sealed class HttpDownloader
 	{
-		public int Timeout3()
+		public int GetTimeout()
 		{
 			return this.timeout;
 		}
 
-		public void Timeout2(int value)
+		public void SetTimeout(int value)
 		{
 			this.timeout = value;
 		}
@@ -49,7 +49,7 @@ namespace Licensing
 			this.state = state;
 			// The default is 180000 ms (three minutes); DownloadQueue overrides it with the
 			// configured seconds times 1000.
-			this.Timeout2(180000);
+			this.SetTimeout(180000);
 			this.request = request;
 			this.completionHandler = handler;
 		}
@@ -78,7 +78,7 @@ namespace Licensing
 					}
 					// The wait is registered to run once, so OnTimeout fires once: on the response
 					// handle or after timeout milliseconds, whichever comes first.
-					ThreadPool.RegisterWaitForSingleObject(this.webRequest.BeginGetResponse(new AsyncCallback(this.OnResponse), this).AsyncWaitHandle, new WaitOrTimerCallback(this.OnTimeout), this.webRequest, this.Timeout3(), true);
+					ThreadPool.RegisterWaitForSingleObject(this.webRequest.BeginGetResponse(new AsyncCallback(this.OnResponse), this).AsyncWaitHandle, new WaitOrTimerCallback(this.OnTimeout), this.webRequest, this.GetTimeout(), true);
 				}
 				catch (Exception ex)
 				{
@@ -352,7 +352,7 @@ namespace Licensing
 		{
 			DownloadQueue.QueuedDownload queued = this.requests[this.currentIndex];
 			this.currentDownloader = new HttpDownloader(new DownloadQueue.ItemToken(this.currentIndex), queued.Request, new HttpDownloader.CompletionHandler(this.OnDownloadCompleted));
-			this.currentDownloader.Timeout2(LicenseManager.TimeoutSeconds() * 1000);
+			this.currentDownloader.SetTimeout(LicenseManager.TimeoutSeconds() * 1000);
 			ThreadPool.QueueUserWorkItem(new WaitCallback(DownloadQueue.RunDownloader), this.currentDownloader);
 		}
 
