@@ -365,28 +365,28 @@ namespace Licensing
 		{
 			// A lock-free add: retry the combine until no other thread has swapped the delegate in
 			// the meantime.
-			DownloadQueue.FileDownloadedHandler b = this.fileDownloaded;
-			DownloadQueue.FileDownloadedHandler b2;
+			DownloadQueue.FileDownloadedHandler current = this.fileDownloaded;
+			DownloadQueue.FileDownloadedHandler expected;
 			do
 			{
-				b2 = b;
-				DownloadQueue.FileDownloadedHandler b3 = (DownloadQueue.FileDownloadedHandler)Delegate.Combine(b2, handler);
-				b = Interlocked.CompareExchange<DownloadQueue.FileDownloadedHandler>(ref this.fileDownloaded, b3, b2);
+				expected = current;
+				DownloadQueue.FileDownloadedHandler updated = (DownloadQueue.FileDownloadedHandler)Delegate.Combine(expected, handler);
+				current = Interlocked.CompareExchange<DownloadQueue.FileDownloadedHandler>(ref this.fileDownloaded, updated, expected);
 			}
-			while (b != b2);
+			while (current != expected);
 		}
 
 		public void RemoveFileDownloaded(DownloadQueue.FileDownloadedHandler handler)
 		{
-			DownloadQueue.FileDownloadedHandler b = this.fileDownloaded;
-			DownloadQueue.FileDownloadedHandler b2;
+			DownloadQueue.FileDownloadedHandler current = this.fileDownloaded;
+			DownloadQueue.FileDownloadedHandler expected;
 			do
 			{
-				b2 = b;
-				DownloadQueue.FileDownloadedHandler b3 = (DownloadQueue.FileDownloadedHandler)Delegate.Remove(b2, handler);
-				b = Interlocked.CompareExchange<DownloadQueue.FileDownloadedHandler>(ref this.fileDownloaded, b3, b2);
+				expected = current;
+				DownloadQueue.FileDownloadedHandler updated = (DownloadQueue.FileDownloadedHandler)Delegate.Remove(expected, handler);
+				current = Interlocked.CompareExchange<DownloadQueue.FileDownloadedHandler>(ref this.fileDownloaded, updated, expected);
 			}
-			while (b != b2);
+			while (current != expected);
 		}
 
 		private void OnDownloadCompleted(object state, HttpDownloader.Result result, Exception error, byte[] data, string contentType, HttpStatusCode statusCode)
