@@ -200,8 +200,8 @@ namespace Telravio.Common.Logger.LogCollector
 
             // Waits at most 180000 ms, which is 3 minutes; tasks still running after that keep
             // going while zipping starts.
-            if (!Task.WaitAll(logCollectorTasks.ToArray(), 180000))
-                Logger.Warn($"Failed to complete tasks in {180000}");
+            if (!Task.WaitAll(logCollectorTasks.ToArray(), Constants.ASYNC_LOG_COLLECTOR_TIMEOUT))
+                Logger.Warn($"Failed to complete tasks in {Constants.ASYNC_LOG_COLLECTOR_TIMEOUT}");
         }
 
         private void CollectLogsSync(List<Enums.LogType> logTypes)
@@ -228,7 +228,7 @@ namespace Telravio.Common.Logger.LogCollector
         /// Deletes, rather than truncates, every file at or over the limit; with 2 MB, a 3 MB log
         /// is dropped entirely.
         /// </summary>
-        private void IgnoreFilesOnSize(string pathToLogs, long fileSizeInMBs = 2)
+        private void IgnoreFilesOnSize(string pathToLogs, long fileSizeInMBs = Constants.DEFAULT_MAX_FILE_SIZE_IN_MBS)
         {
             if (!string.IsNullOrEmpty(pathToLogs) && Directory.Exists(pathToLogs))
             {

@@ -19,7 +19,7 @@ namespace Telravio.Common.Logger.LogCollector
         {
             return new LogCollectorService(
                 outputPath ?? Constants.DEFAULT_OUTPUT_FOR_COLLECTED_LOGS,
-                2,
+                Constants.DEFAULT_MAX_FILE_SIZE_IN_MBS,
                 commandLine,
                 pathsToCollectFrom
             );

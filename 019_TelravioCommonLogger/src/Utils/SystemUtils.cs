@@ -388,7 +388,7 @@ namespace Telravio.Common.Logger.Utils
                 do
                 {
                     rng.GetBytes(randomBytes);
-                } while (randomBytes.Contains((byte)10)); // cannot have 0xA, which is '\n'
+                } while (randomBytes.Contains((byte)Constants.NEW_LINE_CHAR)); // cannot have 0xA, which is '\n'
             }
             return randomBytes;
         }

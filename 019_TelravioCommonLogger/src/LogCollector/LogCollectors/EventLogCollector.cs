@@ -32,7 +32,7 @@ namespace Telravio.Common.Logger.LogCollector.LogCollectors
 
             // Waits at most 10 seconds; if it takes longer, the process is left running and
             // nothing is copied.
-            if (process.WaitForExit(10000))
+            if (process.WaitForExit(Constants.DEFAULT_PROCESS_WAIT_TIME_IN_MS))
                 Utils.SystemUtils.CopyFiles(destinationPath, Path.GetDirectoryName(outputFilePath), string.Empty, Path.GetFileName(outputFilePath), true, false, true);
             else
                 LogCollectorService.Logger.Warn("Failed to collect event info within the alloted time.");

@@ -27,7 +27,7 @@ namespace Telravio.Common.Logger.LogCollector.LogCollectors
 
             var process = Process.Start("cmd", arguments);
             // Waits 10 seconds; if it times out, the process is not killed.
-            if (process.WaitForExit(10000))
+            if (process.WaitForExit(Constants.DEFAULT_PROCESS_WAIT_TIME_IN_MS))
                 Utils.SystemUtils.CopyFiles(destinationPath, Path.GetDirectoryName(filePath), string.Empty, Path.GetFileName(filePath), true, false, true);
             else
                 LogCollectorService.Logger.Warn("Failed to collect process info within the alloted time.");
