@@ -302,38 +302,38 @@ namespace Licensing
         /// </summary>
         private Simbox.Client.WhitelistSyncArgs BuildSyncArgs(ref ManifestFile manifest, ref System.Collections.Generic.List<ScenarioRecord> updates)
         {
-            System.Collections.Generic.List<Simbox.Client.BasicScenarioInfo> list = null;
-            System.Collections.Generic.List<Simbox.Client.BasicScenarioInfo> list2 = null;
-            System.Collections.Generic.List<ScenarioRecord> list3 = manifest.GetScenarioEntries();
-            if (list3.Count > 0)
+            System.Collections.Generic.List<Simbox.Client.BasicScenarioInfo> existingScenarios = null;
+            System.Collections.Generic.List<Simbox.Client.BasicScenarioInfo> updatedScenarios = null;
+            System.Collections.Generic.List<ScenarioRecord> scenarioEntries = manifest.GetScenarioEntries();
+            if (scenarioEntries.Count > 0)
             {
-                list = new System.Collections.Generic.List<Simbox.Client.BasicScenarioInfo>();
-                foreach (ScenarioRecord use in list3)
+                existingScenarios = new System.Collections.Generic.List<Simbox.Client.BasicScenarioInfo>();
+                foreach (ScenarioRecord use in scenarioEntries)
                 {
-                    list.Add(this.ToBasicScenarioInfo(use, false));
+                    existingScenarios.Add(this.ToBasicScenarioInfo(use, false));
                 }
             }
-            System.Collections.Generic.List<ScenarioRecord> list4 = manifest.GetPatientEntries();
-            if (list4.Count > 0)
+            System.Collections.Generic.List<ScenarioRecord> patientEntries = manifest.GetPatientEntries();
+            if (patientEntries.Count > 0)
             {
-                if (list == null)
+                if (existingScenarios == null)
                 {
-                    list = new System.Collections.Generic.List<Simbox.Client.BasicScenarioInfo>();
+                    existingScenarios = new System.Collections.Generic.List<Simbox.Client.BasicScenarioInfo>();
                 }
-                foreach (ScenarioRecord patientEntry in list4)
+                foreach (ScenarioRecord patientEntry in patientEntries)
                 {
-                    list.Add(this.ToBasicScenarioInfo(patientEntry, true));
+                    existingScenarios.Add(this.ToBasicScenarioInfo(patientEntry, true));
                 }
             }
             if (updates.Count > 0)
             {
-                list2 = new System.Collections.Generic.List<Simbox.Client.BasicScenarioInfo>();
+                updatedScenarios = new System.Collections.Generic.List<Simbox.Client.BasicScenarioInfo>();
                 foreach (ScenarioRecord current in updates)
                 {
-                    list2.Add(this.ToBasicScenarioInfo(current, false));
+                    updatedScenarios.Add(this.ToBasicScenarioInfo(current, false));
                 }
             }
-            return new Simbox.Client.WhitelistSyncArgs(list, list2);
+            return new Simbox.Client.WhitelistSyncArgs(existingScenarios, updatedScenarios);
         }
 
         private Simbox.Client.BasicScenarioInfo ToBasicScenarioInfo(ScenarioRecord entry, bool isPatientCase)
@@ -451,13 +451,13 @@ namespace Licensing
             if (list.Count > 0)
             {
                 // Show message to user to give a go ahead
-                System.Collections.Generic.List<string> obj = new System.Collections.Generic.List<string>();
+                System.Collections.Generic.List<string> fileNames = new System.Collections.Generic.List<string>();
                 foreach (ScenarioRecord use in list)
                 {
-                    obj.Add(System.IO.Path.GetFileName(use.ScenarioFileName));
+                    fileNames.Add(System.IO.Path.GetFileName(use.ScenarioFileName));
                 }
 
-                Simbox.Client.SyncAnswer syncAnswer = this.confirmUpdateCallback(obj);
+                Simbox.Client.SyncAnswer syncAnswer = this.confirmUpdateCallback(fileNames);
                 if (syncAnswer == Simbox.Client.SyncAnswer.Cancel)
                 {
                     return false;

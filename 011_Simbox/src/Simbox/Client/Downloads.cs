@@ -474,13 +474,13 @@ namespace Licensing
 				// The timestamp is converted to UTC before being used as the dump file prefix.
 				DateTime utcNow = DateTime.Now;
 				utcNow = utcNow.ToUniversalTime();
-				string text = utcNow.ToString(StringTable.GetText99());
-				string text2 = Path.Combine(Path.GetTempPath(), StringTable.GetText100());
-				if (!Directory.Exists(text2))
+				string timestamp = utcNow.ToString(StringTable.GetText99());
+				string dumpFolder = Path.Combine(Path.GetTempPath(), StringTable.GetText100());
+				if (!Directory.Exists(dumpFolder))
 				{
-					Directory.CreateDirectory(text2);
+					Directory.CreateDirectory(dumpFolder);
 				}
-				using (FileStream fileStream = new FileStream(Path.Combine(text2, text + StringTable.GetText101()), FileMode.Create))
+				using (FileStream fileStream = new FileStream(Path.Combine(dumpFolder, timestamp + StringTable.GetText101()), FileMode.Create))
 				{
 					using (XmlWriter xmlWriter = XmlWriter.Create(fileStream, Util.DefaultXmlWriterSettings))
 					{
@@ -489,7 +489,7 @@ namespace Licensing
 				}
 				if (outcome.Request.Request.Body != null)
 				{
-					using (FileStream fileStream2 = new FileStream(Path.Combine(text2, text + StringTable.GetText102()), FileMode.Create))
+					using (FileStream fileStream2 = new FileStream(Path.Combine(dumpFolder, timestamp + StringTable.GetText102()), FileMode.Create))
 					{
 						fileStream2.Write(outcome.Request.Request.Body.GetBuffer(), 0, (int)outcome.Request.Request.Body.Length);
 					}
@@ -508,8 +508,8 @@ namespace Licensing
 					}
 					using (FileStream fileStream3 = new FileStream(Path.Combine(new string[]
 					{
-						text2,
-						text + StringTable.GetText104() + extension
+						dumpFolder,
+						timestamp + StringTable.GetText104() + extension
 					}), FileMode.Create))
 					{
 						fileStream3.Write(outcome.Data, 0, outcome.Data.Length);
