@@ -13,45 +13,45 @@ namespace TELRAVIO.Configuration
         /// These values are read once, when the class is first used. The readonly ones stay fixed
         /// for the rest of the process.
         /// </summary>
-        internal static readonly string PrimarySetting = StringTable.CachedText4();
+        internal static readonly string AuthorizationScheme = StringTable.CachedText4();
         internal static readonly string SecondarySetting = StringTable.CachedText5();
 
         #region URIs
         /// <summary>
-        /// TertiarySetting and QuaternarySetting start from the same cached text. They are not
+        /// ScenariosPath and OrganizationsPath start from the same cached text. They are not
         /// readonly, so either can be changed at runtime without affecting the other.
         /// </summary>
-        internal static string TertiarySetting = StringTable.CachedText6();
+        internal static string ScenariosPath = StringTable.CachedText6();
 
-        internal static string QuaternarySetting = StringTable.CachedText6();
+        internal static string OrganizationsPath = StringTable.CachedText6();
 
-        internal static string FifthSetting = StringTable.CachedText7();
+        internal static string SubscriptionPath = StringTable.CachedText7();
 
-        internal static string SixthSetting = StringTable.CachedText8();
+        internal static string FilePath = StringTable.CachedText8();
 
         internal static string SeventhSetting = StringTable.CachedText9();
 
-        internal static string EighthSetting = StringTable.CachedText10();
+        internal static string ScenarioWhitelistPath = StringTable.CachedText10();
 
-        internal static string NinthSetting = StringTable.CachedText11();
+        internal static string BasePathSettingName = StringTable.CachedText11();
 
-        internal static string TenthSetting = StringTable.CachedText12();
+        internal static string ScenariosPathSettingName = StringTable.CachedText12();
 
-        internal static string EleventhSetting = StringTable.CachedText13();
+        internal static string OrganizationsPathSettingName = StringTable.CachedText13();
 
-        internal static string TwelfthSetting = StringTable.CachedText14();
+        internal static string SubscriptionPathSettingName = StringTable.CachedText14();
 
-        internal static string ThirteenthSetting = StringTable.CachedText15();
+        internal static string ApiTargetRegistryValueName = StringTable.CachedText15();
 
-        internal static string FourteenthSetting = StringTable.CachedText16();
+        internal static string FirstApiTargetBasePath = StringTable.CachedText16();
 
-        internal static string FifteenthSetting = StringTable.CachedText17();
+        internal static string SecondApiTargetBasePath = StringTable.CachedText17();
 
-        internal static string SixteenthSetting = StringTable.CachedText18();
+        internal static string DefaultBasePath = StringTable.CachedText18();
 
-        internal static string SeventeenthSetting = StringTable.CachedText19();
+        internal static string FirstApiTargetMarker = StringTable.CachedText19();
 
-        internal static string EighteenthSetting = StringTable.CachedText20();
+        internal static string SecondApiTargetMarker = StringTable.CachedText20();
 
         internal static string NineteenthSetting = StringTable.CachedText21();
 

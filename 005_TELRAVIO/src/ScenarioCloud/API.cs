@@ -33,11 +33,11 @@ namespace TELRAVIO.ScenarioCloud
 
         #region Fields
         private readonly string _basePath = String.Empty;
-        private readonly string _path_scenarios = ServiceEndpoints.TertiarySetting;
-        private readonly string _path_organizations = ServiceEndpoints.QuaternarySetting;
-        private readonly string _path_subscription = ServiceEndpoints.FifthSetting;
-        private readonly string _path_filepath = ServiceEndpoints.SixthSetting;
-        private readonly string _path_scenario_whitelist = ServiceEndpoints.EighthSetting;
+        private readonly string _path_scenarios = ServiceEndpoints.ScenariosPath;
+        private readonly string _path_organizations = ServiceEndpoints.OrganizationsPath;
+        private readonly string _path_subscription = ServiceEndpoints.SubscriptionPath;
+        private readonly string _path_filepath = ServiceEndpoints.FilePath;
+        private readonly string _path_scenario_whitelist = ServiceEndpoints.ScenarioWhitelistPath;
         private bool _usingRegistryAPITarget;
         #endregion
 
@@ -59,24 +59,24 @@ namespace TELRAVIO.ScenarioCloud
             }
 
             // App.config takes the highest priority
-            if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings.Get(ServiceEndpoints.NinthSetting)))
+            if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings.Get(ServiceEndpoints.BasePathSettingName)))
             {
-                _basePath = ConfigurationManager.AppSettings.Get(ServiceEndpoints.NinthSetting);
+                _basePath = ConfigurationManager.AppSettings.Get(ServiceEndpoints.BasePathSettingName);
             }
 
-            if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings.Get(ServiceEndpoints.TenthSetting)))
+            if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings.Get(ServiceEndpoints.ScenariosPathSettingName)))
             {
-                _path_scenarios = ConfigurationManager.AppSettings.Get(ServiceEndpoints.TenthSetting);
+                _path_scenarios = ConfigurationManager.AppSettings.Get(ServiceEndpoints.ScenariosPathSettingName);
             }
 
-            if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings.Get(ServiceEndpoints.EleventhSetting)))
+            if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings.Get(ServiceEndpoints.OrganizationsPathSettingName)))
             {
-                _path_organizations = ConfigurationManager.AppSettings.Get(ServiceEndpoints.EleventhSetting);
+                _path_organizations = ConfigurationManager.AppSettings.Get(ServiceEndpoints.OrganizationsPathSettingName);
             }
 
-            if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings.Get(ServiceEndpoints.TwelfthSetting)))
+            if (!string.IsNullOrEmpty(ConfigurationManager.AppSettings.Get(ServiceEndpoints.SubscriptionPathSettingName)))
             {
-                _path_subscription = ConfigurationManager.AppSettings.Get(ServiceEndpoints.TwelfthSetting);
+                _path_subscription = ConfigurationManager.AppSettings.Get(ServiceEndpoints.SubscriptionPathSettingName);
             }
         }
         #endregion
@@ -118,7 +118,7 @@ namespace TELRAVIO.ScenarioCloud
         /// </returns>
         public static string GetAPITargetFromRegistry()
         {
-            return Registry.GetValue(PublicConstants.SS20DEVAPI_REGISTRY_PATH, ServiceEndpoints.ThirteenthSetting, StringTable.CachedText0()) as string;
+            return Registry.GetValue(PublicConstants.SS20DEVAPI_REGISTRY_PATH, ServiceEndpoints.ApiTargetRegistryValueName, StringTable.CachedText0()) as string;
         }
 
         /// <summary>
@@ -137,18 +137,18 @@ namespace TELRAVIO.ScenarioCloud
             {
                 // The two markers are tested in order, so a value containing both resolves to the
                 // first one.
-                if (apiTarget?.Contains(ServiceEndpoints.SeventeenthSetting) == true)
+                if (apiTarget?.Contains(ServiceEndpoints.FirstApiTargetMarker) == true)
                 {
-                    return ServiceEndpoints.FourteenthSetting;
+                    return ServiceEndpoints.FirstApiTargetBasePath;
                 }
-                else if (apiTarget?.Contains(ServiceEndpoints.EighteenthSetting) == true)
+                else if (apiTarget?.Contains(ServiceEndpoints.SecondApiTargetMarker) == true)
                 {
-                    return ServiceEndpoints.FifteenthSetting;
+                    return ServiceEndpoints.SecondApiTargetBasePath;
                 }
             }
             else
             {
-                return ServiceEndpoints.SixteenthSetting;
+                return ServiceEndpoints.DefaultBasePath;
             }
 
             return null;
@@ -363,7 +363,7 @@ namespace TELRAVIO.ScenarioCloud
                 else
                 {
                     //Default
-                    msg.Headers.Authorization = new AuthenticationHeaderValue(ServiceEndpoints.PrimarySetting, ScenarioCloudManager.Get()._LoginData.AccessToken);
+                    msg.Headers.Authorization = new AuthenticationHeaderValue(ServiceEndpoints.AuthorizationScheme, ScenarioCloudManager.Get()._LoginData.AccessToken);
                     // Requires ScenarioCloudManager.Get()._LoginData to be set. Otherwise the null
                     // access throws, and the general catch below handles it.
                     response = await client.SendAsync(msg);
