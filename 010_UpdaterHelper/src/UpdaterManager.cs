@@ -131,8 +131,7 @@ namespace UpdaterHelper {
         public void SetUpdateChoice(UpdateChoiceEnum choice, String version) {
             try {
                 StreamWriter writer = File.CreateText(GetUpdateChoiceStorageFile());
-                String fileData = version + ":" + choice.ToString();
-                writer.Write(fileData);
+                writer.Write(version + ":" + choice.ToString());
                 writer.Close();
             }
             catch {                

@@ -158,10 +158,9 @@ namespace Telravio.Common.Logger
         {
             // For .ctor, .cctor and Finalize, the member name alone does not identify the class,
             // so the source file name is used instead, e.g. "Foo.cs" rather than ".ctor".
-            var methodName = (memberName == Constants.CONSTRUCTOR || memberName == Constants.STATIC_CONSTRUCTOR || memberName == Constants.DESTRUCTOR)
+            return (memberName == Constants.CONSTRUCTOR || memberName == Constants.STATIC_CONSTRUCTOR || memberName == Constants.DESTRUCTOR)
                 ? filePath.Split(Path.DirectorySeparatorChar).Last()
                 : memberName;
-            return methodName;
         }
 
         /// <summary>

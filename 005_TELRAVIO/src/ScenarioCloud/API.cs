@@ -202,8 +202,7 @@ namespace TELRAVIO.ScenarioCloud
                 string endpoint = this._basePath + this._path_scenarios + this._path_filepath +
                     ((guid != null) ? StringTable.CachedText279() + guid : StringTable.CachedText0());
 
-                string result = await RunTask_GetHttpContentWithToken(endpoint);
-                return result;
+                return await RunTask_GetHttpContentWithToken(endpoint);
             }
             catch (Exception ex) { Log.Error(StringTable.CachedText289() + ex.Message.ToString()); }
             return null;
