@@ -1,437 +1,485 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
+using System.ComponentModel.DataAnnotations;
+using System.Linq.Expressions;
+using System.Windows;
+using Zalrevel.ScenarioFileLib;
+using static Zalrevel.ScenarioFileLib.Enumerations;
 
-namespace SimDesigner.ViewModels {
-	/// <summary>
-	/// View model for a drug event condition, backed by an event count, drug amount or drug
-	/// infusion condition. The route setter can swap the backing condition between amount and
-	/// infusion types as the route changes.
-	/// </summary>
-	public class DrugConditionViewModel : SimpleConditionViewModel {
-		public DrugConditionViewModel(ConditionColumn container, Zalrevel.ScenarioFileLib.AnyConditionType anyCondition)
-				: base(container, anyCondition) {
-			Init();
-		}
+using SimDesigner.DataModels;
+using SimDesigner.Resources;
+using Application = SimDesigner.Resources.Application;
 
-		public override Zalrevel.ScenarioFileLib.AnyConditionType GetAnyCondition() {
-			// The concentration lives on the scenario keyed by drug id and route, so it is pushed
-			// there before the condition is handed back.
-			if (HasConcentration) {
-				SimDesigner.Globals.Shell.GetScenario().SetDrugConcentration(
-					IdToTest, RouteEnumId.ToString(), ConcentrationValue);
-			}
-			return base.GetAnyCondition();
-		}
+namespace SimDesigner.ViewModels;
 
-		//--------------------------------------------------------------------------------------------
+/// <summary>
+/// Editor view model for a simple condition, with an optional occurrence count and time limit.
+/// Edits go straight to the wrapped condition, except timeout, operator and count, which are
+/// written back only by FlushToAnyCondition.
+/// </summary>
+public class SimpleConditionViewModel : ConditionBaseViewModel
+{
+    private ISimpleConditionType condition;
 
-		private void Init() {
-			// Only these three condition kinds carry a drug id; anything else leaves nothing for
-			// this view model to edit.
-			if (AnyCondition.EventCountCondition == null &&
-					AnyCondition.DrugAmountCondition == null &&
-					AnyCondition.DrugInfusionCondition == null) {
-				throw new Exception("DrugConditionViewModel called with non valid AnyConditionType");
-			}
+    /// <summary>
+    /// Throws if the condition does not expose ISimpleConditionType. An existing event-count
+    /// wrapper switches on the count mode and loads its limit and operator.
+    /// </summary>
+    public SimpleConditionViewModel(ConditionColumn container, AnyConditionType anyCondition) : base(container, anyCondition)
+    {
+        condition = AnyCondition.GetBaseInterface<ISimpleConditionType>();
+        if (condition == null)
+        {
+            throw new Exception("SimpleConditionViewModel called with invalid argument (must be of type SimpleConditionType");
+        }
 
-			UpdateRouteEnumItems();
+        if (AnyCondition.EventCountCondition != null)
+        {
+            IsNthTime = true;
+            Limit = AnyCondition.EventCountCondition.Limit;
+            TestOperator = AnyCondition.EventCountCondition.TestOperator;
+        }
 
-			// An event count condition has no route, so it falls back to any route, as does a
-			// missing, flagged-invalid or unparsable route string.
-			if (DrugCondition == null || !DrugCondition.IsValidRouteEnumId) {
-				routeEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE;
-			}
-			else {
-				if (Enum.TryParse<Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum>(DrugCondition.RouteEnumId, out routeEnumId)) {
-					// A stored route the drug no longer lists is still added, so the selector can
-					// show the current value.
-					if (!RouteItems.Contains(routeEnumId)) {
-						routeItems.Add(routeEnumId);
-					}
-				}
-				else {
-					routeEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE;
-				}
-			}
-		}
+        // The time-limit switch is derived from the stored TrueWhen, so NONE means no time limit.
+        isTimeLimit = condition.TrueWhen != TrueWhenEnum.NONE;
+        // Invalid timer ids and timeout types are reset to empty and NONE before matching, so the
+        // loop below compares clean values.
+        if (!condition.IsValidTimerId) condition.TimerId = "";
+        if (!condition.IsValidTypeOfTimeout) condition.TypeOfTimeout = TimeoutEnum.NONE;
 
-		private void UpdateRouteEnumItems() {
-			var drug = SimDesigner.DataModels.ConditionFacade.FindDrug(IdToTest);
-			if (drug != null) {
-				routeItems = new List<Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum>(drug.getAdminRoutes().Distinct());
-			}
-			else {
-				// With no drug found, any route is the only choice offered.
-				routeItems = new List<Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum>() {
-					Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE
-				};
-			}
-		}
+        // Matching on TypeOfTimeout alone is enough except for RELATIVE_TIMER, where the timer id
+        // must also match because every timer variable shares that type.
+        foreach (var timeoutItem in TimeoutItems)
+        {
+            if (condition.TypeOfTimeout == timeoutItem.TypeOfTimeout)
+            {
+                if (timeoutItem.TypeOfTimeout != TimeoutEnum.RELATIVE_TIMER || timeoutItem.TimerId == condition.TimerId)
+                {
+                    timeout = timeoutItem;
+                    break;
+                }
+            }
+        }
 
-		//--------------------------------------------------------------------------------------------
+        // Falls back to the first choice when nothing matches, including a stored NONE. This
+        // assumes at least one non-timer choice survives the filters in TimeoutItems.
+        if (timeout == null) timeout = TimeoutItems[0];
 
-		public override string ConditionTypeName {
-			get {
-				// Event count conditions have no drug condition and get a generic drug label.
-				return DrugCondition == null ?
-						Localization.Translate("ConditionName_DrugCondition") : base.ConditionTypeName;
-			}
-		}
+        if (condition is SingleValueConditionType singleCondition)
+        {
+            TestOperator = singleCondition.TestOperator;
+        }
 
-		public Zalrevel.ScenarioFileLib.IDrugConditionType DrugCondition {
-			get {
-				// Infusion is checked first, so it wins if both kinds were ever set.
-				if (AnyCondition.DrugInfusionCondition != null) { 
-				   return AnyCondition.DrugInfusionCondition;
-				}
-				if (AnyCondition.DrugAmountCondition != null) { 
-				   return AnyCondition.DrugAmountCondition;
-				}
-				return null;
-			}
-		}
+        NotifyOfPropertyChange(() => AutoDetectImageSource);
+        NotifyOfPropertyChange(() => AutoDetectImageWidth);
+    }
 
-		public bool IsAnyRoute {
-			get {
-				return routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE;
-			}
-		}
+    /// <summary>
+    /// Copies the selected timeout and the count and operator fields back into the condition.
+    /// GetAnyCondition calls this first so the values it copies are current.
+    /// </summary>
+    protected void FlushToAnyCondition()
+    {
+        condition.TypeOfTimeout = timeout.TypeOfTimeout;
+        condition.TimerId = timeout.TimerId;
 
-		/// <summary>
-		/// Only IV and IO routes count as infusions; every other route, including any route, maps
-		/// to an amount condition.
-		/// </summary>
-		private bool IsInfusion {
-			get {
-				return
-					routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.IV ||
-					routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.IO;
-			}
-		}
+        if (AnyCondition.EventCountCondition != null)
+        {
+            AnyCondition.EventCountCondition.TestOperator = TestOperator;
+            AnyCondition.EventCountCondition.Limit = Limit;
+        }
 
-		public Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum RouteEnumId {
-			get {
-				return routeEnumId;
-			}
-			set {
-				routeEnumId = value;
-				// Route items are rebuilt from the drug on every change, which drops any stored
-				// route that was added during init.
-				UpdateRouteEnumItems();
+        if (condition is SingleValueConditionType singleCondition)
+        {
+            singleCondition.TestOperator = TestOperator;
+        }
+    }
 
-				// Moving onto an infusion route while backed by an amount or count condition
-				// rebuilds the condition as an infusion. Description, id, next element, truth
-				// value and timeout carry over, and the infusion defaults to starts.
-				if (IsInfusion && AnyCondition.DrugInfusionCondition == null) {
-					var simpleCondition = GetAnyCondition().GetBaseInterface<Zalrevel.ScenarioFileLib.ISimpleConditionType>();
-					var anyCondition = new Zalrevel.ScenarioFileLib.AnyConditionType() {
-						DrugInfusionCondition = new Zalrevel.ScenarioFileLib.DrugInfusionConditionType() {
-							Description = simpleCondition.Description,
-							IdToTest = simpleCondition.IdToTest,
-							NextExecutionElementStorageId = Container.NextId,
-							TrueWhen = simpleCondition.TrueWhen,
-							Timeout_Seconds = simpleCondition.Timeout_Seconds,
-							TypeOfTimeout = simpleCondition.TypeOfTimeout,
-							WhenStarted = true
-						}
-					};
+    /// <summary>
+    /// Returns the condition to save. If the count mode changed, a new wrapper is built, because
+    /// count mode is stored as an EventCountCondition around the simple fields.
+    /// </summary>
+    public override AnyConditionType GetAnyCondition()
+    {
+        FlushToAnyCondition();
 
-					// Any route is stored as an empty string with the valid flag cleared, not as
-					// an enum name.
-					if (routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE) {
-						anyCondition.DrugInfusionCondition.RouteEnumId = "";
-						anyCondition.DrugInfusionCondition.IsValidRouteEnumId = false;
-					}
-					else {
-						anyCondition.DrugInfusionCondition.RouteEnumId =
-							Zalrevel.DrugFileLib.Enumerations.AdminTypeEnumToString(routeEnumId);
-					}
+        // Count mode was switched on, so the simple fields are copied into a new
+        // EventCountCondition using the current limit and operator.
+        if (isNthTime && AnyCondition.EventCountCondition == null)
+        {
+            return new AnyConditionType
+            {
+                EventCountCondition = new EventCountConditionType
+                {
+                    NextExecutionElementStorageId = Container.NextId,
+                    TrueWhen = condition.TrueWhen,
+                    Timeout_Seconds = condition.Timeout_Seconds,
+                    IdToTest = condition.IdToTest,
+                    TypeOfTimeout = condition.TypeOfTimeout,
+                    TimerId = condition.TimerId,
+                    MustBeTrueFor_Seconds = condition.MustBeTrueFor_Seconds,
+                    TestOperator = TestOperator,
+                    Limit = Limit
+                }
+            };
+        }
 
-					Replace(anyCondition);
-				}
-				else if (!IsInfusion && AnyCondition.DrugAmountCondition == null) {
-					var simpleCondition = GetAnyCondition().GetBaseInterface<Zalrevel.ScenarioFileLib.ISimpleConditionType>();
-					var amountCondition = new Zalrevel.ScenarioFileLib.DrugAmountConditionType() {
-						Description = simpleCondition.Description,
-						IdToTest = simpleCondition.IdToTest,
-						NextExecutionElementStorageId = Container.NextId,
-						TrueWhen = simpleCondition.TrueWhen,
-						Timeout_Seconds = simpleCondition.Timeout_Seconds,
-						TypeOfTimeout = simpleCondition.TypeOfTimeout
-					};
+        // Count mode was switched off, so a plain condition is recreated from IdToTest and the
+        // shared simple fields are copied over.
+        if (!isNthTime && AnyCondition.EventCountCondition != null)
+        {
+            var newCondition = ConditionFacade.CreateAnyCondition(IdToTest, Container.NextId);
+            var newSimple = newCondition.GetBaseInterface<ISimpleConditionType>();
+            if (newSimple != null)
+            {
+                newSimple.NextExecutionElementStorageId = Container.NextId;
+                newSimple.TrueWhen = condition.TrueWhen;
+                newSimple.Timeout_Seconds = condition.Timeout_Seconds;
+                newSimple.IdToTest = condition.IdToTest;
+                newSimple.TypeOfTimeout = condition.TypeOfTimeout;
+                newSimple.TimerId = condition.TimerId;
+                newSimple.MustBeTrueFor_Seconds = condition.MustBeTrueFor_Seconds;
+            }
 
-					if (routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE) {
-						amountCondition.RouteEnumId = "";
-						amountCondition.IsValidRouteEnumId = false;
-					}
-					else {
-						amountCondition.RouteEnumId =
-							Zalrevel.DrugFileLib.Enumerations.AdminTypeEnumToString(routeEnumId);
-					}
+            // The factory may itself return an event-count condition, so the count fields are kept
+            // in step in that case.
+            if (newCondition.EventCountCondition != null)
+            {
+                newCondition.EventCountCondition.TestOperator = TestOperator;
+                newCondition.EventCountCondition.Limit = Limit;
+            }
 
-					amountCondition.Amount = new Zalrevel.ScenarioFileLib.DrugAmountType() {
-						TestOperator = Zalrevel.ScenarioFileLib.Enumerations.ConditionOperatorEnum.IsAnyValue,
-						DoubleValue = Double.NaN
-					};
+            return newCondition;
+        }
 
-					Replace(new Zalrevel.ScenarioFileLib.AnyConditionType() {
-						DrugAmountCondition = amountCondition
-					});
-				}
-				else {
-					// The backing type already fits the route, so only the route is updated in
-					// place. The replace branches notify nothing here.
-					if (routeEnumId == Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE) {
-						DrugCondition.RouteEnumId = "";
-						DrugCondition.IsValidRouteEnumId = false;
-					}
-					else {
-						DrugCondition.RouteEnumId =
-							Zalrevel.DrugFileLib.Enumerations.AdminTypeEnumToString(routeEnumId);
-					}
-					NotifyOfPropertyChange(() => RouteEnumId);
-					NotifyOfPropertyChange(() => IsAnyRoute);
-				}
+        return AnyCondition;
+    }
 
-				//refresh concentration stuff
-				NotifyOfPropertyChange(() => HasConcentration);
-				// All concentration-derived values depend on the backing condition, which may just
-				// have been replaced.
-				NotifyOfPropertyChange(() => ConcentrationValue);
-				NotifyOfPropertyChange(() => ConcentrationValueMax);
-				NotifyOfPropertyChange(() => ConcentrationValueIncrement);
-				NotifyOfPropertyChange(() => ConcentrationValueDecimalPlaces);
-				NotifyOfPropertyChange(() => ConcentrationValueFormatString);
-				NotifyOfPropertyChange(() => ConcentrationUnitString);
+    public override string DefaultDescription => IdPrefix.RemovePrefix(FindEventName(condition.IdToTest));
 
-				// A specific route rules out the nth time mode, which is kept only for any route.
-				if (routeEnumId != Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE &&
-				   IsNthTime) {
-					  ResetNthTime();
-				}
-			}
-		}
+    public string AutoDetectImageSource => FindAutoDetectImageSource(condition.IdToTest);
+    /// <summary>
+    /// A 40-pixel column is shown only when an auto-detect image exists; otherwise the width is
+    /// zero so the column takes no space.
+    /// </summary>
+    public GridLength AutoDetectImageWidth => FindAutoDetectImageSource(condition.IdToTest) == "" ? new GridLength(0) : new GridLength(40);
 
-		public List<Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum> RouteItems {
-			get {
-				return routeItems;
-			}
-		}
+    public string AutoDetectTooltip
+    {
+        get
+        {
+            var res = "";
+            if (AutoDetectImageSource != "")
+            {
+                // The image file name marks events with "_e" and subevents with "_s". IndexOf > 0
+                // means a match at position 0 is ignored.
+                if (AutoDetectImageSource.ToLower().IndexOf("_e") > 0)
+                {
+                    return Application.EventLibrary_AutodetectedEvent;
+                }
+                if (AutoDetectImageSource.ToLowerInvariant().IndexOf("_s") > 0)
+                {
+                    return Application.EventLibrary_AutodetectedSubevent;
+                }
+            }
 
-		//--------------------------------------------------------------------------------------------
+            return res;
+        }
+    }
 
-		public bool HasConcentration {
-			get {
-				// Only amount conditions with a concentration record expose concentration;
-				// infusion and count conditions read 0.
-				return AnyCondition.DrugAmountCondition != null &&
-						 AnyCondition.DrugAmountCondition.Concentration != null;
-			}
-		}
+    /// <summary>
+    /// Joins the count clause and the time-limit clause with "; ", for example "count part; time
+    /// part". The result is an empty string when neither is active.
+    /// </summary>
+    public override string FullDescription
+    {
+        get
+        {
+            List<string> res = new List<string>();
 
-		public double ConcentrationValue {
-			get {
-				return HasConcentration == false ? 0 : AnyCondition.DrugAmountCondition.Concentration.ConcentrationValue;
-			}
-			set {
-				if (!HasConcentration) {
-					return;
-				}
+            if (IsNthTime)
+            {
+                res.Add(string.Format(Application.SimpleConditionViewModel_CountTestValue, TestOperator.TranslateEnum(), Limit));
+            }
+            if (IsTimeLimit)
+            {
+                // NEVER has no timeout value, so only the translated TrueWhen is shown.
+                if (TrueWhen == TrueWhenEnum.NEVER)
+                {
+                    res.Add(TrueWhen.TranslateEnum());
+                }
+                else
+                {
+                    res.Add(string.Format(Application.Text_0_andTheTimeLimitIs_1_2_3, TrueWhen.TranslateEnum(), Timeout, TimeoutComparisonText, Timeout_Seconds.SecondsToMinutes(true)));
+                }
+            }
+            return string.Join("; ", res.ToArray());
+        }
+    }
 
-				// Negative concentration values will get ignored, so consider them as 0
-				// if a 0 or null, set the new value
-				// if the value is different than the existing, update it and refresh
-				// if the value is the same as existing, do nothing (i.e. ignore)
-				if (value > 0 && value != AnyCondition.DrugAmountCondition.Concentration.ConcentrationValue) {
-					AnyCondition.DrugAmountCondition.Concentration.ConcentrationValue = value;
-					NotifyOfPropertyChange(() => ConcentrationValue);
-					NotifyOfPropertyChange(() => ConcentrationValueMax);
-				}
-			}
-		}
+    public string IdToTest
+    {
+        get
+        {
+            return condition.IdToTest;
+        }
+        set
+        {
+            condition.IdToTest = value;
+            NotifyOfPropertyChange(() => IdToTest);
+        }
+    }
 
-		public double ConcentrationValueMax {
-			get {
-				// The editor's upper limit is a thousand times the current value, for example 2.5
-				// gives 2500. It moves every time the value changes.
-				return ConcentrationValue * 1000;
-			}
-		}
+    /// <summary>
+    /// Turns count mode off and sets the limit back to 1, bypassing the setters. This skips
+    /// validation and the equality checks but still raises the change notices.
+    /// </summary>
+    internal void ResetNthTime()
+    {
+        isNthTime = false;
+        limit = 1;
+        NotifyOfPropertyChange(() => IsNthTime);
+        NotifyOfPropertyChange(() => Limit);
+    }
 
-		public double ConcentrationValueIncrement {
-			get {
-				return
-					DrugHelper.getDefaultIncrement(ConcentrationValue);
-			}
-		}
+    private bool isNthTime;
+    public virtual bool IsNthTime
+    {
+        get
+        {
+            return isNthTime;
+        }
 
-		public int ConcentrationValueDecimalPlaces {
-			get {
-				return
-					DrugHelper.getDefaultDecimalPlaces(ConcentrationValue);
-			}
-		}
+        set
+        {
+            if (value == isNthTime)
+            {
+                return;
+            }
 
-		public string ConcentrationValueFormatString {
-			get {
-				// This gives a standard numeric format such as "F2" for two decimal places.
-				return "F" + ConcentrationValueDecimalPlaces;
-			}
-		}
+            isNthTime = value;
+            NotifyOfPropertyChange(() => IsNthTime);
+        }
+    }
+    private ConditionOperatorEnum testOperator;
+    public ConditionOperatorEnum TestOperator
+    {
+        get
+        {
+            return testOperator;
+        }
 
-		public string ConcentrationUnitString {
-			get {
-				// Yields a unit pair such as "mg/ml", or null when no concentration exists.
-				return HasConcentration == false ? null :
-						 AnyCondition.DrugAmountCondition.Concentration.DividendUnit + "/" +
-						 AnyCondition.DrugAmountCondition.Concentration.DivisorUnit;
-			}
-		}
+        set
+        {
+            if (testOperator == value)
+            {
+                return;
+            }
 
-		//--------------------------------------------------------------------------------------------
+            testOperator = value;
+            NotifyOfPropertyChange(() => TestOperator);
+        }
+    }
+    public List<ConditionOperatorEnum> TestOperatorItems => Tools.GetNames<ConditionOperatorEnum>();
 
-		private List<Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum> routeItems;
-		private Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum routeEnumId = Zalrevel.DrugFileLib.Enumerations.AdminTypeEnum.ANY_ROUTE;
-	}
+    private int limit = 1;
+    public int Limit
+    {
+        get
+        {
+            return limit;
+        }
 
-	//================================================================================================
+        // Negative values are rejected before the data-annotation validators run. The equality
+        // check comes after validation, so an unchanged invalid value still throws.
+        set
+        {
+            if (value < 0)
+            {
+                throw new ValidationException(Application.Validation_ValueMustBeZeroOrLarger);
+            }
+            var ctx = new ValidationContext(this, null, null) { MemberName = Tools.PropertyName(() => Limit) };
+            Validator.ValidateProperty(value, ctx);
 
-	public class DrugInfusionConditionViewModel : DrugConditionViewModel {
-		public DrugInfusionConditionViewModel(ConditionColumn container, Zalrevel.ScenarioFileLib.AnyConditionType anyCondition)
-				: base(container, anyCondition) {
-			condition = AnyCondition.DrugInfusionCondition;
+            if (limit == value)
+            {
+                return;
+            }
 
-			if (condition == null) {
-				throw new Exception("DrugInfusionConditionViewModel called with invalid argument (must be of type DrugInfusionConditionType");
-			}
+            limit = value;
+            NotifyOfPropertyChange(() => Limit);
+        }
+    }
+    private bool isTimeLimit;
+    public bool IsTimeLimit
+    {
+        get
+        {
+            return isTimeLimit;
+        }
 
-			// A positive duration implies lasts for a set time, which also needs the started flag
-			// set.
-			if (condition.MustBeTrueFor_Seconds > 0) {
-				condition.WhenStarted = true;
-				infusionChoice = InfusionChoiceEnum.LastsForXSeconds;
-			}
-			else {
-				infusionChoice = condition.WhenStarted ? InfusionChoiceEnum.Starts : InfusionChoiceEnum.Stops;
-			}
+        // Turning the time limit on picks a default TrueWhen (ONE inside a frame, otherwise
+        // NEVER). Turning it off clears TrueWhen to NONE and zeroes the seconds.
+        set
+        {
+            if (isTimeLimit == value)
+            {
+                return;
+            }
 
-			// The route is applied through the property setter only when its name matches an
-			// offered route. The setter may rebuild the condition and reset nth time.
-			if (condition.IsValidRouteEnumId && condition.RouteEnumId != "") {
-				foreach (var route in RouteItems) {
-					if (route.ToString() == condition.RouteEnumId) {
-						RouteEnumId = route;
-						break;
-					}
-				}
-			}
-		}
+            isTimeLimit = value;
+            if (isTimeLimit)
+            {
+                if (IsWithinFrame)
+                {
+                    TrueWhen = TrueWhenEnum.ONE;
+                }
+                else
+                {
+                    TrueWhen = TrueWhenEnum.NEVER;
+                }
+            }
+            else
+            {
+                // TrueWhen is set to NONE before the seconds, because the Timeout_Seconds setter
+                // ignores writes only while TrueWhen is NEVER.
+                TrueWhen = TrueWhenEnum.NONE;
+                Timeout_Seconds = 0;
+            }
 
-		public override string FullDescription {
-			get {
-				string str = Localization.TranslateDrugRoute(RouteEnumId.ToString()) + " ";
-				if (InfusionChoice == InfusionChoiceEnum.LastsForXSeconds) {
-					str += string.Format(Resources.Application.ConditionViewModel_lastsFor_1, MustBeTrueFor_Seconds);
-				}
-				else {
-					str += Localization.TranslateEnum<InfusionChoiceEnum>(InfusionChoice, false).ToLower();
+            NotifyOfPropertyChange(() => IsTimeLimit);
+            NotifyOfPropertyChange(() => FullDescription);
+        }
+    }
 
-					// A stop replaces the whole route-and-choice text with a fixed stop
-					// description.
-					if (InfusionChoice == InfusionChoiceEnum.Stops) {
-						str = Localization.TranslateDrug("Drug_StopInfusionDescription");
-					}
-				}
-				string str2 = base.FullDescription;
-				return string.IsNullOrEmpty(str2) ? str : str + "; " + str2;
-			}
-		}
+    public TrueWhenEnum TrueWhen
+    {
+        get
+        {
+            return condition.TrueWhen;
+        }
+        set
+        {
+            if (value == condition.TrueWhen)
+            {
+                return;
+            }
 
-		public override Zalrevel.ScenarioFileLib.AnyConditionType GetAnyCondition() {
-			// Before saving, the choice is turned back into the stored flags. Starts and stops
-			// clear the duration, so a reload does not read them as lasts for a set time.
-			if (infusionChoice == InfusionChoiceEnum.LastsForXSeconds) {
-				condition.WhenStarted = true;
-			}
-			else {
-				condition.WhenStarted = infusionChoice == InfusionChoiceEnum.Starts;
+            condition.TrueWhen = value;
+            NotifyOfPropertyChange(() => TrueWhen);
+            NotifyOfPropertyChange(() => TimeoutComparisonText);
+            NotifyOfPropertyChange(() => HasTimeLimitValue);
+            NotifyOfPropertyChange(() => IsNotNeverOccurs);
+        }
+    }
 
-				// These are related, so make them behave accordingly
-				condition.MustBeTrueFor_Seconds = 0;
-			}
+    public bool IsNotNeverOccurs => TrueWhen != TrueWhenEnum.NEVER;
 
-			return base.GetAnyCondition();
-		}
+    public List<TrueWhenEnum> TrueWhenItems
+    {
+        get
+        {
+            var items = new List<TrueWhenEnum>();
+            // NEVER is offered only outside a frame, which matches the default chosen in
+            // IsTimeLimit.
+            if (!IsWithinFrame) items.Add(TrueWhenEnum.NEVER);
+            items.Add(TrueWhenEnum.ONE);
+            items.Add(TrueWhenEnum.DURING);
+            items.Add(TrueWhenEnum.BEFORE);
+            return items;
+        }
+    }
 
-		//--------------------------------------------------------------------------------------------
+    public bool HasTimeLimitValue => TrueWhen != TrueWhenEnum.NEVER;
+    private TimeoutChoice timeout;
+    public TimeoutChoice Timeout
+    {
+        get
+        {
+            return timeout;
+        }
 
-		public InfusionChoiceEnum InfusionChoice {
-			get {
-				return infusionChoice;
-			}
-			set {
-				if (infusionChoice == value) {
-					return;
-				}
+        set
+        {
+            if (value == timeout)
+            {
+                return;
+            }
 
-				infusionChoice = value;
+            timeout = value;
+            NotifyOfPropertyChange(() => Timeout);
+            NotifyOfPropertyChange(() => TimeoutComparisonText);
+        }
+    }
 
-				NotifyOfPropertyChange(() => InfusionChoice);
-				NotifyOfPropertyChange(() => IsLastsForXSeconds);
-			}
-		}
+    private List<TimeoutChoice> timeoutItems;
 
-		public List<InfusionChoiceEnum> InfusionChoiceItems {
-			get {
-				return Tools.GetNames<InfusionChoiceEnum>();
-			}
-		}
+    /// <summary>
+    /// Built once and cached. It holds the fixed timeout kinds allowed in this context, then one
+    /// choice per up or down timer variable. NONE and the bare RELATIVE_TIMER are skipped because
+    /// TimeoutChoice rejects them without a timer.
+    /// </summary>
+    public List<TimeoutChoice> TimeoutItems
+    {
+        get
+        {
+            if (timeoutItems == null)
+            {
+                timeoutItems = new List<TimeoutChoice>();
+                foreach (var t in Tools.GetNames<TimeoutEnum>())
+                {
+                    if (t == TimeoutEnum.RELATIVE_TIMER || t == TimeoutEnum.NONE)
+                    {
+                        continue;
+                    }
 
-		public bool IsLastsForXSeconds {
-			get {
-				return infusionChoice == InfusionChoiceEnum.LastsForXSeconds;
-			}
-		}
+                    if (!IsWithinHandler && t == TimeoutEnum.RELATIVE_HANDLER)
+                    {
+                        continue;
+                    }
 
-		public uint MustBeTrueFor_Seconds {
-			get {
-				return condition.MustBeTrueFor_Seconds;
-			}
-			set {
-				// A duration is only accepted while the lasts-for choice is active; otherwise the
-				// input is ignored.
-				if (!IsLastsForXSeconds) {
-					return;
-				}
-				condition.MustBeTrueFor_Seconds = value;
-				NotifyOfPropertyChange(() => MustBeTrueFor_Seconds);
-			}
-		}
+                    if (!IsWithinFrame && t == TimeoutEnum.RELATIVE_EXECUTION_ELEMENT)
+                    {
+                        continue;
+                    }
 
-		public bool IsInfusionStopEvent {
-			get {
-				// Infusion stop events are shown dimmed at half opacity and do not respond to hit
-				// testing.
-				return SimDesigner.DataModels.IdPrefix.IsDrugInfusionStopEvent(condition.IdToTest);
-			}
-		}
+                    timeoutItems.Add(new TimeoutChoice(t));
+                }
+                if (Container.Scenario.UserDefinedVariables != null)
+                {
+                    foreach (var v in Container.Scenario.UserDefinedVariables)
+                    {
+                        if ((v.Type == VariableTypeEnum.TIMER_UP) || (v.Type == VariableTypeEnum.TIMER_DOWN))
+                        {
+                            timeoutItems.Add(new TimeoutChoice(v));
+                        }
+                    }
+                }
+            }
+            return timeoutItems;
+        }
+    }
 
-		public bool InfusionStopHitTest {
-			get {
-				return !IsInfusionStopEvent;
-			}
-		}
+    /// <summary>
+    /// Only a down timer reads as "drops below". Every other choice, including non-timer kinds,
+    /// reads as "exceeds". IsUpTimer is checked only for RELATIVE_TIMER choices, which always have
+    /// a variable.
+    /// </summary>
+    public string TimeoutComparisonText =>
+        timeout.TypeOfTimeout == TimeoutEnum.RELATIVE_TIMER ?
+        (timeout.IsUpTimer ? Application.ConditionViewModel_TimerExceeds : timeout.IsDownTimer ? Application.ConditionViewModel_TimerDropsBelow : Application.ConditionViewModel_TimerExceeds)
+        : Application.ConditionViewModel_TimerExceeds;
 
-		public double InfusionStopOpacity {
-			get {
-				return IsInfusionStopEvent ? 0.5 : 1.0;
-			}
-		}
+    public uint Timeout_Seconds
+    {
+        get { return condition.Timeout_Seconds; }
+        set
+        {
+            // Writes are ignored while TrueWhen is NEVER, because that mode has no time value.
+            if (!HasTimeLimitValue) return;
 
-		//--------------------------------------------------------------------------------------------
-
-		private Zalrevel.ScenarioFileLib.DrugInfusionConditionType condition;
-		private InfusionChoiceEnum infusionChoice;
-	}
+            condition.Timeout_Seconds = value;
+            NotifyOfPropertyChange(() => Timeout_Seconds);
+        }
+    }
 }
