@@ -1735,7 +1735,7 @@ namespace SimDesigner.ViewModels
             return r2;
         }
 
-        private bool done; // if pressing ok twice... should not be needed but did happen during correction of issue #188
+        private bool done; // if pressing ok twice... should not be needed but did happen
 
         // from view
         public void OKEvent() // EXIT DISPLAYVIEWMODEL IN CASCADE

@@ -46,7 +46,7 @@ namespace SimDesigner.ViewModels
 
         #region Commands (and their backing methods)
         /// <summary>
-        /// This is only part of a persistent hack to deal with bugs 399 & 480
+        /// This is only part of a persistent hack for deselecting a view item
         /// Based upon the idea that this command can be invoked by either a single or double click
         /// </summary>
         public ICommand DeselectViewItemCmd
