@@ -112,11 +112,11 @@ namespace SimDesigner.ViewModels
                 {
                     Stream stream = null;
                     if (Storage.CopyToFolder(handlerFile, RootFolder.Handler, RootFolder.Temp) &&
-                        (int)Storage.ReadFile(handlerFile, ref stream, RootFolder.Temp) == 0)
+                        Storage.ReadFile(handlerFile, ref stream, RootFolder.Temp) == Result.Ok)
                     {
                         FileInfo fi = new FileInfo(handlerFile);
                         Scenario scene = new Scenario();
-                        if ((int)Scenario.LoadHandler(handlerFile, stream, ref scene) == 0)
+                        if (Scenario.LoadHandler(handlerFile, stream, ref scene) == Result.Ok)
                         {
                             if (scene.ScenarioFile != null && scene.ScenarioFile.EventViews != null)
                             {
@@ -260,7 +260,7 @@ namespace SimDesigner.ViewModels
         /// Starts at the single-select height; AllowMultiple shrinks the grid to 410 and shows a
         /// 20-high hint row in its place.
         /// </summary>
-        private int gridHeight = 430;
+        private int gridHeight = maxGridHeight;
         private bool allowMultiple = false;
 
         private enum EventsTabIndex

@@ -622,7 +622,7 @@ namespace SimDesigner.ViewModels
                 };
                 if (state == ScenarioControlEnum.FAST_FORWARD)
                 {
-                    scenarioControlResponse.Duration_Seconds = 60;
+                    scenarioControlResponse.Duration_Seconds = ScenarioControlResponse.DEFAULT_DURATION;
                 }
                 ScenarioControlResponse response2 = new ScenarioControlResponse(scenarioControlResponse, DeleteResponse, null);
                 allResponses.ScenarioControlResponse = response2.Response;
