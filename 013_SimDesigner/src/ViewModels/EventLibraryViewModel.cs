@@ -50,8 +50,8 @@ namespace SimDesigner.ViewModels
             if (ip != null && ip.IsValidCheckable) checkable = ip.Checkable;
             CategoryItem ci = new CategoryItem(id, name, false, categoryName, showe, checkable, EventGroup.Scenario, item, item.IsComposite(), item.Keywords());
             // Matching is by event id, so the same event found in several views is listed once.
-            var adaddie = _scenarioEvents.Where(w => w.AnyViewItem != null && w.AnyViewItem.EventId() == item.EventId()).Select(e => e).ToList();
-            if (adaddie.Count() == 0)
+            var sameIdItems = _scenarioEvents.Where(w => w.AnyViewItem != null && w.AnyViewItem.EventId() == item.EventId()).Select(e => e).ToList();
+            if (sameIdItems.Count() == 0)
             {
                 _scenarioEvents.Add(ci);
             }
@@ -60,7 +60,7 @@ namespace SimDesigner.ViewModels
                 if (!String.IsNullOrEmpty(categoryName))
                 {
                     // we have a collection of events. Lets remove the default category, if there are other categories
-                    foreach (var ev in adaddie)
+                    foreach (var ev in sameIdItems)
                     {
                         if (string.IsNullOrEmpty(ev.Category))
                         {

@@ -270,12 +270,12 @@ namespace SimDesigner.ViewModels
 			Result result = Result.FileNotFound;
 			// A scratch scenario that takes the manikin of the open scenario, so the handler is
 			// loaded and checked against that manikin.
-			Scenario htmlScenario = new Scenario();
+			Scenario handlerScenario = new Scenario();
 
-			htmlScenario.ManikinName = Globals.Shell.GetScenario().ManikinName;
-			string sceanrioNameWithoutExtension = Path.GetFileNameWithoutExtension(fileName);
+			handlerScenario.ManikinName = Globals.Shell.GetScenario().ManikinName;
+			string handlerName = Path.GetFileNameWithoutExtension(fileName);
 
-			result = HandlerEditorViewModel.LoadHandler(ref htmlScenario, sceanrioNameWithoutExtension, scenarioFileStream, mergeResources);
+			result = HandlerEditorViewModel.LoadHandler(ref handlerScenario, handlerName, scenarioFileStream, mergeResources);
 			if (result == Result.Ok)
 			{
 				// LoadHandler has read the stream; it is rewound so that Save reads the content
@@ -289,11 +289,11 @@ namespace SimDesigner.ViewModels
 				// With no FileInfo the given file name is used as the stored name.
 				string currentFileName = currentFileInfo != null ? currentFileInfo.Name : fileName;
 				
-				if (HandlerEditorViewModel.Check(htmlScenario, currentFileName, sceanrioNameWithoutExtension, mergeResources, /*check*/true, ref isCompatibleManikinName, ref isCompatibleWithScenario, ref error, out isLoading))
+				if (HandlerEditorViewModel.Check(handlerScenario, currentFileName, handlerName, mergeResources, /*check*/true, ref isCompatibleManikinName, ref isCompatibleWithScenario, ref error, out isLoading))
 				{
 					// Save runs only if Check passes; a failed check or save both become
 					// Result.Unknown and so lead to the exception below.
-					result = HandlerEditorViewModel.Save(htmlScenario, out fileInfo, currentFileName, scenarioFileStream, sceanrioNameWithoutExtension, mergeResources, isLoading, false) ? Result.Ok : Result.Unknown;
+					result = HandlerEditorViewModel.Save(handlerScenario, out fileInfo, currentFileName, scenarioFileStream, handlerName, mergeResources, isLoading, false) ? Result.Ok : Result.Unknown;
 				}
 				else
 				{
