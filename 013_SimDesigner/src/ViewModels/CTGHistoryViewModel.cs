@@ -16,7 +16,7 @@ namespace SimDesigner.ViewModels
 
             // Configurations may be null, in which case no entry exists. A stored value that is
             // not an integer makes int.Parse throw here.
-            SingleValueResponseType fsv = scenarioInfo.Configurations?.SingleValueResponseCol.FirstOrDefault(x => ((Enumerations.AllResponsesEnum)x.IdEnum() == Enumerations.AllResponsesEnum.CTGHISTORYLENGTHMINUTES));
+            SingleValueResponseType fsv = scenarioInfo.Configurations?.SingleValueResponseCol.FirstOrDefault(x => (x.IdEnum() == Enumerations.AllResponsesEnum.CTGHISTORYLENGTHMINUTES));
             if (fsv != null)
             {
                 HistoryLengthMinutes = int.Parse(fsv.NewValue);
@@ -55,7 +55,7 @@ namespace SimDesigner.ViewModels
             {
                 if (scenarioInfo.Configurations != null)
                 {
-                    SingleValueResponseType fsv = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => ((Enumerations.AllResponsesEnum)x.IdEnum() == Enumerations.AllResponsesEnum.CTGHISTORYLENGTHMINUTES));
+                    SingleValueResponseType fsv = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => (x.IdEnum() == Enumerations.AllResponsesEnum.CTGHISTORYLENGTHMINUTES));
                     if (fsv != null)
                     {
                         scenarioInfo.Configurations.SingleValueResponseCol.Remove(fsv);
@@ -74,7 +74,7 @@ namespace SimDesigner.ViewModels
                 {
                     scenarioInfo.Configurations = new SingleValueResponsesType();
                 }
-                SingleValueResponseType fsv = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => ((Enumerations.AllResponsesEnum)x.IdEnum() == Enumerations.AllResponsesEnum.CTGHISTORYLENGTHMINUTES));
+                SingleValueResponseType fsv = scenarioInfo.Configurations.SingleValueResponseCol.FirstOrDefault(x => (x.IdEnum() == Enumerations.AllResponsesEnum.CTGHISTORYLENGTHMINUTES));
                 if (fsv != null)
                 {
                     fsv.NewValue = historyLengthMinutes.ToString();

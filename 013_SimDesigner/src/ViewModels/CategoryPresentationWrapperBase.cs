@@ -126,9 +126,7 @@ namespace SimDesigner.ViewModels
 
                 foreach (ViewItemsCollectionWrapperBase col in Collection)
                 {
-                    // The cast assumes each collection's IsChecked has a value; a null there would
-                    // throw rather than count as unchecked.
-                    all = all && (bool)col.IsChecked;
+                    all = all && col.IsChecked;
                 }
                    return all; 
             } 

@@ -613,14 +613,14 @@ namespace SimDesigner.ViewModels
 			// Asystole has a rate only at severity 3, using the capability range looked up for
 			// asystole. Any other severity gives a range of 0 to 0, which forces the heart rate to
 			// 0.
-			if (rhythm.Value == ((ZalrevelResponseEcgBasicRhythm)ZalrevelResponseEcgBasicRhythm.Asystole).ToCustomString())
+			if (rhythm.Value == ZalrevelResponseEcgBasicRhythm.Asystole.ToCustomString())
 			{
 				if (severity.DoubleValue == 3)
 				{
 					DataModels.Range range = new DataModels.Range(DataModels.SimDesignerManikinCapabilitiesModel.get().GetRange(AllResponsesEnum.CurrentHr, Signs.Platform, Signs.ManikinName,
 						delegate(AllResponsesEnum dependentId)
 						{
-							return ((ZalrevelResponseEcgBasicRhythm)ZalrevelResponseEcgBasicRhythm.Asystole).ToCustomString();
+							return ZalrevelResponseEcgBasicRhythm.Asystole.ToCustomString();
 						}));
 					newHrRange = new DataModels.Range(range.Min, range.Max, range.Default, range.Decimals);
 					heartRate = range.Default;
@@ -630,7 +630,7 @@ namespace SimDesigner.ViewModels
 					newHrRange = new DataModels.Range(0, 0, 0, 0);
 				}
 			}
-			else if (rhythm.Value == ((ZalrevelResponseEcgBasicRhythm)ZalrevelResponseEcgBasicRhythm.AtrialFlutter).ToCustomString())
+			else if (rhythm.Value == ZalrevelResponseEcgBasicRhythm.AtrialFlutter.ToCustomString())
 			{
 				// Flutter uses a fixed range of 75 to 150, so each severity rate (75, 100 or 150)
 				// stays in range.
@@ -652,7 +652,7 @@ namespace SimDesigner.ViewModels
 				// stored.
 				setDefaultHR = true;
 			}
-			else if (rhythm.Value == ((ZalrevelResponseEcgBasicRhythm)ZalrevelResponseEcgBasicRhythm.SecondDegAVType1).ToCustomString())
+			else if (rhythm.Value == ZalrevelResponseEcgBasicRhythm.SecondDegAVType1.ToCustomString())
 			{
 				newHrRange = new DataModels.Range(DataModels.SimDesignerManikinCapabilitiesModel.get()
 					.GetRange(AllResponsesEnum.CurrentHr, Signs.Platform, Signs.ManikinName,
@@ -671,7 +671,7 @@ namespace SimDesigner.ViewModels
 				}
 				setDefaultHR = true;
 			}
-			else if (rhythm.Value == ((ZalrevelResponseEcgBasicRhythm)ZalrevelResponseEcgBasicRhythm.SecondDegAVType2).ToCustomString())
+			else if (rhythm.Value == ZalrevelResponseEcgBasicRhythm.SecondDegAVType2.ToCustomString())
 			{
 				newHrRange = new DataModels.Range(DataModels.SimDesignerManikinCapabilitiesModel.get()
 					.GetRange(AllResponsesEnum.CurrentHr, Signs.Platform, Signs.ManikinName,

@@ -512,7 +512,7 @@ namespace SimDesigner.ViewModels
                     // alone.
                     if (MediaRatio > 0)
                     {
-                        MediaWidth = (int)((double)value * MediaRatio);
+                        MediaWidth = (int)(value * MediaRatio);
                     }
                 }
                 NotifyOfPropertyChange(() => MediaHeight);

@@ -380,7 +380,7 @@ namespace SimDesigner.ViewModels
                 if (value.Id > maxId)
                     maxId = value.Id;
             }
-            return maxId + (uint)1;
+            return maxId + 1;
         }
 
         private void ClearItemIsSelected(ReporterRoleItem item) => item.IsSelected = false;

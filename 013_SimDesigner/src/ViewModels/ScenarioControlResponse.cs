@@ -174,7 +174,7 @@ namespace SimDesigner.ViewModels
 					return;
 				}
 
-				response.Duration_Seconds = (uint)(value ? INFINITE_DURATION : DEFAULT_DURATION);
+				response.Duration_Seconds = value ? INFINITE_DURATION : DEFAULT_DURATION;
 				NotifyOfPropertyChange(() => IsDurationInfinite);
 				NotifyOfPropertyChange(() => Duration);
 			}

@@ -720,7 +720,7 @@ namespace SimDesigner.ViewModels
 			foreach (Window w in System.Windows.Application.Current.Windows)
 			{
 				if (w.Content != null && w.IsActive)
-					return w as Window;
+					return w;
 			}
 
 			return System.Windows.Application.Current.MainWindow;
