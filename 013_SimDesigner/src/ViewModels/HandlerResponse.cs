@@ -36,8 +36,7 @@ namespace SimDesigner.ViewModels
         {
             get
             {
-                var s = Localization.TranslateEnum(NewState) + " " + SimDesigner.Resources.Application.Text_Handler.ToLower();
-                return s;
+                return Localization.TranslateEnum(NewState) + " " + SimDesigner.Resources.Application.Text_Handler.ToLower();
             }
         }
 

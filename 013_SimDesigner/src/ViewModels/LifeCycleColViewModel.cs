@@ -82,8 +82,7 @@ namespace SimDesigner.ViewModels
             var ev = DataModelHelpers.CreateEventView( GetNextLifeCycleName() );
             var lifecycleIndex = NextLifeCycleIndex;
             var colorIndex = NextLifeCycleColor;
-            var result = new LifeCycleViewModel( scenario, ev, lifecycleIndex, colorIndex );
-            return result;
+            return new LifeCycleViewModel( scenario, ev, lifecycleIndex, colorIndex );
         }
         /// <summary>
         /// Batched so one undo removes both the event view and its new phase.
