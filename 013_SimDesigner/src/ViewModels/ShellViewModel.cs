@@ -682,7 +682,7 @@ namespace SimDesigner.ViewModels
 			System.Windows.Application.Current.MainWindow.Activate();
 
 			if (shell.startDialog != ShellViewModel.StartDialog.Default)
-				System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() => pu()));
+				System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() => OpenStartDialogEditor()));
 
 		}
 		public bool AutoConversion
@@ -781,7 +781,7 @@ namespace SimDesigner.ViewModels
 			Globals.Shell.ScenarioViewModel.LifeCycleCol.CreateAndAdd();
 		}
 
-		private void pu()
+		private void OpenStartDialogEditor()
 		{
 			try
 			{
