@@ -1,811 +1,642 @@
-using static Zalrevel.ScenarioFileLib.Enumerations;
-
 namespace Zalrevel.ScenarioFileLib
 {
-    using System;
+    using Zalrevel.ScenarioFile;
     using LiquidTechnologies.Runtime;
+    using System;
 
-[XmlObjectInfoAttribute((XmlObjectBase.XmlElementGroupType)0, (XmlObjectBase.XmlElementType)0, "DrugAmountConditionType", @"http://www.zalrevel.com/Scenario",true , true, false)]
-    public class DrugAmountConditionType : Zalrevel.ScenarioFile.XmlCommonBase, IDrugConditionType
-{
     /// <summary>
-    /// Both constructors call this after setting _elementName, so every field starts from the
-    /// schema default. Reading an optional attribute whose flag is false throws rather than
-    /// returning this default.
+    /// The root element ScenarioFile uses a sequence. Its attribute metadata and element order
+    /// drive how the Liquid XML Runtime reads and writes the file.
     /// </summary>
-    override protected void Init()
+    [XmlObjectInfo(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element, "ScenarioFile", "http://www.zalrevel.com/Scenario", true, false, false)]
+    public class ScenarioFile : XmlCommonBase
     {
-        Zalrevel.ScenarioFile.Registration.iRegistrationIndicator = 0;
-        m_Transition = TransitionEnum.NONE;
-        m_IsValidTransition = true;
-        m_NextExecutionElementStorageId = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
-        m_IsValidNextExecutionElementStorageId = true;
-        m_Description = null;
-        m_Response=null;
-        m_IdToTest = "";
-        m_TrueWhen = TrueWhenEnum.WHEN_TRUE;
-        m_MustBeTrueFor_Seconds = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
-        m_IsValidMustBeTrueFor_Seconds = true;
-        m_Timeout_Seconds = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
-        m_IsValidTimeout_Seconds = true;
-        m_TypeOfTimeout = TimeoutEnum.NONE;
-        m_IsValidTypeOfTimeout = true;
-        m_TimerId = "";
-        // TimerId and RouteEnumId start not valid, so a new condition has neither attribute until
-        // one is assigned. The other optional attributes start valid with their defaults.
-        m_IsValidTimerId = false;
-        m_RouteEnumId = "";
-        m_IsValidRouteEnumId = false;
-        // Amount and Concentration are both optional child elements. Null means the element is
-        // absent, and both may be null at once.
-        m_Amount=null;
-        m_Concentration=null;
-    }
-    protected TransitionEnum m_Transition;
-    protected bool m_IsValidTransition;
-    protected bool m_IsValidNextExecutionElementStorageId;
-    protected uint m_NextExecutionElementStorageId;
-    protected TranslatableStringType m_Description;
-    protected ResponseGroupType m_Response;
-    protected string m_IdToTest;
-    protected TrueWhenEnum m_TrueWhen;
-    protected bool m_IsValidMustBeTrueFor_Seconds;
-    protected uint m_MustBeTrueFor_Seconds;
-    protected bool m_IsValidTimeout_Seconds;
-    protected uint m_Timeout_Seconds;
-    protected TimeoutEnum m_TypeOfTimeout;
-    protected bool m_IsValidTypeOfTimeout;
-    protected bool m_IsValidTimerId;
-    protected string m_TimerId;
-    protected bool m_IsValidRouteEnumId;
-    protected string m_RouteEnumId;
-    protected DrugAmountType m_Amount;
-    protected DrugConcentrationType m_Concentration;
+        public ScenarioFile()
+        {
+            this._elementName = "ScenarioFile";
+            this.Init();
+        }
 
-    public DrugAmountConditionType()
-    {
-        _elementName = "DrugAmountConditionType";
-        Init();
-    }
-    public DrugAmountConditionType(string elementName)
-    {
-        _elementName = elementName;
-        Init();
-    }
-    /// <summary>
-    /// Deep copy: the child elements Description, Response, Amount and Concentration are cloned, so
-    /// editing the copy never changes this object. Strings are assigned directly, which is harmless
-    /// because .NET strings are immutable. The copy keeps _elementName and every IsValid flag, so
-    /// it reads and writes the same attributes as the source.
-    /// </summary>
-    public override Object Clone()
-    {
-        DrugAmountConditionType newObj = new DrugAmountConditionType(_elementName);
-        newObj.m_Transition = this.m_Transition;
-        newObj.m_IsValidTransition = this.m_IsValidTransition;
-        newObj.m_NextExecutionElementStorageId = this.m_NextExecutionElementStorageId;
-        newObj.m_IsValidNextExecutionElementStorageId = this.m_IsValidNextExecutionElementStorageId;
-        // The field is set to null first and replaced only when a source child exists. A missing
-        // child therefore stays missing in the copy.
-        newObj.m_Description = null;
-        if (m_Description != null)
-            newObj.m_Description = (TranslatableStringType)((XmlObjectBase)this.m_Description).Clone();
-        newObj.m_Response = null;
-        if (m_Response != null)
-            newObj.m_Response = (ResponseGroupType)((XmlObjectBase)this.m_Response).Clone();
-        newObj.m_IdToTest = this.m_IdToTest;
-        newObj.m_TrueWhen = this.m_TrueWhen;
-        newObj.m_MustBeTrueFor_Seconds = this.m_MustBeTrueFor_Seconds;
-        newObj.m_IsValidMustBeTrueFor_Seconds = this.m_IsValidMustBeTrueFor_Seconds;
-        newObj.m_Timeout_Seconds = this.m_Timeout_Seconds;
-        newObj.m_IsValidTimeout_Seconds = this.m_IsValidTimeout_Seconds;
-        newObj.m_TypeOfTimeout = this.m_TypeOfTimeout;
-        newObj.m_IsValidTypeOfTimeout = this.m_IsValidTypeOfTimeout;
-        newObj.m_TimerId = this.m_TimerId;
-        newObj.m_IsValidTimerId = this.m_IsValidTimerId;
-        newObj.m_RouteEnumId = this.m_RouteEnumId;
-        newObj.m_IsValidRouteEnumId = this.m_IsValidRouteEnumId;
-        newObj.m_Amount = null;
-        if (m_Amount != null)
-            newObj.m_Amount = (DrugAmountType)((XmlObjectBase)this.m_Amount).Clone();
-        newObj.m_Concentration = null;
-        if (m_Concentration != null)
-            newObj.m_Concentration = (DrugConcentrationType)((XmlObjectBase)this.m_Concentration).Clone();
-        return newObj;
-    }
-    protected override string TargetNamespace
-    {
-        get { return @"http://www.zalrevel.com/Scenario"; }
-    }
+        /// <summary>
+        /// Lets the same type be written under a different element name. Parent setters use
+        /// SetElementName for this purpose.
+        /// </summary>
+        public ScenarioFile(string elementName)
+        {
+            this._elementName = elementName;
+            this.Init();
+        }
 
-    [AttributeInfoEnumAttribute("Transition","", "IsValidTransition", typeof(Enumerations), "TransitionEnumFromString", "TransitionEnumToString", "NONE")]    
-    public TransitionEnum Transition
-    {
-        get
+        /// <summary>
+        /// Sets each attribute to the default written in its metadata and marks it valid.
+        /// MonitorLayout has no default and starts invalid, so its getter throws until a value is
+        /// set. The optional child elements start as null, which means they are omitted.
+        /// </summary>
+        protected override void Init()
         {
-            // An invalid flag means the attribute is treated as absent, and reading it is an error
-            // rather than a silent default. Check IsValidTransition first when the value may be
-            // unset.
-            if (!m_IsValidTransition)
-                throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property Transition is not valid. Set TransitionValid = true");
-            return m_Transition;
+            // This shared static field is reset every time an instance is built, and that includes
+            // the copy made in Clone.
+            Zalrevel.ScenarioFile.Registration.iRegistrationIndicator = 0;
+            this.m_Version = Conversions.ui4FromString("8", WhitespaceUtils.WhitespaceRule.Collapse);
+            this.m_IsValidVersion = true;
+            this.m_MonitorLayout = "";
+            this.m_IsValidMonitorLayout = false;
+            this.m_AutoPerfusionHandling = Conversions.booleanFromString("true", WhitespaceUtils.WhitespaceRule.Collapse);
+            this.m_IsValidAutoPerfusionHandling = true;
+            this.m_UsingStrictLegacyConversion = Conversions.booleanFromString("false", WhitespaceUtils.WhitespaceRule.Collapse);
+            this.m_IsValidUsingStrictLegacyConversion = true;
+            this.m_AutoAirwayHandling = Conversions.booleanFromString("false", WhitespaceUtils.WhitespaceRule.Collapse);
+            this.m_IsValidAutoAirwayHandling = true;
+            this.m_UseNewPulseLogic = Conversions.booleanFromString("false", WhitespaceUtils.WhitespaceRule.Collapse);
+            this.m_IsValidUseNewPulseLogic = true;
+            this.m_UseVocalSoundLogic = global::Zalrevel.ScenarioFileLib.Enumerations.UsageEnum.USE_LEGACY;
+            this.m_IsValidUseVocalSoundLogic = true;
+            this.m_StartExecutionElementStorageId = 0;
+            this.m_Handlers = null;
+            this.m_EventViews = null;
+            this.m_UserDefinedVariables = null;
+            this.m_DesignerLayout = null;
+            this.m_InitialEventValues = null;
+            this.m_InputDialogs = null;
         }
-        set
+
+        /// <summary>
+        /// Produces a copy that keeps this element name. Scalar values and valid flags are copied
+        /// as they stand, so an invalid MonitorLayout stays invalid in the copy. Each child element
+        /// present is cloned rather than shared, so edits to a child of the copy do not reach this
+        /// instance. Absent children stay null.
+        /// </summary>
+        public override object Clone()
         {
-            // The undo entry is recorded before the field changes, so it captures the old value.
-            // Moving this line below the assignment would record the new value twice and make undo
-            // a no-op.
-            UndoManagerAccess.UndoManager.OnChanged(this, "Transition", m_Transition, value);            
-            m_Transition = value;
-            // Assigning a value always marks the attribute present, even when the value equals the
-            // default.
-            m_IsValidTransition = true;
-            NotifyPropertyChanged("Transition");   
-        }
-    }
-    public bool IsValidTransition
-    {
-        get
-        {
-            return m_IsValidTransition;
-        }
-        // Changing validity resets the stored value to the default, so re-enabling later never
-        // brings back a stale value. This setter records no undo entry and raises no change
-        // notification.
-        set
-        {
-            // Setting the flag to its current value does nothing, and the stored value is kept.
-            if (value != m_IsValidTransition)
+            // The constructor runs Init and resets the shared static field before any of the
+            // copied fields overwrite the defaults.
+            ScenarioFile file = new ScenarioFile(this._elementName);
+            file.m_Version = this.m_Version;
+            file.m_IsValidVersion = this.m_IsValidVersion;
+            file.m_MonitorLayout = this.m_MonitorLayout;
+            file.m_IsValidMonitorLayout = this.m_IsValidMonitorLayout;
+            file.m_AutoPerfusionHandling = this.m_AutoPerfusionHandling;
+            file.m_IsValidAutoPerfusionHandling = this.m_IsValidAutoPerfusionHandling;
+            file.m_UsingStrictLegacyConversion = this.m_UsingStrictLegacyConversion;
+            file.m_IsValidUsingStrictLegacyConversion = this.m_IsValidUsingStrictLegacyConversion;
+            file.m_AutoAirwayHandling = this.m_AutoAirwayHandling;
+            file.m_IsValidAutoAirwayHandling = this.m_IsValidAutoAirwayHandling;
+            file.m_UseNewPulseLogic = this.m_UseNewPulseLogic;
+            file.m_IsValidUseNewPulseLogic = this.m_IsValidUseNewPulseLogic;
+            file.m_UseVocalSoundLogic = this.m_UseVocalSoundLogic;
+            file.m_IsValidUseVocalSoundLogic = this.m_IsValidUseVocalSoundLogic;
+            file.m_StartExecutionElementStorageId = this.m_StartExecutionElementStorageId;
+            // Null is assigned first so that an absent child stays absent even though Init already
+            // set it to null. The same pattern repeats for each child below.
+            file.m_Handlers = null;
+            if (this.m_Handlers != null)
             {
-                m_Transition = TransitionEnum.NONE;
-                m_IsValidTransition = value;
+                // The cast through XmlObjectBase calls the library's Clone. Its result is cast
+                // back to the concrete type and would throw if Clone returned another type.
+                file.m_Handlers = (HandlersType) ((XmlObjectBase) this.m_Handlers).Clone();
+            }
+            file.m_EventViews = null;
+            if (this.m_EventViews != null)
+            {
+                file.m_EventViews = (EventViewsType) ((XmlObjectBase) this.m_EventViews).Clone();
+            }
+            file.m_UserDefinedVariables = null;
+            if (this.m_UserDefinedVariables != null)
+            {
+                file.m_UserDefinedVariables = (VariableDefinitionsType) ((XmlObjectBase) this.m_UserDefinedVariables).Clone();
+            }
+            file.m_DesignerLayout = null;
+            if (this.m_DesignerLayout != null)
+            {
+                file.m_DesignerLayout = (ElementLayoutsType) ((XmlObjectBase) this.m_DesignerLayout).Clone();
+            }
+            file.m_InitialEventValues = null;
+            if (this.m_InitialEventValues != null)
+            {
+                file.m_InitialEventValues = (InitialEventValuesType) ((XmlObjectBase) this.m_InitialEventValues).Clone();
+            }
+            file.m_InputDialogs = null;
+            if (this.m_InputDialogs != null)
+            {
+                file.m_InputDialogs = (InputDialogsType) ((XmlObjectBase) this.m_InputDialogs).Clone();
+            }
+            return file;
+        }
+
+        /// <summary>
+        /// This must match the namespace in the class's XmlObjectInfo attribute, or elements would
+        /// be read and written under different namespaces.
+        /// </summary>
+        protected override string TargetNamespace
+        {
+            get
+            {
+                return "http://www.zalrevel.com/Scenario";
             }
         }
-    }
 
-    [AttributeInfoPrimitiveAttribute("NextExecutionElementStorageId","", "IsValidNextExecutionElementStorageId", (Conversions.ConversionType)9 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
-    public uint NextExecutionElementStorageId
-    {
-        get
+        /// <summary>
+        /// Version is an optional attribute with default "8". Reading it throws while
+        /// IsValidVersion is false, and setting any value makes it valid again.
+        /// </summary>
+        [AttributeInfoPrimitive("Version", "", "IsValidVersion", Conversions.ConversionType.XmlUnsignedInt, null, WhitespaceUtils.WhitespaceRule.Collapse, "", (long) -1, (long) -1, "", "", "", "", (long) -1, (long) -1, (long) -1, "8")]
+        public uint Version
         {
-            if (!m_IsValidNextExecutionElementStorageId)
-                throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property NextExecutionElementStorageId is not valid. Set NextExecutionElementStorageIdValid = true");
-            return m_NextExecutionElementStorageId;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "NextExecutionElementStorageId", m_NextExecutionElementStorageId, value);            
-            m_IsValidNextExecutionElementStorageId = true;
-            m_NextExecutionElementStorageId = value;
-            NotifyPropertyChanged("NextExecutionElementStorageId");   
-        }
-    }
-    public bool IsValidNextExecutionElementStorageId
-    {
-        get
-        {
-            return m_IsValidNextExecutionElementStorageId;
-        }
-        set
-        {
-            if (value != m_IsValidNextExecutionElementStorageId)
+            get
             {
-                // The default is parsed from the same text "0" that the attribute metadata
-                // declares as the default.
-                m_NextExecutionElementStorageId = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
-                m_IsValidNextExecutionElementStorageId = value;
+                if (!this.m_IsValidVersion)
+                {
+                    throw new LtInvalidStateException("The Property Version is not valid. Set VersionValid = true");
+                }
+                return this.m_Version;
+            }
+            set
+            {
+                // The undo manager receives the old value before the field changes. The valid flag
+                // is not part of that record, so undoing a first assignment leaves the property
+                // valid.
+                UndoManagerAccess.UndoManager.OnChanged(this, "Version", this.m_Version, value);
+                this.m_IsValidVersion = true;
+                this.m_Version = value;
+                base.NotifyPropertyChanged("Version");
             }
         }
-    }
-    [ElementInfoSeqClsOptAttribute("Description","",(XmlObjectBase.XmlElementType)0,typeof(TranslatableStringType))]    
-    public TranslatableStringType Description
-    {
-        get
+
+        public bool IsValidVersion
         {
-            return m_Description;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "Description", m_Description, value);            
-            // Assigning null removes the child element. Any other value is renamed and then
-            // stored.
-            if (value == null)
-                m_Description = null;
-            else
+            get
             {
-                // The child is renamed before it is stored, so it is written under the element
-                // name "Description" whatever name it was created with. A shared instance assigned
-                // here is renamed in place as well.
-                base.SetElementName(value, "Description");
-                m_Description = value;
+                return this.m_IsValidVersion;
             }
-            NotifyPropertyChanged("Description");            
-        }
-    }
-    [ElementInfoSeqClsOptAttribute("Response","",(XmlObjectBase.XmlElementType)0,typeof(ResponseGroupType))]    
-    public ResponseGroupType Response
-    {
-        get
-        {
-            return m_Response;
-        }
-        set
-        {
-            // The old reference is recorded for undo, not a copy. Changes made inside the child
-            // afterwards go through the child's own setters.
-            UndoManagerAccess.UndoManager.OnChanged(this, "Response", m_Response, value);            
-            if (value == null)
-                m_Response = null;
-            else
+            set
             {
-                base.SetElementName(value, "Response");
-                m_Response = value;
-            }
-            NotifyPropertyChanged("Response");            
-        }
-    }
-
-    [AttributeInfoPrimitiveAttribute("IdToTest","", (Conversions.ConversionType)23 , null ,(WhitespaceUtils.WhitespaceRule)1, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
-    public string IdToTest
-    {
-        get
-        {
-            return m_IdToTest;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "IdToTest", m_IdToTest, value);            
-            // Whitespace handling is applied after the undo entry is recorded, so the entry holds
-            // the value exactly as the caller passed it.
-            value = WhitespaceUtils.Preserve(value);
-            m_IdToTest = value;
-            NotifyPropertyChanged("IdToTest");            
-        }
-    }
-
-    /// <summary>
-    /// TrueWhen has no validity flag, so it is always read and written and never throws.
-    /// </summary>
-    [AttributeInfoEnumAttribute("TrueWhen","", typeof(Enumerations), "TrueWhenEnumFromString", "TrueWhenEnumToString", null)]    
-    public TrueWhenEnum TrueWhen
-    {
-        get
-        {
-            return m_TrueWhen;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "TrueWhen", m_TrueWhen, value);            
-            m_TrueWhen = value;
-            NotifyPropertyChanged("TrueWhen");            
-        }
-    }
-
-    /// <summary>
-    /// MustBeTrueFor_Seconds is an unsigned 32-bit count of seconds from 0 to 4294967295. Negative
-    /// values cannot be represented.
-    /// </summary>
-    [AttributeInfoPrimitiveAttribute("MustBeTrueFor_Seconds","", "IsValidMustBeTrueFor_Seconds", (Conversions.ConversionType)9 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
-    public uint MustBeTrueFor_Seconds
-    {
-        get
-        {
-            if (!m_IsValidMustBeTrueFor_Seconds)
-                throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property MustBeTrueFor_Seconds is not valid. Set MustBeTrueFor_SecondsValid = true");
-            return m_MustBeTrueFor_Seconds;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "MustBeTrueFor_Seconds", m_MustBeTrueFor_Seconds, value);            
-            m_IsValidMustBeTrueFor_Seconds = true;
-            m_MustBeTrueFor_Seconds = value;
-            NotifyPropertyChanged("MustBeTrueFor_Seconds");   
-        }
-    }
-    public bool IsValidMustBeTrueFor_Seconds
-    {
-        get
-        {
-            return m_IsValidMustBeTrueFor_Seconds;
-        }
-        set
-        {
-            if (value != m_IsValidMustBeTrueFor_Seconds)
-            {
-                m_MustBeTrueFor_Seconds = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
-                m_IsValidMustBeTrueFor_Seconds = value;
+                // Changing the flag in either direction resets the value to the default 8. Setting
+                // it back to true therefore never brings back the earlier value, and setting the
+                // flag to its current state changes nothing. This setter is not recorded with the
+                // undo manager and raises no change notification.
+                if (value != this.m_IsValidVersion)
+                {
+                    this.m_Version = Conversions.ui4FromString("8", WhitespaceUtils.WhitespaceRule.Collapse);
+                    this.m_IsValidVersion = value;
+                }
             }
         }
-    }
 
-    /// <summary>
-    /// Timeout_Seconds is also unsigned. It is stored independently of TypeOfTimeout, and nothing
-    /// here checks that the two agree.
-    /// </summary>
-    [AttributeInfoPrimitiveAttribute("Timeout_Seconds","", "IsValidTimeout_Seconds", (Conversions.ConversionType)9 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
-    public uint Timeout_Seconds
-    {
-        get
+        /// <summary>
+        /// MonitorLayout is an optional XML Name attribute with no default. Its whitespace is kept
+        /// as written rather than collapsed.
+        /// </summary>
+        [AttributeInfoPrimitive("MonitorLayout", "", "IsValidMonitorLayout", Conversions.ConversionType.XmlName, null, WhitespaceUtils.WhitespaceRule.Preserve, "", (long) -1, (long) -1, "", "", "", "", (long) -1, (long) -1, (long) -1, null)]
+        public string MonitorLayout
         {
-            if (!m_IsValidTimeout_Seconds)
-                throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property Timeout_Seconds is not valid. Set Timeout_SecondsValid = true");
-            return m_Timeout_Seconds;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "Timeout_Seconds", m_Timeout_Seconds, value);            
-            m_IsValidTimeout_Seconds = true;
-            m_Timeout_Seconds = value;
-            NotifyPropertyChanged("Timeout_Seconds");   
-        }
-    }
-    public bool IsValidTimeout_Seconds
-    {
-        get
-        {
-            return m_IsValidTimeout_Seconds;
-        }
-        set
-        {
-            if (value != m_IsValidTimeout_Seconds)
+            get
             {
-                m_Timeout_Seconds = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
-                m_IsValidTimeout_Seconds = value;
+                if (!this.m_IsValidMonitorLayout)
+                {
+                    throw new LtInvalidStateException("The Property MonitorLayout is not valid. Set MonitorLayoutValid = true");
+                }
+                return this.m_MonitorLayout;
+            }
+            set
+            {
+                // The undo record holds the raw incoming value. The stored value is the one
+                // returned by WhitespaceUtils.Preserve, so the two can differ when the input has
+                // whitespace.
+                UndoManagerAccess.UndoManager.OnChanged(this, "MonitorLayout", this.m_MonitorLayout, value);
+                value = WhitespaceUtils.Preserve(value);
+                this.m_IsValidMonitorLayout = true;
+                this.m_MonitorLayout = value;
+                base.NotifyPropertyChanged("MonitorLayout");
             }
         }
-    }
 
-    /// <summary>
-    /// The last argument "NONE" is the declared default. It matches the value that Init and
-    /// IsValidTypeOfTimeout store.
-    /// </summary>
-    [AttributeInfoEnumAttribute("TypeOfTimeout","", "IsValidTypeOfTimeout", typeof(Enumerations), "TimeoutEnumFromString", "TimeoutEnumToString", "NONE")]    
-    public TimeoutEnum TypeOfTimeout
-    {
-        get
+        public bool IsValidMonitorLayout
         {
-            if (!m_IsValidTypeOfTimeout)
-                throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property TypeOfTimeout is not valid. Set TypeOfTimeoutValid = true");
-            return m_TypeOfTimeout;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "TypeOfTimeout", m_TypeOfTimeout, value);            
-            m_TypeOfTimeout = value;
-            m_IsValidTypeOfTimeout = true;
-            NotifyPropertyChanged("TypeOfTimeout");   
-        }
-    }
-    public bool IsValidTypeOfTimeout
-    {
-        get
-        {
-            return m_IsValidTypeOfTimeout;
-        }
-        set
-        {
-            if (value != m_IsValidTypeOfTimeout)
+            get
             {
-                m_TypeOfTimeout = TimeoutEnum.NONE;
-                m_IsValidTypeOfTimeout = value;
+                return this.m_IsValidMonitorLayout;
+            }
+            set
+            {
+                // Changing the flag in either direction clears the stored layout to an empty
+                // string. Marking it valid without setting a value leaves the empty string in
+                // place.
+                if (value != this.m_IsValidMonitorLayout)
+                {
+                    this.m_MonitorLayout = "";
+                    this.m_IsValidMonitorLayout = value;
+                }
             }
         }
-    }
 
-    /// <summary>
-    /// Reading TimerId on a fresh object throws until it is assigned or IsValidTimerId is set to
-    /// true. Setting the flag to true leaves the value as "".
-    /// </summary>
-    [AttributeInfoPrimitiveAttribute("TimerId","", "IsValidTimerId", (Conversions.ConversionType)23 , null ,(WhitespaceUtils.WhitespaceRule)1, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
-    public string TimerId
-    {
-        get
+        /// <summary>
+        /// The default is true, unlike the other boolean settings, which default to false.
+        /// </summary>
+        [AttributeInfoPrimitive("AutoPerfusionHandling", "", "IsValidAutoPerfusionHandling", Conversions.ConversionType.XmlBoolean, null, WhitespaceUtils.WhitespaceRule.Collapse, "", (long) -1, (long) -1, "", "", "", "", (long) -1, (long) -1, (long) -1, "true")]
+        public bool AutoPerfusionHandling
         {
-            if (!m_IsValidTimerId)
-                throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property TimerId is not valid. Set TimerIdValid = true");
-            return m_TimerId;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "TimerId", m_TimerId, value);            
-            // The stored value is the result of Preserve, not necessarily the exact reference that
-            // was passed in.
-            value = WhitespaceUtils.Preserve(value);
-            m_IsValidTimerId = true;
-            m_TimerId = value;
-            NotifyPropertyChanged("TimerId");   
-        }
-    }
-    public bool IsValidTimerId
-    {
-        get
-        {
-            return m_IsValidTimerId;
-        }
-        set
-        {
-            if (value != m_IsValidTimerId)
+            get
             {
-                // Both enabling and disabling clear the stored text, so the attribute never keeps
-                // an old identifier across a validity change.
-                m_TimerId = "";
-                m_IsValidTimerId = value;
+                if (!this.m_IsValidAutoPerfusionHandling)
+                {
+                    throw new LtInvalidStateException("The Property AutoPerfusionHandling is not valid. Set AutoPerfusionHandlingValid = true");
+                }
+                return this.m_AutoPerfusionHandling;
+            }
+            set
+            {
+                UndoManagerAccess.UndoManager.OnChanged(this, "AutoPerfusionHandling", this.m_AutoPerfusionHandling, value);
+                this.m_IsValidAutoPerfusionHandling = true;
+                this.m_AutoPerfusionHandling = value;
+                base.NotifyPropertyChanged("AutoPerfusionHandling");
             }
         }
-    }
 
-    /// <summary>
-    /// RouteEnumId follows the same rules as TimerId: it is absent by default, and reading it while
-    /// absent throws.
-    /// </summary>
-    [AttributeInfoPrimitiveAttribute("RouteEnumId","", "IsValidRouteEnumId", (Conversions.ConversionType)23 , null ,(WhitespaceUtils.WhitespaceRule)1, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
-    public string RouteEnumId
-    {
-        get
+        public bool IsValidAutoPerfusionHandling
         {
-            if (!m_IsValidRouteEnumId)
-                throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property RouteEnumId is not valid. Set RouteEnumIdValid = true");
-            return m_RouteEnumId;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "RouteEnumId", m_RouteEnumId, value);            
-            value = WhitespaceUtils.Preserve(value);
-            m_IsValidRouteEnumId = true;
-            m_RouteEnumId = value;
-            NotifyPropertyChanged("RouteEnumId");   
-        }
-    }
-    public bool IsValidRouteEnumId
-    {
-        get
-        {
-            return m_IsValidRouteEnumId;
-        }
-        set
-        {
-            if (value != m_IsValidRouteEnumId)
+            get
             {
-                m_RouteEnumId = "";
-                m_IsValidRouteEnumId = value;
+                return this.m_IsValidAutoPerfusionHandling;
+            }
+            set
+            {
+                // As with Version, switching the flag resets the value to its declared default,
+                // which is true here. The same rule applies to the other flags, which reset to
+                // false or USE_LEGACY.
+                if (value != this.m_IsValidAutoPerfusionHandling)
+                {
+                    this.m_AutoPerfusionHandling = Conversions.booleanFromString("true", WhitespaceUtils.WhitespaceRule.Collapse);
+                    this.m_IsValidAutoPerfusionHandling = value;
+                }
             }
         }
-    }
-    /// <summary>
-    /// Amount and Concentration are separate optional elements. Assigning one does not clear the
-    /// other.
-    /// </summary>
-    [ElementInfoSeqClsOptAttribute("Amount","",(XmlObjectBase.XmlElementType)0,typeof(DrugAmountType))]    
-    public DrugAmountType Amount
-    {
-        get
+
+        [AttributeInfoPrimitive("UsingStrictLegacyConversion", "", "IsValidUsingStrictLegacyConversion", Conversions.ConversionType.XmlBoolean, null, WhitespaceUtils.WhitespaceRule.Collapse, "", (long) -1, (long) -1, "", "", "", "", (long) -1, (long) -1, (long) -1, "false")]
+        public bool UsingStrictLegacyConversion
         {
-            return m_Amount;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "Amount", m_Amount, value);            
-            if (value == null)
-                m_Amount = null;
-            else
+            get
             {
-                // The element is renamed to "Amount" so that a DrugAmountType built with its
-                // default name "DrugAmountType" serializes correctly here.
-                base.SetElementName(value, "Amount");
-                m_Amount = value;
+                if (!this.m_IsValidUsingStrictLegacyConversion)
+                {
+                    throw new LtInvalidStateException("The Property UsingStrictLegacyConversion is not valid. Set UsingStrictLegacyConversionValid = true");
+                }
+                return this.m_UsingStrictLegacyConversion;
             }
-            NotifyPropertyChanged("Amount");            
-        }
-    }
-    [ElementInfoSeqClsOptAttribute("Concentration","",(XmlObjectBase.XmlElementType)0,typeof(DrugConcentrationType))]    
-    public DrugConcentrationType Concentration
-    {
-        get
-        {
-            return m_Concentration;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "Concentration", m_Concentration, value);            
-            if (value == null)
-                m_Concentration = null;
-            else
+            set
             {
-                // Renamed to "Concentration" before being stored, just as Amount is.
-                base.SetElementName(value, "Concentration");
-                m_Concentration = value;
-            }
-            NotifyPropertyChanged("Concentration");            
-        }
-    }
-
-    public override string Namespace
-    {
-        get { return @"http://www.zalrevel.com/Scenario"; }
-    }
-    public override XmlObjectBase GetBase()
-    {
-        return (XmlObjectBase)this;
-    }
-}
-/// <summary>
-/// Describes a drug amount test: TestOperator compares an amount against DoubleValue.
-/// EqualTolerance and IsRelativePatientWeight are optional attributes that default to 0 and false.
-/// </summary>
-[XmlObjectInfoAttribute((XmlObjectBase.XmlElementGroupType)0, (XmlObjectBase.XmlElementType)0, "DrugAmountType", @"http://www.zalrevel.com/Scenario",true , false, false)]
-    public class DrugAmountType : Zalrevel.ScenarioFile.XmlCommonBase
-{
-    override protected void Init()
-    {
-        Zalrevel.ScenarioFile.Registration.iRegistrationIndicator = 0;
-        m_TestOperator = ConditionOperatorEnum.EQUAL;
-        // DoubleValue has no validity flag, so it is always written. A new object compares against
-        // 0 with EQUAL.
-        m_DoubleValue = 0;
-        m_IsRelativePatientWeight = Conversions.booleanFromString("false",(WhitespaceUtils.WhitespaceRule)3);
-        m_IsValidIsRelativePatientWeight = true;
-        m_EqualTolerance = Conversions.r8FromString("0",(WhitespaceUtils.WhitespaceRule)3);
-        m_IsValidEqualTolerance = true;
-    }
-    protected ConditionOperatorEnum m_TestOperator;
-    protected double m_DoubleValue;
-    protected bool m_IsValidIsRelativePatientWeight;
-    protected bool m_IsRelativePatientWeight;
-    protected bool m_IsValidEqualTolerance;
-    protected double m_EqualTolerance;
-
-    public DrugAmountType()
-    {
-        _elementName = "DrugAmountType";
-        Init();
-    }
-    public DrugAmountType(string elementName)
-    {
-        _elementName = elementName;
-        Init();
-    }
-    /// <summary>
-    /// Every field is a value type, so this shallow field copy is a complete copy.
-    /// </summary>
-    public override Object Clone()
-    {
-        DrugAmountType newObj = new DrugAmountType(_elementName);
-        newObj.m_TestOperator = this.m_TestOperator;
-        newObj.m_DoubleValue = this.m_DoubleValue;
-        newObj.m_IsRelativePatientWeight = this.m_IsRelativePatientWeight;
-        newObj.m_IsValidIsRelativePatientWeight = this.m_IsValidIsRelativePatientWeight;
-        newObj.m_EqualTolerance = this.m_EqualTolerance;
-        newObj.m_IsValidEqualTolerance = this.m_IsValidEqualTolerance;
-        return newObj;
-    }
-    protected override string TargetNamespace
-    {
-        get { return @"http://www.zalrevel.com/Scenario"; }
-    }
-
-    [AttributeInfoEnumAttribute("TestOperator","", typeof(Enumerations), "ConditionOperatorEnumFromString", "ConditionOperatorEnumToString", null)]    
-    public ConditionOperatorEnum TestOperator
-    {
-        get
-        {
-            return m_TestOperator;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "TestOperator", m_TestOperator, value);            
-            m_TestOperator = value;
-            NotifyPropertyChanged("TestOperator");            
-        }
-    }
-
-    /// <summary>
-    /// DoubleValue is a required attribute with no default text, so the value is never treated as
-    /// absent.
-    /// </summary>
-    [AttributeInfoPrimitiveAttribute("DoubleValue","", (Conversions.ConversionType)12 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
-    public double DoubleValue
-    {
-        get
-        {
-            return m_DoubleValue;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "DoubleValue", m_DoubleValue, value);            
-            m_DoubleValue = value;
-            NotifyPropertyChanged("DoubleValue");   
-        }
-    }
-
-    /// <summary>
-    /// When IsRelativePatientWeight is true, DoubleValue is read in relation to patient weight. The
-    /// flag only records this; nothing here scales the value.
-    /// </summary>
-    [AttributeInfoPrimitiveAttribute("IsRelativePatientWeight","", "IsValidIsRelativePatientWeight", (Conversions.ConversionType)24 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, "false" )]    
-    public bool IsRelativePatientWeight
-    {
-        get
-        {
-            if (!m_IsValidIsRelativePatientWeight)
-                throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property IsRelativePatientWeight is not valid. Set IsRelativePatientWeightValid = true");
-            return m_IsRelativePatientWeight;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "IsRelativePatientWeight", m_IsRelativePatientWeight, value);            
-            m_IsValidIsRelativePatientWeight = true;
-            m_IsRelativePatientWeight = value;
-            NotifyPropertyChanged("IsRelativePatientWeight");   
-        }
-    }
-    public bool IsValidIsRelativePatientWeight
-    {
-        get
-        {
-            return m_IsValidIsRelativePatientWeight;
-        }
-        set
-        {
-            if (value != m_IsValidIsRelativePatientWeight)
-            {
-                // Resetting to false matches the declared default "false" in the attribute
-                // metadata above.
-                m_IsRelativePatientWeight = Conversions.booleanFromString("false",(WhitespaceUtils.WhitespaceRule)3);
-                m_IsValidIsRelativePatientWeight = value;
+                UndoManagerAccess.UndoManager.OnChanged(this, "UsingStrictLegacyConversion", this.m_UsingStrictLegacyConversion, value);
+                this.m_IsValidUsingStrictLegacyConversion = true;
+                this.m_UsingStrictLegacyConversion = value;
+                base.NotifyPropertyChanged("UsingStrictLegacyConversion");
             }
         }
-    }
 
-    /// <summary>
-    /// EqualTolerance is a double, and nothing here checks its range. It starts valid at 0.
-    /// </summary>
-    [AttributeInfoPrimitiveAttribute("EqualTolerance","", "IsValidEqualTolerance", (Conversions.ConversionType)12 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
-    public double EqualTolerance
-    {
-        get
+        public bool IsValidUsingStrictLegacyConversion
         {
-            if (!m_IsValidEqualTolerance)
-                throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property EqualTolerance is not valid. Set EqualToleranceValid = true");
-            return m_EqualTolerance;
-        }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "EqualTolerance", m_EqualTolerance, value);            
-            m_IsValidEqualTolerance = true;
-            m_EqualTolerance = value;
-            NotifyPropertyChanged("EqualTolerance");   
-        }
-    }
-    public bool IsValidEqualTolerance
-    {
-        get
-        {
-            return m_IsValidEqualTolerance;
-        }
-        set
-        {
-            if (value != m_IsValidEqualTolerance)
+            get
             {
-                // Re-enabling the attribute after disabling it yields 0, not the earlier
-                // tolerance.
-                m_EqualTolerance = Conversions.r8FromString("0",(WhitespaceUtils.WhitespaceRule)3);
-                m_IsValidEqualTolerance = value;
+                return this.m_IsValidUsingStrictLegacyConversion;
+            }
+            set
+            {
+                if (value != this.m_IsValidUsingStrictLegacyConversion)
+                {
+                    this.m_UsingStrictLegacyConversion = Conversions.booleanFromString("false", WhitespaceUtils.WhitespaceRule.Collapse);
+                    this.m_IsValidUsingStrictLegacyConversion = value;
+                }
             }
         }
-    }
 
-    public override string Namespace
-    {
-        get { return @"http://www.zalrevel.com/Scenario"; }
-    }
-    public override XmlObjectBase GetBase()
-    {
-        return (XmlObjectBase)this;
-    }
-}
-/// <summary>
-/// Describes a concentration as ConcentrationValue with a dividend unit over a divisor unit.
-/// Example: 5 with DividendUnit "mg" and DivisorUnit "mL" expresses 5 mg per mL. All three
-/// attributes are required and have no validity flags.
-/// </summary>
-[XmlObjectInfoAttribute((XmlObjectBase.XmlElementGroupType)0, (XmlObjectBase.XmlElementType)0, "DrugConcentrationType", @"http://www.zalrevel.com/Scenario",true , false, false)]
-    public class DrugConcentrationType : Zalrevel.ScenarioFile.XmlCommonBase
-{
-    override protected void Init()
-    {
-        Zalrevel.ScenarioFile.Registration.iRegistrationIndicator = 0;
-        // The units start as "" and ConcentrationValue starts as 0. No unit is assumed.
-        m_ConcentrationValue = 0;
-        m_DividendUnit = "";
-        m_DivisorUnit = "";
-    }
-    protected double m_ConcentrationValue;
-    protected string m_DividendUnit;
-    protected string m_DivisorUnit;
+        [AttributeInfoPrimitive("AutoAirwayHandling", "", "IsValidAutoAirwayHandling", Conversions.ConversionType.XmlBoolean, null, WhitespaceUtils.WhitespaceRule.Collapse, "", (long) -1, (long) -1, "", "", "", "", (long) -1, (long) -1, (long) -1, "false")]
+        public bool AutoAirwayHandling
+        {
+            get
+            {
+                if (!this.m_IsValidAutoAirwayHandling)
+                {
+                    throw new LtInvalidStateException("The Property AutoAirwayHandling is not valid. Set AutoAirwayHandlingValid = true");
+                }
+                return this.m_AutoAirwayHandling;
+            }
+            set
+            {
+                UndoManagerAccess.UndoManager.OnChanged(this, "AutoAirwayHandling", this.m_AutoAirwayHandling, value);
+                this.m_IsValidAutoAirwayHandling = true;
+                this.m_AutoAirwayHandling = value;
+                base.NotifyPropertyChanged("AutoAirwayHandling");
+            }
+        }
 
-    public DrugConcentrationType()
-    {
-        _elementName = "DrugConcentrationType";
-        Init();
-    }
-    public DrugConcentrationType(string elementName)
-    {
-        _elementName = elementName;
-        Init();
-    }
-    /// <summary>
-    /// Copying the string references is a full copy because strings are immutable.
-    /// </summary>
-    public override Object Clone()
-    {
-        DrugConcentrationType newObj = new DrugConcentrationType(_elementName);
-        newObj.m_ConcentrationValue = this.m_ConcentrationValue;
-        newObj.m_DividendUnit = this.m_DividendUnit;
-        newObj.m_DivisorUnit = this.m_DivisorUnit;
-        return newObj;
-    }
-    protected override string TargetNamespace
-    {
-        get { return @"http://www.zalrevel.com/Scenario"; }
-    }
+        public bool IsValidAutoAirwayHandling
+        {
+            get
+            {
+                return this.m_IsValidAutoAirwayHandling;
+            }
+            set
+            {
+                if (value != this.m_IsValidAutoAirwayHandling)
+                {
+                    this.m_AutoAirwayHandling = Conversions.booleanFromString("false", WhitespaceUtils.WhitespaceRule.Collapse);
+                    this.m_IsValidAutoAirwayHandling = value;
+                }
+            }
+        }
 
-    [AttributeInfoPrimitiveAttribute("ConcentrationValue","", (Conversions.ConversionType)12 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
-    public double ConcentrationValue
-    {
-        get
+        [AttributeInfoPrimitive("UseNewPulseLogic", "", "IsValidUseNewPulseLogic", Conversions.ConversionType.XmlBoolean, null, WhitespaceUtils.WhitespaceRule.Collapse, "", (long) -1, (long) -1, "", "", "", "", (long) -1, (long) -1, (long) -1, "false")]
+        public bool UseNewPulseLogic
         {
-            return m_ConcentrationValue;
+            get
+            {
+                if (!this.m_IsValidUseNewPulseLogic)
+                {
+                    throw new LtInvalidStateException("The Property UseNewPulseLogic is not valid. Set UseNewPulseLogicValid = true");
+                }
+                return this.m_UseNewPulseLogic;
+            }
+            set
+            {
+                UndoManagerAccess.UndoManager.OnChanged(this, "UseNewPulseLogic", this.m_UseNewPulseLogic, value);
+                this.m_IsValidUseNewPulseLogic = true;
+                this.m_UseNewPulseLogic = value;
+                base.NotifyPropertyChanged("UseNewPulseLogic");
+            }
         }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "ConcentrationValue", m_ConcentrationValue, value);            
-            m_ConcentrationValue = value;
-            NotifyPropertyChanged("ConcentrationValue");   
-        }
-    }
 
-    [AttributeInfoPrimitiveAttribute("DividendUnit","", (Conversions.ConversionType)23 , null ,(WhitespaceUtils.WhitespaceRule)1, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
-    public string DividendUnit
-    {
-        get
+        public bool IsValidUseNewPulseLogic
         {
-            return m_DividendUnit;
+            get
+            {
+                return this.m_IsValidUseNewPulseLogic;
+            }
+            set
+            {
+                if (value != this.m_IsValidUseNewPulseLogic)
+                {
+                    this.m_UseNewPulseLogic = Conversions.booleanFromString("false", WhitespaceUtils.WhitespaceRule.Collapse);
+                    this.m_IsValidUseNewPulseLogic = value;
+                }
+            }
         }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "DividendUnit", m_DividendUnit, value);            
-            // Whitespace is handled before storing, so later string comparisons see the processed
-            // text.
-            value = WhitespaceUtils.Preserve(value);
-            m_DividendUnit = value;
-            NotifyPropertyChanged("DividendUnit");   
-        }
-    }
 
-    [AttributeInfoPrimitiveAttribute("DivisorUnit","", (Conversions.ConversionType)23 , null ,(WhitespaceUtils.WhitespaceRule)1, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
-    public string DivisorUnit
-    {
-        get
+        /// <summary>
+        /// This enum attribute is converted through Enumerations.UsageEnumFromString and
+        /// UsageEnumToString. USE_LEGACY is the default.
+        /// </summary>
+        [AttributeInfoEnum("UseVocalSoundLogic", "", "IsValidUseVocalSoundLogic", typeof(Enumerations), "UsageEnumFromString", "UsageEnumToString", "USE_LEGACY")]
+        public global::Zalrevel.ScenarioFileLib.Enumerations.UsageEnum UseVocalSoundLogic
         {
-            return m_DivisorUnit;
+            get
+            {
+                if (!this.m_IsValidUseVocalSoundLogic)
+                {
+                    throw new LtInvalidStateException("The Property UseVocalSoundLogic is not valid. Set UseVocalSoundLogicValid = true");
+                }
+                return this.m_UseVocalSoundLogic;
+            }
+            set
+            {
+                UndoManagerAccess.UndoManager.OnChanged(this, "UseVocalSoundLogic", this.m_UseVocalSoundLogic, value);
+                // Here the value is stored before the flag, the reverse of the other setters. The
+                // two are assigned together with nothing running in between, so the order has no
+                // visible effect.
+                this.m_UseVocalSoundLogic = value;
+                this.m_IsValidUseVocalSoundLogic = true;
+                base.NotifyPropertyChanged("UseVocalSoundLogic");
+            }
         }
-        set
-        {
-            UndoManagerAccess.UndoManager.OnChanged(this, "DivisorUnit", m_DivisorUnit, value);            
-            // The divisor unit is processed the same way as the dividend unit.
-            value = WhitespaceUtils.Preserve(value);
-            m_DivisorUnit = value;
-            NotifyPropertyChanged("DivisorUnit");   
-        }
-    }
 
-    public override string Namespace
-    {
-        get { return @"http://www.zalrevel.com/Scenario"; }
+        public bool IsValidUseVocalSoundLogic
+        {
+            get
+            {
+                return this.m_IsValidUseVocalSoundLogic;
+            }
+            set
+            {
+                if (value != this.m_IsValidUseVocalSoundLogic)
+                {
+                    this.m_UseVocalSoundLogic = global::Zalrevel.ScenarioFileLib.Enumerations.UsageEnum.USE_LEGACY;
+                    this.m_IsValidUseVocalSoundLogic = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// This is a mandatory element rather than an attribute, so it has no valid flag and its
+        /// getter never throws. A fresh instance holds 0.
+        /// </summary>
+        [ElementInfoSeqPrimMnd("StartExecutionElementStorageId", "", null, Conversions.ConversionType.XmlUnsignedInt, null, WhitespaceUtils.WhitespaceRule.Collapse, "", (long) -1, (long) -1, "", "", "", "", (long) -1, (long) -1, (long) -1, null)]
+        public uint StartExecutionElementStorageId
+        {
+            get
+            {
+                return this.m_StartExecutionElementStorageId;
+            }
+            set
+            {
+                UndoManagerAccess.UndoManager.OnChanged(this, "StartExecutionElementStorageId", this.m_StartExecutionElementStorageId, value);
+                this.m_StartExecutionElementStorageId = value;
+                base.NotifyPropertyChanged("StartExecutionElementStorageId");
+            }
+        }
+
+        /// <summary>
+        /// Handlers is an optional child element. Null removes it from the output.
+        /// </summary>
+        [ElementInfoSeqClsOpt("Handlers", "", XmlObjectBase.XmlElementType.Element, typeof(HandlersType))]
+        public HandlersType Handlers
+        {
+            get
+            {
+                return this.m_Handlers;
+            }
+            set
+            {
+                // The old reference is recorded for undo before it is replaced. Nothing detaches
+                // the old child, so it keeps the element name it was given here.
+                UndoManagerAccess.UndoManager.OnChanged(this, "Handlers", this.m_Handlers, value);
+                if (value == null)
+                {
+                    this.m_Handlers = null;
+                }
+                else
+                {
+                    // The assigned object is renamed to "Handlers" so that it serialises under
+                    // this element name. If the same object is also assigned to another slot, the
+                    // last assignment decides its name.
+                    base.SetElementName(value, "Handlers");
+                    this.m_Handlers = value;
+                }
+                base.NotifyPropertyChanged("Handlers");
+            }
+        }
+
+        [ElementInfoSeqClsOpt("EventViews", "", XmlObjectBase.XmlElementType.Element, typeof(EventViewsType))]
+        public EventViewsType EventViews
+        {
+            get
+            {
+                return this.m_EventViews;
+            }
+            set
+            {
+                UndoManagerAccess.UndoManager.OnChanged(this, "EventViews", this.m_EventViews, value);
+                if (value == null)
+                {
+                    this.m_EventViews = null;
+                }
+                else
+                {
+                    // Renames the assigned object to "EventViews" before it is stored, so the name
+                    // follows this slot rather than the object's earlier name.
+                    base.SetElementName(value, "EventViews");
+                    this.m_EventViews = value;
+                }
+                base.NotifyPropertyChanged("EventViews");
+            }
+        }
+
+        [ElementInfoSeqClsOpt("UserDefinedVariables", "", XmlObjectBase.XmlElementType.Element, typeof(VariableDefinitionsType))]
+        public VariableDefinitionsType UserDefinedVariables
+        {
+            get
+            {
+                return this.m_UserDefinedVariables;
+            }
+            set
+            {
+                UndoManagerAccess.UndoManager.OnChanged(this, "UserDefinedVariables", this.m_UserDefinedVariables, value);
+                if (value == null)
+                {
+                    this.m_UserDefinedVariables = null;
+                }
+                else
+                {
+                    // Renames the assigned object to "UserDefinedVariables". The type alone does
+                    // not fix the element name under which the object is written.
+                    base.SetElementName(value, "UserDefinedVariables");
+                    this.m_UserDefinedVariables = value;
+                }
+                base.NotifyPropertyChanged("UserDefinedVariables");
+            }
+        }
+
+        [ElementInfoSeqClsOpt("DesignerLayout", "", XmlObjectBase.XmlElementType.Element, typeof(ElementLayoutsType))]
+        public ElementLayoutsType DesignerLayout
+        {
+            get
+            {
+                return this.m_DesignerLayout;
+            }
+            set
+            {
+                UndoManagerAccess.UndoManager.OnChanged(this, "DesignerLayout", this.m_DesignerLayout, value);
+                if (value == null)
+                {
+                    this.m_DesignerLayout = null;
+                }
+                else
+                {
+                    // Renames the assigned object to "DesignerLayout" before it is stored.
+                    base.SetElementName(value, "DesignerLayout");
+                    this.m_DesignerLayout = value;
+                }
+                base.NotifyPropertyChanged("DesignerLayout");
+            }
+        }
+
+        [ElementInfoSeqClsOpt("InitialEventValues", "", XmlObjectBase.XmlElementType.Element, typeof(InitialEventValuesType))]
+        public InitialEventValuesType InitialEventValues
+        {
+            get
+            {
+                return this.m_InitialEventValues;
+            }
+            set
+            {
+                UndoManagerAccess.UndoManager.OnChanged(this, "InitialEventValues", this.m_InitialEventValues, value);
+                if (value == null)
+                {
+                    this.m_InitialEventValues = null;
+                }
+                else
+                {
+                    // Renames the assigned object to "InitialEventValues" before it is stored.
+                    base.SetElementName(value, "InitialEventValues");
+                    this.m_InitialEventValues = value;
+                }
+                base.NotifyPropertyChanged("InitialEventValues");
+            }
+        }
+
+        [ElementInfoSeqClsOpt("InputDialogs", "", XmlObjectBase.XmlElementType.Element, typeof(InputDialogsType))]
+        public InputDialogsType InputDialogs
+        {
+            get
+            {
+                return this.m_InputDialogs;
+            }
+            set
+            {
+                UndoManagerAccess.UndoManager.OnChanged(this, "InputDialogs", this.m_InputDialogs, value);
+                if (value == null)
+                {
+                    this.m_InputDialogs = null;
+                }
+                else
+                {
+                    // Renames the assigned object to "InputDialogs" before it is stored.
+                    base.SetElementName(value, "InputDialogs");
+                    this.m_InputDialogs = value;
+                }
+                base.NotifyPropertyChanged("InputDialogs");
+            }
+        }
+
+        /// <summary>
+        /// This returns the same namespace as TargetNamespace. Both have to change together.
+        /// </summary>
+        public override string Namespace
+        {
+            get
+            {
+                return "http://www.zalrevel.com/Scenario";
+            }
+        }
+
+        /// <summary>
+        /// Returns this instance as its own base object for the runtime.
+        /// </summary>
+        public override XmlObjectBase GetBase()
+        {
+            return this;
+        }
+
+        /// <summary>
+        /// Each m_IsValid field pairs with the value field next to it. The getters check the flag,
+        /// and the IsValid setters reset the value.
+        /// </summary>
+        protected bool m_IsValidVersion;
+        protected uint m_Version;
+        protected bool m_IsValidMonitorLayout;
+        protected string m_MonitorLayout;
+        protected bool m_IsValidAutoPerfusionHandling;
+        protected bool m_AutoPerfusionHandling;
+        protected bool m_IsValidUsingStrictLegacyConversion;
+        protected bool m_UsingStrictLegacyConversion;
+        protected bool m_IsValidAutoAirwayHandling;
+        protected bool m_AutoAirwayHandling;
+        protected bool m_IsValidUseNewPulseLogic;
+        protected bool m_UseNewPulseLogic;
+        protected global::Zalrevel.ScenarioFileLib.Enumerations.UsageEnum m_UseVocalSoundLogic;
+        protected bool m_IsValidUseVocalSoundLogic;
+        protected uint m_StartExecutionElementStorageId;
+        protected HandlersType m_Handlers;
+        protected EventViewsType m_EventViews;
+        protected VariableDefinitionsType m_UserDefinedVariables;
+        protected ElementLayoutsType m_DesignerLayout;
+        protected InitialEventValuesType m_InitialEventValues;
+        protected InputDialogsType m_InputDialogs;
     }
-    public override XmlObjectBase GetBase()
-    {
-        return (XmlObjectBase)this;
-    }
-}
 }
