@@ -3,7 +3,7 @@ namespace Zalrevel.ScenarioFileLib
 	using System;
 	using System.Windows;
 	using LiquidTechnologies.Runtime;
-	[XmlObjectInfoAttribute((XmlObjectBase.XmlElementGroupType)1, (XmlObjectBase.XmlElementType)0, "AnyViewItemType", "http://www.zalrevel.com/Scenario", true, false, false)]
+	[XmlObjectInfoAttribute(XmlObjectBase.XmlElementGroupType.Choice, XmlObjectBase.XmlElementType.Element, "AnyViewItemType", "http://www.zalrevel.com/Scenario", true, false, false)]
 	public class AnyViewItemType : Zalrevel.ScenarioFile.XmlCommonBase
 	{
 		protected bool m_IsValidIncludeInView;
@@ -43,9 +43,9 @@ namespace Zalrevel.ScenarioFileLib
 		protected override void Init()
 		{
 			Zalrevel.ScenarioFile.Registration.iRegistrationIndicator = 0;
-			m_IncludeInView = Conversions.booleanFromString("true", (WhitespaceUtils.WhitespaceRule)3);
+			m_IncludeInView = Conversions.booleanFromString("true", WhitespaceUtils.WhitespaceRule.Collapse);
 			m_IsValidIncludeInView = true;
-			m_PreselectInView = Conversions.booleanFromString("false", (WhitespaceUtils.WhitespaceRule)3);
+			m_PreselectInView = Conversions.booleanFromString("false", WhitespaceUtils.WhitespaceRule.Collapse);
 			m_IsValidPreselectInView = true;
 			m_Event = null;
 			m_DrugEvent = null;
@@ -117,7 +117,7 @@ namespace Zalrevel.ScenarioFileLib
 		
 		protected override string TargetNamespace { get { return "http://www.zalrevel.com/Scenario"; } }
 		
-		[AttributeInfoPrimitiveAttribute("IncludeInView", "", "IsValidIncludeInView", (Conversions.ConversionType)24, (string)null, (WhitespaceUtils.WhitespaceRule)3, "", -1L, -1L, "", "", "", "", -1L, -1L, -1L, "true")]
+		[AttributeInfoPrimitiveAttribute("IncludeInView", "", "IsValidIncludeInView", Conversions.ConversionType.type_boolean, (string)null, WhitespaceUtils.WhitespaceRule.Collapse, "", -1L, -1L, "", "", "", "", -1L, -1L, -1L, "true")]
 		public bool IncludeInView
 		{
 			get
@@ -152,13 +152,13 @@ namespace Zalrevel.ScenarioFileLib
 				{
 					// This change is not passed to the undo manager and raises no property
 					// notification.
-					m_IncludeInView = Conversions.booleanFromString("true", (WhitespaceUtils.WhitespaceRule)3);
+					m_IncludeInView = Conversions.booleanFromString("true", WhitespaceUtils.WhitespaceRule.Collapse);
 					m_IsValidIncludeInView = value;
 				}
 			}
 		}
 		
-		[AttributeInfoPrimitiveAttribute("PreselectInView", "", "IsValidPreselectInView", (Conversions.ConversionType)24, (string)null, (WhitespaceUtils.WhitespaceRule)3, "", -1L, -1L, "", "", "", "", -1L, -1L, -1L, "false")]
+		[AttributeInfoPrimitiveAttribute("PreselectInView", "", "IsValidPreselectInView", Conversions.ConversionType.type_boolean, (string)null, WhitespaceUtils.WhitespaceRule.Collapse, "", -1L, -1L, "", "", "", "", -1L, -1L, -1L, "false")]
 		public bool PreselectInView
 		{
 			get
@@ -185,13 +185,13 @@ namespace Zalrevel.ScenarioFileLib
 			{
 				if (value != m_IsValidPreselectInView)
 				{
-					m_PreselectInView = Conversions.booleanFromString("false", (WhitespaceUtils.WhitespaceRule)3);
+					m_PreselectInView = Conversions.booleanFromString("false", WhitespaceUtils.WhitespaceRule.Collapse);
 					m_IsValidPreselectInView = value;
 				}
 			}
 		}
 		
-		[ElementInfoChoiceAbsClsOptAttribute("Event", "", (XmlObjectBase.XmlElementType)0, typeof(Zalrevel.ScenarioFile.ClassFactory), "IEventTypeCreateObject")]
+		[ElementInfoChoiceAbsClsOptAttribute("Event", "", XmlObjectBase.XmlElementType.Element, typeof(Zalrevel.ScenarioFile.ClassFactory), "IEventTypeCreateObject")]
 		public IEventType event_
 		{
 			get { return m_Event; }
@@ -216,7 +216,7 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("DrugEvent", "", (XmlObjectBase.XmlElementType)0, typeof(DrugEventType))]
+		[ElementInfoChoiceClsOptAttribute("DrugEvent", "", XmlObjectBase.XmlElementType.Element, typeof(DrugEventType))]
 		public DrugEventType DrugEvent
 		{
 			get { return m_DrugEvent; }
@@ -238,7 +238,7 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("BoolEvent", "", (XmlObjectBase.XmlElementType)0, typeof(BoolEventType))]
+		[ElementInfoChoiceClsOptAttribute("BoolEvent", "", XmlObjectBase.XmlElementType.Element, typeof(BoolEventType))]
 		public BoolEventType BoolEvent
 		{
 			get { return m_BoolEvent; }
@@ -257,7 +257,7 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("IntEvent", "", (XmlObjectBase.XmlElementType)0, typeof(IntEventType))]
+		[ElementInfoChoiceClsOptAttribute("IntEvent", "", XmlObjectBase.XmlElementType.Element, typeof(IntEventType))]
 		public IntEventType IntEvent
 		{
 			get { return m_IntEvent; }
@@ -276,7 +276,7 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("DoubleEvent", "", (XmlObjectBase.XmlElementType)0, typeof(DoubleEventType))]
+		[ElementInfoChoiceClsOptAttribute("DoubleEvent", "", XmlObjectBase.XmlElementType.Element, typeof(DoubleEventType))]
 		public DoubleEventType DoubleEvent
 		{
 			get { return m_DoubleEvent; }
@@ -295,7 +295,7 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("EnumEvent", "", (XmlObjectBase.XmlElementType)0, typeof(EnumEventType))]
+		[ElementInfoChoiceClsOptAttribute("EnumEvent", "", XmlObjectBase.XmlElementType.Element, typeof(EnumEventType))]
 		public EnumEventType EnumEvent
 		{
 			get { return m_EnumEvent; }
@@ -314,7 +314,7 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("StringEvent", "", (XmlObjectBase.XmlElementType)0, typeof(StringEventType))]
+		[ElementInfoChoiceClsOptAttribute("StringEvent", "", XmlObjectBase.XmlElementType.Element, typeof(StringEventType))]
 		public StringEventType StringEvent
 		{
 			get { return m_StringEvent; }
@@ -333,7 +333,7 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("CompositeViewItem", "", (XmlObjectBase.XmlElementType)0, typeof(CompositeViewItemType))]
+		[ElementInfoChoiceClsOptAttribute("CompositeViewItem", "", XmlObjectBase.XmlElementType.Element, typeof(CompositeViewItemType))]
 		public CompositeViewItemType CompositeViewItem
 		{
 			get { return m_CompositeViewItem; }

@@ -5,7 +5,7 @@ namespace Zalrevel.ScenarioFileLib
     using System;
     using LiquidTechnologies.Runtime;
 
-[XmlObjectInfoAttribute((XmlObjectBase.XmlElementGroupType)0, (XmlObjectBase.XmlElementType)0, "DrugAmountConditionType", @"http://www.zalrevel.com/Scenario",true , true, false)]
+[XmlObjectInfoAttribute(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element, "DrugAmountConditionType", @"http://www.zalrevel.com/Scenario",true , true, false)]
     public class DrugAmountConditionType : Zalrevel.ScenarioFile.XmlCommonBase, IDrugConditionType
 {
     /// <summary>
@@ -18,15 +18,15 @@ namespace Zalrevel.ScenarioFileLib
         Zalrevel.ScenarioFile.Registration.iRegistrationIndicator = 0;
         m_Transition = TransitionEnum.NONE;
         m_IsValidTransition = true;
-        m_NextExecutionElementStorageId = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
+        m_NextExecutionElementStorageId = Conversions.ui4FromString("0",WhitespaceUtils.WhitespaceRule.Collapse);
         m_IsValidNextExecutionElementStorageId = true;
         m_Description = null;
         m_Response=null;
         m_IdToTest = "";
         m_TrueWhen = TrueWhenEnum.WHEN_TRUE;
-        m_MustBeTrueFor_Seconds = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
+        m_MustBeTrueFor_Seconds = Conversions.ui4FromString("0",WhitespaceUtils.WhitespaceRule.Collapse);
         m_IsValidMustBeTrueFor_Seconds = true;
-        m_Timeout_Seconds = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
+        m_Timeout_Seconds = Conversions.ui4FromString("0",WhitespaceUtils.WhitespaceRule.Collapse);
         m_IsValidTimeout_Seconds = true;
         m_TypeOfTimeout = TimeoutEnum.NONE;
         m_IsValidTypeOfTimeout = true;
@@ -163,7 +163,7 @@ namespace Zalrevel.ScenarioFileLib
         }
     }
 
-    [AttributeInfoPrimitiveAttribute("NextExecutionElementStorageId","", "IsValidNextExecutionElementStorageId", (Conversions.ConversionType)9 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
+    [AttributeInfoPrimitiveAttribute("NextExecutionElementStorageId","", "IsValidNextExecutionElementStorageId", Conversions.ConversionType.type_ui4, null ,WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
     public uint NextExecutionElementStorageId
     {
         get
@@ -192,12 +192,12 @@ namespace Zalrevel.ScenarioFileLib
             {
                 // The default is parsed from the same text "0" that the attribute metadata
                 // declares as the default.
-                m_NextExecutionElementStorageId = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
+                m_NextExecutionElementStorageId = Conversions.ui4FromString("0",WhitespaceUtils.WhitespaceRule.Collapse);
                 m_IsValidNextExecutionElementStorageId = value;
             }
         }
     }
-    [ElementInfoSeqClsOptAttribute("Description","",(XmlObjectBase.XmlElementType)0,typeof(TranslatableStringType))]    
+    [ElementInfoSeqClsOptAttribute("Description","",XmlObjectBase.XmlElementType.Element,typeof(TranslatableStringType))]    
     public TranslatableStringType Description
     {
         get
@@ -222,7 +222,7 @@ namespace Zalrevel.ScenarioFileLib
             NotifyPropertyChanged("Description");            
         }
     }
-    [ElementInfoSeqClsOptAttribute("Response","",(XmlObjectBase.XmlElementType)0,typeof(ResponseGroupType))]    
+    [ElementInfoSeqClsOptAttribute("Response","",XmlObjectBase.XmlElementType.Element,typeof(ResponseGroupType))]    
     public ResponseGroupType Response
     {
         get
@@ -245,7 +245,7 @@ namespace Zalrevel.ScenarioFileLib
         }
     }
 
-    [AttributeInfoPrimitiveAttribute("IdToTest","", (Conversions.ConversionType)23 , null ,(WhitespaceUtils.WhitespaceRule)1, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
+    [AttributeInfoPrimitiveAttribute("IdToTest","", Conversions.ConversionType.type_string, null ,WhitespaceUtils.WhitespaceRule.Preserve, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
     public string IdToTest
     {
         get
@@ -285,7 +285,7 @@ namespace Zalrevel.ScenarioFileLib
     /// MustBeTrueFor_Seconds is an unsigned 32-bit count of seconds from 0 to 4294967295. Negative
     /// values cannot be represented.
     /// </summary>
-    [AttributeInfoPrimitiveAttribute("MustBeTrueFor_Seconds","", "IsValidMustBeTrueFor_Seconds", (Conversions.ConversionType)9 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
+    [AttributeInfoPrimitiveAttribute("MustBeTrueFor_Seconds","", "IsValidMustBeTrueFor_Seconds", Conversions.ConversionType.type_ui4, null ,WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
     public uint MustBeTrueFor_Seconds
     {
         get
@@ -312,7 +312,7 @@ namespace Zalrevel.ScenarioFileLib
         {
             if (value != m_IsValidMustBeTrueFor_Seconds)
             {
-                m_MustBeTrueFor_Seconds = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
+                m_MustBeTrueFor_Seconds = Conversions.ui4FromString("0",WhitespaceUtils.WhitespaceRule.Collapse);
                 m_IsValidMustBeTrueFor_Seconds = value;
             }
         }
@@ -322,7 +322,7 @@ namespace Zalrevel.ScenarioFileLib
     /// Timeout_Seconds is also unsigned. It is stored independently of TypeOfTimeout, and nothing
     /// here checks that the two agree.
     /// </summary>
-    [AttributeInfoPrimitiveAttribute("Timeout_Seconds","", "IsValidTimeout_Seconds", (Conversions.ConversionType)9 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
+    [AttributeInfoPrimitiveAttribute("Timeout_Seconds","", "IsValidTimeout_Seconds", Conversions.ConversionType.type_ui4, null ,WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
     public uint Timeout_Seconds
     {
         get
@@ -349,7 +349,7 @@ namespace Zalrevel.ScenarioFileLib
         {
             if (value != m_IsValidTimeout_Seconds)
             {
-                m_Timeout_Seconds = Conversions.ui4FromString("0",(WhitespaceUtils.WhitespaceRule)3);
+                m_Timeout_Seconds = Conversions.ui4FromString("0",WhitespaceUtils.WhitespaceRule.Collapse);
                 m_IsValidTimeout_Seconds = value;
             }
         }
@@ -396,7 +396,7 @@ namespace Zalrevel.ScenarioFileLib
     /// Reading TimerId on a fresh object throws until it is assigned or IsValidTimerId is set to
     /// true. Setting the flag to true leaves the value as "".
     /// </summary>
-    [AttributeInfoPrimitiveAttribute("TimerId","", "IsValidTimerId", (Conversions.ConversionType)23 , null ,(WhitespaceUtils.WhitespaceRule)1, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
+    [AttributeInfoPrimitiveAttribute("TimerId","", "IsValidTimerId", Conversions.ConversionType.type_string, null ,WhitespaceUtils.WhitespaceRule.Preserve, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
     public string TimerId
     {
         get
@@ -438,7 +438,7 @@ namespace Zalrevel.ScenarioFileLib
     /// RouteEnumId follows the same rules as TimerId: it is absent by default, and reading it while
     /// absent throws.
     /// </summary>
-    [AttributeInfoPrimitiveAttribute("RouteEnumId","", "IsValidRouteEnumId", (Conversions.ConversionType)23 , null ,(WhitespaceUtils.WhitespaceRule)1, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
+    [AttributeInfoPrimitiveAttribute("RouteEnumId","", "IsValidRouteEnumId", Conversions.ConversionType.type_string, null ,WhitespaceUtils.WhitespaceRule.Preserve, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
     public string RouteEnumId
     {
         get
@@ -475,7 +475,7 @@ namespace Zalrevel.ScenarioFileLib
     /// Amount and Concentration are separate optional elements. Assigning one does not clear the
     /// other.
     /// </summary>
-    [ElementInfoSeqClsOptAttribute("Amount","",(XmlObjectBase.XmlElementType)0,typeof(DrugAmountType))]    
+    [ElementInfoSeqClsOptAttribute("Amount","",XmlObjectBase.XmlElementType.Element,typeof(DrugAmountType))]    
     public DrugAmountType Amount
     {
         get
@@ -497,7 +497,7 @@ namespace Zalrevel.ScenarioFileLib
             NotifyPropertyChanged("Amount");            
         }
     }
-    [ElementInfoSeqClsOptAttribute("Concentration","",(XmlObjectBase.XmlElementType)0,typeof(DrugConcentrationType))]    
+    [ElementInfoSeqClsOptAttribute("Concentration","",XmlObjectBase.XmlElementType.Element,typeof(DrugConcentrationType))]    
     public DrugConcentrationType Concentration
     {
         get
@@ -532,7 +532,7 @@ namespace Zalrevel.ScenarioFileLib
 /// Describes a drug amount test: TestOperator compares an amount against DoubleValue.
 /// EqualTolerance and IsRelativePatientWeight are optional attributes that default to 0 and false.
 /// </summary>
-[XmlObjectInfoAttribute((XmlObjectBase.XmlElementGroupType)0, (XmlObjectBase.XmlElementType)0, "DrugAmountType", @"http://www.zalrevel.com/Scenario",true , false, false)]
+[XmlObjectInfoAttribute(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element, "DrugAmountType", @"http://www.zalrevel.com/Scenario",true , false, false)]
     public class DrugAmountType : Zalrevel.ScenarioFile.XmlCommonBase
 {
     override protected void Init()
@@ -542,9 +542,9 @@ namespace Zalrevel.ScenarioFileLib
         // DoubleValue has no validity flag, so it is always written. A new object compares against
         // 0 with EQUAL.
         m_DoubleValue = 0;
-        m_IsRelativePatientWeight = Conversions.booleanFromString("false",(WhitespaceUtils.WhitespaceRule)3);
+        m_IsRelativePatientWeight = Conversions.booleanFromString("false",WhitespaceUtils.WhitespaceRule.Collapse);
         m_IsValidIsRelativePatientWeight = true;
-        m_EqualTolerance = Conversions.r8FromString("0",(WhitespaceUtils.WhitespaceRule)3);
+        m_EqualTolerance = Conversions.r8FromString("0",WhitespaceUtils.WhitespaceRule.Collapse);
         m_IsValidEqualTolerance = true;
     }
     protected ConditionOperatorEnum m_TestOperator;
@@ -602,7 +602,7 @@ namespace Zalrevel.ScenarioFileLib
     /// DoubleValue is a required attribute with no default text, so the value is never treated as
     /// absent.
     /// </summary>
-    [AttributeInfoPrimitiveAttribute("DoubleValue","", (Conversions.ConversionType)12 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
+    [AttributeInfoPrimitiveAttribute("DoubleValue","", Conversions.ConversionType.type_r8, null ,WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
     public double DoubleValue
     {
         get
@@ -621,7 +621,7 @@ namespace Zalrevel.ScenarioFileLib
     /// When IsRelativePatientWeight is true, DoubleValue is read in relation to patient weight. The
     /// flag only records this; nothing here scales the value.
     /// </summary>
-    [AttributeInfoPrimitiveAttribute("IsRelativePatientWeight","", "IsValidIsRelativePatientWeight", (Conversions.ConversionType)24 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, "false" )]    
+    [AttributeInfoPrimitiveAttribute("IsRelativePatientWeight","", "IsValidIsRelativePatientWeight", Conversions.ConversionType.type_boolean, null ,WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, "false" )]    
     public bool IsRelativePatientWeight
     {
         get
@@ -650,7 +650,7 @@ namespace Zalrevel.ScenarioFileLib
             {
                 // Resetting to false matches the declared default "false" in the attribute
                 // metadata above.
-                m_IsRelativePatientWeight = Conversions.booleanFromString("false",(WhitespaceUtils.WhitespaceRule)3);
+                m_IsRelativePatientWeight = Conversions.booleanFromString("false",WhitespaceUtils.WhitespaceRule.Collapse);
                 m_IsValidIsRelativePatientWeight = value;
             }
         }
@@ -659,7 +659,7 @@ namespace Zalrevel.ScenarioFileLib
     /// <summary>
     /// EqualTolerance is a double, and nothing here checks its range. It starts valid at 0.
     /// </summary>
-    [AttributeInfoPrimitiveAttribute("EqualTolerance","", "IsValidEqualTolerance", (Conversions.ConversionType)12 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
+    [AttributeInfoPrimitiveAttribute("EqualTolerance","", "IsValidEqualTolerance", Conversions.ConversionType.type_r8, null ,WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, "0" )]    
     public double EqualTolerance
     {
         get
@@ -688,7 +688,7 @@ namespace Zalrevel.ScenarioFileLib
             {
                 // Re-enabling the attribute after disabling it yields 0, not the earlier
                 // tolerance.
-                m_EqualTolerance = Conversions.r8FromString("0",(WhitespaceUtils.WhitespaceRule)3);
+                m_EqualTolerance = Conversions.r8FromString("0",WhitespaceUtils.WhitespaceRule.Collapse);
                 m_IsValidEqualTolerance = value;
             }
         }
@@ -708,7 +708,7 @@ namespace Zalrevel.ScenarioFileLib
 /// Example: 5 with DividendUnit "mg" and DivisorUnit "mL" expresses 5 mg per mL. All three
 /// attributes are required and have no validity flags.
 /// </summary>
-[XmlObjectInfoAttribute((XmlObjectBase.XmlElementGroupType)0, (XmlObjectBase.XmlElementType)0, "DrugConcentrationType", @"http://www.zalrevel.com/Scenario",true , false, false)]
+[XmlObjectInfoAttribute(XmlObjectBase.XmlElementGroupType.Sequence, XmlObjectBase.XmlElementType.Element, "DrugConcentrationType", @"http://www.zalrevel.com/Scenario",true , false, false)]
     public class DrugConcentrationType : Zalrevel.ScenarioFile.XmlCommonBase
 {
     override protected void Init()
@@ -749,7 +749,7 @@ namespace Zalrevel.ScenarioFileLib
         get { return @"http://www.zalrevel.com/Scenario"; }
     }
 
-    [AttributeInfoPrimitiveAttribute("ConcentrationValue","", (Conversions.ConversionType)12 , null ,(WhitespaceUtils.WhitespaceRule)3, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
+    [AttributeInfoPrimitiveAttribute("ConcentrationValue","", Conversions.ConversionType.type_r8, null ,WhitespaceUtils.WhitespaceRule.Collapse, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
     public double ConcentrationValue
     {
         get
@@ -764,7 +764,7 @@ namespace Zalrevel.ScenarioFileLib
         }
     }
 
-    [AttributeInfoPrimitiveAttribute("DividendUnit","", (Conversions.ConversionType)23 , null ,(WhitespaceUtils.WhitespaceRule)1, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
+    [AttributeInfoPrimitiveAttribute("DividendUnit","", Conversions.ConversionType.type_string, null ,WhitespaceUtils.WhitespaceRule.Preserve, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
     public string DividendUnit
     {
         get
@@ -782,7 +782,7 @@ namespace Zalrevel.ScenarioFileLib
         }
     }
 
-    [AttributeInfoPrimitiveAttribute("DivisorUnit","", (Conversions.ConversionType)23 , null ,(WhitespaceUtils.WhitespaceRule)1, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
+    [AttributeInfoPrimitiveAttribute("DivisorUnit","", Conversions.ConversionType.type_string, null ,WhitespaceUtils.WhitespaceRule.Preserve, "", -1, -1, "", "", "", "", -1, -1, -1, null)]    
     public string DivisorUnit
     {
         get

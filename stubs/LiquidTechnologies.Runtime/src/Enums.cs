@@ -1,8 +1,7 @@
 // Stand-in for the LiquidTechnologies.Runtime XML data-binding runtime used by the generated
 // classes of 002 (drug file) and 006 (scenario file). Written from those callers only.
 // The generated files spell the same enum value in many ways; every spelling they use is accepted
-// here as an alias of one value. The numbers 1/3 (whitespace), 0/1 (group), 0 (element type) and
-// 9/12/23/24 (conversion) are the ones the files cast to directly.
+// here as an alias of one value.
 namespace LiquidTechnologies.Runtime
 {
     /// <summary>End-of-line sequence used when XML text is written.</summary>
