@@ -201,7 +201,7 @@ namespace ManikinCapabilitiesHelperCsNet
 
             // FromXml is expected to throw on malformed resource data, so a failure here stops the
             // constructor and thus Get().
-            file.FromXml((string)xmlData);
+            file.FromXml(xmlData);
             StandardEventTypeList = FillEventList(file);
         }
 
@@ -214,7 +214,7 @@ namespace ManikinCapabilitiesHelperCsNet
             EventViewType eventView = new EventViewType();
             // Only the event view's categories are read; LoadScenarioEvents adds to or replaces
             // the existing session list and never clears it.
-            eventView.FromXml((string)xmlData);
+            eventView.FromXml(xmlData);
 
             // Create list of events
             foreach (AnyViewItemType avit in FillEventList(eventView))
