@@ -487,8 +487,7 @@ namespace Zalrevel.ScenarioFileLib
 
 		public override object Clone()
 		{
-			InitialEventValuesType clone = new InitialEventValuesType(_elementName);
-			return clone;
+			return new InitialEventValuesType(_elementName);
 		}
 	}
 
