@@ -209,7 +209,7 @@ namespace ScenarioFileLib {
                 // The string is passed through whitespace preservation as the metadata declares.
                 // Numeric and boolean attributes instead use the collapse rule when parsed from a
                 // file.
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                value = WhitespaceUtils.Preserve(value);
                 m_Id = value;
                 NotifyPropertyChanged("Id");
             }
@@ -232,7 +232,7 @@ namespace ScenarioFileLib {
                 // Assigning a value always marks the attribute valid, even when the value is
                 // empty. Only setting IsValidAlias to false removes it again.
                 UndoManagerAccess.UndoManager.OnChanged((object) this, "Alias", (object) this.m_Alias, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidAlias = true;
                 m_Alias = value;
                 NotifyPropertyChanged("Alias");
@@ -272,7 +272,7 @@ namespace ScenarioFileLib {
             set
             {
                 UndoManagerAccess.UndoManager.OnChanged((object) this, "Lang", (object) this.m_Lang, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidLang = true;
                 m_Lang = value;
                 NotifyPropertyChanged("Lang");
@@ -307,7 +307,7 @@ namespace ScenarioFileLib {
             set
             {
                 UndoManagerAccess.UndoManager.OnChanged((object) this, "Description", (object) this.m_Description, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidDescription = true;
                 m_Description = value;
                 NotifyPropertyChanged("Description");
@@ -382,7 +382,7 @@ namespace ScenarioFileLib {
             set
             {
                 UndoManagerAccess.UndoManager.OnChanged((object) this, "MediaFileName", (object) this.m_MediaFileName, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidMediaFileName = true;
                 m_MediaFileName = value;
                 NotifyPropertyChanged("MediaFileName");
@@ -574,7 +574,7 @@ namespace ScenarioFileLib {
             set
             {
                 UndoManagerAccess.UndoManager.OnChanged((object) this, "FilterTag", (object) this.m_FilterTag, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidFilterTag = true;
                 m_FilterTag = value;
                 NotifyPropertyChanged("FilterTag");
@@ -687,7 +687,7 @@ namespace ScenarioFileLib {
             set
             {
                 UndoManagerAccess.UndoManager.OnChanged((object) this, "Unit", (object) this.m_Unit, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidUnit = true;
                 m_Unit = value;
                 NotifyPropertyChanged("Unit");

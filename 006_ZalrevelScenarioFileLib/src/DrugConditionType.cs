@@ -108,7 +108,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidNextExecutionElementStorageId) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property NextExecutionElementStorageId is not valid. Set NextExecutionElementStorageIdValid = true");
 						return m_NextExecutionElementStorageId;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "NextExecutionElementStorageId", m_NextExecutionElementStorageId, (uint)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "NextExecutionElementStorageId", m_NextExecutionElementStorageId, value);
 						m_IsValidNextExecutionElementStorageId = true;
 						m_NextExecutionElementStorageId = value;
 						NotifyPropertyChanged("NextExecutionElementStorageId");
@@ -156,7 +156,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_IdToTest;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "IdToTest", m_IdToTest, (string)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "IdToTest", m_IdToTest, value);
 						// Whitespace in the id is kept as given, because the attribute uses the
 						// preserve rule.
 						value = LiquidTechnologies.Runtime.WhitespaceUtils.Preserve(value);
@@ -185,7 +185,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidMustBeTrueFor_Seconds) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property MustBeTrueFor_Seconds is not valid. Set MustBeTrueFor_SecondsValid = true");
 						return m_MustBeTrueFor_Seconds;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "MustBeTrueFor_Seconds", m_MustBeTrueFor_Seconds, (uint)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "MustBeTrueFor_Seconds", m_MustBeTrueFor_Seconds, value);
 						m_IsValidMustBeTrueFor_Seconds = true;
 						m_MustBeTrueFor_Seconds = value;
 						NotifyPropertyChanged("MustBeTrueFor_Seconds");
@@ -207,7 +207,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidTimeout_Seconds) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property Timeout_Seconds is not valid. Set Timeout_SecondsValid = true");
 						return m_Timeout_Seconds;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "Timeout_Seconds", m_Timeout_Seconds, (uint)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "Timeout_Seconds", m_Timeout_Seconds, value);
 						m_IsValidTimeout_Seconds = true;
 						m_Timeout_Seconds = value;
 						NotifyPropertyChanged("Timeout_Seconds");
@@ -248,7 +248,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidTimerId) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property TimerId is not valid. Set TimerIdValid = true");
 						return m_TimerId;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "TimerId", m_TimerId, (string)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "TimerId", m_TimerId, value);
 						// Whitespace is preserved before the flag and value are stored, so the
 						// string read back is exactly the one that was assigned.
 						value = LiquidTechnologies.Runtime.WhitespaceUtils.Preserve(value);
@@ -273,7 +273,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidRouteEnumId) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property RouteEnumId is not valid. Set RouteEnumIdValid = true");
 						return m_RouteEnumId;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "RouteEnumId", m_RouteEnumId, (string)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "RouteEnumId", m_RouteEnumId, value);
 						// Same preserve-then-mark-present order as TimerId.
 						value = LiquidTechnologies.Runtime.WhitespaceUtils.Preserve(value);
 						m_IsValidRouteEnumId = true;

@@ -51,7 +51,7 @@ namespace Zalrevel.ScenarioFileLib {
 						}
 					// Each setter records the old value for undo before storing the new one, then
 					// raises a change notification.
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "DefaultValue", m_DefaultValue, (double)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "DefaultValue", m_DefaultValue, value);
 						m_DefaultValue = value;
 						NotifyPropertyChanged("DefaultValue");
 						}
@@ -61,7 +61,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_MinValue;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "MinValue", m_MinValue, (double)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "MinValue", m_MinValue, value);
 						m_MinValue = value;
 						NotifyPropertyChanged("MinValue");
 						}
@@ -71,7 +71,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_MaxValue;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "MaxValue", m_MaxValue, (double)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "MaxValue", m_MaxValue, value);
 						m_MaxValue = value;
 						NotifyPropertyChanged("MaxValue");
 						}
@@ -83,7 +83,7 @@ namespace Zalrevel.ScenarioFileLib {
 						}
 					// The setter stores any double as given, including zero, so nothing here keeps
 					// the factor non-zero.
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "ConversionFactorToISO", m_ConversionFactorToISO, (double)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "ConversionFactorToISO", m_ConversionFactorToISO, value);
 						m_ConversionFactorToISO = value;
 						NotifyPropertyChanged("ConversionFactorToISO");
 						}
@@ -96,7 +96,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidIsRelativePatientWeight) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property IsRelativePatientWeight is not valid. Set IsRelativePatientWeightValid = true");
 						return m_IsRelativePatientWeight;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "IsRelativePatientWeight", m_IsRelativePatientWeight, (bool)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "IsRelativePatientWeight", m_IsRelativePatientWeight, value);
 						m_IsValidIsRelativePatientWeight = true;
 						m_IsRelativePatientWeight = value;
 						NotifyPropertyChanged("IsRelativePatientWeight");
@@ -121,7 +121,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_DisplayDecimals;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "DisplayDecimals", m_DisplayDecimals, (double)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "DisplayDecimals", m_DisplayDecimals, value);
 						m_DisplayDecimals = value;
 						NotifyPropertyChanged("DisplayDecimals");
 						}
@@ -132,7 +132,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidInfusionRateUnit) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property InfusionRateUnit is not valid. Set InfusionRateUnitValid = true");
 						return m_InfusionRateUnit;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "InfusionRateUnit", m_InfusionRateUnit, (string)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "InfusionRateUnit", m_InfusionRateUnit, value);
 						// The unit string is kept with its whitespace, following the preserve rule
 						// of the attribute.
 						value = LiquidTechnologies.Runtime.WhitespaceUtils.Preserve(value);

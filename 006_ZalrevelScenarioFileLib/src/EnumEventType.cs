@@ -211,7 +211,7 @@ namespace Zalrevel.ScenarioFileLib
 		{
 			// Id has no IsValid flag. It always reads back, as "" until it is set.
 			get {
-				return (string)m_Id;
+				return m_Id;
 			}
 			set {
 				// The undo manager receives the old field and the raw incoming value before
@@ -219,7 +219,7 @@ namespace Zalrevel.ScenarioFileLib
 				// differ from the stored one.
 				UndoManagerAccess.UndoManager.OnChanged(this, "Id", m_Id, value);
 				value = WhitespaceUtils.Preserve(value);
-				m_Id = (string)value;
+				m_Id = value;
 				NotifyPropertyChanged("Id");
 			}
 		}
@@ -236,13 +236,13 @@ namespace Zalrevel.ScenarioFileLib
 				// IsValidAlias first.
 				if (m_IsValidAlias == false)
 					throw new LtInvalidStateException("The Property Alias is not valid. Set AliasValid = true");
-				return (string)m_Alias;
+				return m_Alias;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "Alias", m_Alias, value);
 				value = WhitespaceUtils.Preserve(value);
 				m_IsValidAlias = true;
-				m_Alias = (string)value;
+				m_Alias = value;
 				NotifyPropertyChanged("Alias");
 			}
 		}
@@ -274,13 +274,13 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidLang == false)
 					throw new LtInvalidStateException("The Property Lang is not valid. Set LangValid = true");
-				return (string)m_Lang;
+				return m_Lang;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "Lang", m_Lang, value);
 				value = WhitespaceUtils.Preserve(value);
 				m_IsValidLang = true;
-				m_Lang = (string)value;
+				m_Lang = value;
 				NotifyPropertyChanged("Lang");
 			}
 		}
@@ -307,13 +307,13 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidDescription == false)
 					throw new LtInvalidStateException("The Property Description is not valid. Set DescriptionValid = true");
-				return (string)m_Description;
+				return m_Description;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "Description", m_Description, value);
 				value = WhitespaceUtils.Preserve(value);
 				m_IsValidDescription = true;
-				m_Description = (string)value;
+				m_Description = value;
 				NotifyPropertyChanged("Description");
 			}
 		}
@@ -340,7 +340,7 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidKey == false)
 					throw new LtInvalidStateException("The Property Key is not valid. Set KeyValid = true");
-				return (uint)m_Key;
+				return m_Key;
 			}
 			set {
 				// Numeric and boolean setters skip WhitespaceUtils.Preserve because they hold no
@@ -348,7 +348,7 @@ namespace Zalrevel.ScenarioFileLib
 				// accepted, with no range check.
 				UndoManagerAccess.UndoManager.OnChanged(this, "Key", m_Key, value);
 				m_IsValidKey = true;
-				m_Key = (uint)value;
+				m_Key = value;
 				NotifyPropertyChanged("Key");
 			}
 		}
@@ -375,13 +375,13 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidMediaFileName == false)
 					throw new LtInvalidStateException("The Property MediaFileName is not valid. Set MediaFileNameValid = true");
-				return (string)m_MediaFileName;
+				return m_MediaFileName;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "MediaFileName", m_MediaFileName, value);
 				value = WhitespaceUtils.Preserve(value);
 				m_IsValidMediaFileName = true;
-				m_MediaFileName = (string)value;
+				m_MediaFileName = value;
 				NotifyPropertyChanged("MediaFileName");
 			}
 		}
@@ -408,12 +408,12 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidMediaHeight == false)
 					throw new LtInvalidStateException("The Property MediaHeight is not valid. Set MediaHeightValid = true");
-				return (uint)m_MediaHeight;
+				return m_MediaHeight;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "MediaHeight", m_MediaHeight, value);
 				m_IsValidMediaHeight = true;
-				m_MediaHeight = (uint)value;
+				m_MediaHeight = value;
 				NotifyPropertyChanged("MediaHeight");
 			}
 		}
@@ -440,12 +440,12 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidMediaWidth == false)
 					throw new LtInvalidStateException("The Property MediaWidth is not valid. Set MediaWidthValid = true");
-				return (uint)m_MediaWidth;
+				return m_MediaWidth;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "MediaWidth", m_MediaWidth, value);
 				m_IsValidMediaWidth = true;
-				m_MediaWidth = (uint)value;
+				m_MediaWidth = value;
 				NotifyPropertyChanged("MediaWidth");
 			}
 		}
@@ -555,13 +555,13 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidFilterTag == false)
 					throw new LtInvalidStateException("The Property FilterTag is not valid. Set FilterTagValid = true");
-				return (string)m_FilterTag;
+				return m_FilterTag;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "FilterTag", m_FilterTag, value);
 				value = WhitespaceUtils.Preserve(value);
 				m_IsValidFilterTag = true;
-				m_FilterTag = (string)value;
+				m_FilterTag = value;
 				NotifyPropertyChanged("FilterTag");
 			}
 		}
@@ -588,12 +588,12 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidAllowReportWithoutValue == false)
 					throw new LtInvalidStateException("The Property AllowReportWithoutValue is not valid. Set AllowReportWithoutValueValid = true");
-				return (bool)m_AllowReportWithoutValue;
+				return m_AllowReportWithoutValue;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "AllowReportWithoutValue", m_AllowReportWithoutValue, value);
 				m_IsValidAllowReportWithoutValue = true;
-				m_AllowReportWithoutValue = (bool)value;
+				m_AllowReportWithoutValue = value;
 				NotifyPropertyChanged("AllowReportWithoutValue");
 			}
 		}
@@ -624,12 +624,12 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidShowAsSimple == false)
 					throw new LtInvalidStateException("The Property ShowAsSimple is not valid. Set ShowAsSimpleValid = true");
-				return (bool)m_ShowAsSimple;
+				return m_ShowAsSimple;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "ShowAsSimple", m_ShowAsSimple, value);
 				m_IsValidShowAsSimple = true;
-				m_ShowAsSimple = (bool)value;
+				m_ShowAsSimple = value;
 				NotifyPropertyChanged("ShowAsSimple");
 			}
 		}
@@ -657,13 +657,13 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidUnit == false)
 					throw new LtInvalidStateException("The Property Unit is not valid. Set UnitValid = true");
-				return (string)m_Unit;
+				return m_Unit;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "Unit", m_Unit, value);
 				value = WhitespaceUtils.Preserve(value);
 				m_IsValidUnit = true;
-				m_Unit = (string)value;
+				m_Unit = value;
 				NotifyPropertyChanged("Unit");
 			}
 		}
@@ -710,12 +710,12 @@ namespace Zalrevel.ScenarioFileLib
 			get {
 				if (m_IsValidAllowMultiple == false)
 					throw new LtInvalidStateException("The Property AllowMultiple is not valid. Set AllowMultipleValid = true");
-				return (bool)m_AllowMultiple;
+				return m_AllowMultiple;
 			}
 			set {
 				UndoManagerAccess.UndoManager.OnChanged(this, "AllowMultiple", m_AllowMultiple, value);
 				m_IsValidAllowMultiple = true;
-				m_AllowMultiple = (bool)value;
+				m_AllowMultiple = value;
 				NotifyPropertyChanged("AllowMultiple");
 			}
 		}
