@@ -91,25 +91,25 @@ namespace Zalrevel.ScenarioFileLib
 			if (m_Event != null)
 			    res.m_Event = (IEventType)((ICloneable)m_Event).Clone();
 			res.m_DrugEvent = null;
-			if ((object)m_DrugEvent != null)
+			if (m_DrugEvent != null)
 			    res.m_DrugEvent = (DrugEventType)m_DrugEvent.Clone();
 			res.m_BoolEvent = null;
-			if ((object)m_BoolEvent != null)
+			if (m_BoolEvent != null)
 			    res.m_BoolEvent = (BoolEventType)m_BoolEvent.Clone();
 			res.m_IntEvent = null;
-			if ((object)m_IntEvent != null)
+			if (m_IntEvent != null)
 			    res.m_IntEvent = (IntEventType)m_IntEvent.Clone();
 			res.m_DoubleEvent = null;
-			if ((object)m_DoubleEvent != null)
+			if (m_DoubleEvent != null)
 			    res.m_DoubleEvent = (DoubleEventType)m_DoubleEvent.Clone();
 			res.m_EnumEvent = null;
-			if ((object)m_EnumEvent != null)
+			if (m_EnumEvent != null)
 			    res.m_EnumEvent = (EnumEventType)m_EnumEvent.Clone();
 			res.m_StringEvent = null;
-			if ((object)m_StringEvent != null)
+			if (m_StringEvent != null)
 			    res.m_StringEvent = (StringEventType)m_StringEvent.Clone();
 			res.m_CompositeViewItem = null;
-			if ((object)m_CompositeViewItem != null)
+			if (m_CompositeViewItem != null)
 			    res.m_CompositeViewItem = (CompositeViewItemType)m_CompositeViewItem.Clone();
 			res._validElement = _validElement;
 			return res;
@@ -223,8 +223,8 @@ namespace Zalrevel.ScenarioFileLib
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "DrugEvent", m_DrugEvent, value);
-				ClearChoice(((object)value == null) ? "" : "DrugEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "DrugEvent");
+				if (value == null)
 				    m_DrugEvent = null;
 				else
 				{
@@ -245,8 +245,8 @@ namespace Zalrevel.ScenarioFileLib
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "BoolEvent", m_BoolEvent, value);
-				ClearChoice(((object)value == null) ? "" : "BoolEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "BoolEvent");
+				if (value == null)
 				    m_BoolEvent = null;
 				else
 				{
@@ -264,8 +264,8 @@ namespace Zalrevel.ScenarioFileLib
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "IntEvent", m_IntEvent, value);
-				ClearChoice(((object)value == null) ? "" : "IntEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "IntEvent");
+				if (value == null)
 				    m_IntEvent = null;
 				else
 				{
@@ -283,8 +283,8 @@ namespace Zalrevel.ScenarioFileLib
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "DoubleEvent", m_DoubleEvent, value);
-				ClearChoice(((object)value == null) ? "" : "DoubleEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "DoubleEvent");
+				if (value == null)
 				    m_DoubleEvent = null;
 				else
 				{
@@ -302,8 +302,8 @@ namespace Zalrevel.ScenarioFileLib
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "EnumEvent", m_EnumEvent, value);
-				ClearChoice(((object)value == null) ? "" : "EnumEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "EnumEvent");
+				if (value == null)
 				    m_EnumEvent = null;
 				else
 				{
@@ -321,8 +321,8 @@ namespace Zalrevel.ScenarioFileLib
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "StringEvent", m_StringEvent, value);
-				ClearChoice(((object)value == null) ? "" : "StringEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "StringEvent");
+				if (value == null)
 				    m_StringEvent = null;
 				else
 				{
@@ -340,8 +340,8 @@ namespace Zalrevel.ScenarioFileLib
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "CompositeViewItem", m_CompositeViewItem, value);
-				ClearChoice(((object)value == null) ? "" : "CompositeViewItem");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "CompositeViewItem");
+				if (value == null)
 				    m_CompositeViewItem = null;
 				else
 				{

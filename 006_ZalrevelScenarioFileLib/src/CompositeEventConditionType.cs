@@ -138,7 +138,7 @@ namespace Zalrevel.ScenarioFileLib
         set
         {
           // The undo entry is recorded before the field changes, so it captures the old value.
-          UndoManagerAccess.UndoManager.OnChanged(this, "Transition", (object)m_Transition, (object)value);          
+          UndoManagerAccess.UndoManager.OnChanged(this, "Transition", m_Transition, value);          
           m_Transition = value;
           m_IsValidTransition = true;
           NotifyPropertyChanged("Transition");
@@ -178,7 +178,7 @@ namespace Zalrevel.ScenarioFileLib
         // Any assignment, including 0, marks the attribute present so it is written out.
         set
         {
-          UndoManagerAccess.UndoManager.OnChanged(this, "NextExecutionElementStorageId", (object)m_NextExecutionElementStorageId, (object)value);          
+          UndoManagerAccess.UndoManager.OnChanged(this, "NextExecutionElementStorageId", m_NextExecutionElementStorageId, value);          
           m_IsValidNextExecutionElementStorageId = true;
           m_NextExecutionElementStorageId = value;
           NotifyPropertyChanged("NextExecutionElementStorageId");
@@ -283,7 +283,7 @@ namespace Zalrevel.ScenarioFileLib
         // TrueWhen has no IsValid flag, so it is always readable and always written.
         set
         {
-          UndoManagerAccess.UndoManager.OnChanged(this, "TrueWhen", (object)m_TrueWhen, (object)value);          
+          UndoManagerAccess.UndoManager.OnChanged(this, "TrueWhen", m_TrueWhen, value);          
           m_TrueWhen = value;
           NotifyPropertyChanged("TrueWhen");
         }
@@ -303,7 +303,7 @@ namespace Zalrevel.ScenarioFileLib
         // Setting any value, including 0, marks the attribute present.
         set
         {
-          UndoManagerAccess.UndoManager.OnChanged(this, "MustBeTrueFor_Seconds", (object)m_MustBeTrueFor_Seconds, (object)value);          
+          UndoManagerAccess.UndoManager.OnChanged(this, "MustBeTrueFor_Seconds", m_MustBeTrueFor_Seconds, value);          
           m_IsValidMustBeTrueFor_Seconds = true;
           m_MustBeTrueFor_Seconds = value;
           NotifyPropertyChanged("MustBeTrueFor_Seconds");
@@ -342,7 +342,7 @@ namespace Zalrevel.ScenarioFileLib
         // to false.
         set
         {
-          UndoManagerAccess.UndoManager.OnChanged(this, "Timeout_Seconds", (object)m_Timeout_Seconds, (object)value);          
+          UndoManagerAccess.UndoManager.OnChanged(this, "Timeout_Seconds", m_Timeout_Seconds, value);          
           m_IsValidTimeout_Seconds = true;
           m_Timeout_Seconds = value;
           NotifyPropertyChanged("Timeout_Seconds");
@@ -380,7 +380,7 @@ namespace Zalrevel.ScenarioFileLib
         // Assigning a value marks the timeout type as present.
         set
         {
-          UndoManagerAccess.UndoManager.OnChanged(this, "TypeOfTimeout", (object)m_TypeOfTimeout, (object)value);          
+          UndoManagerAccess.UndoManager.OnChanged(this, "TypeOfTimeout", m_TypeOfTimeout, value);          
           m_TypeOfTimeout = value;
           m_IsValidTypeOfTimeout = true;
           NotifyPropertyChanged("TypeOfTimeout");
@@ -464,7 +464,7 @@ namespace Zalrevel.ScenarioFileLib
         // equals the default.
         set
         {
-          UndoManagerAccess.UndoManager.OnChanged(this, "TrueWhenAll", (object)m_TrueWhenAll, (object)value);          
+          UndoManagerAccess.UndoManager.OnChanged(this, "TrueWhenAll", m_TrueWhenAll, value);          
           m_IsValidTrueWhenAll = true;
           m_TrueWhenAll = value;
           NotifyPropertyChanged("TrueWhenAll");

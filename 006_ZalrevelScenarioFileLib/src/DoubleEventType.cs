@@ -205,7 +205,7 @@ namespace ScenarioFileLib {
                 // The undo entry is recorded before the value is normalised and before the field
                 // changes. The undo manager therefore sees the raw incoming value, not the stored
                 // one. An entry is recorded even when the new value equals the old one.
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Id", (object) this.m_Id, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Id", this.m_Id, value);
                 // The string is passed through whitespace preservation as the metadata declares.
                 // Numeric and boolean attributes instead use the collapse rule when parsed from a
                 // file.
@@ -231,7 +231,7 @@ namespace ScenarioFileLib {
             {
                 // Assigning a value always marks the attribute valid, even when the value is
                 // empty. Only setting IsValidAlias to false removes it again.
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Alias", (object) this.m_Alias, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Alias", this.m_Alias, value);
                 value = WhitespaceUtils.Preserve(value);
                 m_IsValidAlias = true;
                 m_Alias = value;
@@ -271,7 +271,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Lang", (object) this.m_Lang, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Lang", this.m_Lang, value);
                 value = WhitespaceUtils.Preserve(value);
                 m_IsValidLang = true;
                 m_Lang = value;
@@ -306,7 +306,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Description", (object) this.m_Description, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Description", this.m_Description, value);
                 value = WhitespaceUtils.Preserve(value);
                 m_IsValidDescription = true;
                 m_Description = value;
@@ -345,7 +345,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Key", (object) this.m_Key, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Key", this.m_Key, value);
                 m_IsValidKey = true;
                 m_Key = value;
                 NotifyPropertyChanged("Key");
@@ -381,7 +381,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "MediaFileName", (object) this.m_MediaFileName, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "MediaFileName", this.m_MediaFileName, value);
                 value = WhitespaceUtils.Preserve(value);
                 m_IsValidMediaFileName = true;
                 m_MediaFileName = value;
@@ -416,7 +416,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "MediaHeight", (object) this.m_MediaHeight, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "MediaHeight", this.m_MediaHeight, value);
                 m_IsValidMediaHeight = true;
                 m_MediaHeight = value;
                 NotifyPropertyChanged("MediaHeight");
@@ -450,7 +450,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "MediaWidth", (object) this.m_MediaWidth, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "MediaWidth", this.m_MediaWidth, value);
                 m_IsValidMediaWidth = true;
                 m_MediaWidth = value;
                 NotifyPropertyChanged("MediaWidth");
@@ -484,7 +484,7 @@ namespace ScenarioFileLib {
             // parent set it last. Null removes the element from the output.
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Keywords", (object) this.m_Keywords, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Keywords", this.m_Keywords, value);
                 if (value == null)
                     m_Keywords = null;
                 else
@@ -507,7 +507,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Roles", (object) this.m_Roles, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Roles", this.m_Roles, value);
                 if (value == null)
                     m_Roles = null;
                 else
@@ -528,7 +528,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "InstructorProperties", (object) this.m_InstructorProperties, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "InstructorProperties", this.m_InstructorProperties, value);
                 if (value == null)
                     m_InstructorProperties = null;
                 else
@@ -549,7 +549,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "LogMessage", (object) this.m_LogMessage, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "LogMessage", this.m_LogMessage, value);
                 if (value == null)
                     m_LogMessage = null;
                 else
@@ -573,7 +573,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "FilterTag", (object) this.m_FilterTag, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "FilterTag", this.m_FilterTag, value);
                 value = WhitespaceUtils.Preserve(value);
                 m_IsValidFilterTag = true;
                 m_FilterTag = value;
@@ -612,7 +612,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "AllowReportWithoutValue", (object) this.m_AllowReportWithoutValue, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "AllowReportWithoutValue", this.m_AllowReportWithoutValue, value);
                 m_IsValidAllowReportWithoutValue = true;
                 m_AllowReportWithoutValue = value;
                 NotifyPropertyChanged("AllowReportWithoutValue");
@@ -652,7 +652,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "ShowAsSimple", (object) this.m_ShowAsSimple, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "ShowAsSimple", this.m_ShowAsSimple, value);
                 m_IsValidShowAsSimple = true;
                 m_ShowAsSimple = value;
                 NotifyPropertyChanged("ShowAsSimple");
@@ -686,7 +686,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Unit", (object) this.m_Unit, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Unit", this.m_Unit, value);
                 value = WhitespaceUtils.Preserve(value);
                 m_IsValidUnit = true;
                 m_Unit = value;
@@ -718,7 +718,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "UnsetEvent", (object) this.m_UnsetEvent, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "UnsetEvent", this.m_UnsetEvent, value);
                 if (value == null)
                     m_UnsetEvent = null;
                 else
@@ -746,7 +746,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "PreselectedValue", (object) this.m_PreselectedValue, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "PreselectedValue", this.m_PreselectedValue, value);
                 m_IsValidPreselectedValue = true;
                 m_PreselectedValue = value;
                 NotifyPropertyChanged("PreselectedValue");
@@ -783,7 +783,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "MaxValue", (object) this.m_MaxValue, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "MaxValue", this.m_MaxValue, value);
                 m_MaxValue = value;
                 NotifyPropertyChanged("MaxValue");
             }
@@ -799,7 +799,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "MinValue", (object) this.m_MinValue, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "MinValue", this.m_MinValue, value);
                 m_MinValue = value;
                 NotifyPropertyChanged("MinValue");
             }
@@ -822,7 +822,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "StepSize", (object) this.m_StepSize, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "StepSize", this.m_StepSize, value);
                 m_IsValidStepSize = true;
                 m_StepSize = value;
                 NotifyPropertyChanged("StepSize");
@@ -856,7 +856,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Explanation", (object) this.m_Explanation, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Explanation", this.m_Explanation, value);
                 if (value == null)
                     m_Explanation = null;
                 else
