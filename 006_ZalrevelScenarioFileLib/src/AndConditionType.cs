@@ -231,7 +231,7 @@ namespace Zalrevel.ScenarioFileLib
 				{					
 					// Renames the child to the Description slot so that it is written under that
 					// tag, whatever name it was created with.
-					this.SetElementName((XmlObjectBase) value, "Description");
+					this.SetElementName(value, "Description");
 					m_Description = value;
 				}
 				this.NotifyPropertyChanged("Description");
@@ -258,7 +258,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "Response");
+					this.SetElementName(value, "Response");
 					m_Response = value;
 				}
 				this.NotifyPropertyChanged("Response");
@@ -287,7 +287,7 @@ namespace Zalrevel.ScenarioFileLib
 				{
 					// Renames the incoming holder to LeftTerm. A holder moved over from RightTerm
 					// takes the new tag.
-					this.SetElementName((XmlObjectBase) value, "LeftTerm");
+					this.SetElementName(value, "LeftTerm");
 				}
 				m_LeftTerm = value;
 				this.NotifyPropertyChanged("LeftTerm");
@@ -314,7 +314,7 @@ namespace Zalrevel.ScenarioFileLib
 
 				if(value!=null)
 				{
-					this.SetElementName((XmlObjectBase) value, "RightTerm");
+					this.SetElementName(value, "RightTerm");
 				}
 				m_RightTerm = value;
 				this.NotifyPropertyChanged("RightTerm");

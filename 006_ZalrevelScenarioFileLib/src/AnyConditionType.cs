@@ -259,7 +259,7 @@ namespace Zalrevel.ScenarioFileLib
 				else
 				{					
 					// Renames the child so it is written under the TimeoutCondition tag.
-					this.SetElementName((XmlObjectBase) value, "TimeoutCondition");
+					this.SetElementName(value, "TimeoutCondition");
 					m_TimeoutCondition = value;
 				}
 				this.NotifyPropertyChanged("TimeoutCondition");
@@ -290,7 +290,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "AndCondition");
+					this.SetElementName(value, "AndCondition");
 					m_AndCondition = value;
 				}
 				this.NotifyPropertyChanged("AndCondition");
@@ -321,7 +321,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "OrCondition");
+					this.SetElementName(value, "OrCondition");
 					m_OrCondition = value;
 				}
 				this.NotifyPropertyChanged("OrCondition");
@@ -382,7 +382,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "EventCountCondition");
+					this.SetElementName(value, "EventCountCondition");
 					m_EventCountCondition = value;
 				}
 				this.NotifyPropertyChanged("EventCountCondition");
@@ -414,7 +414,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "EventValueCondition");
+					this.SetElementName(value, "EventValueCondition");
 					m_EventValueCondition = value;
 				}
 				this.NotifyPropertyChanged("EventValueCondition");
@@ -443,7 +443,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "EventValueSetCondition");
+					this.SetElementName(value, "EventValueSetCondition");
 					m_EventValueSetCondition = value;
 				}
 				this.NotifyPropertyChanged("EventValueSetCondition");
@@ -472,7 +472,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "ParamValueCondition");
+					this.SetElementName(value, "ParamValueCondition");
 					m_ParamValueCondition = value;
 				}
 				this.NotifyPropertyChanged("ParamValueCondition");
@@ -501,7 +501,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "UserDefinedValueCondition");
+					this.SetElementName(value, "UserDefinedValueCondition");
 					m_UserDefinedValueCondition = value;
 				}
 				this.NotifyPropertyChanged("UserDefinedValueCondition");
@@ -530,7 +530,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "CompositeEventCondition");
+					this.SetElementName(value, "CompositeEventCondition");
 					m_CompositeEventCondition = value;
 				}
 				this.NotifyPropertyChanged("CompositeEventCondition");
@@ -559,7 +559,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "DrugAmountCondition");
+					this.SetElementName(value, "DrugAmountCondition");
 					m_DrugAmountCondition = value;
 				}
 				this.NotifyPropertyChanged("DrugAmountCondition");
@@ -588,7 +588,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "DrugInfusionCondition");
+					this.SetElementName(value, "DrugInfusionCondition");
 					m_DrugInfusionCondition = value;
 				}
 				this.NotifyPropertyChanged("DrugInfusionCondition");
@@ -617,7 +617,7 @@ namespace Zalrevel.ScenarioFileLib
 				}
 				else
 				{					
-					this.SetElementName((XmlObjectBase) value, "ExpressionCondition");
+					this.SetElementName(value, "ExpressionCondition");
 					m_ExpressionCondition = value;
 				}
 				this.NotifyPropertyChanged("ExpressionCondition");

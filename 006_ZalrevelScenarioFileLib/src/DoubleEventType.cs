@@ -491,7 +491,7 @@ namespace ScenarioFileLib {
                 {
                     // The child is renamed so that it serialises under this property's element
                     // name, whatever name it carried before.
-                    SetElementName( (XmlObjectBase) value, "Keywords");
+                    SetElementName( value, "Keywords");
                     m_Keywords = value;
                 }
                 NotifyPropertyChanged("Keywords");
@@ -512,7 +512,7 @@ namespace ScenarioFileLib {
                     m_Roles = null;
                 else
                 {
-                    SetElementName( (XmlObjectBase) value, "Roles");
+                    SetElementName( value, "Roles");
                     m_Roles = value;
                 }
                 NotifyPropertyChanged("Roles");
@@ -533,7 +533,7 @@ namespace ScenarioFileLib {
                     m_InstructorProperties = null;
                 else
                 {
-                    SetElementName( (XmlObjectBase) value, "InstructorProperties");
+                    SetElementName( value, "InstructorProperties");
                     m_InstructorProperties = value;
                 }
                 NotifyPropertyChanged("InstructorProperties");
@@ -554,7 +554,7 @@ namespace ScenarioFileLib {
                     m_LogMessage = null;
                 else
                 {
-                    SetElementName( (XmlObjectBase) value, "LogMessage");
+                    SetElementName( value, "LogMessage");
                     m_LogMessage = value;
                 }
                 NotifyPropertyChanged("LogMessage");
@@ -723,7 +723,7 @@ namespace ScenarioFileLib {
                     m_UnsetEvent = null;
                 else
                 {
-                    SetElementName( (XmlObjectBase) value, "UnsetEvent");
+                    SetElementName( value, "UnsetEvent");
                     m_UnsetEvent = value;
                 }
                 NotifyPropertyChanged("UnsetEvent");
@@ -861,7 +861,7 @@ namespace ScenarioFileLib {
                     m_Explanation = null;
                 else
                 {
-                    SetElementName( (XmlObjectBase) value, "Explanation");
+                    SetElementName( value, "Explanation");
                     m_Explanation = value;
                 }
                 NotifyPropertyChanged("Explanation");

@@ -85,7 +85,7 @@ namespace Zalrevel.ScenarioFileLib {
 						}
 					// The old value is handed to the undo manager before it is overwritten; moving
 					// this call below the assignment would record the new value as the old one.
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "Transition", m_Transition, (Enumerations.TransitionEnum)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "Transition", m_Transition, value);
 						m_Transition = value;
 						m_IsValidTransition = true;
 						NotifyPropertyChanged("Transition");
@@ -129,7 +129,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_Description;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "Description", m_Description, (TranslatableStringType)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "Description", m_Description, value);
 						// A non-null child is renamed to Description before being stored, so an
 						// object taken from another element is written out under this name; null
 						// removes the element without renaming anything.
@@ -143,7 +143,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_Response;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "Response", m_Response, (ResponseGroupType)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "Response", m_Response, value);
 						// Same pattern as Description: a non-null child is renamed to Response
 						// before it is stored.
 						if (value == null) m_Response = value; else {
@@ -172,7 +172,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_TrueWhen;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "TrueWhen", m_TrueWhen, (Enumerations.TrueWhenEnum)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "TrueWhen", m_TrueWhen, value);
 						m_TrueWhen = value;
 						NotifyPropertyChanged("TrueWhen");
 						}
@@ -227,7 +227,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidTypeOfTimeout) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property TypeOfTimeout is not valid. Set TypeOfTimeoutValid = true");
 						return m_TypeOfTimeout;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "TypeOfTimeout", m_TypeOfTimeout, (Enumerations.TimeoutEnum)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "TypeOfTimeout", m_TypeOfTimeout, value);
 						// Setting any value, NONE included, marks the attribute present.
 						m_TypeOfTimeout = value;
 						m_IsValidTypeOfTimeout = true;

@@ -480,7 +480,7 @@ namespace Zalrevel.ScenarioFileLib
 				else
 				{
 					SetElementName(value, "Keywords");
-					m_Keywords = (KeywordsType)value;
+					m_Keywords = value;
 				}
 				NotifyPropertyChanged("Keywords");									
 			}
@@ -500,7 +500,7 @@ namespace Zalrevel.ScenarioFileLib
 				else
 				{
 					SetElementName(value, "Roles");
-					m_Roles = (RolesType)value;
+					m_Roles = value;
 				}
 				NotifyPropertyChanged("Roles");									
 			}
@@ -520,7 +520,7 @@ namespace Zalrevel.ScenarioFileLib
 				else
 				{
 					SetElementName(value, "InstructorProperties");
-					m_InstructorProperties = (InstructorPropertiesType)value;
+					m_InstructorProperties = value;
 				}
 				NotifyPropertyChanged("InstructorProperties");									
 			}
@@ -540,7 +540,7 @@ namespace Zalrevel.ScenarioFileLib
 				else
 				{
 					SetElementName(value, "LogMessage");
-					m_LogMessage = (TranslatableStringType)value;
+					m_LogMessage = value;
 				}
 				NotifyPropertyChanged("LogMessage");									
 			}
@@ -695,7 +695,7 @@ namespace Zalrevel.ScenarioFileLib
 				else
 				{
 					SetElementName(value, "UnsetEvent");
-					m_UnsetEvent = (UnsetEventType)value;
+					m_UnsetEvent = value;
 				}
 				NotifyPropertyChanged("UnsetEvent");									
 			}
@@ -763,7 +763,7 @@ namespace Zalrevel.ScenarioFileLib
 				else
 				{
 					SetElementName(value, "Explanation");
-					m_Explanation = (TranslatableStringType)value;
+					m_Explanation = value;
 				}
 				NotifyPropertyChanged("Explanation");									
 			}
