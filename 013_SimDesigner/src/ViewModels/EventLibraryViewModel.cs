@@ -1425,7 +1425,7 @@ namespace SimDesigner.ViewModels
                 outputString += "\r\n";
             }
 
-            // SS-32739 Before saving, remove unused categories
+            // Before saving, remove unused categories
             UpdateChanges();
             Globals.EventLibrary.RemoveUnusedCategories();
 

@@ -310,7 +310,7 @@ namespace SimDesigner.ViewModels
                 {
                     // Vocal sound files are checked only when the target is NewbornWS. For every
                     // other manikin no vocal sound message is produced.
-                    if (newManikinName == ManikinNameEnum.NewbornWS) // Only the NewbornWS supports it (SIM-459)
+                    if (newManikinName == ManikinNameEnum.NewbornWS) // Only the NewbornWS supports it
                     {
                         // The message is added for every file name except "content.wav",
                         // "grunt.wav" and "weakcry.wav".
