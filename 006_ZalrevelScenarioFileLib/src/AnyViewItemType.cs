@@ -3,7 +3,7 @@ namespace Zalrevel.ScenarioFileLib
 	using System;
 	using System.Windows;
 	using LiquidTechnologies.Runtime;
-	[XmlObjectInfoAttribute((XmlObjectBase.XmlElementGroupType)1, (XmlObjectBase.XmlElementType)0, "AnyViewItemType", "http://www.zalrevel.com/Scenario", true, false, false)]
+	[XmlObjectInfoAttribute(XmlObjectBase.XmlElementGroupType.Choice, XmlObjectBase.XmlElementType.Element, "AnyViewItemType", "http://www.zalrevel.com/Scenario", true, false, false)]
 	public class AnyViewItemType : Zalrevel.ScenarioFile.XmlCommonBase
 	{
 		protected bool m_IsValidIncludeInView;
@@ -43,9 +43,9 @@ namespace Zalrevel.ScenarioFileLib
 		protected override void Init()
 		{
 			Zalrevel.ScenarioFile.Registration.iRegistrationIndicator = 0;
-			m_IncludeInView = Conversions.booleanFromString("true", (WhitespaceUtils.WhitespaceRule)3);
+			m_IncludeInView = Conversions.booleanFromString("true", WhitespaceUtils.WhitespaceRule.Collapse);
 			m_IsValidIncludeInView = true;
-			m_PreselectInView = Conversions.booleanFromString("false", (WhitespaceUtils.WhitespaceRule)3);
+			m_PreselectInView = Conversions.booleanFromString("false", WhitespaceUtils.WhitespaceRule.Collapse);
 			m_IsValidPreselectInView = true;
 			m_Event = null;
 			m_DrugEvent = null;
@@ -91,25 +91,25 @@ namespace Zalrevel.ScenarioFileLib
 			if (m_Event != null)
 			    res.m_Event = (IEventType)((ICloneable)m_Event).Clone();
 			res.m_DrugEvent = null;
-			if ((object)m_DrugEvent != null)
+			if (m_DrugEvent != null)
 			    res.m_DrugEvent = (DrugEventType)m_DrugEvent.Clone();
 			res.m_BoolEvent = null;
-			if ((object)m_BoolEvent != null)
+			if (m_BoolEvent != null)
 			    res.m_BoolEvent = (BoolEventType)m_BoolEvent.Clone();
 			res.m_IntEvent = null;
-			if ((object)m_IntEvent != null)
+			if (m_IntEvent != null)
 			    res.m_IntEvent = (IntEventType)m_IntEvent.Clone();
 			res.m_DoubleEvent = null;
-			if ((object)m_DoubleEvent != null)
+			if (m_DoubleEvent != null)
 			    res.m_DoubleEvent = (DoubleEventType)m_DoubleEvent.Clone();
 			res.m_EnumEvent = null;
-			if ((object)m_EnumEvent != null)
+			if (m_EnumEvent != null)
 			    res.m_EnumEvent = (EnumEventType)m_EnumEvent.Clone();
 			res.m_StringEvent = null;
-			if ((object)m_StringEvent != null)
+			if (m_StringEvent != null)
 			    res.m_StringEvent = (StringEventType)m_StringEvent.Clone();
 			res.m_CompositeViewItem = null;
-			if ((object)m_CompositeViewItem != null)
+			if (m_CompositeViewItem != null)
 			    res.m_CompositeViewItem = (CompositeViewItemType)m_CompositeViewItem.Clone();
 			res._validElement = _validElement;
 			return res;
@@ -117,7 +117,7 @@ namespace Zalrevel.ScenarioFileLib
 		
 		protected override string TargetNamespace { get { return "http://www.zalrevel.com/Scenario"; } }
 		
-		[AttributeInfoPrimitiveAttribute("IncludeInView", "", "IsValidIncludeInView", (Conversions.ConversionType)24, (string)null, (WhitespaceUtils.WhitespaceRule)3, "", -1L, -1L, "", "", "", "", -1L, -1L, -1L, "true")]
+		[AttributeInfoPrimitiveAttribute("IncludeInView", "", "IsValidIncludeInView", Conversions.ConversionType.type_boolean, (string)null, WhitespaceUtils.WhitespaceRule.Collapse, "", -1L, -1L, "", "", "", "", -1L, -1L, -1L, "true")]
 		public bool IncludeInView
 		{
 			get
@@ -152,13 +152,13 @@ namespace Zalrevel.ScenarioFileLib
 				{
 					// This change is not passed to the undo manager and raises no property
 					// notification.
-					m_IncludeInView = Conversions.booleanFromString("true", (WhitespaceUtils.WhitespaceRule)3);
+					m_IncludeInView = Conversions.booleanFromString("true", WhitespaceUtils.WhitespaceRule.Collapse);
 					m_IsValidIncludeInView = value;
 				}
 			}
 		}
 		
-		[AttributeInfoPrimitiveAttribute("PreselectInView", "", "IsValidPreselectInView", (Conversions.ConversionType)24, (string)null, (WhitespaceUtils.WhitespaceRule)3, "", -1L, -1L, "", "", "", "", -1L, -1L, -1L, "false")]
+		[AttributeInfoPrimitiveAttribute("PreselectInView", "", "IsValidPreselectInView", Conversions.ConversionType.type_boolean, (string)null, WhitespaceUtils.WhitespaceRule.Collapse, "", -1L, -1L, "", "", "", "", -1L, -1L, -1L, "false")]
 		public bool PreselectInView
 		{
 			get
@@ -185,13 +185,13 @@ namespace Zalrevel.ScenarioFileLib
 			{
 				if (value != m_IsValidPreselectInView)
 				{
-					m_PreselectInView = Conversions.booleanFromString("false", (WhitespaceUtils.WhitespaceRule)3);
+					m_PreselectInView = Conversions.booleanFromString("false", WhitespaceUtils.WhitespaceRule.Collapse);
 					m_IsValidPreselectInView = value;
 				}
 			}
 		}
 		
-		[ElementInfoChoiceAbsClsOptAttribute("Event", "", (XmlObjectBase.XmlElementType)0, typeof(Zalrevel.ScenarioFile.ClassFactory), "IEventTypeCreateObject")]
+		[ElementInfoChoiceAbsClsOptAttribute("Event", "", XmlObjectBase.XmlElementType.Element, typeof(Zalrevel.ScenarioFile.ClassFactory), "IEventTypeCreateObject")]
 		public IEventType event_
 		{
 			get { return m_Event; }
@@ -216,15 +216,15 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("DrugEvent", "", (XmlObjectBase.XmlElementType)0, typeof(DrugEventType))]
+		[ElementInfoChoiceClsOptAttribute("DrugEvent", "", XmlObjectBase.XmlElementType.Element, typeof(DrugEventType))]
 		public DrugEventType DrugEvent
 		{
 			get { return m_DrugEvent; }
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "DrugEvent", m_DrugEvent, value);
-				ClearChoice(((object)value == null) ? "" : "DrugEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "DrugEvent");
+				if (value == null)
 				    m_DrugEvent = null;
 				else
 				{
@@ -238,15 +238,15 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("BoolEvent", "", (XmlObjectBase.XmlElementType)0, typeof(BoolEventType))]
+		[ElementInfoChoiceClsOptAttribute("BoolEvent", "", XmlObjectBase.XmlElementType.Element, typeof(BoolEventType))]
 		public BoolEventType BoolEvent
 		{
 			get { return m_BoolEvent; }
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "BoolEvent", m_BoolEvent, value);
-				ClearChoice(((object)value == null) ? "" : "BoolEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "BoolEvent");
+				if (value == null)
 				    m_BoolEvent = null;
 				else
 				{
@@ -257,15 +257,15 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("IntEvent", "", (XmlObjectBase.XmlElementType)0, typeof(IntEventType))]
+		[ElementInfoChoiceClsOptAttribute("IntEvent", "", XmlObjectBase.XmlElementType.Element, typeof(IntEventType))]
 		public IntEventType IntEvent
 		{
 			get { return m_IntEvent; }
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "IntEvent", m_IntEvent, value);
-				ClearChoice(((object)value == null) ? "" : "IntEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "IntEvent");
+				if (value == null)
 				    m_IntEvent = null;
 				else
 				{
@@ -276,15 +276,15 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("DoubleEvent", "", (XmlObjectBase.XmlElementType)0, typeof(DoubleEventType))]
+		[ElementInfoChoiceClsOptAttribute("DoubleEvent", "", XmlObjectBase.XmlElementType.Element, typeof(DoubleEventType))]
 		public DoubleEventType DoubleEvent
 		{
 			get { return m_DoubleEvent; }
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "DoubleEvent", m_DoubleEvent, value);
-				ClearChoice(((object)value == null) ? "" : "DoubleEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "DoubleEvent");
+				if (value == null)
 				    m_DoubleEvent = null;
 				else
 				{
@@ -295,15 +295,15 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("EnumEvent", "", (XmlObjectBase.XmlElementType)0, typeof(EnumEventType))]
+		[ElementInfoChoiceClsOptAttribute("EnumEvent", "", XmlObjectBase.XmlElementType.Element, typeof(EnumEventType))]
 		public EnumEventType EnumEvent
 		{
 			get { return m_EnumEvent; }
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "EnumEvent", m_EnumEvent, value);
-				ClearChoice(((object)value == null) ? "" : "EnumEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "EnumEvent");
+				if (value == null)
 				    m_EnumEvent = null;
 				else
 				{
@@ -314,15 +314,15 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("StringEvent", "", (XmlObjectBase.XmlElementType)0, typeof(StringEventType))]
+		[ElementInfoChoiceClsOptAttribute("StringEvent", "", XmlObjectBase.XmlElementType.Element, typeof(StringEventType))]
 		public StringEventType StringEvent
 		{
 			get { return m_StringEvent; }
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "StringEvent", m_StringEvent, value);
-				ClearChoice(((object)value == null) ? "" : "StringEvent");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "StringEvent");
+				if (value == null)
 				    m_StringEvent = null;
 				else
 				{
@@ -333,15 +333,15 @@ namespace Zalrevel.ScenarioFileLib
 			}
 		}
 		
-		[ElementInfoChoiceClsOptAttribute("CompositeViewItem", "", (XmlObjectBase.XmlElementType)0, typeof(CompositeViewItemType))]
+		[ElementInfoChoiceClsOptAttribute("CompositeViewItem", "", XmlObjectBase.XmlElementType.Element, typeof(CompositeViewItemType))]
 		public CompositeViewItemType CompositeViewItem
 		{
 			get { return m_CompositeViewItem; }
 			set
 			{
 				UndoManagerAccess.UndoManager.OnChanged(this, "CompositeViewItem", m_CompositeViewItem, value);
-				ClearChoice(((object)value == null) ? "" : "CompositeViewItem");
-				if ((object)value == null)
+				ClearChoice((value == null) ? "" : "CompositeViewItem");
+				if (value == null)
 				    m_CompositeViewItem = null;
 				else
 				{

@@ -85,7 +85,7 @@ namespace Zalrevel.ScenarioFileLib {
 						}
 					// The old value is handed to the undo manager before it is overwritten; moving
 					// this call below the assignment would record the new value as the old one.
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "Transition", m_Transition, (Enumerations.TransitionEnum)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "Transition", m_Transition, value);
 						m_Transition = value;
 						m_IsValidTransition = true;
 						NotifyPropertyChanged("Transition");
@@ -108,7 +108,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidNextExecutionElementStorageId) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property NextExecutionElementStorageId is not valid. Set NextExecutionElementStorageIdValid = true");
 						return m_NextExecutionElementStorageId;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "NextExecutionElementStorageId", m_NextExecutionElementStorageId, (uint)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "NextExecutionElementStorageId", m_NextExecutionElementStorageId, value);
 						m_IsValidNextExecutionElementStorageId = true;
 						m_NextExecutionElementStorageId = value;
 						NotifyPropertyChanged("NextExecutionElementStorageId");
@@ -129,7 +129,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_Description;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "Description", m_Description, (TranslatableStringType)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "Description", m_Description, value);
 						// A non-null child is renamed to Description before being stored, so an
 						// object taken from another element is written out under this name; null
 						// removes the element without renaming anything.
@@ -143,7 +143,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_Response;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "Response", m_Response, (ResponseGroupType)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "Response", m_Response, value);
 						// Same pattern as Description: a non-null child is renamed to Response
 						// before it is stored.
 						if (value == null) m_Response = value; else {
@@ -156,7 +156,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_IdToTest;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "IdToTest", m_IdToTest, (string)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "IdToTest", m_IdToTest, value);
 						// Whitespace in the id is kept as given, because the attribute uses the
 						// preserve rule.
 						value = LiquidTechnologies.Runtime.WhitespaceUtils.Preserve(value);
@@ -172,7 +172,7 @@ namespace Zalrevel.ScenarioFileLib {
 					get {
 						return m_TrueWhen;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "TrueWhen", m_TrueWhen, (Enumerations.TrueWhenEnum)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "TrueWhen", m_TrueWhen, value);
 						m_TrueWhen = value;
 						NotifyPropertyChanged("TrueWhen");
 						}
@@ -185,7 +185,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidMustBeTrueFor_Seconds) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property MustBeTrueFor_Seconds is not valid. Set MustBeTrueFor_SecondsValid = true");
 						return m_MustBeTrueFor_Seconds;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "MustBeTrueFor_Seconds", m_MustBeTrueFor_Seconds, (uint)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "MustBeTrueFor_Seconds", m_MustBeTrueFor_Seconds, value);
 						m_IsValidMustBeTrueFor_Seconds = true;
 						m_MustBeTrueFor_Seconds = value;
 						NotifyPropertyChanged("MustBeTrueFor_Seconds");
@@ -207,7 +207,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidTimeout_Seconds) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property Timeout_Seconds is not valid. Set Timeout_SecondsValid = true");
 						return m_Timeout_Seconds;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "Timeout_Seconds", m_Timeout_Seconds, (uint)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "Timeout_Seconds", m_Timeout_Seconds, value);
 						m_IsValidTimeout_Seconds = true;
 						m_Timeout_Seconds = value;
 						NotifyPropertyChanged("Timeout_Seconds");
@@ -227,7 +227,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidTypeOfTimeout) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property TypeOfTimeout is not valid. Set TypeOfTimeoutValid = true");
 						return m_TypeOfTimeout;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "TypeOfTimeout", m_TypeOfTimeout, (Enumerations.TimeoutEnum)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "TypeOfTimeout", m_TypeOfTimeout, value);
 						// Setting any value, NONE included, marks the attribute present.
 						m_TypeOfTimeout = value;
 						m_IsValidTypeOfTimeout = true;
@@ -248,7 +248,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidTimerId) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property TimerId is not valid. Set TimerIdValid = true");
 						return m_TimerId;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "TimerId", m_TimerId, (string)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "TimerId", m_TimerId, value);
 						// Whitespace is preserved before the flag and value are stored, so the
 						// string read back is exactly the one that was assigned.
 						value = LiquidTechnologies.Runtime.WhitespaceUtils.Preserve(value);
@@ -273,7 +273,7 @@ namespace Zalrevel.ScenarioFileLib {
 						if (!m_IsValidRouteEnumId) throw new LiquidTechnologies.Runtime.LtInvalidStateException("The Property RouteEnumId is not valid. Set RouteEnumIdValid = true");
 						return m_RouteEnumId;
 						}
-					set { UndoManagerAccess.UndoManager.OnChanged(this, "RouteEnumId", m_RouteEnumId, (string)value);
+					set { UndoManagerAccess.UndoManager.OnChanged(this, "RouteEnumId", m_RouteEnumId, value);
 						// Same preserve-then-mark-present order as TimerId.
 						value = LiquidTechnologies.Runtime.WhitespaceUtils.Preserve(value);
 						m_IsValidRouteEnumId = true;

@@ -1396,8 +1396,7 @@ namespace SimMan
                 }
                 else if (c is MyCanvas)
                 {
-                    int i = ((MyCanvas)c).outputField;
-                    return i;
+                    return ((MyCanvas)c).outputField;
                 }
                 else
                     return UNDEFINED;
@@ -1444,7 +1443,7 @@ namespace SimMan
 											     this.Location.Y + Bounds.Y + me.Y);
 
 			//Find the builtin component ...
-            c = (Control) (this.containingPanel.GetChildAtPoint(pt));
+            c = this.containingPanel.GetChildAtPoint(pt);
 
 			if(c is FrameIconComponent )
 			{

@@ -144,7 +144,7 @@ public static class LatoWinFormsFont
 			return;
 		}
 		// Returning before recursion skips the children as well.
-		if (string.Equals(control.Tag as string, "NoLato", StringComparison.OrdinalIgnoreCase))
+		if (string.Equals(control.Tag as string, SkipTag, StringComparison.OrdinalIgnoreCase))
 		{
 			return;
 		}
@@ -153,7 +153,7 @@ public static class LatoWinFormsFont
 		{
 			System.Drawing.Font font = control.Font;
 			// Fonts with GDI charset 2 keep their face, as Lato would not show their glyphs.
-			if (font != null && (int)font.GdiCharSet != 2)
+			if (font != null && font.GdiCharSet != 2)
 			{
 				control.Font = Apply(font);
 			}
@@ -211,8 +211,7 @@ public static class LatoWinFormsFont
 			_initialised = true;
 			try
 			{
-				string[] fontFiles = FontFiles;
-				foreach (string fileName in fontFiles)
+				foreach (string fileName in FontFiles)
 				{
 					byte[] bytes = ReadFontBytes(fileName);
 					if (bytes == null || bytes.Length == 0)
@@ -227,8 +226,7 @@ public static class LatoWinFormsFont
 					// handle is not kept.
 					AddFontMemResourceEx(unmanaged, (uint)bytes.Length, IntPtr.Zero, out var _);
 				}
-				FontFamily?[] families = Collection.Families;
-				foreach (FontFamily f in families)
+				foreach (FontFamily f in Collection.Families)
 				{
 					if (f.Name.IndexOf("Lato", StringComparison.OrdinalIgnoreCase) >= 0)
 					{

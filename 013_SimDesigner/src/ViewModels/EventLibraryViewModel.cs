@@ -50,8 +50,8 @@ namespace SimDesigner.ViewModels
             if (ip != null && ip.IsValidCheckable) checkable = ip.Checkable;
             CategoryItem ci = new CategoryItem(id, name, false, categoryName, showe, checkable, EventGroup.Scenario, item, item.IsComposite(), item.Keywords());
             // Matching is by event id, so the same event found in several views is listed once.
-            var adaddie = _scenarioEvents.Where(w => w.AnyViewItem != null && w.AnyViewItem.EventId() == item.EventId()).Select(e => e).ToList();
-            if (adaddie.Count() == 0)
+            var sameIdItems = _scenarioEvents.Where(w => w.AnyViewItem != null && w.AnyViewItem.EventId() == item.EventId()).Select(e => e).ToList();
+            if (sameIdItems.Count() == 0)
             {
                 _scenarioEvents.Add(ci);
             }
@@ -60,7 +60,7 @@ namespace SimDesigner.ViewModels
                 if (!String.IsNullOrEmpty(categoryName))
                 {
                     // we have a collection of events. Lets remove the default category, if there are other categories
-                    foreach (var ev in adaddie)
+                    foreach (var ev in sameIdItems)
                     {
                         if (string.IsNullOrEmpty(ev.Category))
                         {
@@ -112,11 +112,11 @@ namespace SimDesigner.ViewModels
                 {
                     Stream stream = null;
                     if (Storage.CopyToFolder(handlerFile, RootFolder.Handler, RootFolder.Temp) &&
-                        (int)Storage.ReadFile(handlerFile, ref stream, RootFolder.Temp) == 0)
+                        Storage.ReadFile(handlerFile, ref stream, RootFolder.Temp) == Result.Ok)
                     {
                         FileInfo fi = new FileInfo(handlerFile);
                         Scenario scene = new Scenario();
-                        if ((int)Scenario.LoadHandler(handlerFile, stream, ref scene) == 0)
+                        if (Scenario.LoadHandler(handlerFile, stream, ref scene) == Result.Ok)
                         {
                             if (scene.ScenarioFile != null && scene.ScenarioFile.EventViews != null)
                             {
@@ -260,7 +260,7 @@ namespace SimDesigner.ViewModels
         /// Starts at the single-select height; AllowMultiple shrinks the grid to 410 and shows a
         /// 20-high hint row in its place.
         /// </summary>
-        private int gridHeight = 430;
+        private int gridHeight = maxGridHeight;
         private bool allowMultiple = false;
 
         private enum EventsTabIndex
@@ -1425,7 +1425,7 @@ namespace SimDesigner.ViewModels
                 outputString += "\r\n";
             }
 
-            // SS-32739 Before saving, remove unused categories
+            // Before saving, remove unused categories
             UpdateChanges();
             Globals.EventLibrary.RemoveUnusedCategories();
 

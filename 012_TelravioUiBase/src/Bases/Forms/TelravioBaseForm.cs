@@ -13,7 +13,7 @@ public class TelravioBaseForm : Form
 	/// Private, so derived forms must pass a service, which may be null.
 	/// </summary>
 	private TelravioBaseForm()
-		: this((TelravioEventHubHandlerService?)null)
+		: this(null)
 	{
 	}
 
@@ -39,7 +39,7 @@ public class TelravioBaseForm : Form
 	{
 		if (_telravioEventHubHandlerService != null)
 		{
-			EventHandlerHelper.ClickEventHandler(_telravioEventHubHandlerService, sender as Control, ((object)this).GetType());
+			EventHandlerHelper.ClickEventHandler(_telravioEventHubHandlerService, sender as Control, GetType());
 		}
 	}
 

@@ -11,7 +11,7 @@ public class TelravioBaseWindow : Window
 	/// Without a service, clicks are not reported.
 	/// </summary>
 	public TelravioBaseWindow()
-		: this((TelravioEventHubHandlerService)null)
+		: this(null)
 	{
 	}
 
@@ -24,7 +24,7 @@ public class TelravioBaseWindow : Window
 	{
 		if (TelravioEventHubHandlerService != null)
 		{
-			EventHandlerHelper.ClickEventHandler(TelravioEventHubHandlerService, sender, ((object)this).GetType());
+			EventHandlerHelper.ClickEventHandler(TelravioEventHubHandlerService, sender, GetType());
 		}
 	}
 }

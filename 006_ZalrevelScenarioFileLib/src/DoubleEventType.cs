@@ -205,11 +205,11 @@ namespace ScenarioFileLib {
                 // The undo entry is recorded before the value is normalised and before the field
                 // changes. The undo manager therefore sees the raw incoming value, not the stored
                 // one. An entry is recorded even when the new value equals the old one.
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Id", (object) this.m_Id, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Id", this.m_Id, value);
                 // The string is passed through whitespace preservation as the metadata declares.
                 // Numeric and boolean attributes instead use the collapse rule when parsed from a
                 // file.
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                value = WhitespaceUtils.Preserve(value);
                 m_Id = value;
                 NotifyPropertyChanged("Id");
             }
@@ -231,8 +231,8 @@ namespace ScenarioFileLib {
             {
                 // Assigning a value always marks the attribute valid, even when the value is
                 // empty. Only setting IsValidAlias to false removes it again.
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Alias", (object) this.m_Alias, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Alias", this.m_Alias, value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidAlias = true;
                 m_Alias = value;
                 NotifyPropertyChanged("Alias");
@@ -271,8 +271,8 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Lang", (object) this.m_Lang, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Lang", this.m_Lang, value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidLang = true;
                 m_Lang = value;
                 NotifyPropertyChanged("Lang");
@@ -306,8 +306,8 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Description", (object) this.m_Description, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Description", this.m_Description, value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidDescription = true;
                 m_Description = value;
                 NotifyPropertyChanged("Description");
@@ -345,7 +345,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Key", (object) this.m_Key, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Key", this.m_Key, value);
                 m_IsValidKey = true;
                 m_Key = value;
                 NotifyPropertyChanged("Key");
@@ -381,8 +381,8 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "MediaFileName", (object) this.m_MediaFileName, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "MediaFileName", this.m_MediaFileName, value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidMediaFileName = true;
                 m_MediaFileName = value;
                 NotifyPropertyChanged("MediaFileName");
@@ -416,7 +416,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "MediaHeight", (object) this.m_MediaHeight, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "MediaHeight", this.m_MediaHeight, value);
                 m_IsValidMediaHeight = true;
                 m_MediaHeight = value;
                 NotifyPropertyChanged("MediaHeight");
@@ -450,7 +450,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "MediaWidth", (object) this.m_MediaWidth, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "MediaWidth", this.m_MediaWidth, value);
                 m_IsValidMediaWidth = true;
                 m_MediaWidth = value;
                 NotifyPropertyChanged("MediaWidth");
@@ -484,14 +484,14 @@ namespace ScenarioFileLib {
             // parent set it last. Null removes the element from the output.
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Keywords", (object) this.m_Keywords, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Keywords", this.m_Keywords, value);
                 if (value == null)
                     m_Keywords = null;
                 else
                 {
                     // The child is renamed so that it serialises under this property's element
                     // name, whatever name it carried before.
-                    SetElementName( (XmlObjectBase) value, "Keywords");
+                    SetElementName( value, "Keywords");
                     m_Keywords = value;
                 }
                 NotifyPropertyChanged("Keywords");
@@ -507,12 +507,12 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Roles", (object) this.m_Roles, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Roles", this.m_Roles, value);
                 if (value == null)
                     m_Roles = null;
                 else
                 {
-                    SetElementName( (XmlObjectBase) value, "Roles");
+                    SetElementName( value, "Roles");
                     m_Roles = value;
                 }
                 NotifyPropertyChanged("Roles");
@@ -528,12 +528,12 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "InstructorProperties", (object) this.m_InstructorProperties, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "InstructorProperties", this.m_InstructorProperties, value);
                 if (value == null)
                     m_InstructorProperties = null;
                 else
                 {
-                    SetElementName( (XmlObjectBase) value, "InstructorProperties");
+                    SetElementName( value, "InstructorProperties");
                     m_InstructorProperties = value;
                 }
                 NotifyPropertyChanged("InstructorProperties");
@@ -549,12 +549,12 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "LogMessage", (object) this.m_LogMessage, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "LogMessage", this.m_LogMessage, value);
                 if (value == null)
                     m_LogMessage = null;
                 else
                 {
-                    SetElementName( (XmlObjectBase) value, "LogMessage");
+                    SetElementName( value, "LogMessage");
                     m_LogMessage = value;
                 }
                 NotifyPropertyChanged("LogMessage");
@@ -573,8 +573,8 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "FilterTag", (object) this.m_FilterTag, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "FilterTag", this.m_FilterTag, value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidFilterTag = true;
                 m_FilterTag = value;
                 NotifyPropertyChanged("FilterTag");
@@ -612,7 +612,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "AllowReportWithoutValue", (object) this.m_AllowReportWithoutValue, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "AllowReportWithoutValue", this.m_AllowReportWithoutValue, value);
                 m_IsValidAllowReportWithoutValue = true;
                 m_AllowReportWithoutValue = value;
                 NotifyPropertyChanged("AllowReportWithoutValue");
@@ -652,7 +652,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "ShowAsSimple", (object) this.m_ShowAsSimple, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "ShowAsSimple", this.m_ShowAsSimple, value);
                 m_IsValidShowAsSimple = true;
                 m_ShowAsSimple = value;
                 NotifyPropertyChanged("ShowAsSimple");
@@ -686,8 +686,8 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Unit", (object) this.m_Unit, (object) value);
-                value = (string) WhitespaceUtils.Preserve( (string) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Unit", this.m_Unit, value);
+                value = WhitespaceUtils.Preserve(value);
                 m_IsValidUnit = true;
                 m_Unit = value;
                 NotifyPropertyChanged("Unit");
@@ -718,12 +718,12 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "UnsetEvent", (object) this.m_UnsetEvent, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "UnsetEvent", this.m_UnsetEvent, value);
                 if (value == null)
                     m_UnsetEvent = null;
                 else
                 {
-                    SetElementName( (XmlObjectBase) value, "UnsetEvent");
+                    SetElementName( value, "UnsetEvent");
                     m_UnsetEvent = value;
                 }
                 NotifyPropertyChanged("UnsetEvent");
@@ -746,7 +746,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "PreselectedValue", (object) this.m_PreselectedValue, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "PreselectedValue", this.m_PreselectedValue, value);
                 m_IsValidPreselectedValue = true;
                 m_PreselectedValue = value;
                 NotifyPropertyChanged("PreselectedValue");
@@ -783,7 +783,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "MaxValue", (object) this.m_MaxValue, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "MaxValue", this.m_MaxValue, value);
                 m_MaxValue = value;
                 NotifyPropertyChanged("MaxValue");
             }
@@ -799,7 +799,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "MinValue", (object) this.m_MinValue, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "MinValue", this.m_MinValue, value);
                 m_MinValue = value;
                 NotifyPropertyChanged("MinValue");
             }
@@ -822,7 +822,7 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "StepSize", (object) this.m_StepSize, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "StepSize", this.m_StepSize, value);
                 m_IsValidStepSize = true;
                 m_StepSize = value;
                 NotifyPropertyChanged("StepSize");
@@ -856,12 +856,12 @@ namespace ScenarioFileLib {
             }
             set
             {
-                UndoManagerAccess.UndoManager.OnChanged((object) this, "Explanation", (object) this.m_Explanation, (object) value);
+                UndoManagerAccess.UndoManager.OnChanged(this, "Explanation", this.m_Explanation, value);
                 if (value == null)
                     m_Explanation = null;
                 else
                 {
-                    SetElementName( (XmlObjectBase) value, "Explanation");
+                    SetElementName( value, "Explanation");
                     m_Explanation = value;
                 }
                 NotifyPropertyChanged("Explanation");

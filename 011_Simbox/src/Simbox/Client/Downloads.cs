@@ -30,12 +30,12 @@ namespace Licensing
 {
 	internal sealed class HttpDownloader
 	{
-		public int Timeout3()
+		public int GetTimeout()
 		{
 			return this.timeout;
 		}
 
-		public void Timeout2(int value)
+		public void SetTimeout(int value)
 		{
 			this.timeout = value;
 		}
@@ -49,7 +49,7 @@ namespace Licensing
 			this.state = state;
 			// The default is 180000 ms (three minutes); DownloadQueue overrides it with the
 			// configured seconds times 1000.
-			this.Timeout2(180000);
+			this.SetTimeout(180000);
 			this.request = request;
 			this.completionHandler = handler;
 		}
@@ -78,7 +78,7 @@ namespace Licensing
 					}
 					// The wait is registered to run once, so OnTimeout fires once: on the response
 					// handle or after timeout milliseconds, whichever comes first.
-					ThreadPool.RegisterWaitForSingleObject(this.webRequest.BeginGetResponse(new AsyncCallback(this.OnResponse), this).AsyncWaitHandle, new WaitOrTimerCallback(this.OnTimeout), this.webRequest, this.Timeout3(), true);
+					ThreadPool.RegisterWaitForSingleObject(this.webRequest.BeginGetResponse(new AsyncCallback(this.OnResponse), this).AsyncWaitHandle, new WaitOrTimerCallback(this.OnTimeout), this.webRequest, this.GetTimeout(), true);
 				}
 				catch (Exception ex)
 				{
@@ -352,7 +352,7 @@ namespace Licensing
 		{
 			DownloadQueue.QueuedDownload queued = this.requests[this.currentIndex];
 			this.currentDownloader = new HttpDownloader(new DownloadQueue.ItemToken(this.currentIndex), queued.Request, new HttpDownloader.CompletionHandler(this.OnDownloadCompleted));
-			this.currentDownloader.Timeout2(LicenseManager.TimeoutSeconds() * 1000);
+			this.currentDownloader.SetTimeout(LicenseManager.TimeoutSeconds() * 1000);
 			ThreadPool.QueueUserWorkItem(new WaitCallback(DownloadQueue.RunDownloader), this.currentDownloader);
 		}
 
@@ -365,28 +365,28 @@ namespace Licensing
 		{
 			// A lock-free add: retry the combine until no other thread has swapped the delegate in
 			// the meantime.
-			DownloadQueue.FileDownloadedHandler b = this.fileDownloaded;
-			DownloadQueue.FileDownloadedHandler b2;
+			DownloadQueue.FileDownloadedHandler current = this.fileDownloaded;
+			DownloadQueue.FileDownloadedHandler expected;
 			do
 			{
-				b2 = b;
-				DownloadQueue.FileDownloadedHandler b3 = (DownloadQueue.FileDownloadedHandler)Delegate.Combine(b2, handler);
-				b = Interlocked.CompareExchange<DownloadQueue.FileDownloadedHandler>(ref this.fileDownloaded, b3, b2);
+				expected = current;
+				DownloadQueue.FileDownloadedHandler updated = (DownloadQueue.FileDownloadedHandler)Delegate.Combine(expected, handler);
+				current = Interlocked.CompareExchange<DownloadQueue.FileDownloadedHandler>(ref this.fileDownloaded, updated, expected);
 			}
-			while (b != b2);
+			while (current != expected);
 		}
 
 		public void RemoveFileDownloaded(DownloadQueue.FileDownloadedHandler handler)
 		{
-			DownloadQueue.FileDownloadedHandler b = this.fileDownloaded;
-			DownloadQueue.FileDownloadedHandler b2;
+			DownloadQueue.FileDownloadedHandler current = this.fileDownloaded;
+			DownloadQueue.FileDownloadedHandler expected;
 			do
 			{
-				b2 = b;
-				DownloadQueue.FileDownloadedHandler b3 = (DownloadQueue.FileDownloadedHandler)Delegate.Remove(b2, handler);
-				b = Interlocked.CompareExchange<DownloadQueue.FileDownloadedHandler>(ref this.fileDownloaded, b3, b2);
+				expected = current;
+				DownloadQueue.FileDownloadedHandler updated = (DownloadQueue.FileDownloadedHandler)Delegate.Remove(expected, handler);
+				current = Interlocked.CompareExchange<DownloadQueue.FileDownloadedHandler>(ref this.fileDownloaded, updated, expected);
 			}
-			while (b != b2);
+			while (current != expected);
 		}
 
 		private void OnDownloadCompleted(object state, HttpDownloader.Result result, Exception error, byte[] data, string contentType, HttpStatusCode statusCode)
@@ -474,13 +474,13 @@ namespace Licensing
 				// The timestamp is converted to UTC before being used as the dump file prefix.
 				DateTime utcNow = DateTime.Now;
 				utcNow = utcNow.ToUniversalTime();
-				string text = utcNow.ToString(StringTable.GetText99());
-				string text2 = Path.Combine(Path.GetTempPath(), StringTable.GetText100());
-				if (!Directory.Exists(text2))
+				string timestamp = utcNow.ToString(StringTable.GetText99());
+				string dumpFolder = Path.Combine(Path.GetTempPath(), StringTable.GetText100());
+				if (!Directory.Exists(dumpFolder))
 				{
-					Directory.CreateDirectory(text2);
+					Directory.CreateDirectory(dumpFolder);
 				}
-				using (FileStream fileStream = new FileStream(Path.Combine(text2, text + StringTable.GetText101()), FileMode.Create))
+				using (FileStream fileStream = new FileStream(Path.Combine(dumpFolder, timestamp + StringTable.GetText101()), FileMode.Create))
 				{
 					using (XmlWriter xmlWriter = XmlWriter.Create(fileStream, Util.DefaultXmlWriterSettings))
 					{
@@ -489,7 +489,7 @@ namespace Licensing
 				}
 				if (outcome.Request.Request.Body != null)
 				{
-					using (FileStream fileStream2 = new FileStream(Path.Combine(text2, text + StringTable.GetText102()), FileMode.Create))
+					using (FileStream fileStream2 = new FileStream(Path.Combine(dumpFolder, timestamp + StringTable.GetText102()), FileMode.Create))
 					{
 						fileStream2.Write(outcome.Request.Request.Body.GetBuffer(), 0, (int)outcome.Request.Request.Body.Length);
 					}
@@ -508,8 +508,8 @@ namespace Licensing
 					}
 					using (FileStream fileStream3 = new FileStream(Path.Combine(new string[]
 					{
-						text2,
-						text + StringTable.GetText104() + extension
+						dumpFolder,
+						timestamp + StringTable.GetText104() + extension
 					}), FileMode.Create))
 					{
 						fileStream3.Write(outcome.Data, 0, outcome.Data.Length);
