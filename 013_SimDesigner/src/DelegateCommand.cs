@@ -8,8 +8,15 @@ namespace SimDesigner
         private Func<object, bool> canExecute;
         private Action<object> executeAction;
         private bool canExecuteCache;
+        private EventHandler canExecuteChanged;
 
-        public event EventHandler CanExecuteChanged;
+        // WPF asks again whenever CommandManager suggests a requery, so a bound control follows
+        // changes of the state the predicate reads.
+        public event EventHandler CanExecuteChanged
+        {
+            add { canExecuteChanged += value; if (canExecute != null) CommandManager.RequerySuggested += value; }
+            remove { canExecuteChanged -= value; CommandManager.RequerySuggested -= value; }
+        }
 
         public DelegateCommand(Action<object> executeAction, Func<object, bool> canExecute = null)
         {
@@ -31,9 +38,9 @@ namespace SimDesigner
             if (canExecuteCache != temp)
             {
                 canExecuteCache = temp;
-                if (CanExecuteChanged != null)
+                if (canExecuteChanged != null)
                 {
-                    CanExecuteChanged(this, new EventArgs());
+                    canExecuteChanged(this, new EventArgs());
                 }
             }
             return canExecuteCache;
