@@ -408,7 +408,7 @@ namespace SimDesigner
                     fileStream.Position = Math.Min(fileStream.Position, 0);
                 }
 
-                if (fileName.EndsWith(".cy8") && fileStream.CanRead)
+                if ((fileName + extension).EndsWith(".cy8") && fileStream.CanRead)
                 {
                     using (Simbox.Crypt crypt = new Simbox.Crypt(fileStream, Simbox.Crypt.Direction.Decrypt))
                     {
