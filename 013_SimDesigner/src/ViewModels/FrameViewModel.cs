@@ -757,8 +757,7 @@ namespace SimDesigner.ViewModels
 			}
 			List<int> rem = new List<int>();
 			int index = 0;
-			// index counts only conditions with a simple type, matching WrapConditions; it lines
-			// up with ConditionCol positions only when every entry has one.
+			// index counts every entry, so it is the ConditionCol position that RemoveAt takes.
 			foreach (AnyConditionType condition in Frame.Conditions.ConditionCol)
 			{
 				IConditionType con = condition.ConditionType();
@@ -768,8 +767,8 @@ namespace SimDesigner.ViewModels
 					{
 						rem.Add(index);
 					}
-					index++;
 				}
+				index++;
 			}
 
 			// Removing from the highest index down keeps the lower indices valid while entries are
