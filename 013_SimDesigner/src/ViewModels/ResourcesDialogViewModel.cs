@@ -193,8 +193,8 @@ namespace SimDesigner.ViewModels
 							bool isCompatibleWithScenario = false;
 
 							// Rewriting and storing the handler are kept out of undo history. If
-							// RewriteHandler throws, the finally block closes the stream but
-							// PopIgnore is skipped.
+							// RewriteHandler throws, the finally block still closes the stream and
+							// resumes undo recording.
 							UndoManagerAccess.UndoManager.PushIgnore();
 
 							// RewriteHandler returns false only for an existing file; any other
@@ -210,14 +210,13 @@ namespace SimDesigner.ViewModels
 								Dialogs.ShowResourceAlreadyExistsDialog(fileName);
 							}
 
-							UndoManagerAccess.UndoManager.PopIgnore();
-
 							// The flag is sticky: one incompatible file in the selection is enough
 							// to trigger the later check.
 							refreshAvailableResources |= !isCompatibleWithScenario;
 						}
 						finally
 						{
+							UndoManagerAccess.UndoManager.PopIgnore();
 							fileStream.Close();
 						}
 					}
