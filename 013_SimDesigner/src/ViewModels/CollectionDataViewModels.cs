@@ -569,11 +569,17 @@ namespace SimDesigner.ViewModels
             }
             set
             {
+                // A collection that shows the default name may have no items data or display name
+                // yet; storing it makes both, with the default name, as the getter shows.
+                if (data.ItemsType == null || data.ItemsType.DisplayName == null)
+                {
+                    if (ViewItemsType == ViewItemsCollectionType.CorrectTreatment) { data.Category.Category.CorrectTreatmentData(data.ItemsType ?? new ViewItemsType()); }
+                    else { data.Category.Category.RelatedEventsData(data.ItemsType ?? new ViewItemsType()); }
+                }
                 // The "[Empty]" tag is only for display and is stripped before the name is saved,
                 // so it does not end up in the data.
                 if (value.EndsWith(Application.ViewItemsCollectionWrapper_PemptyP))
                 {
-                    // Setting a name assumes ItemsType and DisplayName exist.
                     data.ItemsType.DisplayName.PrimitiveValue =
                         value.Substring(0, value.Length - Application.ViewItemsCollectionWrapper_PemptyP.Length).TrimEnd(' ');
                 }
