@@ -30,12 +30,6 @@ namespace Telravio.Common.Logger
             // this runs.
             serilogLogger = Serilog.Log.Logger;
             Config = configuration;
-
-            // Deletes only the base file path; rolled files with a size suffix are left in place.
-            if (configuration.OverwriteLog && File.Exists(configuration.CompleteLoggingFilePath))
-            {
-                File.Delete(configuration.CompleteLoggingFilePath);
-            }
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using Serilog;
 using Serilog.Sinks.File;
 using Serilog.Templates;
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -52,6 +53,13 @@ namespace Telravio.Common.Logger
         {
             // The directory must exist before the file sink opens its path.
             SystemUtils.CreateDirectory(configuration.LoggingDirectory);
+
+            // Deleted before the sink opens the file; rolled files with a size suffix are left in
+            // place.
+            if (configuration.OverwriteLog && File.Exists(configuration.CompleteLoggingFilePath))
+            {
+                File.Delete(configuration.CompleteLoggingFilePath);
+            }
 
             var logger = new LoggerConfiguration();
             logger.MinimumLevel.Is(configuration.Level.SerilogLoggingLevel());

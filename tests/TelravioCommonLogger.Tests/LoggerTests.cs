@@ -35,6 +35,28 @@ public class LoggerTests
     }
 
     [Fact]
+    public void OverwriteReplacesTheOldLogAndKeepsTheNewEntries()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "LoggerTests" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(dir, "Test"));
+        File.WriteAllText(Path.Combine(dir, "Test", "log.json"), "old entry\n");
+        try
+        {
+            var logger = LoggerFactory.Logger(new Configuration("Test", "", LoggingLevel.Debug, enableRollingLogsBySize: false, overwriteLog: true, loggingDirectory: dir, fileName: "log.json"));
+            string file = logger.Config.CompleteLoggingFilePath;
+            logger.Info("New run");
+            logger.Dispose();
+
+            var line = JObject.Parse(File.ReadAllLines(file).Single());
+            Assert.Equal("New run", (string)line["Message"]);
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
     public void CollectorDropsFilesOverTheSizeCap()
     {
         string dir = Path.Combine(Path.GetTempPath(), "CollectorTests" + Guid.NewGuid().ToString("N"));
