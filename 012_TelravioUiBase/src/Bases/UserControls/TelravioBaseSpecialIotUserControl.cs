@@ -28,12 +28,12 @@ public class TelravioBaseSpecialIotUserControl : TelravioBaseUserControl
 		}
 	}
 
-	public static TelravioEventHubHandlerService? GetTelravioEventHubHandlerServiceProperty(UIElement target)
+	public static TelravioEventHubHandlerService? GetTelravioEventHubHandlerService(UIElement target)
 	{
 		return (TelravioEventHubHandlerService)target.GetValue(TelravioEventHubHandlerServiceProperty);
 	}
 
-	public static void SetTelravioEventHubHandlerServiceProperty(UIElement target, TelravioEventHubHandlerService? value)
+	public static void SetTelravioEventHubHandlerService(UIElement target, TelravioEventHubHandlerService? value)
 	{
 		target.SetValue(TelravioEventHubHandlerServiceProperty, value);
 	}
