@@ -375,7 +375,8 @@ namespace SimMan
 			// The string is sent through WM_COPYDATA, with dwData carrying the registered
 			// file-open message id so the editor can tell this request apart.
 			cds.cbData=sendFileName.Length*3; //if ware unicode +1 for finishing this write then file open will ware canceld
-			IntPtr iptrFileName = System.Runtime.InteropServices.Marshal.StringToCoTaskMemAuto(sendFileName);
+			// The name is padded with zeros so the buffer holds at least the declared byte count.
+			IntPtr iptrFileName = System.Runtime.InteropServices.Marshal.StringToCoTaskMemAuto(sendFileName.PadRight(cds.cbData, '\0'));
 			cds.lpData = iptrFileName;
 			Win32.SetForegroundWindow(trendEditorWindowHandle);
 			// SendMessage blocks until the editor has handled WM_COPYDATA, which is
