@@ -1763,10 +1763,9 @@ namespace SimMan
 							maximum = decimal.Round(maximum, 1);
 						}
 					}
-						// Curves 2, 3, 8 and 9 are stored multiplied by 100, so "3750" reads back
-						// as 37.5. Curve 16 is scaled here only in table-top mode, and it is
-						// rounded to two decimals.
-						if ( (i == 2) || (i == 3) || (i == 8) || (i == 9)  || (RuntimeModeController.GetRunningMode()== RuntimeModeController.RuntimeMode.TableTopMode && i == 16))
+						// Curves 2, 3, 8, 9 and 16 are stored multiplied by 100, so "3750" reads
+						// back as 37.5. Curve 16 is rounded to two decimals.
+						if ( (i == 2) || (i == 3) || (i == 8) || (i == 9)  || (i == 16))
 					{
 						maximum = (maximum/100);			
 						if(i == 16)
@@ -1800,7 +1799,7 @@ namespace SimMan
 					}
 							// This must use the same scaling rule as the max branch above, or a
 							// curve's limits will be scaled differently.
-							if ( (i == 2) || (i == 3) || (i == 8) || (i == 9)  || (RuntimeModeController.GetRunningMode()== RuntimeModeController.RuntimeMode.TableTopMode && i == 16))
+							if ( (i == 2) || (i == 3) || (i == 8) || (i == 9)  || (i == 16))
 						{
 							minimum = (minimum/100);
 							if(i == 16)
