@@ -2276,7 +2276,7 @@ namespace SimMan
             accCPRTimerResponse.Id = timerID;
             accCPRTimerResponse.RunningStatus = start ? TimerStatusEnum.START : TimerStatusEnum.Idle;
             handler.ExecutionElementCol.Add(execElement);
-            addRelevantViewItem(eventCondition.EventValueCondition);
+            addRelevantViewItem(eventCondition.EventCondition);
         }
 
         public static SingleValueResponseType getSingleValueResponse(Zalrevel.ScenarioFileLib.ResponseGroupType responseGroup)
