@@ -397,6 +397,11 @@ namespace SimMan
 			contentPanel.Controls.Add(this.TempLabel);
 			contentPanel.Controls.Add(this.CO2Label);
 			contentPanel.Controls.Add(this.SpO2Label);
+
+			// Curves left without a generated row get a control that is not shown, so the
+			// per-curve loops find one for every curve.
+			for (int i = 1; i < maxMinControlArray.Length; i++)
+				if (maxMinControlArray[i] == null) maxMinControlArray[i] = new MaxMinControl.MaxMinControl();
 		}
 
 		/// <summary>
