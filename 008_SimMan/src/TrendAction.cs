@@ -858,19 +858,19 @@ namespace SimMan
 			{
 				trend.NewState = Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.ON;
 				trendResponse.StopAllOther = true;
-				trend.Offset_Seconds = (uint) startTimeUpDown.Value;
+				trend.Offset_Seconds = (uint) startTimeUpDown.Value * 60;
 				if(durationCheckBox.Checked)
 				{
-					trend.Duration_Seconds = (uint) durationUpDown.Value;
+					trend.Duration_Seconds = (uint) durationUpDown.Value * 60;
 				}
 			}
 			else	// Start trend
 			{
 				trend.NewState = Zalrevel.ScenarioFileLib.Enumerations.OnOffEnum.ON;
-				trend.Offset_Seconds = (uint) startTimeUpDown.Value;
+				trend.Offset_Seconds = (uint) startTimeUpDown.Value * 60;
 				if(durationCheckBox.Checked)
 				{
-					trend.Duration_Seconds = (uint) durationUpDown.Value;
+					trend.Duration_Seconds = (uint) durationUpDown.Value * 60;
 				}
 			}
 		}

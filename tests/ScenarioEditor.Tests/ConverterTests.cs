@@ -156,6 +156,19 @@ public class ConverterTests : IDisposable
     }
 
     [Fact]
+    public void ATrendStartedAfterMinutesForMinutesGetsItsOffsetAndDurationInSeconds()
+    {
+        // The legacy trend action (Data/Trend) starts Falling after 2 minutes for 5 minutes.
+        MakeLegacyScenario(Path.Combine(dir, "Trend.sce"), "Trend");
+        Assert.Equal(1, Convert(Path.Combine(dir, "Trend.sce")));
+
+        var scenario = new ScenarioFile();
+        scenario.FromXml(ReadEntry(Path.Combine(dir, "Trend.scx"), "Scenario.xml"));
+        var trend = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol.Single().EntryResponse.Responses.TrendResponse.TrendCol.Single();
+        Assert.Equal(new[] { 120u, 300u }, new[] { trend.Offset_Seconds, trend.Duration_Seconds });
+    }
+
+    [Fact]
     public void ASimBabyPulseLeftUnchangedWritesNoPulseResponse()
     {
         // A .scb converts in SimBaby mode; its pulse action (Data/Baby) leaves the pulse unchanged, so only the
