@@ -946,25 +946,10 @@ namespace SimMan
             if (changeCheckBox.Checked)
             {
                 SingleValueResponseType pupilSize = Unified.getSingleValueResponse(responseGroup);
-                // In this export the unified right entry comes from rightPupil and the left entry
-                // from leftPupil.
+                // leftPupil holds the right pupil (its key is docOverridePupilSizeRight), so the
+                // unified right entry comes from leftPupil and the left entry from rightPupil.
                 pupilSize.Id = Unified.toUnifiedResponseId(AllResponsesEnum.Right_Smart_PID01);
 
-                if (rightPupil.SelectedIndex == 0)
-                {
-                    pupilSize.NewValue = Unified.toUnifiedString(EyePupilSizeEnum.Small);
-                }
-                if (rightPupil.SelectedIndex == 1)
-                {
-                    pupilSize.NewValue = Unified.toUnifiedString(EyePupilSizeEnum.Normal);
-                }
-                if (rightPupil.SelectedIndex == 2)
-                {
-                    pupilSize.NewValue = Unified.toUnifiedString(EyePupilSizeEnum.Large);
-                }
-
-                pupilSize = Unified.getSingleValueResponse(responseGroup);
-                pupilSize.Id = Unified.toUnifiedResponseId(AllResponsesEnum.Left_Smart_PID01);
                 if (leftPupil.SelectedIndex == 0)
                 {
                     pupilSize.NewValue = Unified.toUnifiedString(EyePupilSizeEnum.Small);
@@ -974,6 +959,21 @@ namespace SimMan
                     pupilSize.NewValue = Unified.toUnifiedString(EyePupilSizeEnum.Normal);
                 }
                 if (leftPupil.SelectedIndex == 2)
+                {
+                    pupilSize.NewValue = Unified.toUnifiedString(EyePupilSizeEnum.Large);
+                }
+
+                pupilSize = Unified.getSingleValueResponse(responseGroup);
+                pupilSize.Id = Unified.toUnifiedResponseId(AllResponsesEnum.Left_Smart_PID01);
+                if (rightPupil.SelectedIndex == 0)
+                {
+                    pupilSize.NewValue = Unified.toUnifiedString(EyePupilSizeEnum.Small);
+                }
+                if (rightPupil.SelectedIndex == 1)
+                {
+                    pupilSize.NewValue = Unified.toUnifiedString(EyePupilSizeEnum.Normal);
+                }
+                if (rightPupil.SelectedIndex == 2)
                 {
                     pupilSize.NewValue = Unified.toUnifiedString(EyePupilSizeEnum.Large);
                 }

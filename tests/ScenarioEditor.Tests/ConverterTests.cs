@@ -200,6 +200,20 @@ public class ConverterTests : IDisposable
     }
 
     [Fact]
+    public void ExportsEachPupilSizeToTheResponseOfItsOwnEye()
+    {
+        // The eyes action (Data/Eyes) sets the right pupil small (1) and the left one large (6).
+        MakeLegacyScenario(Path.Combine(dir, "Eyes.sce"), "Eyes", "scenario.tcl");
+
+        Assert.Equal(1, Convert(Path.Combine(dir, "Eyes.sce")));
+        var scenario = new ScenarioFile();
+        scenario.FromXml(ReadEntry(Path.Combine(dir, "Eyes.scx"), "Scenario.xml"));
+        var frame = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol.Single();
+        var values = frame.EntryResponse.Responses.SingleValueResponses.SingleValueResponseCol.ToDictionary(r => r.Id, r => r.NewValue);
+        Assert.Equal(new[] { "Small", "Large" }, new[] { values["Right_Smart_PID01"], values["Left_Smart_PID01"] });
+    }
+
+    [Fact]
     public void RefusesAFileItCannotOpenAndAnEncryptedScenarioWithoutLicence()
     {
         File.WriteAllText(Path.Combine(dir, "NotAZip.sce"), "not a scenario");
