@@ -1109,7 +1109,6 @@ namespace SimMan
 				// vf accepts 20..300, while asystole accepts only 1..3.
 				if((tmp >= SeveritySlider.Minimum) && (tmp <= SeveritySlider.Maximum)) {
 					SeveritySlider.Value = tmp;
-                    hasSeverity = true;
 				}
                 // For asystole, the severity picks the variant, and the variant pins the heart
                 // rate. This overrides the rate token read just above.
@@ -1690,6 +1689,9 @@ namespace SimMan
             PulseEnabled.Visible = false;
             groupBoxPEAEMD.Visible = true;
 
+            // Every rhythm below has a severity to export but the last, which hides the group.
+            hasSeverity = true;
+
             // The PEA group is hidden for vf and asystole.
             if (rhythm == "vf" || rhythm == "asystole")
             {
@@ -1771,6 +1773,7 @@ namespace SimMan
 				return;
 			} else {
 				SeverityGroup.Visible = false;	
+				hasSeverity = false;
 				return;
 			}
 		}

@@ -214,6 +214,21 @@ public class ConverterTests : IDisposable
     }
 
     [Fact]
+    public void ExportsTheEcgSeverityOnlyForARhythmThatHasOne()
+    {
+        // Data/Ecg: a sinus rhythm, which has no severity, saved with the slider's value 2, and vf of amplitude 280.
+        MakeLegacyScenario(Path.Combine(dir, "Ecg.sce"), "Ecg", "scenario.tcl");
+
+        Assert.Equal(1, Convert(Path.Combine(dir, "Ecg.sce")));
+        var scenario = new ScenarioFile();
+        scenario.FromXml(ReadEntry(Path.Combine(dir, "Ecg.scx"), "Scenario.xml"));
+        var frames = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol;
+        var severities = frames.Select(f => f.EntryResponse.Responses.SingleValueResponses.SingleValueResponseCol
+            .SingleOrDefault(r => r.Id == "amplitudeSeverity")?.NewValue);
+        Assert.Equal(new[] { null, "280" }, severities);
+    }
+
+    [Fact]
     public void RefusesAFileItCannotOpenAndAnEncryptedScenarioWithoutLicence()
     {
         File.WriteAllText(Path.Combine(dir, "NotAZip.sce"), "not a scenario");
