@@ -1117,14 +1117,17 @@ namespace SimMan
 			}
 			if(tk.HasMoreTokens()) {
 				tempStr = tk.NextToken(); 
-				// Any token other than M or E leaves both artifact boxes unchanged, so "-" does
-				// not clear them.
+				// "-" clears both artifact boxes; any token other than M, E or "-" leaves them
+				// unchanged.
 				if(tempStr.Equals("M")) {
                     MuscularCheckBox.Checked = true;
                     Hz5060CheckBox.Checked = false;
 				} else if(tempStr.Equals("E")) {
 					Hz5060CheckBox.Checked = true;
                     MuscularCheckBox.Checked = false;
+				} else if(tempStr.Equals("-")) {
+					MuscularCheckBox.Checked = false;
+					Hz5060CheckBox.Checked = false;
 				}
 			}
             if (tk.HasMoreTokens())

@@ -16,6 +16,19 @@ public class ConversionRulesTests
     }
 
     [Fact]
+    public void AnEcgActionWithoutArtifactClearsTheArtifactBoxesOfTheOneItRestores()
+    {
+        // Cancel unpacks the snapshot taken before the edit: here a muscular artifact is unticked again ("-").
+        RuntimeModeController.SetScenarioVersion(4, 2);
+        using (var ecg = new SetECG(new ECGOptionsLoader(new ECGWaveformLookupTable())))
+        {
+            ecg.UnPackAttributes("sinus;None;-;80;1;M;-;0;0;-;");
+            ecg.UnPackAttributes("sinus;None;-;80;1;-;-;0;0;-;");
+            Assert.Equal("-", ecg.getAttributes().Split(';')[5]);
+        }
+    }
+
+    [Fact]
     public void TrendsOfOneNameFromTwoFoldersGetNumberedNamesAndKeepThemPerFolder()
     {
         Unified.Initialize();
