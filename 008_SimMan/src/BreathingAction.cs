@@ -462,11 +462,15 @@ namespace SimMan
         }
         private void UnPackVitalSimSpecificAttributes(ref SupportClass.Tokenizer _st)
         {
-            // 3rd paramater: ChestRise value.
+            // 2nd parameter: ExhaleCO2, which in VitalSim also gives the chest rise value.
             if (_st.HasMoreTokens())
             {
                 string s = _st.NextToken();
-                // VitalSim stores chest rise with the same "X" and "x" letters used for CO2.
+                // The CO2 buttons get the token back, so that getAttributes writes it again.
+                enableButton.Checked = s.Equals("X");
+                disableButton.Checked = s.Equals("x");
+                noChangeButton.Checked = !enableButton.Checked && !disableButton.Checked;
+                // VitalSim reads chest rise from the same "X" and "x" letters used for CO2.
                 if (s.Equals("X"))
                     chestRiseComboBox.SelectedIndex = chestRiseComboBox.FindStringExact(Params.resTranslate("Normal"));
                 else if (s.Equals("x"))

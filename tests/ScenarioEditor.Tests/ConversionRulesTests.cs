@@ -29,6 +29,27 @@ public class ConversionRulesTests
     }
 
     [Fact]
+    public void AVitalSimBreathingActionGetsItsCo2SettingBackFromItsAttributes()
+    {
+        // Cancel unpacks the snapshot taken before the edit, here "CO2 on", which a later save writes again.
+        string before = Params.TrendParamXmlPath;
+        try
+        {
+            RuntimeModeController.setRunningMode(RuntimeModeController.RuntimeMode.VITALSIM, false);
+            using (var breathing = new BreathingAction())
+            {
+                breathing.UnPackAttributes("12;X;");
+                Assert.Equal("12;X;", breathing.getAttributes());
+            }
+        }
+        finally
+        {
+            RuntimeModeController.setRunningMode(RuntimeModeController.RuntimeMode.SIMMAN, false);
+            Params.TrendParamXmlPath = before;
+        }
+    }
+
+    [Fact]
     public void TrendsOfOneNameFromTwoFoldersGetNumberedNamesAndKeepThemPerFolder()
     {
         Unified.Initialize();
