@@ -374,7 +374,7 @@ namespace SimMan
 
             // A layout handle or automatic conversion runs the worker directly on this STA thread.
             // All other starts show a splash form on the main thread while the worker runs on a
-            // separate thread.
+            // separate STA thread.
             if (!string.IsNullOrEmpty(CommandLineArgs.getValueOfArg("handle")) || CommandLineArgs.getValueOfArg("autoConvert") == "true")
             {
                 ConverterWorker(args);
@@ -392,6 +392,8 @@ namespace SimMan
         {
             SplashForm splash = new SplashForm();
             Thread worker = new Thread(new ParameterizedThreadStart(ConverterWorker));
+            // The worker shows the editor form and message boxes, which need an STA thread.
+            worker.SetApartmentState(ApartmentState.STA);
             worker.Start(args);
             Application.EnableVisualStyles();
             Application.Run(splash);
