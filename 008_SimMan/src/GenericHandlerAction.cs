@@ -154,12 +154,9 @@ namespace SimMan
 			// Folders carry no state, so the radio buttons are disabled for them.
 			radioGroupBox.Enabled = !node.IsFolder;
 			
-			// contextNode is normally set by TreeView_MouseDown; this fills it when selection came
-			// without a mouse press.
-			if(this.contextNode == null)
-			{
-				this.contextNode = node;
-			}
+			// TreeView_MouseDown sets contextNode on a press; a selection, by mouse or keyboard,
+			// makes it the selected node, which the radio buttons change.
+			this.contextNode = node;
 			if(node.ImageIndex != startIndex && node.ImageIndex != stopIndex)
 			{
 				node.ImageIndex = startIndex;
