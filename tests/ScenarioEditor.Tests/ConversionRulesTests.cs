@@ -1,6 +1,10 @@
 using SimMan;
 using Xunit;
 
+// The WinForms controls made in this process (here and in MonitorLayoutTextTests) share fontconfig, which is not
+// thread-safe under Mono: the test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class ConversionRulesTests
 {
     [Fact]
