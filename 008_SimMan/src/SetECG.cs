@@ -1109,7 +1109,6 @@ namespace SimMan
 				// vf accepts 20..300, while asystole accepts only 1..3.
 				if((tmp >= SeveritySlider.Minimum) && (tmp <= SeveritySlider.Maximum)) {
 					SeveritySlider.Value = tmp;
-                    hasSeverity = true;
 				}
                 // For asystole, the severity picks the variant, and the variant pins the heart
                 // rate. This overrides the rate token read just above.
@@ -1118,14 +1117,17 @@ namespace SimMan
 			}
 			if(tk.HasMoreTokens()) {
 				tempStr = tk.NextToken(); 
-				// Any token other than M or E leaves both artifact boxes unchanged, so "-" does
-				// not clear them.
+				// "-" clears both artifact boxes; any token other than M, E or "-" leaves them
+				// unchanged.
 				if(tempStr.Equals("M")) {
                     MuscularCheckBox.Checked = true;
                     Hz5060CheckBox.Checked = false;
 				} else if(tempStr.Equals("E")) {
 					Hz5060CheckBox.Checked = true;
                     MuscularCheckBox.Checked = false;
+				} else if(tempStr.Equals("-")) {
+					MuscularCheckBox.Checked = false;
+					Hz5060CheckBox.Checked = false;
 				}
 			}
             if (tk.HasMoreTokens())
@@ -1690,6 +1692,9 @@ namespace SimMan
             PulseEnabled.Visible = false;
             groupBoxPEAEMD.Visible = true;
 
+            // Every rhythm below has a severity to export but the last, which hides the group.
+            hasSeverity = true;
+
             // The PEA group is hidden for vf and asystole.
             if (rhythm == "vf" || rhythm == "asystole")
             {
@@ -1771,6 +1776,7 @@ namespace SimMan
 				return;
 			} else {
 				SeverityGroup.Visible = false;	
+				hasSeverity = false;
 				return;
 			}
 		}

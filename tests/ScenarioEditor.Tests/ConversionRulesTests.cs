@@ -1,6 +1,10 @@
 using SimMan;
 using Xunit;
 
+// The WinForms controls made in this process (here and in MonitorLayoutTextTests) share fontconfig, which is not
+// thread-safe under Mono: the test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class ConversionRulesTests
 {
     [Fact]
@@ -13,6 +17,40 @@ public class ConversionRulesTests
         // and an unknown one stays a custom event under its own text.
         Assert.Equal("Zalrevel.Event.Cpr.CompressionStarted", Unified.getStandardEventId(" CPR. "));
         Assert.Equal("Custom.Event.Give O2/mask", Unified.getStandardEventId("Give O2/mask"));
+    }
+
+    [Fact]
+    public void AnEcgActionWithoutArtifactClearsTheArtifactBoxesOfTheOneItRestores()
+    {
+        // Cancel unpacks the snapshot taken before the edit: here a muscular artifact is unticked again ("-").
+        RuntimeModeController.SetScenarioVersion(4, 2);
+        using (var ecg = new SetECG(new ECGOptionsLoader(new ECGWaveformLookupTable())))
+        {
+            ecg.UnPackAttributes("sinus;None;-;80;1;M;-;0;0;-;");
+            ecg.UnPackAttributes("sinus;None;-;80;1;-;-;0;0;-;");
+            Assert.Equal("-", ecg.getAttributes().Split(';')[5]);
+        }
+    }
+
+    [Fact]
+    public void AVitalSimBreathingActionGetsItsCo2SettingBackFromItsAttributes()
+    {
+        // Cancel unpacks the snapshot taken before the edit, here "CO2 on", which a later save writes again.
+        string before = Params.TrendParamXmlPath;
+        try
+        {
+            RuntimeModeController.setRunningMode(RuntimeModeController.RuntimeMode.VITALSIM, false);
+            using (var breathing = new BreathingAction())
+            {
+                breathing.UnPackAttributes("12;X;");
+                Assert.Equal("12;X;", breathing.getAttributes());
+            }
+        }
+        finally
+        {
+            RuntimeModeController.setRunningMode(RuntimeModeController.RuntimeMode.SIMMAN, false);
+            Params.TrendParamXmlPath = before;
+        }
     }
 
     [Fact]

@@ -156,6 +156,19 @@ public class ConverterTests : IDisposable
     }
 
     [Fact]
+    public void ATrendStartedAfterMinutesForMinutesGetsItsOffsetAndDurationInSeconds()
+    {
+        // The legacy trend action (Data/Trend) starts Falling after 2 minutes for 5 minutes.
+        MakeLegacyScenario(Path.Combine(dir, "Trend.sce"), "Trend");
+        Assert.Equal(1, Convert(Path.Combine(dir, "Trend.sce")));
+
+        var scenario = new ScenarioFile();
+        scenario.FromXml(ReadEntry(Path.Combine(dir, "Trend.scx"), "Scenario.xml"));
+        var trend = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol.Single().EntryResponse.Responses.TrendResponse.TrendCol.Single();
+        Assert.Equal(new[] { 120u, 300u }, new[] { trend.Offset_Seconds, trend.Duration_Seconds });
+    }
+
+    [Fact]
     public void ASimBabyPulseLeftUnchangedWritesNoPulseResponse()
     {
         // A .scb converts in SimBaby mode; its pulse action (Data/Baby) leaves the pulse unchanged, so only the
@@ -184,6 +197,35 @@ public class ConverterTests : IDisposable
         Assert.Equal("1.5", values["AnestheticAgentConcentrationInspiredInPercent"]);
         Assert.Equal("1.5", values["AnestheticAgentConcentrationExpiredInPercent"]);
         Assert.Equal("735", values["pHInHundreds"]);
+    }
+
+    [Fact]
+    public void ExportsEachPupilSizeToTheResponseOfItsOwnEye()
+    {
+        // The eyes action (Data/Eyes) sets the right pupil small (1) and the left one large (6).
+        MakeLegacyScenario(Path.Combine(dir, "Eyes.sce"), "Eyes", "scenario.tcl");
+
+        Assert.Equal(1, Convert(Path.Combine(dir, "Eyes.sce")));
+        var scenario = new ScenarioFile();
+        scenario.FromXml(ReadEntry(Path.Combine(dir, "Eyes.scx"), "Scenario.xml"));
+        var frame = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol.Single();
+        var values = frame.EntryResponse.Responses.SingleValueResponses.SingleValueResponseCol.ToDictionary(r => r.Id, r => r.NewValue);
+        Assert.Equal(new[] { "Small", "Large" }, new[] { values["Right_Smart_PID01"], values["Left_Smart_PID01"] });
+    }
+
+    [Fact]
+    public void ExportsTheEcgSeverityOnlyForARhythmThatHasOne()
+    {
+        // Data/Ecg: a sinus rhythm, which has no severity, saved with the slider's value 2, and vf of amplitude 280.
+        MakeLegacyScenario(Path.Combine(dir, "Ecg.sce"), "Ecg", "scenario.tcl");
+
+        Assert.Equal(1, Convert(Path.Combine(dir, "Ecg.sce")));
+        var scenario = new ScenarioFile();
+        scenario.FromXml(ReadEntry(Path.Combine(dir, "Ecg.scx"), "Scenario.xml"));
+        var frames = ((ExecutionElementsType)scenario.EventViews.EventViewCol[0].Frames).ExecutionElementCol;
+        var severities = frames.Select(f => f.EntryResponse.Responses.SingleValueResponses.SingleValueResponseCol
+            .SingleOrDefault(r => r.Id == "amplitudeSeverity")?.NewValue);
+        Assert.Equal(new[] { null, "280" }, severities);
     }
 
     [Fact]
