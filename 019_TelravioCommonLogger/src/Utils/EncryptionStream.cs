@@ -24,6 +24,7 @@ namespace Telravio.Common.Logger.Utils
         private readonly Stream UnderlyingStream;
         private readonly IStreamCipher Cipher;
         private readonly bool IsEncrypt;
+        private readonly string FilePath;
         private bool IsIvRead { get; set; }
         private bool IsIvWritten { get; set; }
         private bool IsUnDecryptable { get; set; }
@@ -48,7 +49,7 @@ namespace Telravio.Common.Logger.Utils
             set { UnderlyingStream.Position = value; }
         }
 
-        public EncryptionStream(Stream underlyingStream, bool isEncrypt)
+        public EncryptionStream(Stream underlyingStream, bool isEncrypt, string filePath = null)
         {
             if (underlyingStream == null)
             {
@@ -58,9 +59,10 @@ namespace Telravio.Common.Logger.Utils
             UnderlyingStream = underlyingStream;
             GenerateCipherParams();
             IsEncrypt = isEncrypt;
+            FilePath = filePath;
             Cipher = new ChaChaEngine();
-            // The cipher is created with a fresh random IV; on read it is re-initialised once the
-            // stored IV has been parsed.
+            // The cipher is created with a fresh random IV; on read, and on the first write to a
+            // file that already holds one, it is re-initialised once the stored IV has been parsed.
             Cipher.Init(isEncrypt, CipherParams);
         }
 
@@ -136,14 +138,30 @@ namespace Telravio.Common.Logger.Utils
 
             if (IsEncrypt)
             {
-                // The header is written on the first write, so an empty file has no header.
+                // The header is written on the first write to a file without one, so an empty file
+                // has no header.
                 if (!IsIvWritten) // Writes the first time this method is called
                 {
+                    // A file reopened for appending keeps its own header: the reader decrypts the
+                    // whole file with that IV, so the keystream goes on past the bytes already there.
+                    if (FilePath != null && UnderlyingStream.Length > 0)
+                    {
+                        var head = new byte[Constants.GET_BASE_64_ENCODED_IV_LENGTH()];
+                        int headBytes;
+                        using (var file = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                            headBytes = file.Read(head, 0, head.Length);
+                        ReadIVFromBufferAndInitCipher(head, out int headerLength, ref headBytes);
+                        var skipped = new byte[4096];
+                        for (long left = IsIvRead ? UnderlyingStream.Length - headerLength : 0; left > 0; left -= skipped.Length)
+                            Cipher.ProcessBytes(skipped, 0, (int)Math.Min(left, skipped.Length), skipped, 0);
+                    }
+
                     var ivHeader = Constants.IV_HEADER_ENCODING.GetBytes(Constants.IV_INDICATOR).Concat(CipherParams.GetIV()).ToArray(); // [IV]:IV
                     // The header is Base64-encoded so it can never contain a raw line feed, which
                     // lets the reader stop at the first newline.
                     var base64EncodedIV = Constants.IV_HEADER_ENCODING.GetBytes(Convert.ToBase64String(ivHeader)).Concat(Constants.IV_HEADER_ENCODING.GetBytes(Environment.NewLine)).ToArray();
-                    UnderlyingStream.Write(base64EncodedIV, 0, base64EncodedIV.Length);
+                    if (!IsIvRead)
+                        UnderlyingStream.Write(base64EncodedIV, 0, base64EncodedIV.Length);
                     IsIvWritten = true;
                 }
 

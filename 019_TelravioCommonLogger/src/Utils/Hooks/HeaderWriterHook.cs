@@ -21,9 +21,9 @@ namespace Telravio.Common.Logger.Utils.Hooks
             this.isEncrypt = isEncrypt;
         }
 
-        public override Stream OnFileOpened(Stream underlyingStream, Encoding encoding)
+        public override Stream OnFileOpened(string path, Stream underlyingStream, Encoding encoding)
         {
-            Stream stream = isEncrypt ? new EncryptionStream(underlyingStream, true) : underlyingStream;
+            Stream stream = isEncrypt ? new EncryptionStream(underlyingStream, true, path) : underlyingStream;
             if (underlyingStream.Length == 0)
             {
                 var header = encoding.GetBytes(headerFactory() + Environment.NewLine);

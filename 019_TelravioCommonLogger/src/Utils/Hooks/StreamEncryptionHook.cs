@@ -11,11 +11,11 @@ namespace Telravio.Common.Logger.Utils.Hooks
     /// </summary>
     public class StreamEncryptionHook : FileLifecycleHooks
     {
-        public override Stream OnFileOpened(Stream underlyingStream, Encoding encoding)
+        public override Stream OnFileOpened(string path, Stream underlyingStream, Encoding encoding)
         {
             try
             {
-                return new EncryptionStream(underlyingStream, true);
+                return new EncryptionStream(underlyingStream, true, path);
             }
             catch (Exception ex)
             {
