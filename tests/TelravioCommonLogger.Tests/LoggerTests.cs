@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
@@ -76,6 +77,25 @@ public class LoggerTests
         finally
         {
             LogCollectorService.Logger.Dispose();
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
+    public void CollectorReportsAFailedZipAndKeepsTheGatheredLogs()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "CollectorTests" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "notafolder"), "");
+        try
+        {
+            var collector = new LogCollectorServiceFactory(new CommandLine()).LogCollector(Path.Combine(dir, "notafolder"), "r.zip", 4, false);
+
+            Assert.ThrowsAny<IOException>(() => collector.CollectLogs(new List<LogType> { LogType.VERSIONS }));
+            Assert.True(Directory.Exists(Path.Combine(Constants.TEMP_DIRECTORY_FOR_GATHERING_LOGS, "VERSIONS")));
+        }
+        finally
+        {
             Directory.Delete(dir, true);
         }
     }

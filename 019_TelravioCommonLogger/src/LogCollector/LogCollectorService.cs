@@ -10,7 +10,8 @@ namespace Telravio.Common.Logger.LogCollector
 {
     /// <summary>
     /// Builds one zipped diagnostic report from a temp gathering folder; an instance is meant for
-    /// one CollectLogs run, since the run disposes the shared logger and deletes both temp folders.
+    /// one CollectLogs run, since the run disposes the shared logger and, once zipped, deletes both
+    /// temp folders.
     /// </summary>
     public class LogCollectorService : ILogCollectorService
     {
@@ -123,13 +124,15 @@ namespace Telravio.Common.Logger.LogCollector
                 // Reduce Log Size
                 ReduceLogSize(Constants.TEMP_DIRECTORY_FOR_GATHERING_LOGS, maxFileSize);
 
-                // A failure while trimming or zipping is only logged, and the temp folders are
-                // still deleted after it.
+                // A failure while zipping is logged and passed on to the caller, and the temp
+                // folders are kept so the gathered logs are not lost.
                 Utils.SystemUtils.ZipDirectory(correctDestinationPath, Constants.TEMP_DIRECTORY_FOR_GATHERING_LOGS);
             }
             catch (Exception exception)
             {
                 Logger.Error($"Error zipping logs: {exception}");
+                Logger.Dispose();
+                throw;
             }
 
             // Cleaning up -- dispose logger before deleting

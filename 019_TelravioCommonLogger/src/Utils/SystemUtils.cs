@@ -255,8 +255,9 @@ namespace Telravio.Common.Logger.Utils
             }
             catch (Exception ex)
             {
-                // Zip failures are reported only on the console, not through the logger.
+                // Zip failures are reported on the console and passed on to the caller.
                 Console.WriteLine($"Failed to zip up collected logs {ex}");
+                throw;
             }
         }
         #endregion
