@@ -301,7 +301,8 @@ namespace Telravio.Common.Logger.Utils
                 {
                     var dataLength = encryptionStream.Length;
                     var data = new byte[dataLength];
-                    encryptionStream.Read(data, 0, (int)dataLength);
+                    // The stored IV header is not returned, so the copy is cut to the bytes read.
+                    Array.Resize(ref data, encryptionStream.Read(data, 0, (int)dataLength));
 
                     File.WriteAllBytes(target, data);
                 }
