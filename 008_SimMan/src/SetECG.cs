@@ -1057,7 +1057,7 @@ namespace SimMan
  				rhythm = tk.NextToken(); 
 				int ecgIndex = EcgUtil.findEcgIndex(rhythm);
 				if(ecgIndex != -1) 
-					setSelectedText(RhythmChoice, EcgUtil.getEcgDesc(ecgIndex));
+					RhythmChoice.SelectedIndex = ecgIndex;
             }
 			// This must run right after the rhythm is selected and before the other tokens are
 			// applied. It resets the heart-rate range and default, rebuilds the extra-systole list
@@ -1306,7 +1306,7 @@ namespace SimMan
                 if (resRhythm != -1)
                 {
                     ecgIndex = EcgUtil.findEcgIndex(EcgUtil.getBaseRhythm(resRhythm));
-                    setSelectedText(RhythmChoice, EcgUtil.getEcgDesc(ecgIndex));
+                    RhythmChoice.SelectedIndex = ecgIndex;
                 }
                 UpdateGUIControls();
 
