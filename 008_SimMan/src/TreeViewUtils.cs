@@ -296,7 +296,7 @@ namespace SimMan
 
 
 		/// <summary>
-		/// Save errors are swallowed, so the caller gets no failure signal.
+		/// A write error is rethrown with the file path in the message.
 		/// </summary>
 		public void saveTree(TreeView treeView, string path, string menuType)
 		{
@@ -309,7 +309,7 @@ namespace SimMan
 				_doc.Save(path);
 			}catch(Exception e){
 				e.ToString();
-				return;
+				throw new Exception(Params.resTranslate("ErrWriteXmlText")+path);
 			}
 			
 		}
