@@ -30,7 +30,7 @@ namespace SimMan
         /// </summary>
         public struct COPYDATASTRUCT
         {
-            public int dwData;
+            public IntPtr dwData;
             public int cbData;
             public IntPtr lpData;
         }
@@ -49,7 +49,7 @@ namespace SimMan
             cds = new COPYDATASTRUCT();
             // The message id goes in dwData, because the window message itself is always
             // WM_COPYDATA.
-            cds.dwData = RCM_REMOVED_HSPOTNAME;
+            cds.dwData = (IntPtr)RCM_REMOVED_HSPOTNAME;
             // The byte count is three times the character count, so a 7-character name gives 21.
             cds.cbData = 3 * hotspotname.Length;
             cds.lpData = Marshal.StringToCoTaskMemAuto(hotspotname);
@@ -69,7 +69,7 @@ namespace SimMan
 
             COPYDATASTRUCT cds;
             cds = new COPYDATASTRUCT();
-            cds.dwData = RCM_UPDATE_HSPOTNAME;
+            cds.dwData = (IntPtr)RCM_UPDATE_HSPOTNAME;
             cds.cbData = 3 * maxCharLen;
             cds.lpData = Marshal.StringToCoTaskMemAuto(hotspotname);
             SendMessage(handle, WM_COPYDATA, 0, ref cds);
@@ -77,7 +77,7 @@ namespace SimMan
             // allocated.
             Marshal.FreeCoTaskMem(cds.lpData);
             cds.lpData = Marshal.StringToCoTaskMemAuto(eventname);
-            cds.dwData = RCM_UPDATE_EVENTNAME;
+            cds.dwData = (IntPtr)RCM_UPDATE_EVENTNAME;
             SendMessage(handle, WM_COPYDATA, 0, ref cds);
             Marshal.FreeCoTaskMem(cds.lpData);
         }

@@ -590,7 +590,7 @@ namespace SimMan
                 mystr = (Win32.COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, mystr.GetType());
                 // Only copy-data messages tagged 1235 are read; everything else goes on to the
                 // base window procedure.
-                if (mystr.dwData == 1235)
+                if (mystr.dwData == (IntPtr)1235)
                 {
                     string path = Marshal.PtrToStringAuto(mystr.lpData);
                     if (path != null && !path.Equals(""))

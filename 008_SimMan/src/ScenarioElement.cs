@@ -386,14 +386,14 @@ namespace SimMan
 					String allCode = getAssociatedCode();
 					// dwData tags each block for the receiver: 2 for identification, 1 for
 					// attributes, 3 for code.
-					ident.dwData = 2;
+					ident.dwData = (IntPtr)2;
 					// Byte count is three times the character count, so 10 characters give 30.
 					ident.cbData = identification.Length * 3;
 					ident.lpData = System.Runtime.InteropServices.Marshal.StringToCoTaskMemAnsi(identification);
-					attr.dwData = 1;
+					attr.dwData = (IntPtr)1;
 					attr.cbData = allAttributes.Length * 3;
 					attr.lpData = System.Runtime.InteropServices.Marshal.StringToCoTaskMemAnsi(allAttributes);
-					code.dwData = 3;
+					code.dwData = (IntPtr)3;
 					code.cbData = allCode.Length * 3;
 					code.lpData = System.Runtime.InteropServices.Marshal.StringToCoTaskMemAnsi(allCode);
 					IntPtr anIntPtr = this.Handle;

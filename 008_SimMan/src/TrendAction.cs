@@ -371,7 +371,7 @@ namespace SimMan
 			
 			Win32.COPYDATASTRUCT cds;
 			cds = new Win32.COPYDATASTRUCT();
-			cds.dwData = Convert.ToInt32(windowMessageTrendEditFileOpen);
+			cds.dwData = (IntPtr)Convert.ToInt32(windowMessageTrendEditFileOpen);
 			// The string is sent through WM_COPYDATA, with dwData carrying the registered
 			// file-open message id so the editor can tell this request apart.
 			cds.cbData=sendFileName.Length*3; //if ware unicode +1 for finishing this write then file open will ware canceld

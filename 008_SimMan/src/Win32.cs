@@ -195,7 +195,7 @@ namespace SimMan
 		[StructLayout(LayoutKind.Sequential)]
 		public class COPYDATACLASS
 		{
-			public int dwData;
+			public IntPtr dwData;
 			public int cbData;
 			public IntPtr lpData;
 		}
@@ -206,7 +206,7 @@ namespace SimMan
 		/// </summary>
 		public struct COPYDATASTRUCT 
 		{
-			public int dwData;
+			public IntPtr dwData;
 			public int cbData;
 			public IntPtr lpData;
 		} 
@@ -411,7 +411,7 @@ namespace SimMan
 			COPYDATASTRUCT cd;
 			cd = new COPYDATASTRUCT();
 			// dwData tells the receiver what kind of payload this is.
-			cd.dwData = type;
+			cd.dwData = (IntPtr)type;
 			cd.cbData = sendstr.Length * 3;
 			IntPtr ptrData = Marshal.StringToCoTaskMemAuto(info);
 			cd.lpData = ptrData;
