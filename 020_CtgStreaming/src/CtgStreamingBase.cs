@@ -14,8 +14,8 @@ namespace CtgStreaming
 {
     /// <summary>
     /// Owns the sockets for one end of the stream. A sender multicasts over UDP on every local IPv4
-    /// address plus loopback and also pushes each message to accepted TCP clients. A receiver reads
-    /// either the multicast group or one TCP connection, never both.
+    /// address plus loopback and also pushes each message, after its length, to accepted TCP
+    /// clients. A receiver reads either the multicast group or one TCP connection, never both.
     /// </summary>
     public class CtgStreamingBase: IDisposable
     {
@@ -36,6 +36,7 @@ namespace CtgStreaming
         private int _tcpPort;
         private string _tcpIP = "";
         private byte[] _tcpReveiveBuf = new byte[65535];
+        private int _tcpReceived;
         private NetworkAddressChangedEventHandler _networkChangeHandler;
 
         public CtgStreamingBase(string ip, int port, bool receiver, string tcpHost)
@@ -168,6 +169,7 @@ namespace CtgStreaming
                     try { _tcpReceiver.Close(); } catch { }
                     _tcpReceiver = null;
                 }
+                _tcpReceived = 0;
 
                 try
                 {
@@ -426,15 +428,19 @@ namespace CtgStreaming
 
             try
             {
-                // One socket read is one message. TCP gives no message boundaries, so a message
-                // split across reads or merged with the next one is returned as it arrived.
-                int n = client.Client.Receive(_tcpReveiveBuf, 0, _tcpReveiveBuf.Length, SocketFlags.None);
-                if (n > 0 && n <= _tcpReveiveBuf.Length)
+                // Send puts each message's length in four bytes ahead of it. Bytes are gathered until
+                // one whole message is in; a timeout keeps them, and what follows stays for the next call.
+                while (_tcpReceived < 4 || _tcpReceived < 4 + BitConverter.ToInt32(_tcpReveiveBuf, 0))
                 {
-                    byte[] result = new byte[n];
-                    Array.Copy(_tcpReveiveBuf, result, n);
-                    return result;
+                    int n = client.Client.Receive(_tcpReveiveBuf, _tcpReceived, _tcpReveiveBuf.Length - _tcpReceived, SocketFlags.None);
+                    if (n <= 0) return null;
+                    _tcpReceived += n;
                 }
+                byte[] result = new byte[BitConverter.ToInt32(_tcpReveiveBuf, 0)];
+                Array.Copy(_tcpReveiveBuf, 4, result, 0, result.Length);
+                _tcpReceived -= 4 + result.Length;
+                Array.Copy(_tcpReveiveBuf, 4 + result.Length, _tcpReveiveBuf, 0, _tcpReceived);
+                return result;
             }
             catch (SocketException ex) when (ex.SocketErrorCode == SocketError.TimedOut)
             {
@@ -504,7 +510,7 @@ namespace CtgStreaming
                         {
                             if (tcpClient.Client != null && tcpClient.Client.Connected)
                             {
-                                tcpClient.Client.Send(msg, 0, msg.Length, SocketFlags.None);
+                                tcpClient.Client.Send(BitConverter.GetBytes(msg.Length).Concat(msg).ToArray(), SocketFlags.None);
                             }
                             else
                             {

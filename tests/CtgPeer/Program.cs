@@ -6,7 +6,8 @@ using System.Threading;
 using CtgStreaming;
 
 // Test peer run inside a network namespace. "send <group> <port>" streams "ctg N" messages until
-// stdin closes; "receive <group> <port> <count>" prints the first count messages it gets.
+// stdin closes; "receive <group> <port> <count> [wait ms]" prints the first count messages it gets,
+// reading only after the wait.
 // "dispose <group> <port>" disposes a sender, waits for stdin to close, then says whether a UDP
 // socket of this namespace is still bound to the port.
 // "--config FILE ..." runs the rest in an application domain whose app settings come from FILE
@@ -48,6 +49,7 @@ internal static class Program
 
         using (var receiver = new CtgStreamingBase(args[1], port, true, null))
         {
+            if (args.Length > 4) Thread.Sleep(int.Parse(args[4]));
             for (int got = 0, tries = 0; got < int.Parse(args[3]) && tries < 300; tries++)
             {
                 var message = receiver.Receive();

@@ -77,10 +77,10 @@ namespace CtgStreaming.Tests
     {
         private static readonly string Peer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CtgPeer.exe");
 
-        private static List<string> Stream(NetworkNamespacePair pair, string receiverNamespace, string receiverArgs, int receiverPort)
+        private static List<string> Stream(NetworkNamespacePair pair, string receiverNamespace, string receiverArgs, int receiverPort, string wait = "")
         {
             var sender = pair.StartMono(pair.First, Peer, "send 239.255.10.10 5600");
-            var receiver = pair.StartMono(receiverNamespace, Peer, receiverArgs + " receive 239.255.10.10 " + receiverPort + " 3");
+            var receiver = pair.StartMono(receiverNamespace, Peer, receiverArgs + " receive 239.255.10.10 " + receiverPort + " 3" + wait);
             try
             {
                 Assert.True(receiver.WaitForExit(60000));
@@ -133,6 +133,27 @@ namespace CtgStreaming.Tests
                     var lines = Stream(pair, pair.First, $"--config \"{config}\"", 5601);
                     Assert.Equal(3, lines.Count);
                     Assert.All(lines, l => Assert.StartsWith("ctg ", l));
+                }
+            }
+            finally
+            {
+                File.Delete(config);
+            }
+        }
+
+        [Fact]
+        public void TcpReceiverHandsOnMessagesThatArrivedTogetherOneByOne()
+        {
+            var config = Path.GetTempFileName();
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"useTcpForEFM\" value=\"true\" /><add key=\"efmServerAddress\" value=\"127.0.0.1\" /></appSettings></configuration>");
+            try
+            {
+                using (var pair = new NetworkNamespacePair("tctgw"))
+                {
+                    // The receiver reads only after a second, when about ten messages wait in the socket.
+                    var lines = Stream(pair, pair.First, $"--config \"{config}\"", 5601, " 1000");
+                    Assert.Equal(3, lines.Count);
+                    Assert.All(lines, l => Assert.Matches("^ctg [0-9]+$", l));
                 }
             }
             finally
