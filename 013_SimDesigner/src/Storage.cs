@@ -420,11 +420,13 @@ namespace SimDesigner
                             // Manually advance the crypt 16 bytes because we don't want a file header
                             input = new byte[16];
                             int nTotalBytesToRead = 0;
-                            // This loop ends only after exactly 16 decrypted bytes have been
-                            // consumed.
+                            // This loop ends after 16 decrypted bytes have been consumed, or
+                            // at the end of a shorter stream.
                             while (nTotalBytesToRead < input.Length)
                             {
                                 int nBytesRead = crypt.Read(input, nTotalBytesToRead, input.Length - nTotalBytesToRead);
+                                if (nBytesRead == 0)
+                                    break;
                                 nTotalBytesToRead += nBytesRead;
                             }
                         }
@@ -488,6 +490,8 @@ namespace SimDesigner
                                 while (nTotalBytesToRead < input.Length)
                                 {
                                     int nBytesRead = crypt.Read(input, nTotalBytesToRead, input.Length - nTotalBytesToRead);
+                                    if (nBytesRead == 0)
+                                        break;
                                     nTotalBytesToRead += nBytesRead;
                                 }
                             }

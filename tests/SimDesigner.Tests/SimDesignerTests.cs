@@ -171,6 +171,20 @@ public class SimDesignerTests
     }
 
     [Fact]
+    public void AnEncryptedScenarioShorterThanItsHeaderReadsAsEmpty()
+    {
+        // A store scenario whose encrypted content is 5 bytes, less than the 16-byte header.
+        var read = typeof(SimDesigner.Storage).GetMethod("ReadEncryptedFileStreamAsXMLString", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+        var file = new System.IO.MemoryStream();
+        var crypt = new Simbox.Crypt(file, Simbox.Crypt.Direction.Encrypt);
+        crypt.Write(new byte[5], 0, 5);
+        crypt.FlushFinal();
+        var reading = System.Threading.Tasks.Task.Run(() => (string)read.Invoke(null, new object[] { "scenario.xml.cy8", new System.IO.MemoryStream(file.ToArray()) }));
+        Assert.True(reading.Wait(10000), "the read did not end");
+        Assert.Equal("", reading.Result);
+    }
+
+    [Fact]
     public void TheDataTheProgramReadsFromItsAssemblyLoad()
     {
         var blank = new ScenarioFile();
