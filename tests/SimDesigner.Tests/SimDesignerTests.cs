@@ -171,6 +171,20 @@ public class SimDesignerTests
     }
 
     [Fact]
+    public void ATimerResponseKeepsTheTimerItNames()
+    {
+        var number = new VariableDefinitionType { Type = VariableTypeEnum.double_ };
+        number.Name.PrimitiveValue = "Dose";
+        var timer = new VariableDefinitionType { Type = VariableTypeEnum.TIMER_UP };
+        timer.Name.PrimitiveValue = "Timer1";
+        var response = new TimerVariableResponseType { Id = "Timer1", NewSecondsValue = 60 };
+
+        var viewModel = new TimerVariableResponse(response, new System.Collections.Generic.List<VariableDefinitionType> { number, timer }, null, null, null);
+        Assert.Equal("Timer1", response.Id);
+        Assert.Equal("Timer1", viewModel.Variable.Name);
+    }
+
+    [Fact]
     public void AnEncryptedScenarioShorterThanItsHeaderReadsAsEmpty()
     {
         // A store scenario whose encrypted content is 5 bytes, less than the 16-byte header.

@@ -10,7 +10,7 @@ using static Zalrevel.ScenarioFileLib.Enumerations;
 namespace SimDesigner.ViewModels
 {
 	/// <summary>
-	/// View model for a timer-variable response: picks a user-defined Float or Time variable,
+	/// View model for a timer-variable response: picks a user-defined Float, Time or timer variable,
 	/// optionally starts/stops it, and sets, adds or subtracts a number of seconds.
 	/// </summary>
 	public class TimerVariableResponse : ResponseBase
@@ -281,8 +281,8 @@ namespace SimDesigner.ViewModels
 		{
 			get
 			{
-				// Built once and cached; only Float and Time variables can hold a timer value, and
-				// a null source list gives an empty list.
+				// Built once and cached; only Float, Time, Timer and FixTimer variables can hold a
+				// timer value, and a null source list gives an empty list.
 				if (variableItems == null)
 				{
 					variableItems = new List<UserDefinedVariable>();
@@ -290,7 +290,7 @@ namespace SimDesigner.ViewModels
 					{
 						foreach (var item in userDefinedVariables)
 						{
-							if ((item.Type == VariableTypeEnum.double_) || (item.Type == VariableTypeEnum.TIME))
+							if ((item.Type == VariableTypeEnum.double_) || (item.Type == VariableTypeEnum.TIME) || (item.Type == VariableTypeEnum.TIMER_UP) || (item.Type == VariableTypeEnum.FixTimer))
 							{
 								variableItems.Add(new UserDefinedVariable(item));
 							}
