@@ -429,6 +429,16 @@ namespace SimMan
                 return viewItem.IntEvent;
             }
 
+            if (viewItem.StringEvent != null)
+            {
+                return viewItem.StringEvent;
+            }
+
+            if (viewItem.DoubleEvent != null)
+            {
+                return viewItem.DoubleEvent;
+            }
+
             return null;
         }
 
