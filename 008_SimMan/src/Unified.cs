@@ -3724,7 +3724,7 @@ namespace SimMan
             }
 
             RegistryKey simDesignerKey = Registry.LocalMachine.OpenSubKey("Software\\Zalrevel Medical\\SimDesigner");
-            String appPath = (String)simDesignerKey.GetValue("AudioFileConverter", null);
+            String appPath = simDesignerKey == null ? null : (String)simDesignerKey.GetValue("AudioFileConverter", null);
             if (appPath == null)
             {
                 Unified.log(LogCategoryEnum.FileAccess, "Vocal sound could not be converted to standard format, audio conversion application not found");

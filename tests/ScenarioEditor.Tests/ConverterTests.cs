@@ -229,6 +229,16 @@ public class ConverterTests : IDisposable
     }
 
     [Fact]
+    public void AVocalSoundWithoutTheDesignersAudioConverterIsLoggedAsSuch()
+    {
+        // Data/Sound plays Moan.wav; this machine's registry has no designer key naming the audio converter.
+        MakeLegacyScenario(Path.Combine(dir, "Sound.sce"), "Sound", "scenario.tcl", "Moan.wav");
+
+        Convert(Path.Combine(dir, "Sound.sce"));
+        Assert.Contains("audio conversion application not found", File.ReadAllText(Path.Combine(dir, "Sound.sce.errlog")));
+    }
+
+    [Fact]
     public void RefusesAFileItCannotOpenAndAnEncryptedScenarioWithoutLicence()
     {
         File.WriteAllText(Path.Combine(dir, "NotAZip.sce"), "not a scenario");
