@@ -3782,6 +3782,7 @@ namespace SimMan
             if (!File.Exists(dst))
             {
                 Unified.log(LogCategoryEnum.Conversion, "Vocal sound could not be converted to standard format, conversion failed");
+                File.Copy(src, filename, true);
 
                 return null;
             }
