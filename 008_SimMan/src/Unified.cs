@@ -429,6 +429,16 @@ namespace SimMan
                 return viewItem.IntEvent;
             }
 
+            if (viewItem.StringEvent != null)
+            {
+                return viewItem.StringEvent;
+            }
+
+            if (viewItem.DoubleEvent != null)
+            {
+                return viewItem.DoubleEvent;
+            }
+
             return null;
         }
 
@@ -3714,7 +3724,7 @@ namespace SimMan
             }
 
             RegistryKey simDesignerKey = Registry.LocalMachine.OpenSubKey("Software\\Zalrevel Medical\\SimDesigner");
-            String appPath = (String)simDesignerKey.GetValue("AudioFileConverter", null);
+            String appPath = simDesignerKey == null ? null : (String)simDesignerKey.GetValue("AudioFileConverter", null);
             if (appPath == null)
             {
                 Unified.log(LogCategoryEnum.FileAccess, "Vocal sound could not be converted to standard format, audio conversion application not found");
@@ -3772,6 +3782,7 @@ namespace SimMan
             if (!File.Exists(dst))
             {
                 Unified.log(LogCategoryEnum.Conversion, "Vocal sound could not be converted to standard format, conversion failed");
+                File.Copy(src, filename, true);
 
                 return null;
             }

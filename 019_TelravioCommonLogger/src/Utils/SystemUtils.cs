@@ -255,8 +255,9 @@ namespace Telravio.Common.Logger.Utils
             }
             catch (Exception ex)
             {
-                // Zip failures are reported only on the console, not through the logger.
+                // Zip failures are reported on the console and passed on to the caller.
                 Console.WriteLine($"Failed to zip up collected logs {ex}");
+                throw;
             }
         }
         #endregion
@@ -300,7 +301,8 @@ namespace Telravio.Common.Logger.Utils
                 {
                     var dataLength = encryptionStream.Length;
                     var data = new byte[dataLength];
-                    encryptionStream.Read(data, 0, (int)dataLength);
+                    // The stored IV header is not returned, so the copy is cut to the bytes read.
+                    Array.Resize(ref data, encryptionStream.Read(data, 0, (int)dataLength));
 
                     File.WriteAllBytes(target, data);
                 }
