@@ -129,28 +129,8 @@ namespace CtgStreaming.Tests
             {
                 using (var pair = new NetworkNamespacePair("tctgt"))
                 {
-                    // The receiver listens on another multicast port, so only TCP can reach it.
-                    var lines = Stream(pair, pair.First, $"--config \"{config}\"", 5601);
-                    Assert.Equal(3, lines.Count);
-                    Assert.All(lines, l => Assert.StartsWith("ctg ", l));
-                }
-            }
-            finally
-            {
-                File.Delete(config);
-            }
-        }
-
-        [Fact]
-        public void TcpReceiverHandsOnMessagesThatArrivedTogetherOneByOne()
-        {
-            var config = Path.GetTempFileName();
-            File.WriteAllText(config, "<configuration><appSettings><add key=\"useTcpForEFM\" value=\"true\" /><add key=\"efmServerAddress\" value=\"127.0.0.1\" /></appSettings></configuration>");
-            try
-            {
-                using (var pair = new NetworkNamespacePair("tctgw"))
-                {
-                    // The receiver reads only after a second, when about ten messages wait in the socket.
+                    // The receiver listens on another multicast port, so only TCP can reach it. It reads
+                    // only after a second, when about ten messages wait in the socket.
                     var lines = Stream(pair, pair.First, $"--config \"{config}\"", 5601, " 1000");
                     Assert.Equal(3, lines.Count);
                     Assert.All(lines, l => Assert.Matches("^ctg [0-9]+$", l));
